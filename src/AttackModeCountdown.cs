@@ -1,0 +1,44 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Counts the bound value down in whole seconds, updating the label once per second.
+/// </summary>
+public class AttackModeCountdown : NguiNumericBinding
+{
+    UILabel label;
+
+    public UILabel cachedLabel
+    {
+        get
+        {
+            if (label == null)
+            {
+                label = gameObject.GetComponent<UILabel>();
+            }
+            return label;
+        }
+    }
+
+    protected override void ApplyNewValue(double val)
+    {
+        Debug.LogError("ApplyNewValue");
+        // The value is rounded to whole seconds. A value of zero or less leaves the label
+        // unchanged.
+        int secCount = Mathf.RoundToInt((float)val);
+        // Each new value starts another coroutine without stopping the earlier ones, so several
+        // countdowns can write to the label at once.
+        StartCoroutine(StartCountdown(secCount));
+    }
+
+    IEnumerator StartCountdown(int secCount)
+    {       
+        while (secCount > 0)
+        {
+            // The label shows secCount down to 1 and never shows zero. The wait after 1 ends the
+            // coroutine without writing to the label again.
+            cachedLabel.text = AlbevexHelper.GetTime(secCount--, true);
+            yield return new WaitForSeconds(1);
+        }
+    }
+}

@@ -1,0 +1,119 @@
+using generated.com.albevex.orbix.messages.server;
+using generated.com.albevex.orbix.messages.structures;
+using ru.albevex.orbix.network;
+using ru.albevex.orbix.world.BuildingHints;
+using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.model;
+using ru.albevex.orbix.world.model.sectors;
+using ru.albevex.orbix.world.managers;
+
+using UnityEngine;
+
+namespace src.PlanetTooltips
+{
+    /// <summary>
+    /// Tooltip button that spends one unit of friend-help energy to boost a building on a friend's
+    /// planet; same flow as the army variant with a different label.
+    /// </summary>
+    public class BoostFriendTooltipBuildingInformer : ClickableTootlipInformer
+    {
+        public UILabel timeLbl;
+
+        [IoC.Inject]
+        public IProfiles Profiles { protected get; set; }
+
+        [IoC.Inject]
+        public IHintsController HintsController { protected get; set; }
+
+        [IoC.Inject]
+        public IConnection MainConnection { protected get; set; }
+
+        [IoC.Inject]
+        public IEnemyProfileManager EnemyProfileManager { protected get; set; }
+
+        private BoostFriendTooltipBuildings item;
+        public Transform parant;
+
+        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
+        {
+            
+            // Null if the hint item is not a BoostFriendTooltipBuildings; OnClick then fails on
+            // item.Layer.
+            item = baseBuildingHintItem as BoostFriendTooltipBuildings;
+            this.timeLbl.text = Localization.Get("BoostFriendBuilding");
+        }
+
+        public override void OnClick()
+        {
+            MainMenuController.Instance.HidePopUpInfo();
+            // Direct cast: this throws unless the current planet is a VisitPlanet.
+            VisitPlanet visitPlanet = (VisitPlanet) this.Profiles.CurrentPlanet;
+            PlanetSector planetSector = null;
+            // Layer 0 addresses planet sectors; any other layer addresses islands by the same
+            // index.
+            if ( this.item.Layer == 0 )
+            {
+                planetSector = visitPlanet.GetSectorById(this.item.SectorIndex);
+            }
+            else
+            {
+                planetSector = visitPlanet.GetIslandById(this.item.SectorIndex);
+            }
+            ru.albevex.orbix.world.model.buildings.IBuilding building = planetSector.GetBuilding();
+
+            // Checked before anything is destroyed or sent, so a click without energy changes
+            // nothing but the message.
+            if ( visitPlanet.CountHelpFriendEnergy < 1 )
+            {
+                MainMenuController.Instance.ShowMessageRed("NotEnoughEnergy");
+                return;
+            }
+
+            // The tooltip goes away before the reply, so the same boost cannot be requested twice
+            // while waiting.
+            this.HintsController.DestroyInformer(building.GetGameObject());
+            MainConnection.SendMessage(new generated.com.albevex.orbix.messages.client.HelpFriend()
+                {
+                    friendProfileId = this.Profiles.CurrentProfile.ProfileId,
+                    helpStructure = new HelpStructure()
+                        {
+                            layer = this.item.Layer,
+                            operation = this.item.Operation,
+                            sectorId = this.item.SectorIndex
+                        }
+                }, cmd =>
+                    {
+                        // Replies of another type are ignored without any message.
+                        var res = cmd as HelpFriendResponse;
+
+                        if (res != null)
+                        {
+                            // A refused help shows a message and keeps the energy.
+                            if (!res.helpWasApplied)
+                            {
+                                MainMenuController.Instance.ShowMessageRed(Localization.Get("BoostBlock"));
+                            }
+                            else if (res.status == 0)
+                            {
+                                // Energy and local boost state change only after the server
+                                // applied the help with status 0.
+                                this.EnemyProfileManager.UseFriendHelp(new FriendBoostItem()
+                                                                           {
+                                                                               layer = this.item.Layer,
+                                                                               operation =
+                                                                                   (FriendBoostTypeEnum) this.item.Operation,
+                                                                               sectorId =
+                                                                                   this.item.SectorIndex
+                                                                           });
+                                visitPlanet.CountHelpFriendEnergy--;
+                            }
+                            else
+                            {
+                                // Nonzero status with help applied is only logged; energy is kept.
+                                Debug.LogWarning(res.errors);
+                            }
+                        }
+                    });
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using UnityEngine;
+
+public class TweenAncher : UITweener
+{
+    #region Vars
+
+    UIAnchor uIAnchor;
+    UIAnchorWithFixedOffset uIAnchorWithFixedOffset;
+
+    // Start and the end position and sizes.
+    public Vector2 from = Vector2.zero;
+    public Vector2 to = Vector2.zero;
+
+    public bool isfixedOffset;
+
+    #endregion
+
+    #region Public
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        if (uIAnchor == null)
+        {
+            // Cache component.
+            uIAnchor = GetComponent<UIAnchor>();
+        }
+        // Lookups are retried on each update while a component is still missing.
+        if (uIAnchorWithFixedOffset == null)
+        {
+            // Cache component.
+            uIAnchorWithFixedOffset = GetComponent<UIAnchorWithFixedOffset>();
+        }
+
+        // Both anchors are driven when both exist, e.g. from (0,0) to (0,1) at factor 0.25 gives
+        // (0,0.25).
+        if (uIAnchor != null)
+            uIAnchor.relativeOffset = from * (1f - factor) + to * factor;
+        if (uIAnchorWithFixedOffset != null)
+        {
+            if (isfixedOffset)
+                uIAnchorWithFixedOffset.fixedOffset = from * (1f - factor) + to * factor;
+            else
+                uIAnchorWithFixedOffset.relativeOffset = from * (1f - factor) + to * factor;
+        }
+    }
+
+    /// <summary>
+    /// Start the tweening operation.
+    /// </summary>
+
+    static public TweenScale Begin(GameObject go, float duration, Vector3 scale)
+    {
+        // Starts from the current scale.
+        TweenScale comp = Begin<TweenScale>(go, duration);
+        comp.from = comp.value;
+        comp.to = scale;
+
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+
+    protected void OnEnable()
+    {
+        // Applies the start offset immediately on enable.
+        tweenFactor = 0f;
+        enabled = true;
+        OnUpdate(0f, false);
+    }
+
+    #endregion
+}

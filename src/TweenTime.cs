@@ -1,0 +1,41 @@
+using IoC;
+using ru.albevex.orbix.network.Soket;
+using UnityEngine;
+
+/// <summary>
+/// Label countdown between from and to seconds that holds while a PvP battle is paused.
+/// </summary>
+public class TweenTime : TweenLabel
+{
+	[Inject]
+	public IPvpConnectionController PvpConnectionController
+	{
+		private get;
+		set;
+	}
+
+	public bool isLocolize = true;
+    public string format = "{0}";
+
+    /// <summary>
+    /// Static: paused time accumulates across all instances and is never reset here.
+    /// </summary>
+    static float pinalty;
+
+    protected override void Start()
+    {
+        base.Start();
+        MonoInjection.Inject(this);
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+		if (PvpConnectionController != null && PvpConnectionController.IsPauseBattle)
+        {
+            // Paused time is added to the shown value, so the label resumes from where it held.
+            pinalty += Time.deltaTime;
+            return;
+        }
+        cachedLabel.text = string.Format(format, AlbevexHelper.GetTime((int)(from * (1f - factor) + to * factor + pinalty), isLocolize, "{0}{1}{2}{3}"));
+    }
+}

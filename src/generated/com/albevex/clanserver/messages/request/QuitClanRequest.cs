@@ -1,0 +1,18 @@
+using com.albevex.sessions;
+using Albevex.Serialization;
+using UnityEngine;
+using Albevex.Ported.Netty;
+using Albevex.Ported.Netty.Buffer;
+using Albevex.Common;
+namespace generated.com.albevex.clanserver.messages.request {
+/// <summary>
+/// Quit request with no fields; only its command id carries meaning.
+/// </summary>
+public class QuitClanRequest : BasicCommand
+{
+    public override string ToString()
+    {
+        return "{\"COMMAND\": \"QuitClanRequest\"}";
+    }
+    }
+}

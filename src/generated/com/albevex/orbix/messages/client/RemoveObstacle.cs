@@ -1,0 +1,52 @@
+using Albevex.Serialization;
+
+namespace generated.com.albevex.orbix.messages.client
+{
+	/// <summary>
+	/// Removes the obstacle at a layer and sector, given as one byte each.
+	/// </summary>
+	public class RemoveObstacle : BasicCommand
+	{
+		public byte layer;
+
+		public byte sectorId;
+
+		public RemoveObstacle()
+		{
+		}
+
+		public byte getLayer()
+		{
+			return this.layer;
+		}
+
+		public void setLayer(byte layer)
+		{
+			this.layer = layer;
+		}
+
+		public byte getSectorId()
+		{
+			return this.sectorId;
+		}
+
+		public void setSectorId(byte sectorId)
+		{
+			this.sectorId = sectorId;
+		}
+
+		public override string ToString()
+		{
+			// layer is printed through BinarySerializeUtils.toString and sectorId as its plain
+			// number.
+			return string.Concat(new string[]
+			{
+				"{\"COMMAND\": \"RemoveObstacle\", \"layer\": ",
+				BinarySerializeUtils.toString(this.layer),
+				", \"sectorId\": ",
+				this.sectorId.ToString(),
+				"}"
+			});
+		}
+	}
+}

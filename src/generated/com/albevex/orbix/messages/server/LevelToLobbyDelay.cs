@@ -1,0 +1,33 @@
+using System;
+
+using generated.com.albevex.orbix.model;
+using Albevex.Service.Messages;
+using Albevex.Common;
+using Albevex.Serialization;
+using Albevex.Serialization.Annotation;
+
+namespace generated.com.albevex.orbix.messages.server {
+    /// <summary>
+    /// Server message listing the level-to-lobby delays.
+    /// </summary>
+    public class LevelToLobbyDelay : BasicCommand  {
+        public LevelToLobbyDelayStructure[] values;
+        
+        
+        public LevelToLobbyDelayStructure[] getValues() {
+            return values;
+        }
+    
+        public void setValues(LevelToLobbyDelayStructure[] values) {
+            this.values = values;
+        }
+        
+        /// <summary>
+        /// Builds a JSON-like string for logging only; it is not the wire format.
+        /// </summary>
+        public override System.String ToString() {
+            return "{\"COMMAND\": \"LevelToLobbyDelay\", \"values\": " + BinarySerializeUtils.arrayToString(values) + "}";
+        }
+    
+    }
+}

@@ -1,0 +1,47 @@
+namespace generated.com.albevex.orbix.messages.server
+{
+	using Albevex.Serialization;
+	using BasicCommand = Albevex.Serialization.BasicCommand;
+	using BinarySerializeUtils = Albevex.Serialization.BinarySerializeUtils;
+
+	/// <summary>
+	/// Server reply to a name change, holding a status code and an error text.
+	/// </summary>
+	public class SetNameResponse : BasicCommand
+	{
+		public short status;
+		public string errors;
+
+		public SetNameResponse()
+		{
+		}
+
+		public short getStatus()
+		{
+			return status;
+		}
+
+		public void setStatus(short status)
+		{
+			this.status = status;
+		}
+
+		public string getErrors()
+		{
+			return errors;
+		}
+
+		public void setErrors(string errors)
+		{
+			this.errors = errors;
+		}
+
+		/// <summary>
+		/// JSON-like representation used in log output.
+		/// </summary>
+		public override string ToString()
+		{
+			return "{\"COMMAND\": \"SetNameResponse\", " + "\"status\": " + BinarySerializeUtils.toString(status) + ", " + "\"errors\": " + BinarySerializeUtils.toString(errors) + "}";
+		}
+	}
+}

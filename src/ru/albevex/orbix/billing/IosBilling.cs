@@ -1,0 +1,57 @@
+using ru.albevex.orbix.gui;
+
+namespace ru.albevex.orbix.billing
+{
+    using generated.com.albevex.payment.messages;
+    using Assets.Common.Extensions;
+
+    /// <summary>
+    /// Same flow as DesktopBilling: an empty purchase token and a fixed price label.
+    /// </summary>
+    public class IosBilling : IBilling
+    {
+        [IoC.Inject]
+        public network.IConnection MainConnection { protected  get; set; }
+
+        public System.Action OnVerifyInappPurchaseStart
+        {
+            get;
+            set;
+        }
+
+        public System.Action OnVerifyInappPurchaseEnd
+        {
+            get;
+            set;
+        }
+
+
+        public void Payment(string itemId, System.Action<VerifyPaymentResult> callback)
+        {
+            MainConnection.SendMessage(new GoogleVerifyInappPurchase
+            {
+                productId = itemId,
+                purchaseToken = string.Empty,
+                sessionKey = MainConnection.GetSessinKey(),
+            }, cmd =>
+            {
+                var msg = cmd as VerifyPaymentResult;
+                if (msg != null)
+                {
+                    callback.TryCall(msg);
+                }
+            });
+        }
+
+        public string GetLocalizedPriceString(string itemId)
+        {
+            // A fixed label, no store price lookup.
+            return "10 usd";
+        }
+
+        public void SendVerifyInappPurchase(string PurchasedItemId, string purchaseToken)
+        {
+           
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace ru.albevex.orbix.external.models
+{
+
+    [Serializable]
+    public class FrontDecorationData : DecorationData 
+    {
+
+    }
+}

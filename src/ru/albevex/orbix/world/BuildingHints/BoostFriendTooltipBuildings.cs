@@ -1,0 +1,14 @@
+using UnityEngine;
+using Scripts.World.Buildings.Base;
+using Scripts.World.Common.HealthBar;
+using ru.albevex.orbix.world.managers;
+
+namespace ru.albevex.orbix.world.BuildingHints
+{
+/// <summary>
+/// A boost-friend tooltip for buildings.
+/// </summary>
+public class BoostFriendTooltipBuildings : BaseBoostFriendTooltip
+{
+}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using Scripts.World.Common.HealthBar;
+using ru.albevex.orbix.world.constants;
+using ru.albevex.orbix.agava.bootstration;
+using ru.albevex.orbix.world.managers;
+using Albevex.Common;
+
+namespace ru.albevex.orbix.world.BuildingHints
+{
+/// <summary>
+/// A tooltip informer whose subclasses must handle a click.
+/// </summary>
+public abstract class ClickableTootlipInformer : BaseTooltipInformer
+{
+    public abstract void OnClick();
+}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace ru.albevex.orbix.world.effects
+{
+    /// <summary>
+    /// Particle effect with no behaviour of its own.
+    /// </summary>
+    public class ElectroUnitEffect : ParticleEffectBase
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace ru.albevex.orbix.world.effects
+{ 
+
+	/// <summary>
+	/// Plays only the base particle behaviour.
+	/// </summary>
+	public class HealAuraEffect : ParticleEffectBase
+	{
+		
+
+	}
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ru.albevex.orbix.world.units
+{
+public class DragonControllerInformer : UnitControllerrInformer
+{
+    public ParticleSystem jawFire;
+}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace ru.albevex.orbix.world.units {
+    public class MedicInformer : UnitControllerrInformer {
+        public ParticleSystem staffEffect;
+    }
+}
