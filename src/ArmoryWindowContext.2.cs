@@ -2,7 +2,6 @@ using EZData;
 using System;
 using System.Linq;
 using ru.albevex.orbix.external.models;
-using src.Views.BattleDeckSettings;
 using src.Windows.BattleDeckSettings;
 using IoC;
 

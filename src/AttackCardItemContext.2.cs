@@ -2,8 +2,6 @@ using System;
 using Assets.Common.Extensions;
 using Assets.GUI.src.ndata;
 using EZData;
-using gui.src.orbix.orion.client.modules.fight.model.data;
-using src.Shared;
 using ru.albevex.orbix.external.models;
 
 

@@ -3,7 +3,6 @@ using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.effects;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
-using Assets.src.ru.albevex.orbix.world.serialization;
 using Assets.GUI.src.ndata;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.external.models;

@@ -2,9 +2,6 @@ using UnityEngine;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.world.model;
-using ru.albevex.orbix.world.state;
-using src.States;
-using ru.albevex.orbix.math;
 using IoC;
 
 /// <summary>

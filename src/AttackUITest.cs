@@ -4,9 +4,6 @@ using ru.albevex.orbix;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
-using ru.albevex.orbix.world.rts;
-using ru.albevex.orbix.world.controllers;
-using ru.albevex.orbix.world.managers.building;
 
 /// <summary>
 /// Has no members, so attaching it changes nothing.

@@ -4,7 +4,6 @@ using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.input.zoom;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.unils.extensions;
-using ru.albevex.orbix.widget.attack;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.model.sectors;
 using System.Collections.Generic;

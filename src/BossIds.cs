@@ -1,5 +1,4 @@
 using System;
-using Assets.src.ru.albevex.orbix.external.models;
 using EZData;
 using IoC;
 using ru.albevex.orbix.world.common;

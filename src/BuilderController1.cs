@@ -6,7 +6,6 @@ using ru.albevex.orbix.industry;
 using IoC;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model.sectors;
-using ru.albevex.orbix.physics;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.units;
 using ru.albevex.orbix.external.models;

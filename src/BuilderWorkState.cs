@@ -4,7 +4,6 @@ using ru.albevex.orbix.external.models;
 using System;
 using ru.albevex.orbix.world.model.sectors;
 using ru.albevex.orbix.world.model.buildings;
-using ru.albevex.orbix.components;
 using ru.albevex.orbix.world.managers;
 using Assets.Common.Extensions;
 using ru.albevex.orbix.world.model;

@@ -3,16 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using IoC;
 using ru.albevex.orbix.unils;
-using ru.albevex.orbix.context;
-using com.albevex.app.settings;
 using ru.albevex.orbix.unils.extensions;
-using com.albevex.app.tutorial;
 using ru.albevex.orbix.settings;
-using com.albevex.app.model.mainmenu.level;
-using ru.albevex.orbix.bundlesystem;
-using com.albevex.window;
-using ru.albevex.orbix.controller;
-using com.albevex.chat;
 
 public class ChatSwitcher : MonoBehaviour
 {

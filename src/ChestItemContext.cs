@@ -3,7 +3,6 @@ using IoC;
 using UnityEngine;
 using ru.albevex.orbix.external.models;
 using generated.com.albevex.orbix.messages;
-using generated.com.albevex.orbix.messages.request;
 using ru.albevex.orbix.network;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;

@@ -6,7 +6,6 @@ using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.industry;
 using IoC;
 using ru.albevex.orbix.world.model.sectors;
-using ru.albevex.orbix.physics;
 using ru.albevex.orbix.world.units;
 using ru.albevex.orbix.world.common;
 

@@ -2,7 +2,6 @@ using ru.albevex.orbix.world.common;
 using UnityEngine;
 using ru.albevex.orbix.world.units;
 using System;
-using ru.albevex.orbix.world.unitsStates.CharacterRoublingStates;
 using ru.albevex.orbix.external.models;
 using IoC;
 using Assets.Common.Extensions;

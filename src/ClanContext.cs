@@ -4,7 +4,6 @@ using Albevex.Serialization;
 using EZData;
 using generated.com.albevex.orbix.clan.messages;
 using generated.com.albevex.clanserver.messages.request;
-using generated.com.albevex.orbix.world.model.buildings.building_state;
 using IoC;
 using ru.albevex.orbix.network;
 using ru.albevex.orbix.unils.extensions;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ru.albevex.orbix.clan.common.error;
-using ru.albevex.orbix.controller.main;
 using ru.albevex.orbix.depend;
 using ru.albevex.orbix.network;
 using ru.albevex.orbix.settings;
@@ -9,8 +8,6 @@ using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;
-using ru.albevex.orbix.world.sound;
-using ru.albevex.states.player;
 using generated.com.albevex.clanserver.messages.request;
 using generated.com.albevex.clanserver.messages.response;
 using generated.com.albevex.clanserver.messages.structures;
@@ -20,7 +17,6 @@ using generated.com.albevex.orbix.messages.server;
 using IoC;
 using UnityEngine;
 using Albevex.Serialization;
-using ru.albevex.states;
 using Assets.Common.Extensions;
 
 public class ClanModel : IInitialize

@@ -3,7 +3,6 @@ using IoC;
 using ru.albevex.orbix.depend;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
-using ru.albevex.orbix.world.model.isometric;
 
 /// <summary>
 /// Edit-mode screen for writing card counts or levels straight into the deck and profile. Type

@@ -4,7 +4,6 @@ using System.IO;
 using EZData;
 using IoC;
 using ru.albevex.orbix.external.models;
-using ru.albevex.orbix.services;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;

@@ -1,7 +1,6 @@
 using System;
 using Assets.GUI.src.veR;
 using ru.albevex.orbix.world.managers;
-using ru.albevex.orbix.world.model.localization;
 
 /// <summary>
 /// Edit-mode shop that lists only decoration, obstacle, terrain and related pages. Its notification

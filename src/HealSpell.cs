@@ -1,4 +1,3 @@
-using Assets.Scripts.Common.Sound;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.world.managers;
 using UnityEngine;

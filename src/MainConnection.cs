@@ -11,10 +11,7 @@ using ru.albevex.orbix.network.transport.Common;
 using ru.albevex.orbix.network.transport;
 using ru.albevex.orbix.network.controllers;
 
-using Assets.Common.Log;
-using ru.albevex.orbix.core;
 using ru.albevex.orbix.settings;
-using ru.albevex.orbix.data.extensions;
 
 public class MainConnection : HttpConnection
 {

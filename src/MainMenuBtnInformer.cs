@@ -1,6 +1,4 @@
-using Assets.Scripts.UI._2D.NGUI.Scripts.ConditionHandler;
 using ru.albevex.orbix.tutorial;
-using ru.albevex.orbix.tutorial.Step;
 using UnityEngine;
 
 public class MainMenuBtnInformer : MonoBehaviour

@@ -1,6 +1,5 @@
 using EZData;
 using IoC;
-using generated.com.albevex.orbix.data;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.server;
 using Albevex.Serialization;

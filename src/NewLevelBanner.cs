@@ -1,6 +1,4 @@
 using System.Collections;
-using ru.albevex.orbix.pvpHistory;
-using ru.albevex.orbix.world.misc;
 using UnityEngine;
 
 /// <summary>

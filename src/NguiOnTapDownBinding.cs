@@ -1,5 +1,3 @@
-using Assets.Common.Scripts;
-using Assets.UiFramework.Scripts;
 using EZData;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using EZGUI;
 using EZData;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.external.models;

@@ -1,6 +1,4 @@
 using IoC;
-using Assets.Scripts.Unils.Extensions;
-using Core.Model.Units;
 using Debug = UnityEngine.Debug;
 using EZData;
 using System;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using IoC;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.world.common;
-using ru.albevex.orbix.world.common.datamanagers;
-using ru.albevex.orbix.world.components.collections;
 using ru.albevex.orbix.world.managers;
 using UnityEngine;
 /// <summary>

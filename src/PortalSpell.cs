@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Frames.ObjectPools;
 using IoC;
 using ru.albevex.orbix.action;
 using ru.albevex.orbix.world.model.buildings;

@@ -2,18 +2,12 @@ using System.Collections.Generic;
 using IoC;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.network.Soket;
-using ru.albevex.orbix.utl;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.model.buildings;
 using ru.albevex.orbix.world.model.sectors;
-using src.Root;
 using Assets.GUI.src.ndata;
 using UnityEngine;
 using ru.albevex.orbix.world.managers;
-using src.WindowControl;
-using src.Windows.Settings;
-using src.UserData.Utl;
-using src.Windows.ConfirmationWindow.UIGachaItems;
 
 
 /// <summary>

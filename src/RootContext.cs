@@ -1,7 +1,5 @@
 using Assets.GUI.src.ndata;
 using EZData;
-using Loader;
-using ru.mivatec.utils;
 using ru.albevex.orbix.world;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;

@@ -1,4 +1,3 @@
-using src.Battle;
 using UnityEngine;
 
 

@@ -1,4 +1,3 @@
-using Assets.src.model;
 using IoC;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.unils.extensions;

@@ -1,16 +1,12 @@
-using ru.albevex.orbix.controllers;
 using EZData;
 using ru.albevex.orbix.settings;
-using ru.albevex.orbix.shop;
 using ru.albevex.orbix.depend;
-using ru.albevex.orbix.util;
 using ru.albevex.orbix.socialNetworks;
 using ru.albevex.orbix.network;
 using UnityEngine;
 using ru.albevex.orbix.unils.extensions;
 
 using ru.albevex.orbix.tutorial;
-using com.albevex.assets;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.server;
 using System.Diagnostics;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ru.albevex.orbix.external.models;
-using ru.albevex.orbix.world.model.upgrades;
 using ru.albevex.orbix.world.model;
 
 /// <summary>

@@ -7,8 +7,6 @@ using ru.albevex.orbix.unils.extensions;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.settings;
-using ru.albevex.orbix.market;
-using ru.albevex.orbix.external.models.terrain;
 
 /// <summary>
 /// Page model for one shop tab; which cards it lists depends on ProductType, which ReloadTable

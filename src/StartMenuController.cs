@@ -1,25 +1,13 @@
 using System;
 using System.Resources;
-using ru.albevex.orbix.social.network;
-using ru.albevex.orbix.social.network.common;
 using IoC;
-using ru.albevex.orbix.command.state;
 using ru.albevex.orbix.external.models;
-using ru.albevex.orbix.gameplayCommon;
-using ru.albevex.orbix.orion.client.version;
-using ru.albevex.orbix.orionMediators;
-using ru.albevex.orbix.pvpHistory;
-using ru.albevex.orbix.social.network.capability;
 using ru.albevex.orbix.tutorial;
 using ru.albevex.orbix.unils.extensions;
-using ru.albevex.orbix.unils.extensions.cache;
-using ru.albevex.orbix.unils.functions;
 using ru.albevex.orbix.world;
 using ru.albevex.orbix.world.managers;
-using ru.albevex.orbix.world.town.building.controllers;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using TELNERIX.Display;
 using ru.albevex.orbix.network.Soket;
 using ru.albevex.orbix.world.common;
 

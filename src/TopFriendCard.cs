@@ -1,4 +1,3 @@
-using src.Windows.TopWindow;
 using UnityEngine;
 
 /// <summary>

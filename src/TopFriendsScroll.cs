@@ -1,6 +1,5 @@
 using IoC;
 using ru.albevex.orbix;
-using ru.albevex.orbix.gui.scripts.windows;
 using ru.albevex.orbix.socialNetworks;
 using ru.albevex.orbix.unils.extensions;
 using UnityEngine;

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Mobs.Pet;
 using UnityEngine;
-using ru.albevex.orbix.world.constants;
 using ru.albevex.orbix.external.models;
-using ru.albevex.orbix.external.protocol;
-using Scripts.World.Units;
 using ru.albevex.orbix.world.units;
-using Scripts.World;
 using ru.albevex.orbix.world.effects;
 using ru.albevex.orbix.world.managers;
 using Mobs.Hero;
@@ -15,10 +10,7 @@ using ru.albevex.orbix.attack;
 using IoC;
 using Albevex.Common;
 using ru.albevex.orbix.world.model;
-using ru.albevex.orbix.utils;
-using Scripts.Data;
 using ru.albevex.orbix.world.common;
-using Albevex.Hardware;
 
 /// <summary>
 /// A cloud that damages enemies around its position in repeated pulses until its lifetime runs out.

@@ -3,7 +3,6 @@ using IoC;
 using ru.albevex.orbix.depend;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.unils.extensions;
-using ru.albevex.orbix.external.managers;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
 

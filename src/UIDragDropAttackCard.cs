@@ -5,7 +5,6 @@ using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.effects;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.sectors;
-using ru.albevex.orbix.world.rts;
 using System.Collections;
 using UnityEngine;
 

@@ -1,9 +1,4 @@
 using System;
-using ru.albevex.gui.ndata.context;
-using ru.albevex.orbix.command.state;
-using ru.albevex.orbix.data;
-using ru.albevex.orbix.machine_flow;
-using ru.albevex.orbix.profile;
 using ru.albevex.orbix.world;
 using ru.albevex.orbix.world.managers;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Collections;
 using Assets.Common.Extensions;
 using Assets.GUI.src.ndata;
-using Assets.src.ui.controllers;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.unils.extensions;
 using ru.albevex.orbix.world.managers;

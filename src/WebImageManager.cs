@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Common.Extensions;
 using IoC;
-using ru.albevex.orbix.world.cheats;
-using ru.albevex.orbix.world.model.storage;
-using ru.albevex.orbix.world.storage.socialData;
 using UnityEngine;
 
 /// <summary>

@@ -4,11 +4,8 @@ using EZData;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
-using src.Constants;
 using src.Interfaces;
 using UnityEngine;
-using src.Constants;
-using src.HintSystem;
 using src.Windows.BattleDeckSettings;
 
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.effects.NonBaseFX;
-using ru.albevex.orbix.world.factories;
 using ru.albevex.orbix.world.model.buildings;
 using ru.albevex.orbix.world.model.sectors;
 using UnityEngine;

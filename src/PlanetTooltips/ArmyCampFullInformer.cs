@@ -1,4 +1,3 @@
-using ru.albevex.orbix.utils;
 
 using ru.albevex.orbix.world.BuildingHints;
 

@@ -1,8 +1,4 @@
-using src.Bonuses;
-using src.Core;
 using src.Interfaces;
-using src.Tutorial;
-using src.Utils;
 
 using ru.albevex.orbix.unils.extensions;
 using ru.albevex.orbix.world.model;

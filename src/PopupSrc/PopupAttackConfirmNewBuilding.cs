@@ -1,9 +1,7 @@
 using ru.albevex.orbix.unils.extensions;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.tutorial;
-using src.Bonuses;
 using src.Interfaces;
-using src.Utils;
 
 namespace src.PopupSrc
 {

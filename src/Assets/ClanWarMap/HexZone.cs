@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Common.Extensions;
-using Assets.Scripts.Common.Utils;
 using Smooth.Slinq;
 using UnityEngine;
 

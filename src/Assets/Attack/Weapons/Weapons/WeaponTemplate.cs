@@ -1,17 +1,8 @@
 using System;
-using Scripts.Data;
 using Scripts.World.Data;
 using ru.albevex.orbix.world.units;
 using System.Collections.Generic;
-using Scripts.World.Buildings;
 using ru.albevex.orbix.world.model;
-using Scripts.World;
-using Scripts.World.Effects.Special;
-using ru.albevex.orbix.world.constants;
-using ru.albevex.orbix.agava.bootstration;
-using Scripts.Data.WeaponModifiers;
-using ru.albevex.orbix.world.units.battle;
-using ru.albevex.orbix.agava.logging;
 using Albevex.Common;
 using Assets.Attack.Weapons.Bullets.Base;
 using Assets.Common.Extensions;

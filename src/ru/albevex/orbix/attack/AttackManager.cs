@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Common.Extensions;
-using Assets.Model;
-using Assets.Source.models;
 using generated.com.albevex.orbix.messages.structures;
 using generated.com.albevex.pvp.messages.battle.client;
-using generated.com.albevex.pvp.messages.structures;
-using MainMenuLogic;
 using Albevex.Common;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.network.Soket;
@@ -22,7 +18,6 @@ using src.Interfaces;
 using IoC;
 using ru.albevex.orbix.world.managers;
 
-using UI.Tutorial;
 
 using UnityEngine;
 

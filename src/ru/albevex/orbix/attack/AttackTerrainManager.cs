@@ -10,7 +10,6 @@ using ru.albevex.orbix.world.model.buildings;
 using Albevex.Common;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.common;
-using ru.albevex.orbix.world.scripts;
 using src.Interfaces;
 
 namespace ru.albevex.orbix.attack{

@@ -1,4 +1,3 @@
-using Assets.Scripts.Common.Sound;
 using UnityEngine;
 
 namespace ru.albevex.orbix.attack

@@ -4,8 +4,6 @@ using IoC;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.world.managers;
 using Assets.GUI.src.ndata;
-using Assets.GUI.src.nview;
-using generated.com.albevex.orbix.messages.communication.pvp;
 using generated.com.albevex.orbix.messages.structures;
 using ru.albevex.orbix.network.Soket;
 using ru.albevex.orbix.world.common;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using IoC;
 using ru.albevex.orbix.attack;
-using ru.albevex.orbix.world.model.units;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.model.buildings;
 using System;

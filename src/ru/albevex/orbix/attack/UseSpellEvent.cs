@@ -1,6 +1,4 @@
-using ru.albevex.orbix.world.constants;
 using ru.albevex.orbix.world.managers;
-using ru.albevex.orbix.utils;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.attack;
 using System.Collections.Generic;

@@ -1,10 +1,7 @@
 using UnityEngine;
-using generated.com.albevex.payment.query;
 using generated.com.albevex.payment.messages;
 using System.Collections.Generic;
 using ru.albevex.orbix.gui;
-using com.albevex.payment.messages;
-using generated.com.albevex.common.messages;
 using Assets.Common.Extensions;
 using Unibill;
 

@@ -5,7 +5,6 @@ using ru.albevex.orbix.input.zoom;
 using Assets.Common.Utils;
 using ru.albevex.orbix.billing;
 using ru.albevex.orbix.input.manager.controllers;
-using ru.albevex.orbix.lang;
 
 namespace ru.albevex.orbix.depend
 {

@@ -1,6 +1,4 @@
-using ru.albevex.orbix.lang;
 using ru.albevex.orbix.socialNetworks;
-using Soomla.Store;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -4,7 +4,6 @@ namespace ru.albevex.orbix.gui
     using IoC;
     using UnityEngine;
     using ru.albevex.orbix.world.managers;
-    using ru.albevex.orbix.gui.task;
     using ru.albevex.orbix.settings;
     using Assets.Common.Extensions;
 

@@ -11,8 +11,6 @@ using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.notify.message;
 using generated.com.albevex.orbix.clan.messages;
 using Albevex.Common;
-using Assets.Common.Log;
-using ru.albevex.orbix.data.extensions;
 using Albevex.Serialization.runtime;
 using ru.albevex.orbix.network.transport.Common;
 using ru.albevex.orbix.network.transport;

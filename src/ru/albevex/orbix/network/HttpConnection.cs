@@ -15,10 +15,6 @@ using ru.albevex.orbix.network.transport;
 using ru.albevex.orbix.network.controllers;
 using Assets.Common.Extensions;
 
-using ru.albevex.orbix.os;
-using ru.albevex.orbix.core;
-using ru.albevex.orbix.os.ios.plugin;
-using ru.albevex.orbix.core.managers;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.depend;
 

@@ -5,12 +5,8 @@ using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.server;
 using Albevex.Serialization;
 using Albevex.Common;
-using ru.albevex.orbix.core;
 using ru.albevex.orbix.gui;
-using ru.albevex.orbix.os.ios.plugin;
 
-using Assets.Scripts.gui;
-using Assets.Scripts.Common.Utils;
 using IoC;
 
 namespace src.ru.albevex.orbix.network

@@ -1,12 +1,9 @@
 using System;
 using IoC;
-using Albevex.Link;
-using ru.albevex.orbix.patching;
 using UnityEngine;
 using Assets.Common.Extensions;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
-using ru.albevex.orbix.world.persistance.dto;
 using Object = UnityEngine.Object;
 
 namespace ru.albevex.orbix.settings

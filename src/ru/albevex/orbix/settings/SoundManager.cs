@@ -9,7 +9,6 @@ using ru.albevex.orbix.world.managers;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using IoC;
-using Albevex.Serialization.TypeMapping;
 using Debug = UnityEngine.Debug;
 
 namespace ru.albevex.orbix.settings

@@ -1,12 +1,8 @@
 using IoC;
 using Albevex.Serialization;
-using ru.albevex.orbix.networkEvents;
 using ru.albevex.orbix.world;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
-using ru.albevex.orbix.world.persistance.dto;
-using ru.albevex.orbix.world.routers.requests;
-using ru.albevex.orbix.world.routers.responses;
 using System;
 using System.Collections.Generic;
 using generated.com.albevex.clanserver.messages.response;

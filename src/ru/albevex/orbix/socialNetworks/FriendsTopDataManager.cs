@@ -8,9 +8,6 @@ using IoC;
 using ru.albevex.orbix.depend;
 using ru.albevex.orbix.network;
 using ru.albevex.orbix.world.managers;
-using ru.albevex.orbix.world.context;
-using ru.albevex.orbix.windows.clan;
-using Albevex.Controller;
 using Assets.Common.Extensions;
 
 namespace ru.albevex.orbix.socialNetworks {

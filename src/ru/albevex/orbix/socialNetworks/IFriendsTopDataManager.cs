@@ -1,4 +1,3 @@
-using ru.albevex.orbix.data;
 using ru.albevex.orbix.world.model;
 using generated.com.albevex.orbix.messages.structures;
 using System;

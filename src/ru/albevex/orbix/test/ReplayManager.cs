@@ -10,7 +10,6 @@ using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.units;
 using UnityEngine;
 using Albevex.Serialization;
-using ru.albevex.orbix.world.control;
 using Albevex.Common;
 using Assets.Common.Extensions;
 

@@ -11,7 +11,6 @@ using src.Interfaces;
 using SecureStringPref = ru.albevex.hec.prefs.SecureStringPref;
 using UnityEngine;
 using ru.albevex.orbix.world.model.buildings;
-using SharedPref;
 using System;
 using src.PopupSrc;
 

@@ -1,5 +1,4 @@
 using System;
-using ru.albevex.orbix.world.buildings;
 using System.Collections.Generic;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.world.model.buildings;

@@ -14,7 +14,6 @@ using ru.albevex.orbix.input.manager.adapters;
 using ru.albevex.orbix.network.Soket;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.world;
-using ru.albevex.orbix.asloader;
 using ru.albevex.orbix.world.actions;
 using ru.albevex.orbix.world.BuildingHints;
 using ru.albevex.orbix.world.common;

@@ -1,7 +1,6 @@
 using System.Collections;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.external.models;
-using ru.albevex.orbix.services.events.model;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;

@@ -1,7 +1,6 @@
 using System.Linq;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
-using ru.albevex.orbix.world.mediatypes;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
-using ru.albevex.orbix.world.mediatypes;
 using UnityEngine;
 
 namespace ru.albevex.orbix.tutorial

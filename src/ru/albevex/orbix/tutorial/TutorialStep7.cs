@@ -1,5 +1,4 @@
 using ru.albevex.orbix.world.common;
-using ru.albevex.orbix.world.mediatypes;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;
 using src.PopupSrc;

@@ -1,5 +1,4 @@
 using ru.albevex.orbix.world.common;
-using ru.albevex.orbix.world.mediatypes;
 
 namespace ru.albevex.orbix.tutorial {
     /// <summary>

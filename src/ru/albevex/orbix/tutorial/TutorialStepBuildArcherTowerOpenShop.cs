@@ -2,8 +2,6 @@ using Assets.src.ru.albevex.orbix.world.model.buildings;
 using UnityEngine;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.world.common;
-using src.MainMenuSrc;
-using src.MenuSrc.RecoursesMenuSrc;
 using ru.albevex.orbix.world.model;
 
 namespace ru.albevex.orbix.tutorial

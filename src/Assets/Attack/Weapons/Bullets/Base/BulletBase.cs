@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ru.albevex.orbix.world.effects;
 using Assets.Attack.Weapons.Weapons;
 using Assets.Common.Extensions;
-using ru.albevex.orbix.model.balance;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.units;
 using UnityEngine;

@@ -1,6 +1,5 @@
 namespace Assets.GUI.src.ndata.External
 {
-    using NData;
     using UnityEngine;
 
     /// <summary>

@@ -1,16 +1,8 @@
 using IoC;
 using ru.albevex.orbix.input.manager;
 using ru.albevex.orbix.input.manager.adapters;
-using ru.albevex.orbix.pool;
-using ru.albevex.orbix.rate;
-using ru.albevex.orbix.rate.common;
-using ru.albevex.orbix.rate.events;
-using ru.albevex.orbix.rate.models;
 using ru.albevex.orbix.world.common;
-using ru.albevex.orbix.world.factory;
 using ru.albevex.orbix.world.managers;
-using ru.albevex.orbix.world.modules.scenes;
-using ru.albevex.util.MathExt;
 using System;
 using UnityEngine;
 

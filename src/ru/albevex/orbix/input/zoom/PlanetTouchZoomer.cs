@@ -1,11 +1,8 @@
 using IoC;
 using ru.albevex.orbix.input.manager;
 using ru.albevex.orbix.input.manager.adapters;
-using ru.albevex.orbix.world.modules.scenes;
 using ru.albevex.orbix.world.common;
-using ru.albevex.orbix.world.factory;
 using ru.albevex.orbix.world.managers;
-using ru.albevex.util.MathExt;
 using UnityEngine;
 
 namespace ru.albevex.orbix.input.zoom

@@ -11,8 +11,6 @@ using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.clanserver.messages.response;
 using Assets.Common.Extensions;
  
-using ru.albevex.orbix.memory;
-using ru.albevex.orbix.clan.vo;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.world.model;
 

@@ -6,10 +6,7 @@ using generated;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.server;
 
-using ru.albevex.orbix.memory;
 using ru.albevex.orbix.settings;
-using ru.albevex.orbix.os;
-using ru.albevex.orbix.data.extensions;
 using IoC;
 
 namespace ru.albevex.orbix.network.controllers

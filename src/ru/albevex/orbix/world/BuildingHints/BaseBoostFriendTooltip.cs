@@ -1,18 +1,6 @@
 using UnityEngine;
-using Scripts.World.Common.HealthBar;
-using Scripts.World.Effects.Special;
-using Scripts.World.UI;
-using Scripts.World.Mines;
-using Scripts.World.UI.InfoPanels;
-using Albevex.Hardware;
-using Assets.UI.Scripts;
-using ru.albevex.orbix.world.constants;
-using ru.albevex.orbix.agava.bootstration;
-using Scripts.Data;
 using ru.albevex.orbix.external.models;
-using ru.albevex.orbix.external.protocol;
 using ru.albevex.orbix.world.managers;
-using ru.albevex.orbix.agava.logging;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.common;
 using GameObject = UnityEngine.GameObject;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Scripts.World.Units;
-using Scripts.World.Common.HealthBar;
 using ru.albevex.orbix.world.managers;
 
 namespace ru.albevex.orbix.world.BuildingHints

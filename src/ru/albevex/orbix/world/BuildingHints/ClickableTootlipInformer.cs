@@ -1,7 +1,4 @@
 using UnityEngine;
-using Scripts.World.Common.HealthBar;
-using ru.albevex.orbix.world.constants;
-using ru.albevex.orbix.agava.bootstration;
 using ru.albevex.orbix.world.managers;
 using Albevex.Common;
 

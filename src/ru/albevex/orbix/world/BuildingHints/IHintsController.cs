@@ -1,6 +1,4 @@
-using ru.albevex.orbix.world.buildings.UpgradePopup;
 using UnityEngine;
-using ru.albevex.orbix.world.BuildingHints.HintItems;
 
 namespace ru.albevex.orbix.world.BuildingHints{
 	/// <summary>

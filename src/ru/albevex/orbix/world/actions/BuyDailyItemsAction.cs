@@ -1,4 +1,3 @@
-using Assets.src.ru.albevex.orbix.world.common;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.model;

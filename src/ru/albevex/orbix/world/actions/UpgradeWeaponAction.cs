@@ -1,5 +1,4 @@
 using Assets.Common.Extensions;
-using Assets.Model;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.model;

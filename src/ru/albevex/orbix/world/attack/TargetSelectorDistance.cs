@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using IoC;
 using ru.albevex.orbix.attack;
-using ru.albevex.orbix.model.items;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.sectors;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using generated.ru.albevex.orbix.model.external;
 using ru.albevex.orbix.external.models;
-using generated.com.albevex.orbix.messages.structures.GameData;
 
 namespace ru.albevex.orbix.world.common
 {

@@ -1,7 +1,5 @@
 using ru.albevex.orbix.world.data;
 using UnityEngine;
-using ru.albevex.orbix.world.buildings;
-using ru.albevex.orbix.world.buildings.DefenseBuildings;
 using ru.albevex.orbix.world.units;
 
 namespace ru.albevex.orbix.world.common{

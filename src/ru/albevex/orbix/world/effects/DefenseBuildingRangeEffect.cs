@@ -1,7 +1,6 @@
 using ru.albevex.orbix.world.effects;
 using UnityEngine;
 using System.Collections.Generic;
-using Std;
 
 namespace ru.albevex.orbix.world.effects
 {

@@ -1,5 +1,3 @@
-using mmController;
-using mmController.SharedSources;
 using UnityEngine;
 
 namespace ru.albevex.orbix.world.effects

@@ -6,12 +6,10 @@ using ru.albevex.orbix.network;
 using ru.albevex.orbix.world.actions;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;
-using ru.albevex.orbix.world.windows;
 using UnityEngine;
 using Albevex.Serialization;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.structures;
-using ru.albevex.orbix.world.commands;
 using ru.albevex.orbix.world.common;
 
 namespace ru.albevex.orbix.world.managers

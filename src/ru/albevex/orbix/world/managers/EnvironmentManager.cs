@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using com.albevex.app.connection;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.server;
 using IoC;

@@ -1,4 +1,3 @@
-using com.albevex.app.connection;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.server;
 using IoC;

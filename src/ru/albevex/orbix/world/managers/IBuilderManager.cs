@@ -1,7 +1,6 @@
 using System;
 using ru.albevex.orbix.world.model;
 using UnityEngine;
-using ru.albevex.orbix.world.buildings;
 using ru.albevex.orbix.world.model.sectors;
 
 namespace ru.albevex.orbix.world.managers {

@@ -1,9 +1,7 @@
 using generated.com.albevex.orbix.messages.structures;
 
-using ru.albevex.orbix.world.buildings;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.model.buildings;
-using ru.albevex.orbix.world.model.items;
 using ru.albevex.orbix.world.model;
 
 using System;

@@ -1,7 +1,5 @@
-using Coroutine;
 
 using ru.albevex.orbix.external.models;
-using ru.albevex.orbix.world.command;
 using ru.albevex.orbix.network.Soket;
 
 

@@ -1,4 +1,3 @@
-using com.albevex.struniy.messages;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.structures;
 using IoC;

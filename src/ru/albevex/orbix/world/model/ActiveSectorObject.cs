@@ -1,6 +1,5 @@
 using System;
 using Assets.Common.Extensions;
-using Common.Messages;
 using UnityEngine;
 using IoC;
 using ru.albevex.orbix.world.common;
@@ -8,8 +7,6 @@ using ru.albevex.orbix.world.effects;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model.buildings;
 using ru.albevex.orbix.world.model.sectors;
-using ru.albevex.orbix.world.services.GameCommandBus;
-using ru.albevex.orbix.world.services.GameCommandBus.data;
 using ru.albevex.orbix.world.utils;
 
 namespace ru.albevex.orbix.world.model

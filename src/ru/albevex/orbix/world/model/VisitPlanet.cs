@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.BuildingHints;
-using generated.com.albevex.orbix.messages.dtos.planet;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.selection;
 using generated.com.albevex.orbix.clan.structures;

@@ -2,7 +2,6 @@ using ru.albevex.orbix.world.attack;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.units.statesControllers;
 using UnityEngine;
-using XEngine.Pool;
 
 namespace ru.albevex.orbix.world.units
 {

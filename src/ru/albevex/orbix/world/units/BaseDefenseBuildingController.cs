@@ -1,6 +1,4 @@
 using Assets.Attack.Weapons.Weapons;
-using external.services;
-using external.services.repositories;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.tutorial;
 using ru.albevex.orbix.world.attack;

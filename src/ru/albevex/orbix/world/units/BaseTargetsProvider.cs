@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.world.model;
-using ru.albevex.orbix.world.model.utils;
 using ru.albevex.orbix.world.utils;
 
 namespace ru.albevex.orbix.world.units

@@ -3,9 +3,7 @@ using UnityEngine;
 using ru.albevex.orbix.world.attack;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model.buildings;
-using ru.albevex.orbix.world.model.units;
 using ru.albevex.orbix.world.units.statesControllers;
-using ru.albevex.orbix.world.model.battle;
 using Assets.Attack.Weapons.Weapons;
 using ru.albevex.orbix.external.models;
 

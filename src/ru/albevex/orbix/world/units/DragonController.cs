@@ -1,5 +1,3 @@
-using Assets.Api;
-using Assets.Api.attack;
 using ru.albevex.orbix.world.attack;
 using ru.albevex.orbix.world.effects;
 using UnityEngine;

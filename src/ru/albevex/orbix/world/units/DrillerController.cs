@@ -1,7 +1,5 @@
-using Assets.Api.attack;
 using ru.albevex.orbix.world.attack;
 using ru.albevex.orbix.world.effects;
-using ru.albevex.orbix.world.model.units;
 using UnityEngine;
 
 

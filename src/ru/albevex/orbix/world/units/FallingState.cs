@@ -3,17 +3,10 @@ using ru.albevex.orbix.attack;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using Assets.Common.Extensions;
-using ru.albevex.orbix.animation.listeners;
-using ru.albevex.orbix.data.user.model.profile;
-using ru.albevex.orbix.data.world;
 using ru.albevex.orbix.settings;
-using ru.albevex.orbix.world.weapons;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.effects;
 using ru.albevex.orbix.world.fsm.states;
-using ru.albevex.orbix.world.model.fixedUpdate;
-using ru.albevex.orbix.world.model.weapons.meleeAttack;
-using ru.albevex.orbix.world.model.weapons.rangeAttack;
 using ru.albevex.orbix.world.utils;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using ru.albevex.orbix.world.effects;
 using ru.albevex.orbix.world.fsm.states;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
-using ru.albevex.orbix.world.model.fixedUpdate;
 using UnityEngine;
 
 namespace ru.albevex.orbix.world.units

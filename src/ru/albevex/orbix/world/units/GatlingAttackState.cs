@@ -1,6 +1,4 @@
-using ru.albevex.orbix.data.user.model.profile;
 using ru.albevex.orbix.world.model;
-using ru.albevex.orbix.world.model.weapons.rangeAttack;
 using UnityEngine;
 
 namespace ru.albevex.orbix.world.units

@@ -1,14 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using ru.albevex.orbix.attack;
-using ru.albevex.orbix.data.user.model.profile;
-using ru.albevex.orbix.data.world;
-using ru.albevex.orbix.replay.commands;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.world.fsm.states;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
-using ru.albevex.orbix.world.model.fixedUpdate;
 using ru.albevex.orbix.world.model.sectors;
 using ru.albevex.orbix.world.utils;
 using ru.albevex.orbix.world.common;

@@ -2,9 +2,6 @@ using UnityEngine;
 using IoC;
 using ru.albevex.orbix.network.Soket;
 using Assets.GUI.src.ndata;
-using Assets.GUI.src.nview;
-using generated.com.albevex.orbix.messages.communication.pvp;
-using Assets.src.gameUpdate.action;
 using ru.albevex.orbix.external.models;
 
 namespace ru.albevex.orbix.world.units

@@ -1,7 +1,5 @@
 using ru.albevex.orbix.world.common;
 using UnityEngine;
-using ru.albevex.orbix.world.common.extensions;
-using ru.albevex.orbix.network.protocol.bsonmodel;
 namespace ru.albevex.orbix.world.units
 {
     /// <summary>

@@ -1,11 +1,5 @@
 using Assets.Common.Extensions;
-using Assets.Scripts.Api;
-using Assets.Scripts.BuildingAndUnits;
 
-using Assets.Scripts.UI;
-using Assets.Scripts.UI.Login.CustomLogin;
-using Assets.Scripts.UI.Pvp;
-using Assets.Scripts.WorldData.Chats.core;
 using Assets.Common;
 using ru.albevex.orbix.world.attack;
 using ru.albevex.orbix.world.effects;

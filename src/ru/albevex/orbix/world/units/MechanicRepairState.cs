@@ -4,7 +4,6 @@ using IoC;
 using Assets.Common.Extensions;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.common;
-using ru.albevex.orbix.world.rank;
 
 namespace ru.albevex.orbix.world.units
 {

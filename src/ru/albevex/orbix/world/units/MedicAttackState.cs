@@ -5,7 +5,6 @@ using ru.albevex.orbix.world.model.buildings;
 using ru.albevex.orbix.world.model;
 
 using ru.albevex.orbix.attack;
-using ru.albevex.orbix.network.protocol.bsonmodel;
 namespace ru.albevex.orbix.world.units
 {
 	/// <summary>

@@ -1,7 +1,6 @@
 using Assets.Common.Extensions;
 using ru.albevex.orbix.world.attack;
 using ru.albevex.orbix.world.effects;
-using ru.albevex.orbix.world.items;
 using ru.albevex.orbix.world.managers;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;

@@ -1,6 +1,4 @@
 using Assets.Common.Extensions;
-using Assets.Scripts.Api;
-using Assets.Scripts.UI.Pvp;
 using ru.albevex.orbix.world.attack;
 using UnityEngine;
 

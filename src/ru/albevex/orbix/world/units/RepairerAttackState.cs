@@ -2,7 +2,6 @@ using UnityEngine;
 using Assets.Attack.Weapons.Weapons;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
-using ru.albevex.orbix.world.spells.base_spells;
 namespace ru.albevex.orbix.world.units
 {
 	/// <summary>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using ru.albevex.orbix.world.common.extensions;
-using ru.albevex.orbix.model.common;
 using ru.albevex.orbix.world.common;
 namespace ru.albevex.orbix.world.units
 {

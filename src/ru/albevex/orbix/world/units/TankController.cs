@@ -1,5 +1,4 @@
 using Assets.Common.Extensions;
-using Assets.Scripts.Api;
 using ru.albevex.orbix.world.attack;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using Assets.Common.Extensions;
 using IoC;
 using ru.albevex.orbix.attack;
-using ru.albevex.orbix.world.helpers;
 using ru.albevex.orbix.world.model;
 using UnityEngine;
 using ru.albevex.orbix.external.models;

@@ -5,7 +5,6 @@ using IoC;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.world.common;
 using System.Collections;
-using ru.albevex.orbix.model.items;
 
 namespace ru.albevex.orbix.world.utils
 {

@@ -1,8 +1,6 @@
 using System.Linq;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.settings;
-using ru.albevex.orbix.view.controller;
-using ru.albevex.orbix.world.api;
 using ru.albevex.orbix.world.common;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using IoC;
-using ru.albevex.orbix.world.buildings;
 using ru.albevex.orbix.world.managers;
 using src.Interfaces;
 using UnityEngine;

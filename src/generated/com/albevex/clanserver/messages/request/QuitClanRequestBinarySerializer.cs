@@ -1,8 +1,6 @@
 using System;
-using com.albevex.sessions;
 using Albevex.Serialization;
 using Albevex.Ported.Netty;
-using Albevex.Ported.Netty.Buffer;
 using Albevex.Common;
 namespace generated.com.albevex.clanserver.messages.request {
 /// <summary>

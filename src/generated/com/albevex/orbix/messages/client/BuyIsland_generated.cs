@@ -1,9 +1,7 @@
 using System;
 using System.Runtime;
 using Albevex.Common;
-using Albevex.Configuration;
 using Albevex.Ported.Netty;
-using Albevex.Scripting;
 using Albevex.Serialization;
 namespace generated.com.albevex.orbix.messages.client{
 	/// <summary>

@@ -1,15 +1,11 @@
 using System;
 
 using Albevex.Ported;
-using Albevex.Ported.Dynamic;
 using Albevex.Ported.Netty;
 
 using generated.com.albevex.orbix.messages.structures;
-using Albevex.Service.Messages;
 using Albevex.Common;
-using Albevex.Ported.Function;
 using Albevex.Serialization;
-using Albevex.Serialization.Annotation;
 
 namespace generated.com.albevex.orbix.messages.server {
     /// <summary>

@@ -1,9 +1,7 @@
 using System;
 
-using Albevex.Service.Messages;
 using Albevex.Common;
 using Albevex.Serialization;
-using Albevex.Serialization.Annotation;
 
 namespace generated.com.albevex.orbix.messages.server {
     /// <summary>

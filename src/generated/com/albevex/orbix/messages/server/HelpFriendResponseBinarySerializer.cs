@@ -1,14 +1,10 @@
 using System;
 
 using Albevex.Ported;
-using Albevex.Ported.Dynamic;
 using Albevex.Ported.Netty;
 
-using Albevex.Service.Messages;
 using Albevex.Common;
-using Albevex.Ported.Function;
 using Albevex.Serialization;
-using Albevex.Serialization.Annotation;
 
 namespace generated.com.albevex.orbix.messages.server {
     /// <summary>

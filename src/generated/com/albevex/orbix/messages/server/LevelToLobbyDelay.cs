@@ -1,10 +1,8 @@
 using System;
 
 using generated.com.albevex.orbix.model;
-using Albevex.Service.Messages;
 using Albevex.Common;
 using Albevex.Serialization;
-using Albevex.Serialization.Annotation;
 
 namespace generated.com.albevex.orbix.messages.server {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using Albevex.Common;
 namespace generated.com.albevex.orbix.messages.structures {
-using com.albevex.orbix.messages.structures;
     using Albevex.Serialization;
     using Albevex.Ported.Netty;
 

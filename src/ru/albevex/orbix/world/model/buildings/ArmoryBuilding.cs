@@ -3,7 +3,6 @@ using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.model.sectors;
 using IoC;
 using ru.albevex.orbix.world.managers;
-using ru.albevex.orbix.external.assets;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.world.BuildingHints;
 using src.PlanetTooltips;

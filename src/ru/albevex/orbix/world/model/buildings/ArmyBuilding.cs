@@ -5,13 +5,10 @@ using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.attack;
 using System.Collections.Generic;
-using ru.albevex.orbix.world.model.animation.components;
 using src.Interfaces;
 using ru.albevex.orbix.world.effects;
 using ru.albevex.orbix.world.effects.NonBaseFX;
 using ru.albevex.orbix.unils.extensions;
-using ru.albevex.orbix.world.model.units;
-using ru.albevex.orbix.external.assets;
 using ru.albevex.orbix.external.models;
 
 namespace ru.albevex.orbix.world.model.buildings

@@ -1,26 +1,15 @@
 using UnityEngine;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.world.managers;
-using formula.controls.skills2.storage;
 using ru.albevex.orbix.world.common;
 using IoC;
 using ru.albevex.orbix.world.attack;
-using Engine.Utility.Data;
 using ru.albevex.orbix.world.effects;
-using ru.albevex.orbix.world.model.animation.components;
-using ru.albevex.orbix.world.model.units;
 using ru.albevex.orbix.unils.extensions;
-using ru.albevex.socnetwork.portal;
 using ru.albevex.orbix.world.effects.NonBaseFX;
-using ru.albevex.orbix.settings.configs;
-using ru.albevex.orbix.world.model.builders;
-using formula.controls.list.error;
-using ru.albevex.orbix.world.state;
-using src.States;
 using src.Interfaces;
 using ru.albevex.orbix.settings;
 using System.Collections.Generic;
-using ru.albevex.orbix.net.external.handlers.military_base;
 using external.OrderedDictionary;
 namespace ru.albevex.orbix.world.model.buildings
 {

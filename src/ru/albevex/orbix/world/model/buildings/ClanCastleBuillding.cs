@@ -12,7 +12,6 @@ using generated.com.albevex.orbix.messages.client;
 using IoC;
 using ru.albevex.orbix.world.utils;
 using ru.albevex.orbix.world.units;
-using generated.com.albevex.messages;
 
 namespace ru.albevex.orbix.world.model.buildings
 {

@@ -1,8 +1,6 @@
-using src.Effects.Building;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.network;
 using ru.albevex.orbix.network.Soket;
-using ru.albevex.orbix.utils;
 using ru.albevex.orbix.world;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;

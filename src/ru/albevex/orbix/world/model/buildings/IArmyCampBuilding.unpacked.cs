@@ -1,5 +1,4 @@
 using external.OrderedDictionary;
-using external.PriorityQueue;
 
 using ru.albevex.orbix.external.models;
 

@@ -1,7 +1,6 @@
 using Assets.Common.Extensions;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.network;
-using ru.albevex.orbix.utils;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.world;
 using ru.albevex.orbix.world.common;

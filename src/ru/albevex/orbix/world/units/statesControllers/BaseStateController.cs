@@ -1,5 +1,4 @@
 using Assets.Common.Extensions;
-using Assets.Scripts.Generated.Resources;
 using IoC;
 using ru.albevex.orbix.world.model;
 

@@ -5,7 +5,6 @@ using Albevex.Ported.Netty;
 
 using Albevex.Serialization;
 
-using Albevex.WhirlpoolEvaluator.Message;
 
 namespace generated.com.albevex.pvp.messages.handshake.server
 {
