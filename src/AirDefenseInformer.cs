@@ -70,9 +70,9 @@ public class AirDefenseInformer : UnitControllerrInformer
                 item3 = CooldownManager.AddCooldown(d, null, () =>
                 {
                     if (roket3 != null) roket3.enabled = true;
-                }, delay: Time.fixedDeltaTime);
-            }, delay: Time.fixedDeltaTime);
-        }, delay: Time.fixedDeltaTime);
+                }, tickInterval: Time.fixedDeltaTime);
+            }, tickInterval: Time.fixedDeltaTime);
+        }, tickInterval: Time.fixedDeltaTime);
     }
 
     void OnDestroy()

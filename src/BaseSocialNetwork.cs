@@ -39,12 +39,10 @@ public abstract class BaseSocialNetwork {
         this.GetFriends((friends) => {
             string[] ids = friends.GetIds();
             this.MainConnection.SendMessage(
-                new SocialConnectRequest()
+                new SocialConnect()
                 {
-                    userProfileId = UserProfileManager.UserProfile.id,
-                    socialNetId = (short)this.GetType(),
-                    userId = friends.userId,
-                    friends = ids
+                    socialLink = new generated.com.albevex.orbix.messages.structures.SocialLink() { socialNet = (short)this.GetType(), stringId = friends.userId },
+                    friendIds = ids
                 },
                 callback
             );

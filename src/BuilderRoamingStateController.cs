@@ -1,3 +1,4 @@
+using ru.albevex.orbix.world.utils;
 using ru.albevex.orbix.world.units;
 using ru.albevex.orbix.world.common;
 

@@ -183,7 +183,7 @@ public class BuyResourceWindowContext : Context
         mmc.Back();
         this.PositiveCallback(MissingRes);
         // The popup manager is shown again only when going back landed on the main menu.
-        if (mmc.CurrentState == MainMenuController.State.MAIN_MENU)
+        if (mmc.CurrentState == MainMenuState.Start)
         {
             mmc.popupManager.Show();
         }

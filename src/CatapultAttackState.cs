@@ -13,7 +13,7 @@ public class CatapultAttackState : ru.albevex.orbix.world.units.BaseUnitAttackSt
     {
         float targetTangle = Profiles.CurrentPlanet.GetAngleByCoords(target.VulnerabilityCenter);
         
-        System.Collections.Generic.List<ru.albevex.orbix.world.units.ITargetBase> targets = new System.Collections.Generic.List<ru.albevex.orbix.world.units.ITargetBase>()
+        System.Collections.Generic.List<ITargetBase> targets = new System.Collections.Generic.List<ITargetBase>()
         {
            new ru.albevex.orbix.world.units.TargetBase(Profiles.CurrentPlanet.GetPointByAngle(targetTangle, target.GetLayer() == ru.albevex.orbix.world.common.SectorLayerType.Island, 0)),
            new ru.albevex.orbix.world.units.TargetBase(Profiles.CurrentPlanet.GetPointByAngle(targetTangle + AttackManager.AttackRandom.Range(2f, 5f), target.GetLayer() == ru.albevex.orbix.world.common.SectorLayerType.Island, 0)),
@@ -28,7 +28,7 @@ public class CatapultAttackState : ru.albevex.orbix.world.units.BaseUnitAttackSt
             // Shots go in random order. The power falls by 0.2 per shot: 1, 0.8, 0.6, 0.4.
             int index = AttackManager.AttackRandom.Range(0, targets.Count);
 
-            ru.albevex.orbix.world.units.ITargetBase t = targets[index];
+            ITargetBase t = targets[index];
             weapon.ShootAt(t, controller.View.bulletOut.transform.position, muliplypower, muliplypower, muliplypower);
             muliplypower -= 0.2f;
             targets.RemoveAt(index);

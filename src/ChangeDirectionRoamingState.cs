@@ -1,6 +1,7 @@
 using IoC;
 using ru.albevex.orbix.world.units;
 using UnityEngine;
+using ru.albevex.orbix.world.utils;
 
 /// <summary>
 /// Turns the unit round without waiting and goes straight to a random next state.

@@ -210,7 +210,7 @@ public class ChangeWeaponContext : Context
         // The item is injected before Init so its injected members are set when Init runs.
         CurrentWeapon.Add(new ChangeWeaponItemContext());
         Container.Inject(CurrentWeapon.GetItem(0));
-        CurrentWeapon.GetItem(0).Init(w, isCurrent: true);
+        CurrentWeapon.GetItem(0).Init(w, true);
         CurrentWeaponId = w.TypeID;
         CurrentWeaponName = CurrentWeapon.GetItem(0).Name;
     }

@@ -123,7 +123,7 @@ public class ChatModel : IInitialize
                 }
                 // Friend help is applied to the profile only in the PLANET state; in other states
                 // only the message shows.
-                if (GameManager.GetCurrentState() != GameStateEnum.PLANET)
+                if (GameManager.GetCurrentState() != GameState.Building)
                 {
                     return;
                 }

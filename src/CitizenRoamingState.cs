@@ -1,5 +1,6 @@
 using ru.albevex.orbix.world.common;
 using UnityEngine;
+using ru.albevex.orbix.world.utils;
 using ru.albevex.orbix.world.units;
 using System;
 using ru.albevex.orbix.external.models;

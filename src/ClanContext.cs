@@ -562,15 +562,15 @@ public class ClanContext : Context, IClanContext
         mmController.SoundManager.PlayOnce(SoundTrigger.Button_Tap_1);
 
         this.GetRootContext().ClanWindow.SelectedClan = this;
-        if (this.GetRootContext().ClanWindow.PageType == ClanWindowContext.PageTypeEnum.JoinClan)
+        if (this.GetRootContext().ClanWindow.PageType == (int)ClanWindowContext.PageTypeEnum.JoinClan)
         {
             this.GetRootContext().ClanWindow.OpenViewClanFromJoinClan();
         }
-        else if (this.GetRootContext().ClanWindow.PageType == ClanWindowContext.PageTypeEnum.SearchClan)
+        else if (this.GetRootContext().ClanWindow.PageType == (int)ClanWindowContext.PageTypeEnum.SearchClan)
         {
             this.GetRootContext().ClanWindow.OpenViewClanFromSearchClan();
         }
-        else if (this.GetRootContext().ClanWindow.PageType == ClanWindowContext.PageTypeEnum.BestClans)
+        else if (this.GetRootContext().ClanWindow.PageType == (int)ClanWindowContext.PageTypeEnum.BestClans)
         {
             this.GetRootContext().ClanWindow.OpenViewClanFromBestClans();
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Common.Extensions;
 using EZData;
 using LitJson;
 using ru.albevex.orbix;
@@ -547,7 +548,7 @@ public class EditModInfoWindowContext : Context, IoC.IInitialize
 		// attack.
 		CacheCurrentPlanet();
 		this.GetRootContext().Attack.IsReplay = true;
-		mmController.ChangeState(MainMenuState.Attack, saveToBack: true);
+		mmController.ChangeState(MainMenuState.Attack, true);
 		this.GetRootContext().Attack.AttackPhase = 1;
 		this.GetRootContext().Attack.AvailableUnits.Clear();
 		this.GetRootContext().Attack.AvailableSpells.Clear();
@@ -607,7 +608,7 @@ public class EditModInfoWindowContext : Context, IoC.IInitialize
 		// State change, target setup, planet-loaded callbacks and battle init run in this order
 		// after the units and spells are filled.
 		GameManager.ChangeState(GameState.Attack);
-		Profiles.CurrentPlanet.InitTargetType(isAttackMode: true);
+		Profiles.CurrentPlanet.InitTargetType(true);
 		GameManager.OnAfterPlanetLoaded.TryCall();
 		AttackManager.InitBattle();
 		IdleBuildingAnimationController[] componentsInChildren = Profiles.CurrentPlanet.GetComponentsInChildren<IdleBuildingAnimationController>();

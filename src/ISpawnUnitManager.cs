@@ -23,6 +23,8 @@ public interface ISpawnUnitManager
     /// </summary>
     int FixedUpdateCount { get; set; }
 
+    void Update();
+
     IUnitController SpawnDefenderUnit(int id, Vector2 pos, bool isOnIsland, int level = -1);
 
     /// <summary>

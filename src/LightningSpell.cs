@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using IoC;
 using ru.albevex.orbix.attack;
-using ru.albevex.orbix.world.routing;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.model.buildings;
 using ru.albevex.orbix.world.model.sectors;

@@ -1452,7 +1452,7 @@ public class MainMenuController : BaseMenuController<MainMenuState>, IInitialize
             return;
         }
 
-        if (_mode == GameState.Start)
+        if (_mode == GameState.Building)
         {
             GameObject goparticle = GenerateDynamic(NewLevelBanner, DynamicContainer);
             NewLevelBanner script = goparticle.GetComponent<NewLevelBanner>();

@@ -2,6 +2,7 @@ using EZData;
 using generated.com.albevex.orbix.clan.messages;
 using IoC;
 using ru.albevex.orbix.network;
+using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model.buildings;

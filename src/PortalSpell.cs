@@ -1,7 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using IoC;
-using ru.albevex.orbix.action;
+using ru.albevex.orbix.attack;
+using ru.albevex.orbix.settings;
+using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model.buildings;
 using ru.albevex.orbix.world.model.sectors;
 using ru.albevex.orbix.world.common;

@@ -4,7 +4,6 @@ using IoC;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.unils.extensions;
 using ru.albevex.orbix.world.common;
-using ru.albevex.orbix.world.logic.data.protocols.game;
 using ru.albevex.orbix.world.managers;
 using UnityEngine;
 using src.Windows.ShopUnits;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Common.Extensions;
+using Assets.GUI.src.ndata;
 using generated.com.albevex.orbix.messages.client;
 using IoC;
 using Albevex.Serialization;
@@ -156,7 +157,7 @@ public class SectorUIManager : ISectorUIManager, IInitialize
         if (mmController.CurrentState == MainMenuState.Shop)
             mmController.BackToRoot();
 
-        if (mmController.CurrentState != MainMenuState.Root)
+        if (mmController.CurrentState != MainMenuState.Start)
             return;
 
         // Only the currently selected sector's object triggers a UI refresh; finished actions
@@ -227,7 +228,7 @@ public class SectorUIManager : ISectorUIManager, IInitialize
     public bool TryChangeSectorForm(int typeId)
     {
         // Form can only change on an empty default-layer sector.
-        if (selectedSector != null && selectedSector.GetBuilding() == null && selectedSector.GetSectorLayerType() == SectorLayerType.DefaultSector)
+        if (selectedSector != null && selectedSector.GetBuilding() == null && selectedSector.GetSectorLayerType() == SectorLayerType.Sector)
         {
             selectedSector.ChangeForm(typeId);
             return true;
@@ -243,7 +244,7 @@ public class SectorUIManager : ISectorUIManager, IInitialize
     /// <returns></returns>
     public bool TryChangeFrontDecoration(int typeId)
     {
-        if (selectedSector != null && selectedSector.GetSectorLayerType() == SectorLayerType.DefaultSector)
+        if (selectedSector != null && selectedSector.GetSectorLayerType() == SectorLayerType.Sector)
         {
             selectedSector.ChangeFrontDecoration(typeId);
             return true;
@@ -259,7 +260,7 @@ public class SectorUIManager : ISectorUIManager, IInitialize
     /// <returns></returns>
     public bool TryChangeBackDecoration(int typeId)
     {
-        if (selectedSector != null && selectedSector.GetSectorLayerType() == SectorLayerType.DefaultSector)
+        if (selectedSector != null && selectedSector.GetSectorLayerType() == SectorLayerType.Sector)
         {
             selectedSector.ChangeBackDecoration(typeId);
             return true;
@@ -565,7 +566,7 @@ public class SectorUIManager : ISectorUIManager, IInitialize
         if (selectedSector != null && selectedSector.IsPrototype)
         {
             CancelNewBuilding();
-            if (mmController.CurrentState == MainMenuState.Root)
+            if (mmController.CurrentState == MainMenuState.Start)
                 mmController.popupManager.Show();
             canceled = true;
         }
@@ -588,7 +589,7 @@ public class SectorUIManager : ISectorUIManager, IInitialize
                 }
 
                 EndMoveMode();
-                if (mmController.CurrentState == MainMenuState.Root)
+                if (mmController.CurrentState == MainMenuState.Start)
                     mmController.popupManager.Show();
             }
         }

@@ -10,7 +10,7 @@ using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;
 using src.Interfaces;
-using SoundManager = ru.orbix.beta2.sounds.SoundManager;
+using SoundManager = ru.albevex.orbix.settings.SoundManager;
 
 // ReSharper disable once CheckNamespace
 public class ShopContext : Context

@@ -231,14 +231,14 @@ public class ShopItemContext : Context
             case ShopContext.ProductType.StorageBuilding:
             case ShopContext.ProductType.DefenseBuilding:
                 // All four building types go through the same purchase path, regardless of page.
-                GetRootContext().Shop.BuyBuilding(this);
+                this.GetRootContext().Shop.BuyBuilding(this);
                 break;
             case ShopContext.ProductType.Shields:
-                GetRootContext().Shop.BuyShield(this);
+                this.GetRootContext().Shop.BuyShield(this);
                 break;
             case ShopContext.ProductType.Treasures:
                 // Cast assumes every Treasures card holds TreasureData in Data.
-                GetRootContext().Shop.UseTreasure((TreasureData)Data);
+                this.GetRootContext().Shop.UseTreasure((TreasureData)Data);
                 break;
             // Unit cards do nothing when clicked.
             case ShopContext.ProductType.UnitData:

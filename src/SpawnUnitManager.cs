@@ -14,7 +14,6 @@ using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.sectors;
 using ru.albevex.orbix.world.model.buildings;
 using ru.albevex.orbix.settings;
-using ru.albevex.orbix.GameInterface;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix;
 using src.Interfaces;
@@ -199,7 +198,7 @@ public class SpawnUnitManager : ISpawnUnitManager, IInitialize
         unitAI.Initialize();
         unitAI.PlayDropSound();
         unitAI.InitializeStates();
-        unitAI.Act();
+        unitAI.Act(false, false);
         return unitAI;
     }
 
@@ -432,7 +431,7 @@ public class SpawnUnitManager : ISpawnUnitManager, IInitialize
 
             // Statistics skip clan units, the InfiniteUnits mode and play outside a game state.
             // The level recorded in statistics comes from the user profile, not from the order.
-            if (GameManager.GetCurrentState() != GameState.NONE &&
+            if (GameManager.GetCurrentState() != GameState.None &&
                 GameManager.CurrentGameMode != GameModeEnum.InfiniteUnits &&
                 !isClan)
             {
@@ -490,7 +489,7 @@ public class SpawnUnitManager : ISpawnUnitManager, IInitialize
         TestLogger.AddLog("RealUseSpell  id =", data.TypeID + " lvl = " + level + " pos = " + pos);
         ReplayManager.OnUseSpell(data, pos, 0f, FixedUpdateCount, isEnemy);
 
-        BattleStats.SpellUsed.Add(new SpellUse()
+        BattleStats.SpellUsed.Add(new generated.com.albevex.orbix.messages.structures.SpellUse()
         {
             typeId = (byte)data.TypeID,
             level = level,
@@ -559,7 +558,7 @@ public class SpawnUnitManager : ISpawnUnitManager, IInitialize
 
 		SectorLayerType layerType = (SectorLayerType)defenceBuilding.layer;
 
-		IPlanetSector sector = layerType == SectorLayerType.GROUND ? Profiles.CurrentPlanet.GetSectorByWorldPosition(defenceBuilding.pos) : Profiles.CurrentPlanet.GetIslandByWorldPosition(defenceBuilding.pos);
+		IPlanetSector sector = layerType == SectorLayerType.Sector ? Profiles.CurrentPlanet.GetSectorByWorldPosition(defenceBuilding.pos) : Profiles.CurrentPlanet.GetIslandByWorldPosition(defenceBuilding.pos);
 
         if (sector == null)
         {
@@ -592,7 +591,7 @@ public class SpawnUnitManager : ISpawnUnitManager, IInitialize
         // actually built.
         ReplayManager.OnBuildDefenceBuilding(id, lvl, weaponId, weaponLvl, (int)layerType, defenceBuilding.pos[0], defenceBuilding.pos[1], defenceBuilding.useFrame, isEnemy);
 
-        var radius = layerType == SectorLayerType.GROUND ? Settings.SECTOR_RADIUS : Settings.ISLAND_BUILDING_RADIUS;
+        var radius = layerType == SectorLayerType.Sector ? Settings.SECTOR_RADIUS : Settings.ISLAND_BUILDING_RADIUS;
         ((PlanetSector)sector).SetRadius(radius);
 
         // ForceBuildBuilding is expected to leave a DefenseBuilding in the sector; the cast fails

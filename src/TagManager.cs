@@ -61,7 +61,7 @@ public class TagManager : ITagManager {
     private string thLvl = string.Empty;
 
     private string url =
-        "http://203.0.113.6/orbix_android_stat/?version={0}&uid={1}&profileId={2}&session={3}&lvl={5}&client={6}&tag={4}";
+        ru.albevex.orbix.settings.Settings.SERVER_URL_STAT + "?version={0}&uid={1}&profileId={2}&session={3}&lvl={5}&client={6}&tag={4}";
 
     private bool isInit;
 

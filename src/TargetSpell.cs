@@ -5,7 +5,6 @@ using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.world.units;
 using ru.albevex.orbix.world.effects;
 using ru.albevex.orbix.world.managers;
-using Mobs.Hero;
 using ru.albevex.orbix.attack;
 using IoC;
 using Albevex.Common;
@@ -133,7 +132,7 @@ public class TargetSpell : SpellBase
             // cooldown tick.
             if (affectedUnits.IndexOf(unit) == -1)
             {
-                unit.SetPriorityTarget(target);
+                unit.SetPriorityTarget(target, true);
                 affectedUnits.Add(unit);
                 
                 IUnitController iUnit = unit as IUnitController;
@@ -157,7 +156,7 @@ public class TargetSpell : SpellBase
             {
                 continue;
             }
-            unit.SetPriorityTarget(null);
+            unit.SetPriorityTarget(null, true);
         }
 
         Destroy(gameObject);

@@ -5,7 +5,6 @@ using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.world.units;
 using ru.albevex.orbix.world.effects;
 using ru.albevex.orbix.world.managers;
-using Mobs.Hero;
 using ru.albevex.orbix.attack;
 using IoC;
 using Albevex.Common;

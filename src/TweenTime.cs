@@ -38,4 +38,24 @@ public class TweenTime : TweenLabel
         }
         cachedLabel.text = string.Format(format, AlbevexHelper.GetTime((int)(from * (1f - factor) + to * factor + pinalty), isLocolize, "{0}{1}{2}{3}"));
     }
+
+    /// <summary>
+    /// Starts the countdown label on go from `from` to `to` seconds over duration; onFinished runs when it ends.
+    /// </summary>
+    public static TweenTime Begin(GameObject go, int from, int to, float duration, string format = "{0}", EventDelegate.Callback onFinished = null, bool isLocolize = true)
+    {
+        TweenTime comp = UITweener.Begin<TweenTime>(go, duration);
+        comp.from = from;
+        comp.to = to;
+        comp.format = format;
+        comp.isLocolize = isLocolize;
+        if (onFinished != null)
+            comp.SetOnFinished(onFinished);
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
 }

@@ -103,7 +103,7 @@ public class VictoryScreenEffect : NguiVisibilityBinding
         }
         contentRoot.SetActive(false);
         DoSomething(delay, () => {
-            SoundManager.PlayOnce(stats.Victory ? SoundTrigger.summary_victory : SoundTrigger.summary_defeat, true);
+            SoundManager.PlayOnce(stats.Victory ? SoundTrigger.Victory_Tune : SoundTrigger.Defeat_Tune, true);
             contentRoot.SetActive(true);
         });
 

@@ -83,7 +83,7 @@ public class VisitBattleCardsContext : Context
                 // Types other than SPELL and UNIT leave the slot's previous content untouched.
                 switch (items[i].Type)
                 {
-                    case BattleDeckItem.SPELL:
+                    case CardType.SPELL:
                         var spell = BattleDeckManager.GetSpellData(items[i].TypeId);
                         var spellContext = new AttackCardItemContext()
                         {
@@ -101,7 +101,7 @@ public class VisitBattleCardsContext : Context
                         };
                         item.Init(spellContext);                       
                         break;
-                    case BattleDeckItem.UNIT:
+                    case CardType.UNIT:
                         var unit = BattleDeckManager.GetUnitData(items[i].TypeId);
                         // Units show their default group size, and the mana cost is computed for
                         // that size.

@@ -283,8 +283,8 @@ public class WindowBattleCardsContext : Context, IoC.IInitialize
 
     public void InitShips()
     {
-        GetRootContext().ShipsBoard.Init();
-        ShipsBoard = GetRootContext().ShipsBoard;
+        this.GetRootContext().ShipsBoard.Init();
+        ShipsBoard = this.GetRootContext().ShipsBoard;
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Assets.World.Terrain;
 using Assets.src.ru.albevex.orbix.world.model.buildings;
+using Assets.GUI.src.ndata;
 using EZData;
 using IoC;
 using ru.albevex.orbix.external.models;
@@ -753,7 +754,7 @@ public class WindowInfoContext : Context
             IsViewUnit = false;
             IsShowStringPropertys = false;
 
-            if (SectorUiManager.GetSectorLayerType() == SectorLayerType.Planet)
+            if (SectorUiManager.GetSectorLayerType() == SectorLayerType.Sector)
             {
                 titleHeader = Localization.Localize("BlankSector");
                 // The description key is built from the enum names of terrain type, shape and
@@ -836,7 +837,7 @@ public class WindowInfoContext : Context
         }
         else
         {
-            if (SectorUiManager.GetSectorLayerType() == SectorLayerType.Planet)
+            if (SectorUiManager.GetSectorLayerType() == SectorLayerType.Sector)
             {
                 IconName = "sector_blank";
             }

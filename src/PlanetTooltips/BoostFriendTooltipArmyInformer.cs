@@ -33,7 +33,7 @@ namespace src.PlanetTooltips
         private BoostFriendTooltipArmy item;
         public Transform parant;
 
-        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
+        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, global::ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
         {   
             // Null if the hint item is not a BoostFriendTooltipArmy; OnClick then fails on
             // item.Layer.
@@ -58,7 +58,7 @@ namespace src.PlanetTooltips
             {
                 planetSector = visitPlanet.GetIslandById(this.item.SectorIndex);
             }
-            ru.albevex.orbix.world.model.buildings.IBuilding building = planetSector.GetBuilding();
+            global::ru.albevex.orbix.world.model.buildings.IBuilding building = planetSector.GetBuilding();
 
             // Checked before the informer is destroyed and the request sent, so a click without
             // energy leaves the tooltip in place and sends nothing.

@@ -34,7 +34,7 @@ namespace src.PlanetTooltips
         private BoostFriendTooltipBuildings item;
         public Transform parant;
 
-        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
+        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, global::ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
         {
             
             // Null if the hint item is not a BoostFriendTooltipBuildings; OnClick then fails on
@@ -59,7 +59,7 @@ namespace src.PlanetTooltips
             {
                 planetSector = visitPlanet.GetIslandById(this.item.SectorIndex);
             }
-            ru.albevex.orbix.world.model.buildings.IBuilding building = planetSector.GetBuilding();
+            global::ru.albevex.orbix.world.model.buildings.IBuilding building = planetSector.GetBuilding();
 
             // Checked before anything is destroyed or sent, so a click without energy changes
             // nothing but the message.

@@ -36,7 +36,7 @@ namespace src.PlanetTooltips
         private static int staticId;
         private int Id;
 
-        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
+        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, global::ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
         {
             // Shared counter across all instances; each Initialize gives this informer the next
             // number.

@@ -20,7 +20,7 @@ namespace src.PlanetTooltips
         public bool isIsland;
         private bool isFirstInitialize = true;
 
-        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
+        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, global::ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
         {
             HPTooltipItem isItem = baseBuildingHintItem as HPTooltipItem;
 

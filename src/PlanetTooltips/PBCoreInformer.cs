@@ -9,7 +9,7 @@ namespace src.PlanetTooltips
     {
         public UISlider slider;
 
-        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
+        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, global::ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
         {
             // Non-progress items throw on the next line.
             ProgressInformerItem item = baseBuildingHintItem as ProgressInformerItem;

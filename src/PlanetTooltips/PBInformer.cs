@@ -20,7 +20,7 @@ namespace src.PlanetTooltips
 
         private ProgressInformerItem progressInformerItem;
 
-        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
+        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, global::ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
         {
             this.CooldownManager = cooldownManager;
 

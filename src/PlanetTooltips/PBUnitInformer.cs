@@ -31,7 +31,7 @@ namespace src.PlanetTooltips
             this.FullLbl.gameObject.SetActive(isFull);
         }
 
-        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
+        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, global::ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
         {
             base.Initialize(baseBuildingHintItem, cooldownManager);
 

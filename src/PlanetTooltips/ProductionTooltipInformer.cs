@@ -13,7 +13,7 @@ namespace src.PlanetTooltips
 
         private ProductionTooltipItem item;
 
-        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
+        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, global::ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
         {
             base.Initialize(baseBuildingHintItem, cooldownManager);
             item = baseBuildingHintItem as ProductionTooltipItem;

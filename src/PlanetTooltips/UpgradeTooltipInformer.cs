@@ -9,7 +9,7 @@ namespace src.PlanetTooltips
     {
         private UpgradeTooltipItem item;
 
-        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
+        public override void Initialize(BaseBuildingHintItem baseBuildingHintItem, global::ru.albevex.orbix.world.managers.ICooldownManager cooldownManager)
         {
             base.Initialize(baseBuildingHintItem, cooldownManager);
 

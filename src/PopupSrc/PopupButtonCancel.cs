@@ -13,7 +13,7 @@ namespace src.PopupSrc
         [Inject]
         public ISectorUIManager SectorUiManager { private get; set; }
         [Inject]
-        public ru.albevex.orbix.world.managers.IBuilderManager BuilderManager { private get; set; }
+        public global::ru.albevex.orbix.world.managers.IBuilderManager BuilderManager { private get; set; }
 
         /// <summary>
         /// Picks both the dialog text and the cancel action; defaults to Upgrade when the prefab

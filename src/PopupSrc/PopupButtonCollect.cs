@@ -21,7 +21,7 @@ namespace src.PopupSrc
         public ISectorUIManager SectorUiManager { private get; set; }
 
         [Inject]
-        public ru.albevex.orbix.world.managers.IUserProfileManager UserProfileManager { private get; set; }
+        public global::ru.albevex.orbix.world.managers.IUserProfileManager UserProfileManager { private get; set; }
 
         void Awake()
         {

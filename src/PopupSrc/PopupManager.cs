@@ -210,7 +210,7 @@ namespace src.PopupSrc
                         if (SectorUIManager.GetSelectedSector().IsPrototype)
                         {
                             //выбранно строительство
-                            if (GameManager.GetCurrentState() == GameState.BUILD)
+                            if (GameManager.GetCurrentState() == GameState.Building)
                                 AddPrototypeButtons();
                             else
                             {
@@ -249,7 +249,7 @@ namespace src.PopupSrc
                     // obstacles and empty ground.
                     if (Profiles.CurrentPlanet.IsIslandPrototype )
                     {
-                        if (GameManager.GetCurrentState() == GameState.BUILD)
+                        if (GameManager.GetCurrentState() == GameState.Building)
                             AddPrototypeButtons();
                         else
                         {

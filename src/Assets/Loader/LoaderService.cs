@@ -88,7 +88,7 @@ namespace Assets.Loader
 			FastMove(true);
 		}
 
-		public void StartLoading(System.Action callback)
+		public void StartLoading(System.Action callback = null)
 		{
 			if (!IsInitialized)
 				Initialize();
@@ -119,7 +119,7 @@ namespace Assets.Loader
 			}));
 		}
 
-		public void StopLoading(System.Action callback)
+		public void StopLoading(System.Action callback = null)
 		{
 			if (!IsInitialized)
 				Initialize();

@@ -35,7 +35,7 @@ namespace ru.albevex.orbix
         [IoC.Inject]
         public world.managers.IGameManager GameManager { protected get; set; }
         [IoC.Inject]
-        public world.settings.ILocalCooldownManager LocalCooldownManager { protected get; set; }
+        public settings.ILocalCooldownManager LocalCooldownManager { protected get; set; }
         [IoC.Inject]
         public IGameObjectPoolManager GameObjectPoolManager { protected get; set; }
         [IoC.Inject]

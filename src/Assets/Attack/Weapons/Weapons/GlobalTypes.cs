@@ -63,6 +63,9 @@ public enum MainMenuState
     WindowTutorial = 53,
     DiaologGoogleConnect = 54,
     WindowPvpBet = 55,
+    // The main menu with no window open: the same state as Start (Back stops there).
+    Root = Start,
+    None = Start,
 }
 
 public enum NguiBindingDirection
@@ -103,7 +106,8 @@ public enum ResourceCategory
 {
     Food,
     ConstructionMaterial,
-    Gold
+    Gold,
+    Premium
 }
 
 public enum ShopState
@@ -371,6 +375,11 @@ public enum SoundTrigger
     troll_attack = 3038,
     troll_attack2 = 3039,
     troll_death = 3040,
+    summary_victory,
+    summary_defeat,
+    Gui_Random_Click_Nice_Sound,
+    GEMS_OUT,
+    GEMS_IN,
 
 }
 
@@ -614,9 +623,9 @@ namespace Assets.Loader {
     public interface ILoaderService {
         void Initialize();
 
-        void StartLoading(global::System.Action callback);
+        void StartLoading(global::System.Action callback = null);
 
-        void StopLoading(global::System.Action callback);
+        void StopLoading(global::System.Action callback = null);
     }
 }
 

@@ -1,5 +1,6 @@
 using System;
-using Scripts.World.Data;
+using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.attack;
 using ru.albevex.orbix.world.units;
 using System.Collections.Generic;
 using ru.albevex.orbix.world.model;

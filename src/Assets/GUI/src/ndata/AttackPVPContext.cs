@@ -819,7 +819,7 @@ namespace Assets.GUI.src.ndata
                     Vector2.Distance(sector.transform.position, gamePos) >
                     Vector2.Distance(island.transform.position, gamePos))
                 {
-                    sector = island;
+                    sector = (ru.albevex.orbix.world.model.sectors.PlanetSector)island;
                     item.layer = 1;
                 }
                 if (Profiles.CurrentPlanet.IsInPrototype())

@@ -22,7 +22,6 @@ using ru.albevex.orbix.world.managers;
 using UnityEngine;
 
 using Task = System.Threading.Tasks.Task;
-using Utils = Assets.Common.Extensions.Utils;
 
 namespace ru.albevex.orbix.attack
 {

@@ -123,7 +123,7 @@ namespace ru.albevex.orbix.attack {
 			isKillTownHall = false;
             ExpendedUnits = new Dictionary<int, int>();
             DroppedUnits = new List<UnitDrop>();
-            SpellUsed = new List<SpellUse>();
+            SpellUsed = new List<generated.com.albevex.orbix.messages.structures.SpellUse>();
             DidAttackerUseClanBuilding = false;
 		}
 
@@ -269,7 +269,7 @@ namespace ru.albevex.orbix.attack {
                             OnAwardedGems.TryCall(awardStructure.count);
                         }
                         if (awardStructure.awardKind == 2) {
-                            UserProfileManager.AddExperience(awardStructure.count, noAnimation: true);
+                            UserProfileManager.AddExperience(awardStructure.count, withNotification: false);
                         }
                     }
                 }
@@ -338,7 +338,7 @@ namespace ru.albevex.orbix.attack {
 
         public List<UnitDrop> DroppedUnits { get; private set; }
 
-        public List<SpellUse> SpellUsed { get; private set; }
+        public List<generated.com.albevex.orbix.messages.structures.SpellUse> SpellUsed { get; private set; }
 
         public void WriteKillBuilding(IBuilding building) {
             killBuildingsHP += building.GetHP();

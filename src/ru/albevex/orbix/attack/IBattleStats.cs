@@ -41,7 +41,7 @@ namespace ru.albevex.orbix.attack
 
 		List<UnitDrop> DroppedUnits { get; }
 
-		List<SpellUse> SpellUsed { get; }
+		List<generated.com.albevex.orbix.messages.structures.SpellUse> SpellUsed { get; }
 
 		/// <summary>
 		/// The Write methods are the only members here that feed in damage, kills and loot.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using IoC;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model.buildings;
 using System;
 using ru.albevex.orbix.world.model;

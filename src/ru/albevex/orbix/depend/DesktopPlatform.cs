@@ -144,7 +144,7 @@ namespace ru.albevex.orbix.depend
 				{
 					// The default state of the menu is treated as the root: anywhere else steps
 					// back, at the root the home dialog opens.
-					if (MainMenuController.Instance.CurrentState != default(MainMenuController.States))
+					if (MainMenuController.Instance.CurrentState != default(MainMenuState))
 					{
 						MainMenuController.Instance.Back();
 					}

@@ -26,7 +26,7 @@ namespace ru.albevex.orbix.network
 		{
 			// Clan commands go to their own endpoint; everything else is inherited from
 			// HttpConnection.
-			SERVER_URL = "https://game-server.example/orbix_android-1.0/clan/";
+			SERVER_URL = ru.albevex.orbix.settings.Settings.SERVER_URL_CLAN;
 		}
 		
 		public override ConnectionIndex GetConnectionIndex()

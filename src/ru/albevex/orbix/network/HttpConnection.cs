@@ -32,7 +32,7 @@ namespace ru.albevex.orbix.network
 		[Inject]
 		public IPingController pingController {protected get; set; }
  
-		protected string SERVER_URL = "https://203.0.113.6/orbix_android-1.0/";
+		protected string SERVER_URL = Settings.SERVER_URL_MAIN;
 
 		protected const string SESSION_ID_HEADER = "X-ALBEVEX-CORP-SID";
 

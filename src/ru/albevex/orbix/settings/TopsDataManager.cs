@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using generated.com.albevex.clanserver.messages.response;
 using ru.albevex.orbix;
 using UnityEngine;
-using ConvertServerType = generated.ConvertServerType;
+using Assets.Common.Extensions;
 
 namespace ru.albevex.orbix.settings
 {

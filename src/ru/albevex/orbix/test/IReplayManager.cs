@@ -45,5 +45,6 @@ namespace ru.albevex.orbix.test{
 		void SaveLastReplay ();
 		UnitDrop[] GetUnitDrop ();
 		SpellUse[] GetSpellUse ();
+		void Update ();
 	}
 }

@@ -178,7 +178,7 @@ namespace ru.albevex.orbix.tutorial
 			}
 			// A click advances only when the step allows click-to-continue and the game is in the
 			// main menu, not in battle.
-			if (IsActive && IsCurrentStateClickNextState && GameManager.GetCurrentState() == GameStateEnum.MAIN_MENU)
+			if (IsActive && IsCurrentStateClickNextState && GameManager.GetCurrentState() == GameState.Building)
 			{
 				Extensions.TryCall(OnSkipStep);
 				NextStep();
@@ -247,7 +247,7 @@ namespace ru.albevex.orbix.tutorial
 
 		public void ChackStepFromUserProfile()
 		{
-			if (GameManager.GetCurrentState() == GameStateEnum.MAIN_MENU)
+			if (GameManager.GetCurrentState() == GameState.Building)
 			{
 				mmController.Comix.ChackFinger(false);
 				ChackStepFromUserProfile(Profiles.UserProfile);

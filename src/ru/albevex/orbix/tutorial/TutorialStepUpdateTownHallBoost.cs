@@ -63,7 +63,7 @@ namespace ru.albevex.orbix.tutorial
         {
         }
 
-        public override void SetArrowInPopUpBtn(PopupSrc.PopupButtonBase btn)
+        public override void SetArrowInPopUpBtn(src.PopupSrc.PopupButtonBase btn)
         {
         }
 

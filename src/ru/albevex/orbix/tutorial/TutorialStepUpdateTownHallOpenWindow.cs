@@ -71,12 +71,12 @@ namespace ru.albevex.orbix.tutorial
         {
         }
 
-        public override void SetArrowInPopUpBtn(PopupSrc.PopupButtonBase btn)
+        public override void SetArrowInPopUpBtn(src.PopupSrc.PopupButtonBase btn)
         {
             // The arrow goes on the upgrade button only when the selected building is the town
             // hall. For any other building the arrow is hidden, so it does not point at the wrong
             // upgrade.
-            if (btn is PopupSrc.PopupButtonUpgrade)
+            if (btn is src.PopupSrc.PopupButtonUpgrade)
             {
                 // Either the selected sector or its building may be null when nothing is built
                 // there, so both are checked first.
@@ -120,7 +120,7 @@ namespace ru.albevex.orbix.tutorial
             // Other buildings keep just the base set.
             if (SectorUIManager.GetSelectedSector() != null && SectorUIManager.GetSelectedSector().GetBuilding() != null && SectorUIManager.GetSelectedSector().GetBuilding().GetBuildingType() == BuildingType.TownHall)
             {
-                types.Add(typeof(PopupSrc.PopupButtonUpgrade));
+                types.Add(typeof(src.PopupSrc.PopupButtonUpgrade));
             }
             return types;
         }

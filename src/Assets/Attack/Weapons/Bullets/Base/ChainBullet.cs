@@ -5,6 +5,7 @@ using Assets.Common.Extensions;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
+using Assets.Attack.Weapons.Weapons;
 using UnityEngine;
 
 namespace Assets.Attack.Weapons.Bullets.Base

@@ -239,12 +239,12 @@ namespace ru.albevex.orbix.input.zoom
 		}
 
 		/// <summary>
-		/// Zoom may start only from Default or Swap and never on the clan-war map, and starting it
+		/// Zoom may start only from Building or Swap and never on the clan-war map, and starting it
 		/// takes the shared build-mode state.
 		/// </summary>
 		protected virtual Boolean ZoomBeginCheck()
 		{
-			var ans = (BuildModeStateManager.GetState() == BuildModeState.Default ||
+			var ans = (BuildModeStateManager.GetState() == BuildModeState.Building ||
 				   BuildModeStateManager.GetState() == BuildModeState.Swap)
 				   && GameManager.GetCurrentState() != GameState.ClanWarsMap;
 

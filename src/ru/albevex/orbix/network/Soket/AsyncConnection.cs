@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Assets.Common.Extensions;
+using Albevex.Serialization;
 using generated.com.albevex.orbix.messages.client;
 using UnityEngine;
 using Object = UnityEngine.Object;

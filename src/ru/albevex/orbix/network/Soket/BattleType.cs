@@ -3,11 +3,14 @@ namespace ru.albevex.orbix.network.Soket
 	public enum BattleType : short
 	{
 		/// <summary>
-		/// Stored as short; DUEL is 0 and no member takes 1.
+		/// Stored as short; DUEL is 0.
 		/// </summary>
 		DUEL,
+		PVE = 1,
+		RANDOM_PVE = PVE,
 		VS_BOT = 2,
 		WAGER_GOLD_100 = 3,
-		WAGER_GOLD_1000 = 4
+		WAGER_GOLD_1000 = 4,
+		RESOURCES = 5
 	}
 }

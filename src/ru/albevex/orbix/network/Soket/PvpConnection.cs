@@ -39,12 +39,12 @@ namespace ru.albevex.orbix.network.Soket
         }
 
         /// <summary>
-        /// Sets up collections and then a fixed server; it runs on injection.
+        /// Sets up collections and then the server from Settings; it runs on injection.
         /// </summary>
         public void Init()
         {
             Awake();
-            SetServer(new Server("203.0.113.10", 60902));
+            SetServer(new Server(ru.albevex.orbix.settings.Settings.SOCKET_SERVER_URL, ru.albevex.orbix.settings.Settings.SOCKET_SERVER_PORT));
         }
 
         public void OnInject()

@@ -457,7 +457,7 @@ namespace ru.albevex.orbix.network.Soket
 
         public void SendEndBattle()
         {
-            PvpConnection.Send(AttackManager.GetBattleStatus());
+            PvpConnection.Send(AttackManager.GetBattleStatus(true));
         }
         /// <summary>
         /// Cups, chest and sync state come from the result. A chestTypeId below 0 means no chest,

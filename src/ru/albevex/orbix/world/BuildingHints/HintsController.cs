@@ -177,7 +177,7 @@ namespace ru.albevex.orbix.world.BuildingHints
             List<IBuilding> barracks = planet.GetBuildings<IBarracksBuilding>();
             if (barracks.Count > 0
                 &&
-                barracks[0].GetState() == BuildingState.READY
+                barracks[0].GetState() == BuildingState.Ready
                 &&
                 barracks[0].GetLevel() < 3
                 &&
@@ -197,7 +197,7 @@ namespace ru.albevex.orbix.world.BuildingHints
                 {
                     IBuilding building = planet.GetSector(i).GetBuilding();
 
-                    if (building != null && building.IsNextLevelExist() && building.GetState() == BuildingState.READY)
+                    if (building != null && building.IsNextLevelExist() && building.GetState() == BuildingState.Ready)
                     {
                         // The town hall is exempt from the town hall level requirement, since
                         // comparing it with its own level would block it.
@@ -220,7 +220,7 @@ namespace ru.albevex.orbix.world.BuildingHints
                     {
                         IBuilding building = planet.GetIsland(i).GetBuilding();
 
-                        if (building != null && building.IsNextLevelExist() && building.GetState() == BuildingState.READY)
+                        if (building != null && building.IsNextLevelExist() && building.GetState() == BuildingState.Ready)
                         {
                             if (building.GetNextTHLevelRequired() <= UserProfileManager.Townhall.GetLevel() || building is ITownHallBuilding)
                             {

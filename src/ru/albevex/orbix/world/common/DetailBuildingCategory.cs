@@ -16,6 +16,7 @@ namespace ru.albevex.orbix.world.common
 		Island,
 		UnitHub,
 		DecorBuildings,
-		Armory
+		Armory,
+		Habitat
 	}
 }

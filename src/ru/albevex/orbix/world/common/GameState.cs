@@ -6,6 +6,7 @@ namespace ru.albevex.orbix.world.common {
 		Building,
 		Attack,
 		ClanWarsMap,
-		Visit
+		Visit,
+		None
 	}
 }

@@ -91,6 +91,11 @@ public class ResourceType
         return ResourceTypes[(ResourceTypeEnum) Enum.Parse(typeof (ResourceTypeEnum), str)];
     }
 
+    /// <summary>
+    /// The server's resource ids, as FromInt reads them.
+    /// </summary>
+    public const int GOLD = 0, FISH = 1, WHEAT = 2, MEAT = 3, WOOD = 4, STONE = 5, IRON = 6;
+
     public static ResourceType FromInt(int id)
     {
         switch (id)

@@ -50,9 +50,9 @@ namespace ru.albevex.orbix.world.effects
 
         public void SetAngle(float angle)
         {
-            rightArrow.gameObject.ApplyRotation(+angle, Settings.SECTOR_RADIUS);
+            PlanetHelper.ApplyRotation(rightArrow.gameObject, +angle, Settings.SECTOR_RADIUS);
             // Mirrors the left arrow: 2π − angle is the same angle on the other side.
-            leftArrow.gameObject.ApplyRotation(+ 2*Mathf.PI - angle, Settings.SECTOR_RADIUS);
+            PlanetHelper.ApplyRotation(leftArrow.gameObject, + 2*Mathf.PI - angle, Settings.SECTOR_RADIUS);
         }
     }
 }

@@ -78,7 +78,7 @@ namespace ru.albevex.orbix.world.managers
         /// </summary>
         void OnAfterPlanetLoaded()
         {
-            if (this.GameManager.GetCurrentState() == GameState.Main)
+            if (this.GameManager.GetCurrentState() == GameState.Building)
             {
                 try
                 {

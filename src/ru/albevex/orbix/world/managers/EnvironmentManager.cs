@@ -25,7 +25,7 @@ namespace ru.albevex.orbix.world.managers
         public IBuilderManager BuilderManager { protected get; set; }
 
         [Inject]
-        public attack.IAttackManager AttackManager { protected get; set; }
+        public ru.albevex.orbix.attack.IAttackManager AttackManager { protected get; set; }
 
         [Inject]
         public common.IGamePrefabManager GamePrefabManager { protected get; set; }

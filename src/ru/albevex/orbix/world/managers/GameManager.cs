@@ -433,7 +433,7 @@ namespace ru.albevex.orbix.world.managers
             PreloaderManager.SetProgress(80);
             // A hard cast, so any response to the login callback that is not EnterAccount throws
             // InvalidCastException.
-            EnterAccount enterAccount = (EnterAccount)cmd;
+            generated.com.albevex.orbix.messages.server.EnterAccount enterAccount = (generated.com.albevex.orbix.messages.server.EnterAccount)cmd;
             PlatformDependent.SetLogin(enterAccount.userProfileStructure.profileId.ToString());
             PlatformDependent.SetAuthKey(enterAccount.authKey);
             // Server time is rebased on every login: loginTime takes the server value and
@@ -465,7 +465,7 @@ namespace ru.albevex.orbix.world.managers
             }
 
             RenameAct = enterAccount.renameAct;
-            LoginAwardStructure[] awards = enterAccount.loginAwards;
+            generated.com.albevex.orbix.messages.structures.LoginAwardStructure[] awards = enterAccount.loginAwards;
             // awards is dereferenced with no null check. Only the first award is read, and its
             // attach JSON must carry a "place" key that parses as a short, otherwise Parse or the
             // dictionary lookup throws.
@@ -1120,7 +1120,7 @@ namespace ru.albevex.orbix.world.managers
             loader.StartLoading(cellback);
         }
 
-        public void HideStartLoading(Action cellback)
+        public void HideStartLoading(Action cellback = null)
         {
             loader.StopLoading(cellback);
         }

@@ -37,5 +37,7 @@ namespace ru.albevex.orbix.world.managers {
 		/// Removes every cooldown.
 		/// </summary>
 		void Clear ();
+		void Update ();
+		void Sync (DateTime stopTime);
 	}
 }

@@ -62,7 +62,7 @@ namespace ru.albevex.orbix.world.managers {
 		/// transition.
 		/// </summary>
 		void ShowStartLoading (Action cellback);
-		void HideStartLoading (Action cellback);
+		void HideStartLoading (Action cellback = null);
 
 		/// <summary>
 		/// isFullLoad selects whether the whole battle is reloaded or only resumed.
@@ -70,5 +70,8 @@ namespace ru.albevex.orbix.world.managers {
 		void PVPBattleReconnect (long battleId, bool isFullLoad);
 
 		void CancelSearchEnemy ();
+
+		void Update ();
+		void Sync (DateTime stopTime);
 	}
 }

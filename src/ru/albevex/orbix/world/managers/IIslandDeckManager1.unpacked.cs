@@ -6,7 +6,7 @@ namespace ru.albevex.orbix.world.managers {
 	/// <summary>
 	/// Contract for the island card deck built from a Planet structure.
 	/// </summary>
-	public interface IIslandDeckManager1 {
+	public interface IIslandDeckManager {
 		void Init(Planet structure);
 		IslandData GetData();
 

@@ -22,7 +22,7 @@ namespace ru.albevex.orbix.world.managers {
 		void SetSpellCard(int id, int count);
 		void CheckSpellsCardTooltip();
 
-		List<DeckItem> GetCurrentDeckSpells ();
+		List<world.data.DeckItem> GetCurrentDeckSpells ();
 		void RemoveSpell (int slotId);
 		/// <summary>
 		/// Puts spellId into slotId, and RemoveSpell clears a slot by its slot id, not by spell id.

@@ -5,7 +5,6 @@ using Albevex.Serialization;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.network;
 using ru.albevex.orbix.settings;
-using ru.albevex.orbix.utility.server;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;
@@ -79,7 +78,7 @@ namespace ru.albevex.orbix.world.managers
         {
             // The armory tooltip is only offered in the normal game state, not while another state
             // has the planet loaded.
-            if (GameManager.GetCurrentState() == GameState.Normal)
+            if (GameManager.GetCurrentState() == GameState.Building)
             {
                 CheckCardTooltip();
             }

@@ -55,7 +55,7 @@ namespace ru.albevex.orbix.world.managers
 
         private void OnTerrainSelected()
         {
-            if (SectorUiManager.GetSelectedSector() == currentBuilding.ParentSector && currentBuilding.GetLevel() != 0 && currentBuilding.GetState() == BuildingState.Idle)
+            if (SectorUiManager.GetSelectedSector() == currentBuilding.ParentSector && currentBuilding.GetLevel() != 0 && currentBuilding.GetState() == BuildingState.Ready)
             {
                 CreateRange();
                 

@@ -26,7 +26,7 @@ namespace ru.albevex.orbix.world.managers
         [Inject]
         public IGameManager GameManager { private get; set; }
 
-        private Dictionary<int, DeckItem> deckSpells = new Dictionary<int, DeckItem>();
+        private Dictionary<int, world.data.DeckItem> deckSpells = new Dictionary<int, world.data.DeckItem>();
 
         private Dictionary<int, int> spellsCardCount = new Dictionary<int, int>();
 
@@ -54,7 +54,7 @@ namespace ru.albevex.orbix.world.managers
 
         void OnAfterPlanetLoaded()
         {
-            if (GameManager.GetCurrentState() == GameState.MainMenu)
+            if (GameManager.GetCurrentState() == GameState.Building)
             {
                 CheckSpellsCardTooltip();
             }
@@ -62,10 +62,10 @@ namespace ru.albevex.orbix.world.managers
 
         public void Init(Planet structure)
         {
-            deckSpells = new Dictionary<int, DeckItem>();
+            deckSpells = new Dictionary<int, world.data.DeckItem>();
             for (int index = 0; index < 3; index++)
             {
-                deckSpells[index] = new DeckItem()
+                deckSpells[index] = new world.data.DeckItem()
                 {
                     Id = -1,
                     Count = 0,
@@ -131,7 +131,7 @@ namespace ru.albevex.orbix.world.managers
             spellsCardCount[id] = count;
         }
 
-        public List<DeckItem> GetCurrentDeckSpells()
+        public List<world.data.DeckItem> GetCurrentDeckSpells()
         {
             return deckSpells.Values.ToList();
         }

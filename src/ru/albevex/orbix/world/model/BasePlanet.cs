@@ -22,7 +22,6 @@ using Assets.src.ru.albevex.orbix.world.model.buildings;
 using ru.albevex.orbix.unils;
 using ru.albevex.orbix.world.utils;
 using ru.albevex.orbix.network;
-using src.ru.albevex.orbix.world.managers;
 using IoC;
 using generated.com.albevex.orbix.messages.structures;
 using generated.com.albevex.orbix.messages.client;
@@ -474,11 +473,11 @@ namespace ru.albevex.orbix.world.model
         }
 
         /// <summary>
-        /// Any layer other than PLANET maps to islands.
+        /// Any layer other than Sector maps to islands.
         /// </summary>
         Dictionary<int, PlanetSector> GetSectorsOnLayer(SectorLayerType layerType)
         {
-            if (layerType == SectorLayerType.PLANET)
+            if (layerType == SectorLayerType.Sector)
             {
                 return sectors;
             }
@@ -1383,7 +1382,7 @@ namespace ru.albevex.orbix.world.model
 
         public List<IBuilding> GetAllResourceBuildings()
         {
-            return this.buildings.Where(type => type.Key.DetailCategory == DetailBuildingCategory.Resources
+            return this.buildings.Where(type => type.Key.DetailCategory == DetailBuildingCategory.Production
                                         || type.Key.DetailCategory == DetailBuildingCategory.Storage)
                                         .SelectMany(type => type.Value, (type, building) => building).ToList();
         }

@@ -3,6 +3,7 @@ using ru.albevex.orbix.world.common;
 using IoC;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;
+using ru.albevex.orbix.world.model.sectors;
 using ru.albevex.orbix.external.models;
 using UnityEngine;
 

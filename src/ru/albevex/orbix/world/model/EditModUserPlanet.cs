@@ -67,7 +67,7 @@ namespace ru.albevex.orbix.world.model
 
 			InitDefenceBuildings(planet);
 
-			InitTargetType();
+			InitTargetType(false);
 		}
 	}
 }

@@ -47,7 +47,7 @@ namespace ru.albevex.orbix.world.model
 
 			InitDefenceBuildings(planet);
 
-			InitTargetType();
+			InitTargetType(true);
 		}
 
 		public override IProfileManager GetProfileManager()

@@ -156,7 +156,7 @@ namespace ru.albevex.orbix.world.model {
 
 		bool IsAbsentIslandUnderTheUnit (Vector3 position);
 		void LoadBoss(int id);
-		void InitTargetType(bool isEnemy);
+		void InitTargetType(bool isAttackMode);
 		void RegisterIsland (IslandSector island, int index);
 
 		int GetBossId();

@@ -31,7 +31,7 @@ namespace ru.albevex.orbix.world.model
 			InitHub(planet);
 			InitDefenceBuildings(planet);
 
-			InitTargetType();
+			InitTargetType(true);
 		}
 
 		/// <summary>

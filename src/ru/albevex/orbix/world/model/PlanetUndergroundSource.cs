@@ -30,7 +30,7 @@ namespace ru.albevex.orbix.world.model
         private float timeLeftS;
         private static int maxSourceDurationS = 0;
         public List<SourceInfo> sourceInfos;
-        private UndergroundSourceType currentType;
+        private common.UndergroundSourceType currentType;
         private SourceInfo currentSourceInfo;
         public Transform goldConnector;
         public Transform fishConnector;
@@ -166,7 +166,7 @@ namespace ru.albevex.orbix.world.model
             ChackMaxSource();
             ChackProductionBoostMultiplier();
             timeLeftS = source.timeLeft;
-            currentType = UndergroundSourceType.UndergroundSourceTypes[source.type];
+            currentType = common.UndergroundSourceType.UndergroundSourceTypes[source.type];
 
             // Only the SourceInfo matching the deposit type is shown; if none matches,
             // currentSourceInfo stays unset and ChackProgressBar fails.

@@ -45,7 +45,7 @@ namespace ru.albevex.orbix.world.selection
 				return;
 			if (GameManager.GetCurrentState() == GameState.Attack)
 				return;
-			if (StateManager.GetState() != BuildModeState.Default)
+			if (StateManager.GetState() != BuildModeState.Building)
 				return;
 
 			var sectorBySreenPos = GetSectorByScreenPos(vector2);
@@ -69,7 +69,7 @@ namespace ru.albevex.orbix.world.selection
 				return;
 			if (GameManager.GetCurrentState() == GameState.Attack)
 				return;
-			if (StateManager.GetState() == BuildModeState.Default ||
+			if (StateManager.GetState() == BuildModeState.Building ||
 			    StateManager.GetState() == BuildModeState.BuildingsMoving)
 			{
 				// Taken before selection changes: in move mode this is the sector the building is

@@ -16,6 +16,17 @@ namespace ru.albevex.orbix.world.stars
       public float Size;
       public Vector3 ZoomedOutPosition;
       public Vector3 ZoomedInPosition;
+
+      // The star's quad corners at a zoom level (0 = zoomed out, 1 = zoomed in).
+      public void VerticesAtZoomLevel(float zoomLevel, out Vector3 bl, out Vector3 tl, out Vector3 tr, out Vector3 br)
+      {
+        Vector3 center = Vector3.Lerp(ZoomedOutPosition, ZoomedInPosition, zoomLevel);
+        float half = Size / 2;
+        bl = center + new Vector3(-half, -half);
+        tl = center + new Vector3(-half, half);
+        tr = center + new Vector3(half, half);
+        br = center + new Vector3(half, -half);
+      }
     }
 
     private const float IntegrationSegments = 100.0f;

@@ -31,14 +31,14 @@ public class AirDefenseAttackState : BaseUnitAttackWithAimState
         // At three shots the long reload cooldown (float1) is used and the counter resets to 0.
         if (countShoot >= 3)
         {
-            attackCooldown = CooldownManager.AddCooldown(controller.WeaponData.float1, null, OnAfterAttack, delay: Time.fixedDeltaTime);
+            attackCooldown = CooldownManager.AddCooldown(controller.WeaponData.float1, null, OnAfterAttack, tickInterval: Time.fixedDeltaTime);
             // The visual reload is shorter than the cooldown by one third of the attack speed,
             // e.g. 6 and 3 give 5, so 5/3 s per rocket.
             view.EffectReloading(controller.WeaponData.float1 - controller.GetAttackSpeed() / 3);
             countShoot = 0;
         }
         else
-            attackCooldown = CooldownManager.AddCooldown(controller.GetAttackSpeed(), null, OnAfterAttack, delay: Time.fixedDeltaTime);
+            attackCooldown = CooldownManager.AddCooldown(controller.GetAttackSpeed(), null, OnAfterAttack, tickInterval: Time.fixedDeltaTime);
     }
 
     protected override void Shoot()

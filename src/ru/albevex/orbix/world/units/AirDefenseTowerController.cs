@@ -44,7 +44,7 @@ namespace ru.albevex.orbix.world.units
                     var distance = Vector2.Distance(GetPlanetCenter(), CurrentTarget.VulnerabilityCenter);
                     // On its own layer or on ground, the reference distance is the tower's own
                     // distance from the centre.
-                    if (GetTargetBase().GetLayer() == CurrentTarget.GetLayer() || GetTargetBase().GetLayer() == SectorLayerType.Ground)
+                    if (GetTargetBase().GetLayer() == CurrentTarget.GetLayer() || GetTargetBase().GetLayer() == SectorLayerType.Sector)
                     {
                         var setDistance = Vector2.Distance(GetPlanetCenter(), GetTargetBase().GraphicPosition);
                         isTargetMoreMaxDistance = distance > setDistance;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using IoC;
 using ru.albevex.orbix.world.managers;
 using UnityEngine;
+using Assets.Common.Extensions;
 
 namespace ru.albevex.orbix.world.units
 {

@@ -11,6 +11,7 @@ using ru.albevex.orbix.world.effects;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.sectors;
+using ru.albevex.orbix.world.units.statesControllers;
 using UnityEngine;
 
 namespace ru.albevex.orbix.world.units

@@ -99,7 +99,7 @@ namespace ru.albevex.orbix.world.units
         public bool IsAddRangeBonus(ITargetBase target)
         {
             return GetTargetBase().GetLayer() == SectorLayerType.Island
-                   && target.GetLayer() == SectorLayerType.Ground
+                   && target.GetLayer() == SectorLayerType.Sector
                    && !(target is IAirUnitController);
         }
 

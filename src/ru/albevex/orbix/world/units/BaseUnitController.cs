@@ -7,7 +7,6 @@ using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.units.statesControllers;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using Assets.Logiсs;
 using ru.albevex.orbix.world.model.sectors;
 using ru.albevex.orbix.world.attack;
 using ru.albevex.orbix.world.BuildingHints;
@@ -240,7 +239,7 @@ namespace ru.albevex.orbix.world.units
             var angle = UserPlanet.GetAngleByCoords(toPos);
 			
             transform.localPosition = 
-                (IsAirUnit()) ? (Vector3)UserPlanet.GetPointByAngle(angle, Height) : UserPlanet.GetPointByAngle(angle, UserPlanet.IsPositionOnIsland(GetPosition()), 0f);
+                (IsAirUnit()) ? (Vector3)UserPlanet.GetPointByAngle(angle, Height) : (Vector3)UserPlanet.GetPointByAngle(angle, UserPlanet.IsPositionOnIsland(GetPosition()), 0f);
             transform.localRotation = Quaternion.identity;
 
             View.bodyGameObject.transform.localRotation = Quaternion.Euler(0f, 0f, angle);
@@ -314,7 +313,7 @@ namespace ru.albevex.orbix.world.units
 
             // The bonus needs a target. With no target, such as the gizmo call, the plain range is
             // returned.
-            if (target != null && GetLayer() == SectorLayerType.Island && target.GetLayer() == SectorLayerType.Ground && !(target is IAirUnitController))
+            if (target != null && GetLayer() == SectorLayerType.Island && target.GetLayer() == SectorLayerType.Sector && !(target is IAirUnitController))
             {
                 return result * GetAttackRangeP2;
             }

@@ -3,6 +3,7 @@ using ru.albevex.orbix.world.units.statesControllers;
 using System;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.world.model.sectors;
+using ru.albevex.orbix.world.common;
 
 namespace ru.albevex.orbix.world.units
 {
@@ -61,7 +62,7 @@ namespace ru.albevex.orbix.world.units
         {
             SectorLayerType type = GetLayer();
             var dist = (float)Math.Round(UnityEngine.Vector2.Distance(UnityEngine.Vector2.zero, GetPosition()), 2);
-            if (type == SectorLayerType.Ground && dist < Settings.SECTOR_RADIUS + 280f)
+            if (type == SectorLayerType.Sector && dist < Settings.SECTOR_RADIUS + 280f)
             {
                 return false;
             }
@@ -80,7 +81,7 @@ namespace ru.albevex.orbix.world.units
                 if (!IsInTheAir())
                 {
                     SectorLayerType type = GetLayer();
-                    if (type == SectorLayerType.Ground)
+                    if (type == SectorLayerType.Sector)
                         return (GetPosition() - UnityEngine.Vector3.zero).normalized * (Settings.SECTOR_RADIUS + 100f);
                     else
                         return (GetPosition() - UnityEngine.Vector3.zero).normalized * (Settings.ISLAND_RADIUS + 50f);

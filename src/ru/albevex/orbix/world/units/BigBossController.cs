@@ -13,6 +13,7 @@ namespace ru.albevex.orbix.world.units
         IUnitController GetUnitForThrow();
         bool CheckConditionsForThrow();
         bool CheckConditionsForWhipAttack();
+        BigBossInformer GetBigBossInformer();
     }
 
     public class BigBossController : BaseGroundUnitController<TargetSelectorMeleeUnit, EnemiesTargetsForGroundUnits, BigBossStateController>, IBigBossController

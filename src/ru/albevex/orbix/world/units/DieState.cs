@@ -164,7 +164,7 @@ namespace ru.albevex.orbix.world.units
 		{
 		    if (Settings.IS_EDIT_MODE)
 		    {
-		        TestLogger.M("EDIT_MODE: DieState ForceStop");
+		        TestLogger.AddLog("EDIT_MODE", "DieState ForceStop");
 		    }
 
 			// The root is not destroyed again if the controller is already destroyed.

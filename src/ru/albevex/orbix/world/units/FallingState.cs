@@ -6,7 +6,6 @@ using Assets.Common.Extensions;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.effects;
-using ru.albevex.orbix.world.fsm.states;
 using ru.albevex.orbix.world.utils;
 using UnityEngine;
 

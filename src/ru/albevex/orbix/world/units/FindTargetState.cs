@@ -2,7 +2,6 @@ using ru.albevex.orbix.attack;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.settings;
-using ru.albevex.orbix.world.fsm.states;
 using ru.albevex.orbix.world.utils;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using Assets.Common.Extensions;
 using ru.albevex.orbix.world.effects;
-using ru.albevex.orbix.world.fsm.states;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using UnityEngine;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
+using ru.albevex.orbix.attack;
 
 namespace ru.albevex.orbix.world.units
 {

@@ -1,4 +1,3 @@
-using ru.albevex.orbix.world.fsm.states;
 using ru.albevex.orbix.world.model;
 
 namespace ru.albevex.orbix.world.units

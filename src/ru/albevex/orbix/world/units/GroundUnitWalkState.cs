@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.settings;
-using ru.albevex.orbix.world.fsm.states;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.sectors;
@@ -93,7 +92,7 @@ namespace ru.albevex.orbix.world.units
 			    {
 			        // Attack points for static targets are cached per target, radius and range.
 			        // Dynamic targets are recomputed every time.
-			        points = AttackCacheManager.TryGetPositionsForAttack(target, controller.GetTargetBase().GetLayer() == SectorLayerType.Planet ? UserPlanet.GetSectorsRadius() : UserPlanet.GetIslandsRadius(), range);
+			        points = AttackCacheManager.TryGetPositionsForAttack(target, controller.GetTargetBase().GetLayer() == SectorLayerType.Sector ? UserPlanet.GetSectorsRadius() : UserPlanet.GetIslandsRadius(), range);
 			    }
 
 			    if (points == null)
@@ -101,12 +100,12 @@ namespace ru.albevex.orbix.world.units
 			        // The candidate stand points are where the walking circle, either the surface
 			        // or the island radius, meets the circle of attack range around the target.
 			        points = BattleHelper.GetPointOfCirclesIntesection(0, 0,
-			            controller.GetTargetBase().GetLayer() == SectorLayerType.Planet ? UserPlanet.GetSectorsRadius() : UserPlanet.GetIslandsRadius(), target.VulnerabilityCenter.x, target.VulnerabilityCenter.y,
+			            controller.GetTargetBase().GetLayer() == SectorLayerType.Sector ? UserPlanet.GetSectorsRadius() : UserPlanet.GetIslandsRadius(), target.VulnerabilityCenter.x, target.VulnerabilityCenter.y,
 			            range, out hasIntersection);
 
 			        if (!target.IsDynamic)
 			        {
-			            AttackCacheManager.CachePositionsForAttack(target, controller.GetTargetBase().GetLayer() == SectorLayerType.Planet ? UserPlanet.GetSectorsRadius() : UserPlanet.GetIslandsRadius(), range, points);
+			            AttackCacheManager.CachePositionsForAttack(target, controller.GetTargetBase().GetLayer() == SectorLayerType.Sector ? UserPlanet.GetSectorsRadius() : UserPlanet.GetIslandsRadius(), range, points);
 			        }
 			    }
 			    else

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.units.statesControllers;
 using ru.albevex.orbix.world.model.sectors;
 
 namespace ru.albevex.orbix.world.units
@@ -8,6 +9,7 @@ namespace ru.albevex.orbix.world.units
     public interface IGroundUnitController : IUnitController
     {
         float Height { get; set; }
+        bool IsOnIsland { get; set; }
     }
 
     /// <summary>
@@ -105,7 +107,7 @@ namespace ru.albevex.orbix.world.units
 
         public override SectorLayerType GetLayer()
         {
-            return IsOnIsland ? SectorLayerType.Island : SectorLayerType.Normal;
+            return IsOnIsland ? SectorLayerType.Island : SectorLayerType.Sector;
         }
 
         public override bool IsAirUnit()

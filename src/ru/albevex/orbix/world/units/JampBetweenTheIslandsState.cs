@@ -1,4 +1,3 @@
-using ru.albevex.orbix.world.fsm.states;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.sectors;
 using ru.albevex.orbix.world.utils;

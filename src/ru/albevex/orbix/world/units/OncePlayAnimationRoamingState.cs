@@ -1,4 +1,5 @@
 using UnityEngine;
+using ru.albevex.orbix.world.utils;
 using Random = UnityEngine.Random;
 using ru.albevex.orbix.world.managers;
 

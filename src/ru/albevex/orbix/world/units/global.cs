@@ -2,6 +2,7 @@ using System;
 using IoC;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.model.sectors;
 using UnityEngine;
 
 namespace ru.albevex.orbix.world.units

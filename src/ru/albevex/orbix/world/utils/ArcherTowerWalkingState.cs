@@ -1,3 +1,4 @@
+using ru.albevex.orbix.world.units;
 using UnityEngine;
 
 namespace ru.albevex.orbix.world.utils

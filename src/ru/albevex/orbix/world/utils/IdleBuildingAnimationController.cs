@@ -75,7 +75,7 @@ namespace ru.albevex.orbix.world.utils
         /// </summary>
         public void Disable()
         {
-            stateController.Stop();
+            stateController.Stop(false);
             if(animator != null) {
                 animator.enabled = false;
             }
@@ -107,7 +107,7 @@ namespace ru.albevex.orbix.world.utils
                 animator.applyRootMotion = true;
             }
             if(stateController != null) {
-                stateController.Stop();
+                stateController.Stop(false);
             }
         }
 

@@ -16,8 +16,8 @@ namespace ru.albevex.orbix.world.utils
         /// </summary>
         protected override void PlayStartState()
         {
-            CooldownManager.AddCooldown(Random.Range(0f, 1f),
-                        onComplete: delegate() {
+            CooldownManager.AddCooldown(Random.Range(0f, 1f), null,
+                        delegate() {
                             stateController.PlayState<MortarRotateRoamingState>();
                         });
         }

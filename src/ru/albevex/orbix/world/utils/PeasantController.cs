@@ -53,7 +53,7 @@ namespace ru.albevex.orbix.world.utils
                 return false;
             }
             // Фейдим только если стоим на улице и на, не занятой зданием, земле
-            return building.GetBuildingType().DetailCategory == DetailBuildingCategory.Undefined || building.GetBuildingType().DetailCategory == DetailBuildingCategory.Storage;
+            return building.GetBuildingType().DetailCategory == DetailBuildingCategory.BlankSector || building.GetBuildingType().DetailCategory == DetailBuildingCategory.Storage;
         }
     }
 

@@ -34,8 +34,8 @@ namespace ru.albevex.orbix.world.utils
         {
             stateController.animatorHelper.SetAnimatorBool(GetAnimationKey(), true);
             // The cooldown's completion calls StopState, which chains to a new rotate state.
-            currentCooldown = stateController.CooldownManager.AddCooldown(UnityEngine.Random.Range(MinTime(), MaxTime()),
-                onComplete: StopState);
+            currentCooldown = stateController.CooldownManager.AddCooldown(UnityEngine.Random.Range(MinTime(), MaxTime()), null,
+                StopState);
         }
 
         public override void StopState(bool goToNextState, bool isDestroyed)

@@ -18,8 +18,8 @@ namespace ru.albevex.orbix.world.utils
         protected override void PlayStartState()
         {
             // A random 1 to 6 delay before the first rotation staggers buildings.
-            CooldownManager.AddCooldown(Random.Range(1f, 6f),
-                        onComplete: delegate() {
+            CooldownManager.AddCooldown(Random.Range(1f, 6f), null,
+                        delegate() {
                             stateController.PlayState<RotateRoamingState>();
                         });
         }

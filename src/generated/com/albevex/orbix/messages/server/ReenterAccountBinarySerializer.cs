@@ -20,7 +20,6 @@ namespace generated.com.albevex.orbix.messages.server
 	using DailyItemsStructure = generated.com.albevex.orbix.model.DailyItemsStructure;
 	using LoginAwardStructure = generated.com.albevex.orbix.messages.structures.LoginAwardStructure;
 	using BattleInfo = generated.com.albevex.orbix.messages.structures.BattleInfo;
-	using ReenterAccount = generated.com.albevex.orbix.messages.server.ReenterAccount;
 
 	/// <summary>
 	/// Binary codec for ReenterAccount, command id 10003. Field order must match the peer exactly,

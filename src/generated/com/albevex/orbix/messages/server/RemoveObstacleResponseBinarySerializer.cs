@@ -13,7 +13,6 @@ namespace generated.com.albevex.orbix.messages.server
 	using AdaptMath = Albevex.Common.AdaptMath;
 	using StopWatch = Albevex.Common.StopWatch;
 	using ChannelBuffer = Albevex.Ported.Netty.ChannelBuffer;
-	using RemoveObstacleResponse = generated.com.albevex.orbix.messages.server.RemoveObstacleResponse;
 
 	/// <summary>
 	/// Binary codec for RemoveObstacleResponse, command id 10025. The body is a status short

@@ -13,7 +13,6 @@ namespace generated.com.albevex.orbix.messages.server
 	using AdaptMath = Albevex.Common.AdaptMath;
 	using StopWatch = Albevex.Common.StopWatch;
 	using ChannelBuffer = Albevex.Ported.Netty.ChannelBuffer;
-	using RemoveTombstonesResponse = generated.com.albevex.orbix.messages.server.RemoveTombstonesResponse;
 
 	/// <summary>
 	/// Binary codec for RemoveTombstonesResponse, command id 10033. The body is status, then

@@ -13,7 +13,6 @@ namespace generated.com.albevex.orbix.messages.server
 	using AdaptMath = Albevex.Common.AdaptMath;
 	using StopWatch = Albevex.Common.StopWatch;
 	using ChannelBuffer = Albevex.Ported.Netty.ChannelBuffer;
-	using SelectWeaponResponse = generated.com.albevex.orbix.messages.server.SelectWeaponResponse;
 
 	/// <summary>
 	/// Binary codec for SelectWeaponResponse, command id 10128. The body is a status short followed

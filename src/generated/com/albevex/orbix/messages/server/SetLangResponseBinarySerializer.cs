@@ -13,7 +13,6 @@ namespace generated.com.albevex.orbix.messages.server
 	using AdaptMath = Albevex.Common.AdaptMath;
 	using StopWatch = Albevex.Common.StopWatch;
 	using ChannelBuffer = Albevex.Ported.Netty.ChannelBuffer;
-	using SetLangResponse = generated.com.albevex.orbix.messages.server.SetLangResponse;
 
 	/// <summary>
 	/// Binary codec for SetLangResponse, command id 10035. The body is a status short followed by

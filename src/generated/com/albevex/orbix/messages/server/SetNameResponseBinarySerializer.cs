@@ -13,7 +13,6 @@ namespace generated.com.albevex.orbix.messages.server
 	using AdaptMath = Albevex.Common.AdaptMath;
 	using StopWatch = Albevex.Common.StopWatch;
 	using ChannelBuffer = Albevex.Ported.Netty.ChannelBuffer;
-	using SetNameResponse = generated.com.albevex.orbix.messages.server.SetNameResponse;
 
 	/// <summary>
 	/// Binary codec for SetNameResponse, command id 10011. The body is a status short followed by

@@ -14,7 +14,6 @@ namespace generated.com.albevex.orbix.messages.server
 	using StopWatch = Albevex.Common.StopWatch;
 	using ChannelBuffer = Albevex.Ported.Netty.ChannelBuffer;
 	using FriendProfileStructure = generated.com.albevex.orbix.messages.structures.FriendProfileStructure;
-	using SocialConnectResponse = generated.com.albevex.orbix.messages.server.SocialConnectResponse;
 
 	/// <summary>
 	/// Binary codec for SocialConnectResponse, command id 10118. Order: status, errors, friend

@@ -13,7 +13,6 @@ namespace generated.com.albevex.orbix.messages.server
 	using AdaptMath = Albevex.Common.AdaptMath;
 	using StopWatch = Albevex.Common.StopWatch;
 	using ChannelBuffer = Albevex.Ported.Netty.ChannelBuffer;
-	using SwapTraininingUnitResponse = generated.com.albevex.orbix.messages.server.SwapTraininingUnitResponse;
 
 	/// <summary>
 	/// Binary codec for SwapTraininingUnitResponse, command id 10020. The body is a status short

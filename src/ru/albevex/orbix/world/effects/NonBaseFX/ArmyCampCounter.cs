@@ -94,7 +94,7 @@ namespace ru.albevex.orbix.world.effects.NonBaseFX
 		/// </summary>
 		void OnSectorSwapEnd ()
 		{
-		    if (armyCamp.GetState() == ArmyCampBuildingState.Operational)
+		    if (armyCamp.GetState() == BuildingState.Ready)
 		    {
                 SetUnitCount(armyCamp.GetUsedSpace(), armyCamp.GetTroopsCapacity());
 		    }
@@ -127,7 +127,7 @@ namespace ru.albevex.orbix.world.effects.NonBaseFX
 		    // During an attack, or when the camp is not operational, both tables are hidden and
 		    // the label is cleared.
 		    if (
-                armyCamp.GetState() == ArmyCampBuildingState.Operational
+                armyCamp.GetState() == BuildingState.Ready
                 && GameManager.GetCurrentState() != GameState.Attack
                 )
             {

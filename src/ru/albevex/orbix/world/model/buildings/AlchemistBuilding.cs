@@ -59,7 +59,7 @@ namespace ru.albevex.orbix.world.model.buildings
 		public void ShowCardTooltip()
 		{
 			// Only one tooltip at a time, and none while in edit mode or not idle.
-			if (!ru.albevex.orbix.settings.Settings.IS_EDIT_MODE && currentTooltip == null && state == BuildingState.Idle)
+			if (!ru.albevex.orbix.settings.Settings.IS_EDIT_MODE && currentTooltip == null && state == BuildingState.Ready)
 			{
 				currentTooltip = HintsController.Start(new ProductionTooltipItem
 															   {

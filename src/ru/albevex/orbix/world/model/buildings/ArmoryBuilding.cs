@@ -57,7 +57,7 @@ namespace ru.albevex.orbix.world.model.buildings
 
 		public void ShowCardTooltip()
 		{
-			if (!ru.albevex.orbix.settings.Settings.IS_EDIT_MODE && currentTooltip == null && state == BuildingState.Idle)
+			if (!ru.albevex.orbix.settings.Settings.IS_EDIT_MODE && currentTooltip == null && state == BuildingState.Ready)
 			{
 				currentTooltip = HintsController.Start(new ProductionTooltipItem
 															   {

@@ -33,7 +33,7 @@ namespace ru.albevex.orbix.world.model.buildings
 
 		private ICooldownItem currentCooldown;
 
-		public OrderedDictionary<int, int> TrainingQueue{ get; set; }
+		public global::external.OrderedDictionary.OrderedDictionary<int, int> TrainingQueue{ get; set; }
 
 		private bool isTraining;
 
@@ -181,7 +181,7 @@ namespace ru.albevex.orbix.world.model.buildings
 
 		private void UpdateCounterTable()
 		{
-			if (state == BuildingState.Idle)
+			if (state == BuildingState.Ready)
 			{
 				// The counter is initialised only for idle buildings, and its mode depends on
 				// whether the parent sector is on the sector layer.

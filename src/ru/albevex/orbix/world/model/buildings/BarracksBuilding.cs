@@ -58,7 +58,7 @@ namespace ru.albevex.orbix.world.model.buildings
 
 		public void ShowCardTooltip()
 		{
-			if (!ru.albevex.orbix.settings.Settings.IS_EDIT_MODE && currentTooltip == null && state == BuildingState.Idle)
+			if (!ru.albevex.orbix.settings.Settings.IS_EDIT_MODE && currentTooltip == null && state == BuildingState.Ready)
 			{
 				// Full is false and no resource is given, so the tooltip shows only the card icon.
 				ProductionTooltipItem p = new ProductionTooltipItem();

@@ -11,7 +11,6 @@ using ru.albevex.orbix.network;
 using ru.albevex.orbix.world.actions;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.tutorial;
-using ru.albevex.orbix.world.managers.soundManagers;
 using src.PlanetTooltips;
 using ru.albevex.orbix.world.units;
 using src.Interfaces;
@@ -142,9 +141,9 @@ namespace ru.albevex.orbix.world.model.buildings
         /// Clamps the stored level to the table's last level, so an out-of-range level is corrected
         /// in place; level 0 (a building still being created) reads the level-1 row.
         /// </summary>
-        public T GetBuildingData<T>() where T : external.BuildingData
+        public T GetBuildingData<T>() where T : external::BuildingData
         {
-            var max = GameDataManager.GetLastBuildingData<external.BuildingData>(buildingTypeId).Level;
+            var max = GameDataManager.GetLastBuildingData<external::BuildingData>(buildingTypeId).Level;
             if (level > max)
                 level = max;
             return GameDataManager.GetBuildingData<T>(buildingTypeId, level == 0 ? 1 : level);
@@ -154,9 +153,9 @@ namespace ru.albevex.orbix.world.model.buildings
         /// The next level is capped at the last level, so at max level this returns the current
         /// level's data rather than nothing.
         /// </summary>
-        public T GetNextBuildingData<T>() where T : external.BuildingData
+        public T GetNextBuildingData<T>() where T : external::BuildingData
         {
-            var max = GameDataManager.GetLastBuildingData<external.BuildingData>(buildingTypeId).Level;
+            var max = GameDataManager.GetLastBuildingData<external::BuildingData>(buildingTypeId).Level;
             var nextLev = level + 1;
             if (nextLev > max)
                 nextLev = max;
@@ -167,20 +166,20 @@ namespace ru.albevex.orbix.world.model.buildings
         /// Also clamps the stored level as a side effect, although the lookup itself always uses
         /// the last level.
         /// </summary>
-        public T GetLastBuildingData<T>() where T : external.BuildingData
+        public T GetLastBuildingData<T>() where T : external::BuildingData
         {
-            var max = GameDataManager.GetLastBuildingData<external.BuildingData>(buildingTypeId).Level;
+            var max = GameDataManager.GetLastBuildingData<external::BuildingData>(buildingTypeId).Level;
             if (level > max)
                 level = max;
             return GameDataManager.GetBuildingData<T>(buildingTypeId, GetLastLevel());
         }
 
-        protected external.BuildingData GetBuildingData()
+        protected external::BuildingData GetBuildingData()
         {
-            var max = GameDataManager.GetLastBuildingData<external.BuildingData>(buildingTypeId).Level;
+            var max = GameDataManager.GetLastBuildingData<external::BuildingData>(buildingTypeId).Level;
             if (level > max)
                 level = max;
-            return GameDataManager.GetBuildingData<external.BuildingData>(buildingTypeId, level == 0 ? 1 : level);
+            return GameDataManager.GetBuildingData<external::BuildingData>(buildingTypeId, level == 0 ? 1 : level);
         }
 
         /// <summary>
@@ -188,7 +187,7 @@ namespace ru.albevex.orbix.world.model.buildings
         /// GetNextLevelBuildCost must not be called on a max-level building. If the level+1 row is
         /// missing, falls back to the current level's row.
         /// </summary>
-        protected external.BuildingData GetNextLevelBuildingData()
+        protected external::BuildingData GetNextLevelBuildingData()
         {
             var currentBuildingLevelData = GetLastLevelBuildingData();
             if (currentBuildingLevelData.Level == level)
@@ -197,14 +196,14 @@ namespace ru.albevex.orbix.world.model.buildings
             }
 
             var data =
-                GameDataManager.GetBuildingData<external.BuildingData>(buildingTypeId, level + 1) ??
-                GameDataManager.GetBuildingData<external.BuildingData>(buildingTypeId, level);
+                GameDataManager.GetBuildingData<external::BuildingData>(buildingTypeId, level + 1) ??
+                GameDataManager.GetBuildingData<external::BuildingData>(buildingTypeId, level);
             return data;
         }
 
-        protected external.BuildingData GetLastLevelBuildingData()
+        protected external::BuildingData GetLastLevelBuildingData()
         {
-            return GameDataManager.GetLastBuildingData<external.BuildingData>(buildingTypeId);
+            return GameDataManager.GetLastBuildingData<external::BuildingData>(buildingTypeId);
         }        
         #endregion
 
@@ -537,7 +536,7 @@ namespace ru.albevex.orbix.world.model.buildings
         /// </summary>
         protected virtual void StartChangingBuildingLevel(int flomLevel)
         {
-            leftSecondsToAction = GameDataManager.GetBuildingData<external.BuildingData>(GetBuildingTypeId(), flomLevel + 1).BuildTime;
+            leftSecondsToAction = GameDataManager.GetBuildingData<external::BuildingData>(GetBuildingTypeId(), flomLevel + 1).BuildTime;
             StartAction();
         }
         #endregion
@@ -732,7 +731,7 @@ namespace ru.albevex.orbix.world.model.buildings
 
         public override void PlaySelectSound()
         {
-            if (this.state == SectorObjectState.Idle)
+            if (this.state == BuildingState.Ready)
             {
                 SoundManager.PlayOnce(BuildingType.GetSelectSoundByBuilding(this.GetBuildingType()));
             }

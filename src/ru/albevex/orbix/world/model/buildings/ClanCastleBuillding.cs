@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using ru.albevex.orbix.network;
 using generated.com.albevex.clanserver.messages.request;
-using ru.albevex.orbix.world.managers.soundManagers;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.model.sectors;
@@ -316,7 +315,7 @@ namespace ru.albevex.orbix.world.model.buildings
             }
             // The hint is destroyed only when idle, so an upgrade's progress hint is left in
             // place.
-            if(this.state == SectorObjectState.Idle)
+            if(this.state == BuildingState.Ready)
                 HintsController.DestroyInformer(gameObject);
         }
         #endregion

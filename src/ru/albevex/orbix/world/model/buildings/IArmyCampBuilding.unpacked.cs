@@ -18,7 +18,7 @@ namespace ru.albevex.orbix.world.model.buildings {
 		/// <summary>
 		/// The queue is kept as an ordered map, so the training order is preserved.
 		/// </summary>
-		OrderedDictionary<int, int> TrainingQueue { get; set;}
+		global::external.OrderedDictionary.OrderedDictionary<int, int> TrainingQueue { get; set;}
 		int CurrentTime { get; }
 		UnitData CurrentTrainingUnit { get; }
 		UnitData FutureTrainingUnit { get; set;}

@@ -128,7 +128,7 @@ namespace ru.albevex.orbix.world.model.buildings
             base.Tick();
             if (state == BuildingState.IsBuilt)
                 return;
-            if (GameManager.GetCurrentState() != GameState.Neutral)
+            if (GameManager.GetCurrentState() != GameState.Building)
                 return;
 
             // Production only happens in the neutral state; a multiplier above 1 means an

@@ -35,7 +35,7 @@ namespace ru.albevex.orbix.world.model.buildings
 		/// </summary>
 		protected override void StartInit()
 		{
-			View.GetComponent<TownhallInformer>().ChackView();
+			View.GetComponent<TownhallInformer>().ChackView(false);
 			base.StartInit();
 			if (!(ParentSector.Planet is PVPPlanet))
 			{

@@ -625,7 +625,7 @@ namespace ru.albevex.orbix.world.model.sectors
             CreateBuilding(uniqueId, lvl);
             CreatArrowEffect(building.View);
             var db = this.GetBuilding() as DefenseBuilding;
-            if ((db != null) && (db.GetLevel() != 0) && (db.GetState() == BuildingStates.WORKING))
+            if ((db != null) && (db.GetLevel() != 0) && (db.GetState() == BuildingState.Ready))
                 db.CreateRangeEffect();
         }
         

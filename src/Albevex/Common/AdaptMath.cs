@@ -1,0 +1,9 @@
+namespace Albevex.Common
+{
+    /// <summary>
+    /// Named by the server reply serializers' imports; they call nothing on it.
+    /// </summary>
+    public static class AdaptMath
+    {
+    }
+}

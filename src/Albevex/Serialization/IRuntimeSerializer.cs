@@ -1,0 +1,9 @@
+namespace Albevex.Serialization
+{
+    /// <summary>
+    /// Named by the server reply serializers' imports; they call nothing on it.
+    /// </summary>
+    public interface IRuntimeSerializer
+    {
+    }
+}

@@ -1,0 +1,500 @@
+// Stand-in for the game's main server (part of stubs/GameServer): keeps each player's profile and planet in memory and
+// answers every client command from that state. Building costs, times, production, storage, gem prices and shields
+// come from the game data file (src/Resources/GameData.json); a new player gets the buildings that cost nothing there.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using Albevex.Serialization;
+using generated.com.albevex.orbix.clan.messages;
+using generated.com.albevex.orbix.clan.structures;
+using generated.com.albevex.orbix.messages.client;
+using generated.com.albevex.orbix.messages.pvp;
+using generated.com.albevex.orbix.messages.server;
+using generated.com.albevex.orbix.messages.structures;
+using generated.com.albevex.orbix.model;
+using generated.com.albevex.payment.messages;
+using ru.albevex.orbix.settings;
+
+class StubMain
+{
+    internal class Player
+    {
+        public UserProfileStructure profile;
+        public string authKey;
+        public string session;
+    }
+
+    class Row
+    {
+        public int cat, type, level, seconds;
+        public int[] cost, production, capacity;
+    }
+
+    static readonly string[] resourceNames = { "Gold", "Fish", "Bread", "Meat", "Wood", "Stone", "Iron" };
+    readonly List<Row> rows = new List<Row>();
+    readonly List<int[]> resourceToGem = new List<int[]>(), timeToGem = new List<int[]>();
+    readonly Dictionary<int, int[]> shields = new Dictionary<int, int[]>();
+    double stopPenalty;
+    const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
+
+    internal readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
+    readonly Dictionary<string, Player> sessions = new Dictionary<string, Player>();
+    readonly Dictionary<Type, Func<Player, BasicCommand, BasicCommand>> handlers = new Dictionary<Type, Func<Player, BasicCommand, BasicCommand>>();
+    readonly List<ChatMessageItem> chat = new List<ChatMessageItem>();
+    readonly Random random = new Random();
+    int nextProfileId = 1;
+    long nextBattleId = 1;
+
+    static readonly HashSet<string> noReply = new HashSet<string> { "PostToChat", "JoinRequest", "RegisterForNotify", "SocialDisconnect", "PostToInbox", "DesyncLog", "CrashLog" };
+
+    static readonly Dictionary<string, string> replyNames = new Dictionary<string, string>
+    {
+        { "Ping", "Pong" }, { "RequestBattlePVE", "RequestBattlePVPResponse" }, { "RequestBattlePVPById", "RequestBattlePVPResponse" },
+        { "AttackResultPVE", "AttackResultPVPResponse" }, { "CollectChest", "CollectChestResponse" }, { "BoostOpenChest", "CollectChestResponse" },
+        { "BuyChest", "CollectChestResponse" }, { "StarsToChest", "CollectChestResponse" }, { "ClanAwardToChest", "CollectChestResponse" },
+        { "ClanSummaryRequest_Twin", "ClanSummaryResponse" }, { "TopClansRequest_Twin", "TopClansResponse" }, { "ListClansRequest_Twin", "ListClansResponse" },
+        { "GoogleVerifyInappPurchase", "VerifyPaymentResult" }, { "AppleVerifyReceipt", "VerifyPaymentResult" }
+    };
+
+    public StubMain(string dataFile)
+    {
+        Load(dataFile);
+        S<CreateBuilding>((p, m) =>
+        {
+            var s = Find(p, m.layer, m.sectorId);
+            var row = Data(m.categoryId, m.buildingId, 1);
+            if (s == null) return ERR_SECTOR;
+            if (s.buildingId != -1) return ERR_BUSY;
+            if (row == null) return ERR_NO_BUILDING;
+            if (!Pay(p, row.cost)) return ERR_RESOURCES;
+            s.buildingId = m.buildingId; s.categoryId = m.categoryId; s.buildingLevel = 1;
+            return OK;
+        });
+        S<UpgradeBuilding>((p, m) =>
+        {
+            var s = Find(p, m.layer, m.sectorId);
+            if (s == null || s.buildingId == -1) return ERR_NO_BUILDING;
+            if (WorkerAt(p, m.layer, m.sectorId) != null) return ERR_BUSY;
+            var next = Data(s.categoryId, s.buildingId, s.buildingLevel + 1);
+            if (next == null) return ERR_ARGUMENT;
+            if (!Pay(p, next.cost)) return ERR_RESOURCES;
+            p.profile.planet.workers = Add(p.profile.planet.workers, new Worker { layer = m.layer, sectorId = m.sectorId, finishTime = GameServer.Now() + next.seconds });
+            return OK;
+        });
+        S<CancelUpgradeBuilding>((p, m) =>
+        {
+            var s = Find(p, m.layer, m.sectorId);
+            if (s == null || !RemoveWorker(p, m.layer, m.sectorId)) return ERR_NO_BUILDING;
+            var next = Data(s.categoryId, s.buildingId, s.buildingLevel + 1);
+            if (next != null) Pay(p, next.cost.Select(x => -(int)(x * (1 - stopPenalty))).ToArray());
+            return OK;
+        });
+        S<BoostUpgrade>((p, m) =>
+        {
+            var w = WorkerAt(p, m.layer, m.sectorId);
+            if (w == null) return ERR_NO_BUILDING;
+            if (!Spend(p, Gems(timeToGem, w.finishTime - GameServer.Now()))) return ERR_RESOURCES;
+            w.finishTime = 0;
+            Settle(p);
+            return OK;
+        });
+        R<CollectResources>((p, m) =>
+        {
+            var r = new CollectResourcesResponse { resources = new int[7] };
+            var s = Find(p, m.layer, m.sectorId);
+            var row = s == null ? null : Data(s.categoryId, s.buildingId, s.buildingLevel);
+            if (row == null) { r.status = ERR_NO_BUILDING; return r; }
+            var c = Collector(p, m.sectorId);
+            int now = GameServer.Now();
+            for (int i = 0; i < 7; i++) r.resources[i] = (int)Math.Min((now - c.lastUpdate) * (long)row.production[i] / 3600, row.capacity[i]);
+            c.lastUpdate = now;
+            Pay(p, r.resources.Select(x => -x).ToArray());
+            return r;
+        });
+        S<BuyResource>((p, m) =>
+        {
+            if (m.resources == null || m.resources.Any(x => x < 0)) return ERR_ARGUMENT;
+            if (!Spend(p, Gems(resourceToGem, m.resources.Sum()))) return ERR_RESOURCES;
+            Pay(p, m.resources.Concat(new int[7]).Take(7).Select(x => -x).ToArray());
+            return OK;
+        });
+        S<SetName>((p, m) =>
+        {
+            if (string.IsNullOrEmpty(m.name)) return ERR_ARGUMENT;
+            p.profile.name = m.name;
+            return OK;
+        });
+        S<ModifyBattleDeck>((p, m) =>
+        {
+            var pl = p.profile.planet;
+            pl.battleDecks = (pl.battleDecks ?? new BattleDeck[0]).Where(d => d.id != m.deckId).Concat(new[] { new BattleDeck { id = m.deckId, items = m.deckItems } }).ToArray();
+            return OK;
+        });
+        S<MoveBuilding>((p, m) =>
+        {
+            Sector from = Find(p, m.fromLayer, m.fromSectorId), to = Find(p, m.toLayer, m.toSectorId);
+            if (from == null || to == null) return ERR_SECTOR;
+            if (from.buildingId == -1) return ERR_NO_BUILDING;
+            if (to.buildingId != -1) return ERR_BUSY;
+            to.buildingId = from.buildingId; to.categoryId = from.categoryId; to.buildingLevel = from.buildingLevel;
+            from.buildingId = -1; from.categoryId = 0; from.buildingLevel = 0;
+            return OK;
+        });
+        S<MoveSectors>((p, m) =>
+        {
+            // The listed sectors pass their contents on in a ring: the first's go to the second, and so on.
+            var list = (m.sectorsIds ?? new int[0]).Select(id => Find(p, m.layer, id)).ToList();
+            if (list.Count < 2 || list.Any(s => s == null)) return ERR_SECTOR;
+            var last = list[list.Count - 1];
+            short b = last.buildingId; byte c = last.categoryId, l = last.buildingLevel;
+            for (int i = list.Count - 1; i > 0; i--)
+            {
+                list[i].buildingId = list[i - 1].buildingId; list[i].categoryId = list[i - 1].categoryId; list[i].buildingLevel = list[i - 1].buildingLevel;
+            }
+            list[0].buildingId = b; list[0].categoryId = c; list[0].buildingLevel = l;
+            return OK;
+        });
+        S<RemoveObstacle>((p, m) =>
+        {
+            var s = Find(p, m.layer, m.sectorId);
+            if (s == null || s.obstacle == 0) return ERR_NO_BUILDING;
+            s.obstacle = 0;
+            return OK;
+        });
+        S<UpgradeUnit>((p, m) => Level(ref p.profile.planet.unitsLevels, m.itemId));
+        S<UpgradeSpell>((p, m) => Level(ref p.profile.planet.spellsLevels, m.itemId));
+        S<UpgradeWeapon>((p, m) => Level(ref p.profile.planet.weaponsLevels, m.itemId));
+        S<BuyShield>((p, m) =>
+        {
+            int[] shield;
+            if (!shields.TryGetValue(m.type, out shield)) return ERR_ARGUMENT;
+            if (!Spend(p, shield[0])) return ERR_RESOURCES;
+            p.profile.planet.shieldExpirationTime = Math.Max(p.profile.planet.shieldExpirationTime, GameServer.Now()) + shield[1];
+            return OK;
+        });
+        S<BuyIsland>((p, m) =>
+        {
+            var pl = p.profile.planet;
+            pl.islandsLayer1 = Add(pl.islandsLayer1, new Sector { id = (byte)(pl.islandsLayer1 == null ? 0 : pl.islandsLayer1.Length), type = m.terrainId, buildingId = -1 });
+            return OK;
+        });
+        R<PostToChat>((p, m) =>
+        {
+            chat.Add(new ChatMessageItem { date = GameServer.Now(), profileId = p.profile.profileId, profileName = p.profile.name, text = m.text, actionCode = m.actionCode, leagueRank = p.profile.leagueRank });
+            return null;
+        });
+        R<GetUserProfile>((p, m) =>
+        {
+            int id;
+            Player other;
+            if (int.TryParse(m.userProfileId, out id) && players.TryGetValue(id, out other))
+                return new GetUserProfileSuccessed { userProfileStructure = other.profile, needHelpAvailable = new HelpStructure[0] };
+            return new GetUserProfileError { status = ERR_ARGUMENT, userProfileId = m.userProfileId };
+        });
+        R<GetTop>((p, m) =>
+        {
+            var top = players.Values.OrderByDescending(x => x.profile.cups).ToList();
+            int place = top.IndexOf(p) + 1;
+            return new GetTopResponse
+            {
+                place = place, oldPlace = place,
+                top = top.Take(100).Select(x => new RatingProfileStructure { profileId = x.profile.profileId, name = x.profile.name, cups = x.profile.cups, experience = x.profile.experience, leagueRank = x.profile.leagueRank }).ToArray()
+            };
+        });
+        R<GetFriendListPage>((p, m) => new GetFriendListPageResponse
+        {
+            pageIndex = m.pageIndex,
+            friendProfileStructures = players.Values.Where(x => x != p).Skip(m.pageIndex * 20).Take(20)
+                .Select(x => new FriendProfileStructure { profileId = x.profile.profileId, name = x.profile.name, cups = x.profile.cups, experience = x.profile.experience, leagueRank = x.profile.leagueRank, online = x.session != null }).ToArray()
+        });
+        R<RequestBattlePVP>((p, m) => Battle(p, null));
+        R<RequestBattlePVE>((p, m) => Battle(p, null));
+        R<RequestBattlePVPById>((p, m) =>
+        {
+            int id;
+            Player other;
+            return int.TryParse(m.stringId, out id) && players.TryGetValue(id, out other) && other != p ? Battle(p, other) : Reply(m, NO_ENEMY);
+        });
+        R<AttackResultPVP>((p, m) => AttackResult(p, m.attackResult));
+        R<AttackResultPVE>((p, m) => AttackResult(p, m.attackResult));
+        R<GoogleVerifyInappPurchase>((p, m) => NotPaid(m.sessionKey));
+        R<AppleVerifyReceipt>((p, m) => NotPaid(m.sessionKey));
+        R<GetJoinClans>((p, m) => new GetJoinClansResponse { clans = Clans.List() });
+        R<ClanSummaryRequest_Twin>((p, m) => WithClans(m, Clans.List().FirstOrDefault(c => c.id == m.clanId)));
+        R<ListClansRequest_Twin>((p, m) => WithClans(m, null));
+        R<TopClansRequest_Twin>((p, m) => WithClans(m, null));
+    }
+
+    internal StubClan Clans;
+
+    void S<T>(Func<Player, T, short> f) where T : BasicCommand
+    {
+        handlers[typeof(T)] = (p, c) => Reply(c, f(p, (T)c));
+    }
+
+    void R<T>(Func<Player, T, BasicCommand> f) where T : BasicCommand
+    {
+        handlers[typeof(T)] = (p, c) => f(p, (T)c);
+    }
+
+    /// <summary>The reply the client waits for: the *Response of the command, with its status set.</summary>
+    internal static BasicCommand Reply(BasicCommand cmd, short status)
+    {
+        string name = cmd.GetType().Name, replyName;
+        if (!replyNames.TryGetValue(name, out replyName))
+            replyName = name.EndsWith("Request") ? name.Substring(0, name.Length - 7) + "Response" : name + "Response";
+        var reply = GameServer.Create(replyName, cmd.GetType());
+        if (reply != null)
+        {
+            GameServer.Set(reply, "status", status);
+            GameServer.Set(reply, "serviceResult", status);
+        }
+        return reply;
+    }
+
+    public List<BasicCommand> Handle(BasicCommand cmd, string sid)
+    {
+        var replies = new List<BasicCommand>();
+        if (cmd is Login)
+        {
+            replies.Add(Login((Login)cmd));
+            return replies;
+        }
+        Player p;
+        if (sid == null || !sessions.TryGetValue(sid, out p)) return null;
+        Settle(p);
+        Func<Player, BasicCommand, BasicCommand> h;
+        var reply = handlers.TryGetValue(cmd.GetType(), out h) ? h(p, cmd) : Reply(cmd, OK);
+        if (reply != null && !noReply.Contains(cmd.GetType().Name)) replies.Add(reply);
+        return replies;
+    }
+
+    internal Player BySession(string sid)
+    {
+        Player p;
+        return sid != null && sessions.TryGetValue(sid, out p) ? p : null;
+    }
+
+    BasicCommand Login(Login m)
+    {
+        Player p;
+        if (m.profileId == 0)
+        {
+            p = NewPlayer();
+        }
+        else if (!players.TryGetValue(m.profileId, out p) || p.authKey != m.authKey)
+        {
+            return new LoginError { error = 1 };
+        }
+        if (p.session != null) sessions.Remove(p.session);
+        p.session = Guid.NewGuid().ToString("N");
+        sessions[p.session] = p;
+        Settle(p);
+        return new EnterAccount
+        {
+            userProfileStructure = p.profile, serverTime = GameServer.Now(), chat = chat.ToArray(), sessionKey = p.session,
+            endSeasonTime = GameServer.Now() + 7 * 86400, renameAct = (byte)Settings.COUNT_START_RENAME, dailyItems = new DailyItemsStructure(), authKey = p.authKey
+        };
+    }
+
+    /// <summary>A new player's planet: the buildings whose first level costs nothing (the town hall first) on the first sectors.</summary>
+    Player NewPlayer()
+    {
+        int id = nextProfileId++;
+        var sectors = new Sector[Settings.NUM_SECTORS];
+        for (int i = 0; i < sectors.Length; i++) sectors[i] = new Sector { id = (byte)i, buildingId = -1 };
+        var free = rows.Where(r => r.level == 1 && r.cost.All(x => x == 0)).OrderBy(r => r.cat).ThenBy(r => r.type).ToList();
+        if (free.Count == 0) free.Add(new Row { cat = 1, type = 0 });
+        for (int i = 0; i < free.Count && i < sectors.Length; i++)
+        {
+            sectors[i].buildingId = (short)free[i].type; sectors[i].categoryId = (byte)free[i].cat; sectors[i].buildingLevel = 1;
+        }
+        var p = new Player
+        {
+            authKey = Guid.NewGuid().ToString("N"),
+            profile = new UserProfileStructure
+            {
+                profileId = id, name = "Player" + id, gem = 500, gold = 1000, fish = 1000, bread = 1000, meat = 1000, wood = 1000, stone = 1000, iron = 1000,
+                planet = new Planet { sectors = sectors, islandsLayer1 = new Sector[0], undergroundBuildings = new Sector[0], battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } } },
+                clanMember = new ClanMemberWraperStructure(), socialLinks = new SocialLink[0]
+            }
+        };
+        players[id] = p;
+        return p;
+    }
+
+    BasicCommand Battle(Player p, Player enemy)
+    {
+        if (enemy == null)
+        {
+            var others = players.Values.Where(x => x != p).ToList();
+            if (others.Count == 0) return new RequestBattlePVPResponse { status = NO_ENEMY };
+            enemy = others[random.Next(others.Count)];
+        }
+        return new RequestBattlePVPResponse { profile = p.profile, enemyProfile = enemy.profile, battleId = nextBattleId++, winCups = 10, defeatCups = 5 };
+    }
+
+    BasicCommand AttackResult(Player p, AttackResultPVPStructure result)
+    {
+        int stars = result == null ? 0 : result.starsCount;
+        int cups = stars > 0 ? 10 : -Math.Min(5, p.profile.cups);
+        p.profile.cups += cups;
+        p.profile.stars += stars;
+        return new AttackResultPVPResponse { chestTypeId = -1, cups = cups };
+    }
+
+    BasicCommand WithClans(BasicCommand m, generated.com.albevex.clanserver.messages.structures.ClanTO clan)
+    {
+        var r = Reply(m, clan == null && m is ClanSummaryRequest_Twin ? ERR_ARGUMENT : OK);
+        if (clan != null) GameServer.Set(r, "clan", clan);
+        GameServer.Set(r, "clans", Clans.List().OrderByDescending(c => c.rating).ToArray());
+        return r;
+    }
+
+    static BasicCommand NotPaid(string sessionKey)
+    {
+        return new VerifyPaymentResult { result = 1, count = 0, sessionKey = sessionKey };
+    }
+
+    /// <summary>Finishes the upgrades whose time has passed.</summary>
+    static void Settle(Player p)
+    {
+        var pl = p.profile.planet;
+        if (pl.workers == null) return;
+        foreach (var w in pl.workers.Where(w => w.finishTime <= GameServer.Now()))
+        {
+            var s = Find(p, w.layer, w.sectorId);
+            if (s != null) s.buildingLevel++;
+        }
+        pl.workers = pl.workers.Where(w => w.finishTime > GameServer.Now()).ToArray();
+    }
+
+    static Sector Find(Player p, int layer, int id)
+    {
+        var pl = p.profile.planet;
+        var arr = layer == 0 ? pl.sectors : layer == 1 ? pl.islandsLayer1 : layer == 2 ? pl.undergroundBuildings : null;
+        return arr == null ? null : arr.FirstOrDefault(s => s.id == id);
+    }
+
+    static Worker WorkerAt(Player p, int layer, int id)
+    {
+        var w = p.profile.planet.workers;
+        return w == null ? null : w.FirstOrDefault(x => x.layer == layer && x.sectorId == id);
+    }
+
+    static bool RemoveWorker(Player p, int layer, int id)
+    {
+        var w = WorkerAt(p, layer, id);
+        if (w == null) return false;
+        p.profile.planet.workers = p.profile.planet.workers.Where(x => x != w).ToArray();
+        return true;
+    }
+
+    ResourceCollector Collector(Player p, byte sectorId)
+    {
+        var pl = p.profile.planet;
+        var c = pl.resourceCollectors == null ? null : pl.resourceCollectors.FirstOrDefault(x => x.sectorId == sectorId);
+        if (c == null)
+        {
+            c = new ResourceCollector { sectorId = sectorId, lastUpdate = GameServer.Now() };
+            pl.resourceCollectors = Add(pl.resourceCollectors, c);
+        }
+        return c;
+    }
+
+    Row Data(int cat, int type, int level)
+    {
+        return rows.FirstOrDefault(r => r.cat == cat && r.type == type && r.level == level);
+    }
+
+    /// <summary>Takes the resources (gold, fish, bread, meat, wood, stone, iron) if all are there; negative amounts give.</summary>
+    static bool Pay(Player p, int[] cost)
+    {
+        var u = p.profile;
+        int[] have = { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron };
+        for (int i = 0; i < 7; i++) if (have[i] < cost[i]) return false;
+        u.gold -= cost[0]; u.fish -= cost[1]; u.bread -= cost[2]; u.meat -= cost[3]; u.wood -= cost[4]; u.stone -= cost[5]; u.iron -= cost[6];
+        return true;
+    }
+
+    /// <summary>Gems for an amount (of resources or seconds) at the rate of the first price step that covers it.</summary>
+    static int Gems(List<int[]> steps, int amount)
+    {
+        if (amount <= 0 || steps.Count == 0) return 0;
+        var step = steps.FirstOrDefault(s => s[0] >= amount) ?? steps[steps.Count - 1];
+        return (int)Math.Ceiling(amount * (double)step[1] / step[0]);
+    }
+
+    void Load(string path)
+    {
+        if (path == null || !File.Exists(path)) return;
+        using (var doc = JsonDocument.Parse(File.ReadAllText(path)))
+        {
+            var root = doc.RootElement;
+            string[] tables = { null, "ResourceBuildingData", "DefenseBuildingData", "ArmyBuildingData", "ResearcherBuildingData" };
+            for (int cat = 1; cat < tables.Length; cat++)
+                foreach (var e in Table(root, tables[cat]))
+                    rows.Add(new Row
+                    {
+                        cat = cat, type = Int(e, "TypeID"), level = Int(e, "Level"), cost = Amounts(Str(e, "BuildCost")), production = Amounts(Str(e, "Production")),
+                        capacity = Amounts(Str(e, "StorageCapacity")), seconds = Int(e, "BuildTimeD") * 86400 + Int(e, "BuildTimeH") * 3600 + Int(e, "BuildTimeM") * 60 + Int(e, "BuildTimeS")
+                    });
+            foreach (var e in Table(root, "ResourceToGemData")) resourceToGem.Add(new[] { Int(e, "Gold"), Int(e, "Gems") });
+            foreach (var e in Table(root, "TimeToGemData")) timeToGem.Add(new[] { Int(e, "TimeS"), Int(e, "Gems") });
+            foreach (var e in Table(root, "ShieldData")) shields[Int(e, "TypeID")] = new[] { Int(e, "PriceInGems"), Int(e, "TimeInSeconds") };
+            foreach (var e in Table(root, "CommonData")) if (Str(e, "Name") == "StopBuildingPenalty") stopPenalty = e.GetProperty("Value").GetDouble();
+        }
+    }
+
+    static List<JsonElement> Table(JsonElement root, string name)
+    {
+        JsonElement a;
+        return root.TryGetProperty(name, out a) ? a.EnumerateArray().ToList() : new List<JsonElement>();
+    }
+
+    static int Int(JsonElement e, string name)
+    {
+        JsonElement v;
+        return e.TryGetProperty(name, out v) && v.ValueKind == JsonValueKind.Number ? (int)v.GetDouble() : 0;
+    }
+
+    static string Str(JsonElement e, string name)
+    {
+        JsonElement v;
+        return e.TryGetProperty(name, out v) && v.ValueKind == JsonValueKind.String ? v.GetString() : "";
+    }
+
+    /// <summary>"1000 Gold,1000 Wood" as amounts in resource order.</summary>
+    static int[] Amounts(string text)
+    {
+        var r = new int[7];
+        foreach (var part in text.Split(','))
+        {
+            var w = part.Trim().Split(' ');
+            int i = w.Length == 2 ? Array.IndexOf(resourceNames, w[1]) : -1;
+            if (i >= 0) r[i] += int.Parse(w[0]);
+        }
+        return r;
+    }
+
+    static bool Spend(Player p, int gems)
+    {
+        if (p.profile.gem < gems) return false;
+        p.profile.gem -= gems;
+        return true;
+    }
+
+    static short Level(ref byte[] levels, byte item)
+    {
+        if (levels == null || levels.Length <= item) Array.Resize(ref levels, item + 1);
+        levels[item]++;
+        return OK;
+    }
+
+    static T[] Add<T>(T[] arr, T item)
+    {
+        return (arr ?? new T[0]).Concat(new[] { item }).ToArray();
+    }
+}

@@ -1,0 +1,160 @@
+// Stand-in for the game's PvP socket server (part of stubs/GameServer): one bot battle per request (the player is its
+// only participant), the player's actions echoed back as the battle's tacts every TACT_MS, Ping answered with Pong
+// and the client pinged every second.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using Albevex.Ported.Netty;
+using Albevex.Serialization;
+using generated.com.albevex.orbix.messages.client;
+using generated.com.albevex.orbix.messages.server;
+using generated.com.albevex.pvp.messages.battle.client;
+using generated.com.albevex.pvp.messages.battle.server;
+using generated.com.albevex.pvp.messages.handshake.client;
+using generated.com.albevex.pvp.messages.handshake.server;
+using generated.com.albevex.pvp.model;
+
+class StubPvp
+{
+    public const int TACT_MS = 500;
+
+    class Conn
+    {
+        public TcpClient client;
+        public NetworkStream stream;
+        public long battleId;
+        public int tactNum;
+        public bool started;
+        public readonly List<PvpActionStructure> pending = new List<PvpActionStructure>();
+    }
+
+    readonly GameServer server;
+    readonly List<Conn> conns = new List<Conn>();
+    readonly Random random = new Random();
+    long nextBattleId = 1000000;
+
+    public StubPvp(GameServer server)
+    {
+        this.server = server;
+    }
+
+    public void Accept(TcpClient client)
+    {
+        var c = new Conn { client = client, stream = client.GetStream() };
+        lock (conns) conns.Add(c);
+        new Thread(() => Read(c)) { IsBackground = true }.Start();
+        new Thread(() => Beat(c)) { IsBackground = true }.Start();
+    }
+
+    public void CloseAll()
+    {
+        lock (conns) foreach (var c in conns) c.client.Close();
+    }
+
+    void Read(Conn c)
+    {
+        var buf = new DynamicChannelBuffer(1024);
+        var chunk = new byte[4096];
+        try
+        {
+            int n;
+            while ((n = c.stream.Read(chunk, 0, chunk.Length)) > 0)
+            {
+                buf.writeBytes(chunk, 0, n);
+                while (buf.readableBytes() >= 7)
+                {
+                    buf.markReaderIndex();
+                    long header = server.Serializer.deserializeHeader(buf);
+                    short id = BinaryCommandHeaderUtils.getCommandIdFrom(header);
+                    int length = BinaryCommandHeaderUtils.getCommandLengthFrom(header);
+                    if (buf.readableBytes() < length)
+                    {
+                        buf.resetReaderIndex();
+                        break;
+                    }
+                    int end = buf.readerIndex() + length;
+                    var cmd = (BasicCommand)server.Serializer.deserializeCommand(buf, id, length);
+                    buf.readerIndex(end);
+                    lock (c) Handle(c, cmd);
+                }
+                var rest = new byte[buf.readableBytes()];
+                buf.readBytes(rest);
+                buf = new DynamicChannelBuffer(1024);
+                buf.writeBytes(rest, 0, rest.Length);
+            }
+        }
+        catch (Exception e)
+        {
+            if (c.client.Connected) Console.WriteLine("PvP: " + e.Message);
+        }
+        c.client.Close();
+        lock (conns) conns.Remove(c);
+    }
+
+    /// <summary>Pings the client every second and, while a battle runs, sends its tacts.</summary>
+    void Beat(Conn c)
+    {
+        int ms = 0;
+        while (c.client.Connected)
+        {
+            Thread.Sleep(100);
+            ms += 100;
+            lock (c)
+            {
+                if (ms % 1000 == 0) Send(c, new Ping());
+                if (c.started && ms % TACT_MS == 0)
+                {
+                    Send(c, new PvpTact { battleId = c.battleId, tactNum = ++c.tactNum, pvpActions = c.pending.ToArray() });
+                    c.pending.Clear();
+                }
+            }
+        }
+    }
+
+    void Handle(Conn c, BasicCommand cmd)
+    {
+        if (cmd is Ping) Send(c, new Pong());
+        var create = cmd as PvpCreateBattleRequest;
+        if (create != null)
+        {
+            StubMain.Player p;
+            lock (server.MainStub) server.MainStub.players.TryGetValue(create.profileId, out p);
+            c.battleId = nextBattleId++;
+            c.tactNum = 0;
+            c.started = false;
+            var u = p == null ? null : p.profile;
+            var me = new PvpProfileStructure { platformId = create.platformId, profileId = create.profileId };
+            if (u != null)
+            {
+                me.name = u.name; me.gem = u.gem; me.cups = u.cups; me.experience = u.experience; me.planet = u.planet;
+                me.resources = new[] { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron };
+            }
+            Send(c, new PvpBattleCreated { battleType = create.battleType, battleId = c.battleId, participants = new[] { me }, seed = random.Next(), miningCamps = new short[0] });
+        }
+        var ready = cmd as PvpReadyForBattle;
+        if (ready != null && ready.battleId == c.battleId)
+        {
+            c.started = true;
+            Send(c, new StartPvpBattle { battleId = c.battleId, sessionKey = Guid.NewGuid().ToString("N"), playerNum = 0 });
+        }
+        var action = cmd as PvpAction;
+        if (action != null && c.started) c.pending.Add(action.actionStructure);
+        var status = cmd as PvpBattleStatus;
+        if (status != null && status.battleStatusStructure != null && status.battleStatusStructure.isFinal || cmd is PvpEndBattle || cmd is PvpCancelBattle)
+        {
+            if (c.battleId != 0) Send(c, new PvpEndBattle { battleId = c.battleId, battleResult = 1, chestTypeId = -1, cups = 0, confirmed = true });
+            c.started = false;
+            c.battleId = 0;
+        }
+    }
+
+    void Send(Conn c, BasicCommand cmd)
+    {
+        var buffer = new DynamicChannelBuffer(100);
+        server.Serializer.serializeCommand(cmd, buffer);
+        try { c.stream.Write(buffer.array(), 0, buffer.writerIndex()); }
+        catch (Exception) { c.client.Close(); }
+    }
+}
