@@ -358,17 +358,19 @@ class StubMain
         return new VerifyPaymentResult { result = 1, count = 0, sessionKey = sessionKey };
     }
 
-    /// <summary>Finishes the upgrades whose time has passed.</summary>
+    /// <summary>Finishes the upgrades whose time has passed. The client reads the first worker of the planet it is sent,
+    /// so a free builder is kept there as a worker on no layer.</summary>
     static void Settle(Player p)
     {
         var pl = p.profile.planet;
-        if (pl.workers == null) return;
+        pl.workers = pl.workers ?? new Worker[0];
         foreach (var w in pl.workers.Where(w => w.finishTime <= GameServer.Now()))
         {
             var s = Find(p, w.layer, w.sectorId);
             if (s != null) s.buildingLevel++;
         }
         pl.workers = pl.workers.Where(w => w.finishTime > GameServer.Now()).ToArray();
+        if (pl.workers.Length == 0) pl.workers = new[] { new Worker { layer = byte.MaxValue } };
     }
 
     static Sector Find(Player p, int layer, int id)
