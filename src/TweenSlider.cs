@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Moves the slider's value from `from` to `to`.
 /// </summary>

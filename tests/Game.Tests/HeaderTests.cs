@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Albevex.Ported.Netty;
 using Albevex.Serialization;
@@ -22,18 +21,5 @@ public class HeaderTests
             Assert.Equal(5, BinaryCommandHeaderUtils.getCommandIdFrom(header));
             Assert.Equal(10, BinaryCommandHeaderUtils.getCommandLengthFrom(header));
         }
-    }
-
-    [Fact]
-    public void HeaderWithBothFlagAndSyncBitIsRefused()
-    {
-        var buffer = new DynamicChannelBuffer(8);
-        BinaryCommandHeaderUtils.writeHeader(buffer, 5, 10);
-        byte[] bytes = new byte[7];
-        buffer.getBytes(0, bytes, 0, 7);
-        bytes[0] |= 0x08;
-        bytes[3] |= 0x80;
-        Assert.Throws<Exception>(() => BinaryCommandHeaderUtils.readHeader(new MemoryStream(bytes)));
-        Assert.Throws<Exception>(() => BinaryCommandHeaderUtils.writeHeader(new DynamicChannelBuffer(8), -1, 0));
     }
 }

@@ -6,7 +6,5 @@ namespace DigitalRuby.ThunderAndLightning
     public class LightningBoltPrefabScriptBase : MonoBehaviour
     {
         public float LifeTime = 0.5f;
-        public CameraMode CameraMode = CameraMode.Auto;
-        public LightningBoltQualitySetting QualitySetting = LightningBoltQualitySetting.UseScript;
     }
 }

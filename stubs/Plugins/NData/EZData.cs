@@ -15,11 +15,6 @@ namespace EZData
 			return owner == null ? null : GetMember(owner, name + "Property") as Property;
 		}
 
-		public Property<T> FindProperty<T>(string path, IBinding binding)
-		{
-			return FindProperty(path, binding) as Property<T>;
-		}
-
 		public Collection FindCollection(string path, IBinding binding)
 		{
 			string name;

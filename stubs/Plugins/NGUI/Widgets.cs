@@ -26,7 +26,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { TopLeft, Top, TopRight, Center, BottomLeft, Bottom, BottomRight }
 
 	public enum AspectRatioSource { Free, BasedOnWidth, BasedOnHeight }
 
@@ -212,7 +212,7 @@ public class UICamera : MonoBehaviour
 
 public class UIAnchor : MonoBehaviour
 {
-	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
+	public enum Side { Top, Right, Center }
 
 	public GameObject container;
 	public Side side = Side.Center;

@@ -1,4 +1,4 @@
-// Stand-in for the Smooth.Slinq and Smooth.Algebraics plug-in: Slinq sequences hand their work on to System.Linq; Option holds a value or none.
+// Stand-in for the Smooth.Slinq and Smooth.Algebraics plug-in: Slinq sequences hand their work on to System.Linq; Option is only named by a delegate type, nothing reads it.
 using System.Collections.Generic;
 using System.Linq;
 using Smooth.Delegates;
@@ -7,14 +7,6 @@ namespace Smooth.Algebraics
 {
     public struct Option<T>
     {
-        public readonly bool isSome;
-        public readonly T value;
-
-        public Option(T value)
-        {
-            isSome = true;
-            this.value = value;
-        }
     }
 }
 

@@ -24,12 +24,6 @@ namespace Unibill
 
     public class PurchaseEvent
     {
-        public PurchaseEvent(PurchasableItem item, string receipt)
-        {
-            PurchasedItem = item;
-            Receipt = receipt;
-        }
-
         public PurchasableItem PurchasedItem { get; private set; }
 
         public string Receipt { get; private set; }
@@ -70,13 +64,6 @@ namespace Unibill
             GetPurchasableItemById(id);
             if (onPurchaseFailed != null)
                 onPurchaseFailed(new PurchaseFailedEvent());
-        }
-
-        // For tests only: the store reports a completed purchase of the item with this receipt.
-        public static void CompletePurchaseForTest(string id, string receipt)
-        {
-            if (onPurchaseCompleteEvent != null)
-                onPurchaseCompleteEvent(new PurchaseEvent(GetPurchasableItemById(id), receipt));
         }
     }
 }

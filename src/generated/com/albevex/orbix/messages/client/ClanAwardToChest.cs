@@ -1,4 +1,3 @@
-using System;
 using Albevex.Common;
 using Albevex.Ported.Netty;
 using Albevex.Serialization;
