@@ -1,19 +1,25 @@
 // The Unity host's part of the start, and no more: points Settings at the servers' stand-in, builds scene 0 (LoadMainScena)
 // and scene 1's root objects with the components and fields the start path uses, fills DataProvider from the game data
-// file, and runs the engine stand-in's frame loop. Usage: host [http://127.0.0.1:<port>] [<frames>]
-// (or $GAME_SERVER_URL; default http://127.0.0.1:8080; PvP on port+1). Without <frames> it runs until stopped (Ctrl+C).
+// file (Resources/GameData.json beside the program, copied from src/Resources), and runs the engine stand-in's frame loop,
+// printing the log. Usage: host [http://127.0.0.1:<port>] [<frames>] (the server URL also from $GAME_SERVER_URL; default
+// http://127.0.0.1:8080; PvP on port+1). Without <frames> it runs until stopped (Ctrl+C).
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Assets.Loader;
 using ru.albevex.orbix;
 using ru.albevex.orbix.gui;
 using ru.albevex.orbix.settings;
+using ru.albevex.orbix.tutorial;
+using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.data;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
+using ru.albevex.orbix.world.model.buildings;
+using ru.albevex.orbix.world.units;
 using ru.albevex.orbix.world.model.sectors;
 using ru.albevex.orbix.world.utils;
 using src.PopupSrc;
@@ -46,9 +52,6 @@ public static class Host
         Settings.SERVER_URL_STAT = root + "orbix_android_stat/";
         Settings.SOCKET_SERVER_URL = uri.Host;
         Settings.SOCKET_SERVER_PORT = uri.Port + 1;
-        if (!File.Exists(Path.Combine(Resources.Root, "GameData.json")))
-            for (var dir = new DirectoryInfo(Directory.GetCurrentDirectory()); dir != null; dir = dir.Parent)
-                if (File.Exists(Path.Combine(dir.FullName, "src", "Resources", "GameData.json"))) { Resources.Root = Path.Combine(dir.FullName, "src", "Resources"); break; }
         SceneManager.SceneBuilder = BuildScene;
         BuildScene(0);
     }
@@ -74,7 +77,14 @@ public static class Host
         var mm = uiCamera.AddComponent<MainMenuController>();
         mm.popupManager = Child(uiCamera, "PopupManager").AddComponent<PopupManager>();
         mm.GuiBlocker = Child(uiCamera, "GuiBlocker");
-        var start = Child(shared.GuiMainMenu.gameObject, "StartMenuControls").AddComponent<StartMenuController>();
+        mm.GuiBlocker.AddComponent<GuiBlockerClickProcessor>();
+        // The start controls page, found by MenuBuilder by name: its references, the left menu's sprites and the name plate.
+        var start = Page<StartMenuController>(shared.GuiMainMenu, "StartMenuControls");
+        foreach (var g in new[] { start.LeftMenuShips, start.LeftMenuCups, start.LeftMenuAttack, start.LeftMenuChat, start.LeftMenuCards, start.PlayerNameBg }) g.AddComponent<UISprite>();
+        start.PlayerNameBg.AddComponent<UIStretch>();
+        Child(start.PlayerNameBg, "Label").AddComponent<UILabel>();
+        Page<ComixInformer>(shared.GuiWindows, "Comix");
+        Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
 
         var loader = Root("Loader");
         loader.AddComponent<Camera>();
@@ -90,38 +100,95 @@ public static class Host
         app.loader = loaderService;
         app.soundManager = Child(app.gameObject, "SoundManager");
         app.gameObjectPool = Child(app.gameObject, "GameObjectPool").AddComponent<GameObjectPool>();
-        app.otherDecor = new[] { Unique("OtherDecor", 0), Unique("OtherDecor", 1, typeof(CampLimitsManager)), Unique("OtherDecor", 2, typeof(PlanetUndergroundSource)) };
-        Child(app.otherDecor[0].prefab, "Core").AddComponent<Core>();
-
         // Last to wake, as in the scene: the container's services reach RootModel.instance while Main is built.
         Root("GameContext").AddComponent<GameContext>();
         Activate();
         DataProvider.LoadFrom(File.ReadAllText(Path.Combine(Resources.Root, "GameData.json")));
+        Prefabs(app, data);
+
+        // The preloader's view: prints the progress, and the planet's sectors and buildings once it is at 100.
+        MonoInjection.Container.Build<IPreloaderManager>().OnCahngeProgress += p =>
+        {
+            Debug.Log("[host] preloader " + p + "%");
+            var planet = world.transform.Find(Settings.USER_PLANET_NAME);
+            if (p == 100 && planet)
+                Debug.Log("[host] planet: " + planet.GetComponentsInChildren<PlanetSector>().Length + " sectors; buildings: "
+                    + string.Join(", ", planet.GetComponentsInChildren<Building>().Select(b => b.GetType().Name + " " + b.GetBuildingTypeId() + " level " + b.GetLevel())));
+        };
     }
+
+    // The inspector arrays: blank placeholders for the ids the data and the code use.
+    static void Prefabs(ApplicationManager app, DataProvider data)
+    {
+        var terrains = Enum.GetValues(typeof(Assets.World.Terrain.TerrainType)).Cast<int>().ToArray();
+        app.sectors = Unique("Sector", terrains);
+        app.sectorShifts = Unique("SectorShift", terrains, typeof(SectorShift));
+        app.plates = Unique("Plate", terrains.Append(6), typeof(SpriteRenderer));
+        app.covers = Unique("Cover", data.CampLimitData.Select(r => r.THLevel), typeof(Cover));
+        app.otherDecor = Unique("OtherDecor", new[] { 0 }).Concat(Unique("OtherDecor", new[] { 1 }, typeof(CampLimitsManager)))
+            .Concat(Unique("OtherDecor", new[] { 2 }, typeof(PlanetUndergroundSource))).ToArray();
+        if (!app.otherDecor[0].prefab.transform.Find("Core")) Child(app.otherDecor[0].prefab, "Core").AddComponent<Core>();
+        app.units = Unique("Unit", new[] { -1 }, typeof(NeutralGroundMoveState), typeof(BuilderController)).Concat(Unique("Unit", new[] { -2 }, typeof(SheepRoamingState), typeof(SheepController)))
+            .Concat(Unique("Unit", new[] { -3, -4 }, typeof(PeasantRoamingState), typeof(PeasantController))).ToArray();
+        app.buildingChest = Prefab("BuildingChest");
+        app.constructionYardPrefab = Prefab("ConstructionYard");
+        app.missionPlanet = Prefab("MissionPlanet");
+        app.buildingsPrefabs = BuildingType.buildings.Select(b => new BuldingPrefabs { uniqueId = b.Key, prefabs = new[] { Prefab("Building" + b.Key, View(b.Value.BuildingClass)) } }).ToArray();
+    }
+
+    // A UI page that MenuBuilder.LoadPage finds by name, with the component the code takes from it, wired.
+    static T Page<T>(Transform parent, string name) where T : Component { var c = Child(parent.gameObject, name).AddComponent<T>(); Wire(c); return c; }
 
     // A blank placeholder prefab (an asset, not in the scene) with the components the code looks up on its copies.
     static GameObject Prefab(string name, params Type[] components)
     {
         var g = Resources.Load<GameObject>("Prefabs/" + name);
-        foreach (var t in components) if (!g.GetComponent(t)) Filled(g.AddComponent(t));
+        foreach (var t in components) if (!g.GetComponent(t)) Wire(g.AddComponent(t));
         return g;
     }
-    static UniquePrefab Unique(string kind, int id, params Type[] components) => new UniquePrefab { uniqueId = id, prefab = Prefab(kind + id, components) };
+
+    // A prefab's references, wired in the prefab: a GameObject field to a blank child named after it, a component
+    // field to a component of its type on the same object, added if missing.
+    static void Wire(Component c)
+    {
+        foreach (var f in Serialized(Filled(c)))
+        {
+            if (f.FieldType == typeof(GameObject) && !(GameObject)f.GetValue(c)) f.SetValue(c, Child(c.gameObject, f.Name));
+            if (!typeof(Component).IsAssignableFrom(f.FieldType) || (Component)f.GetValue(c)) continue;
+            var other = c.gameObject.GetComponent(f.FieldType);
+            if (!other && f.FieldType.IsAbstract) continue;
+            f.SetValue(c, other ?? c.gameObject.AddComponent(f.FieldType));
+            if (!other) Wire((Component)f.GetValue(c));
+        }
+    }
+
+    // The components a building's view prefab carries for its building class.
+    static Type[] View(Type building) => building == typeof(TownhallBuilding) ? new[] { typeof(TownhallInformer) } : new Type[0];
+
+    static UniquePrefab[] Unique(string kind, IEnumerable<int> ids, params Type[] components) =>
+        ids.Select(id => new UniquePrefab { uniqueId = id, prefab = Prefab(kind + id, components) }).ToArray();
 
     // Unity's deserializer leaves no serialized array, list or string null: empty ones stand for what the inspector left empty.
     static T Filled<T>(T c) where T : Component
     {
-        for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component) && t != null; t = t.BaseType)
-            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) || f.IsNotSerialized || f.IsInitOnly || f.GetValue(c) != null) continue;
-                if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-                else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) || f.FieldType == typeof(string)) f.SetValue(c, f.FieldType == typeof(string) ? "" : Activator.CreateInstance(f.FieldType));
-            }
+        foreach (var f in Serialized(c))
+        {
+            if (f.GetValue(c) != null) continue;
+            if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+            else if (f.FieldType == typeof(string)) f.SetValue(c, "");
+            else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+        }
         return c;
     }
 
-    static readonly List<GameObject> roots = new System.Collections.Generic.List<GameObject>();
+    static IEnumerable<FieldInfo> Serialized(Component c)
+    {
+        for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component) && t != null; t = t.BaseType)
+            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly) yield return f;
+    }
+
+    static readonly List<GameObject> roots = new List<GameObject>();
 
     // Scene objects are made inactive and switched on together once their fields are set, as a loaded scene wakes.
     static GameObject Root(string name) { var g = new GameObject(name); g.SetActive(false); roots.Add(g); return g; }
@@ -131,5 +198,15 @@ public static class Host
         foreach (var g in roots) foreach (var c in g.GetComponentsInChildren<Component>(true)) Filled(c);
         foreach (var g in roots) g.SetActive(true);
         roots.Clear();
+    }
+}
+
+// The dialog window's view as far as a console shows it: prints the dialog when the game opens it.
+public class DialogView : MonoBehaviour
+{
+    void OnEnable()
+    {
+        var dialog = RootModel.instance.rootContext.DialogWindow;
+        Debug.Log("[host] dialog: " + dialog.Title + ": " + dialog.Description);
     }
 }

@@ -37,6 +37,7 @@ class StubMain
     readonly List<int[]> resourceToGem = new List<int[]>(), timeToGem = new List<int[]>();
     readonly Dictionary<int, int[]> shields = new Dictionary<int, int[]>();
     double stopPenalty;
+    int weaponCount;
     const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
 
     internal readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
@@ -317,7 +318,7 @@ class StubMain
             profile = new UserProfileStructure
             {
                 profileId = id, name = "Player" + id, gem = 500, gold = 1000, fish = 1000, bread = 1000, meat = 1000, wood = 1000, stone = 1000, iron = 1000,
-                planet = new Planet { sectors = sectors, islandsLayer1 = new Sector[0], undergroundBuildings = new Sector[0], battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } } },
+                planet = new Planet { sectors = sectors, weaponsLevels = new byte[weaponCount], islandsLayer1 = new Sector[0], undergroundBuildings = new Sector[0], battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } } },
                 clanMember = new ClanMemberWraperStructure(), socialLinks = new SocialLink[0]
             }
         };
@@ -445,6 +446,8 @@ class StubMain
                     });
             foreach (var e in Table(root, "ResourceToGemData")) resourceToGem.Add(new[] { Int(e, "Gold"), Int(e, "Gems") });
             foreach (var e in Table(root, "TimeToGemData")) timeToGem.Add(new[] { Int(e, "TimeS"), Int(e, "Gems") });
+            // The client reads a weapon's level by its id, so a new planet carries one level per weapon id.
+            foreach (var e in Table(root, "WeaponData")) weaponCount = Math.Max(weaponCount, Int(e, "TypeID") + 1);
             foreach (var e in Table(root, "ShieldData")) shields[Int(e, "TypeID")] = new[] { Int(e, "PriceInGems"), Int(e, "TimeInSeconds") };
             foreach (var e in Table(root, "CommonData")) if (Str(e, "Name") == "StopBuildingPenalty") stopPenalty = e.GetProperty("Value").GetDouble();
         }

@@ -152,8 +152,7 @@ namespace UnityEngine
                 Broadcast("FixedUpdate", true);
                 Time.inFixed = false;
             }
-            foreach (var b in behaviours.ToArray())
-                if (!b.started && !b.destroyed && b.isActiveAndEnabled) { b.started = true; b.Call("Start"); }
+            StartPending();
             Broadcast("Update", true);
             foreach (var p in invokes.Where(p => p.due <= Time.time).OrderBy(p => p.due).ToArray())
             {
@@ -161,10 +160,18 @@ namespace UnityEngine
                 if (p.owner) ((MonoBehaviour)p.owner).Call(p.name);
             }
             RunCoroutines(false);
+            // What came to life during Update or a coroutine starts before LateUpdate, as in Unity.
+            StartPending();
             Broadcast("LateUpdate", true);
             RunCoroutines(true);
             foreach (var o in destroyQueue.ToArray()) { destroyQueue.Remove(o); if (o) o.DestroyNow(); }
             if (sceneToLoad is int scene) { sceneToLoad = null; SceneManagement.SceneManager.Load(scene); }
+        }
+
+        static void StartPending()
+        {
+            foreach (var b in behaviours.ToArray())
+                if (!b.started && !b.destroyed && b.isActiveAndEnabled) { b.started = true; b.Call("Start"); }
         }
 
         public static void Run(int frames, float deltaTime = 1f / 30f) { for (int i = 0; i < frames && !QuitRequested; i++) Step(deltaTime); }
