@@ -16,9 +16,11 @@ using ru.albevex.orbix.settings;
 using ru.albevex.orbix.tutorial;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.data;
+using ru.albevex.orbix.world.effects;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;
+using ru.albevex.orbix.world.model.resources;
 using ru.albevex.orbix.world.units;
 using ru.albevex.orbix.world.model.sectors;
 using ru.albevex.orbix.world.utils;
@@ -75,7 +77,11 @@ public static class Host
         shared.GuiWindows = Child(uiCamera, "GuiWindows").transform;
         shared.GuiMainMenu = Child(uiCamera, "GuiMainMenu").transform;
         var mm = uiCamera.AddComponent<MainMenuController>();
+        // The sector popup: its label, button row and fade, and a button prefab of each kind it adds.
         mm.popupManager = Child(uiCamera, "PopupManager").AddComponent<PopupManager>();
+        mm.popupManager.gameObject.AddComponent<TweenAlpha>();
+        Wire(mm.popupManager);
+        mm.popupManager.buttonPrototypes = Each(typeof(PopupButtonBase));
         mm.GuiBlocker = Child(uiCamera, "GuiBlocker");
         mm.GuiBlocker.AddComponent<GuiBlockerClickProcessor>();
         // The start controls page, found by MenuBuilder by name: its references, the left menu's sprites and the name plate.
@@ -83,7 +89,7 @@ public static class Host
         foreach (var g in new[] { start.LeftMenuShips, start.LeftMenuCups, start.LeftMenuAttack, start.LeftMenuChat, start.LeftMenuCards, start.PlayerNameBg }) g.AddComponent<UISprite>();
         start.PlayerNameBg.AddComponent<UIStretch>();
         Child(start.PlayerNameBg, "Label").AddComponent<UILabel>();
-        Page<ComixInformer>(shared.GuiWindows, "Comix");
+        Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();
         Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
 
         var loader = Root("Loader");
@@ -130,6 +136,8 @@ public static class Host
         if (!app.otherDecor[0].prefab.transform.Find("Core")) Child(app.otherDecor[0].prefab, "Core").AddComponent<Core>();
         app.units = Unique("Unit", new[] { -1 }, typeof(NeutralGroundMoveState), typeof(BuilderController)).Concat(Unique("Unit", new[] { -2 }, typeof(SheepRoamingState), typeof(SheepController)))
             .Concat(Unique("Unit", new[] { -3, -4 }, typeof(PeasantRoamingState), typeof(PeasantController))).ToArray();
+        app.effects = Each(typeof(BaseVFX));
+        app.buildingHints = typeof(BuildingHintType).GetFields().Select(f => Prefab("BuildingHint" + f.GetValue(null))).ToArray();
         app.buildingChest = Prefab("BuildingChest");
         app.constructionYardPrefab = Prefab("ConstructionYard");
         app.missionPlanet = Prefab("MissionPlanet");
@@ -161,6 +169,10 @@ public static class Host
             if (!other) Wire((Component)f.GetValue(c));
         }
     }
+
+    // A prefab for each concrete kind of the given component, carrying it.
+    static GameObject[] Each(Type kind) =>
+        kind.Assembly.GetTypes().Where(t => t.IsSubclassOf(kind) && !t.IsAbstract).Select(t => Prefab(kind.Name + "/" + t.FullName, t)).ToArray();
 
     // The components a building's view prefab carries for its building class.
     static Type[] View(Type building) => building == typeof(TownhallBuilding) ? new[] { typeof(TownhallInformer) } : new Type[0];

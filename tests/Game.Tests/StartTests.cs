@@ -43,7 +43,7 @@ public class StartTests : IDisposable
         typeof(MainMenuController).GetProperty("Instance").SetValue(null, null);
     }
 
-    static int FreePort()
+    internal static int FreePort()
     {
         var l = new TcpListener(IPAddress.Loopback, 0);
         l.Start();
@@ -52,7 +52,7 @@ public class StartTests : IDisposable
         return port;
     }
 
-    static void Until(Func<bool> done)
+    internal static void Until(Func<bool> done)
     {
         for (int i = 0; i < 900 && !done(); i++)
         {
@@ -61,11 +61,11 @@ public class StartTests : IDisposable
         }
     }
 
-    bool loaded;
+    internal static bool loaded;
 
     // Starts the host against url and runs it until the preloader ends or a dialog opens; returns the EnterAccount the
     // client received (null if none).
-    EnterAccount StartHost(string url)
+    internal static EnterAccount StartHost(string url)
     {
         EnterAccount sent = null;
         loaded = false;

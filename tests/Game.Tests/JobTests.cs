@@ -1,0 +1,103 @@
+using System;
+using System.Linq;
+using Albevex.Serialization;
+using generated.com.albevex.orbix.model;
+using generated.com.albevex.orbix.messages.server;
+using ru.albevex.orbix.external.models;
+using ru.albevex.orbix.network;
+using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.managers;
+using ru.albevex.orbix.world.model;
+using ru.albevex.orbix.world.model.buildings;
+using src.Interfaces;
+using Xunit;
+
+// Player jobs of the started host, as the UI runs them, against the servers' stand-in: the client's state and the stand-in's.
+[Collection("Game statics")]
+public class JobTests : IDisposable
+{
+    // A new process with its own data folder, as StartTests sets it up.
+    readonly StartTests process = new StartTests();
+    readonly GameServer server = GameServer.Start(StartTests.FreePort());
+    readonly EnterAccount enter;
+
+    public JobTests()
+    {
+        enter = StartTests.StartHost("http://127.0.0.1:" + server.Port);
+        Assert.True(StartTests.loaded);
+    }
+
+    public void Dispose()
+    {
+        server.Stop();
+        process.Dispose();
+    }
+
+    static T Get<T>() => MonoInjection.Container.Build<T>();
+
+    UserProfileStructure Kept => server.MainStub.players[enter.userProfileStructure.profileId].profile;
+
+    // Runs act, then the frames until the client has handled the reply of type T.
+    static T Reply<T>(Action act) where T : BasicCommand
+    {
+        T reply = null;
+        Get<IConnection>().AddListener(typeof(T), cmd => reply = (T)cmd);
+        act();
+        StartTests.Until(() => reply != null);
+        Assert.NotNull(reply);
+        return reply;
+    }
+
+    [Fact]
+    public void BuildingAGoldMinePlacesItAndPaysForIt()
+    {
+        var planet = Get<IProfiles>().UserPlanet;
+        var mine = Get<IGameDataManager>().GetBuildingData<BuildingData>(101, 1);
+        // The shop card puts the prototype on a free sector; the popup's confirm buys it.
+        Get<ISectorUIManager>().TryBuildItem(new ShopItemContext { Data = mine });
+        var sector = Get<ISectorUIManager>().GetSelectedSector();
+        var reply = Reply<CreateBuildingResponse>(planet.TryBuyBuilding);
+
+        Assert.Equal(0, reply.status);
+        Assert.False(sector.IsPrototype);
+        Assert.Equal(101, sector.GetBuilding().GetId());
+        Assert.True(Get<IBuilderManager>().IsBusy);
+        var kept = Kept.planet.sectors.Single(s => s.id == sector.GetId());
+        Assert.Equal(new[] { 1, 1 }, new int[] { kept.categoryId, kept.buildingId });
+        Assert.Equal(850, Kept.wood);
+        Assert.Equal(Kept.wood, Get<UserProfileManager>().GetStored().ToServerArray()[4]);
+    }
+
+    [Fact]
+    public void UpgradingTheTownHallStartsItAndPaysForIt()
+    {
+        var planet = Get<IProfiles>().UserPlanet;
+        // A tap on the town hall's sector selects it; the info window's upgrade button upgrades the selected building.
+        planet.SetSelectedSector(planet.GetSector(0));
+        var hall = Get<ISectorUIManager>().GetBuilding();
+        Reply<UpgradeBuildingResponse>(() => Assert.True(hall.TryStartUpgrade()));
+
+        Assert.Equal(BuildingState.IsBuilt, hall.GetState());
+        Assert.Equal(1, hall.GetLevel());
+        Assert.Same(planet.GetSector(0), Get<IBuilderManager>().Sector);
+        Assert.Equal(0, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
+        Assert.Equal(new[] { 0, 0 }, new[] { Kept.gold, Kept.wood });
+        Assert.Contains(Kept.planet.workers, w => w.layer == 0 && w.sectorId == 0 && w.finishTime > 0);
+    }
+
+    [Fact]
+    public void RenamingWithAFreeRenameSetsTheNameOnBothSides()
+    {
+        var root = RootModel.instance.rootContext;
+        int free = Get<IGameManager>().RenameAct;
+        Assert.True(free > 0);
+        // The name box's save button, with the new name typed in.
+        root.NameInputBox.Name = "Zed";
+        Reply<SetNameResponse>(root.NameInputBox.OnSaveClick);
+
+        Assert.Equal(free - 1, Get<IGameManager>().RenameAct);
+        Assert.Equal("Zed", root.Player.Name);
+        Assert.Equal("Zed", Get<IProfiles>().UserProfile.Name);
+        Assert.Equal("Zed", Kept.name);
+    }
+}
