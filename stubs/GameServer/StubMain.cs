@@ -24,6 +24,7 @@ class StubMain
         public UserProfileStructure profile;
         public string authKey;
         public string session;
+        public int renameAct = Settings.COUNT_START_RENAME;
     }
 
     class Row
@@ -70,7 +71,9 @@ class StubMain
             if (s.buildingId != -1) return ERR_BUSY;
             if (row == null) return ERR_NO_BUILDING;
             if (!Pay(p, row.cost)) return ERR_RESOURCES;
-            s.buildingId = m.buildingId; s.categoryId = m.categoryId; s.buildingLevel = 1;
+            // Built as the client shows it: level 0 under construction until the build time has passed.
+            s.buildingId = m.buildingId; s.categoryId = m.categoryId; s.buildingLevel = 0;
+            p.profile.planet.workers = Add(p.profile.planet.workers, new Worker { layer = m.layer, sectorId = m.sectorId, finishTime = GameServer.Now() + row.seconds });
             return OK;
         });
         S<UpgradeBuilding>((p, m) =>
@@ -124,6 +127,8 @@ class StubMain
         S<SetName>((p, m) =>
         {
             if (string.IsNullOrEmpty(m.name)) return ERR_ARGUMENT;
+            if (p.renameAct == 0) return ERR_RESOURCES;
+            p.renameAct--;
             p.profile.name = m.name;
             return OK;
         });
@@ -296,7 +301,7 @@ class StubMain
         return new EnterAccount
         {
             userProfileStructure = p.profile, serverTime = GameServer.Now(), chat = chat.ToArray(), sessionKey = p.session,
-            endSeasonTime = GameServer.Now() + 7 * 86400, renameAct = (byte)Settings.COUNT_START_RENAME, dailyItems = new DailyItemsStructure(), authKey = p.authKey
+            endSeasonTime = GameServer.Now() + 7 * 86400, renameAct = (byte)p.renameAct, dailyItems = new DailyItemsStructure(), authKey = p.authKey
         };
     }
 
