@@ -33,12 +33,12 @@ public class JobTests : IDisposable
         process.Dispose();
     }
 
-    static T Get<T>() => MonoInjection.Container.Build<T>();
+    internal static T Get<T>() => MonoInjection.Container.Build<T>();
 
-    UserProfileStructure Kept => server.MainStub.players[enter.userProfileStructure.profileId].profile;
+    internal UserProfileStructure Kept => server.MainStub.players[enter.userProfileStructure.profileId].profile;
 
     // Runs act, then the frames until the client has handled the reply of type T.
-    static T Reply<T>(Action act) where T : BasicCommand
+    internal static T Reply<T>(Action act) where T : BasicCommand
     {
         T reply = null;
         Get<IConnection>().AddListener(typeof(T), cmd => reply = (T)cmd);
