@@ -1780,6 +1780,8 @@ namespace ru.albevex.orbix.world.model
 
         protected void InitShield(PlanetStructure planet)
         {
+            ShieldController = gameObject.AddComponent<ShieldController>();
+            ShieldController.InitFromStructure(planet.shieldExpirationTime - GameManager.GetLoginTime(), planet.shields);
         }
         
         /// <summary>
