@@ -24,6 +24,7 @@ using ru.albevex.orbix.world.model.resources;
 using ru.albevex.orbix.world.units;
 using ru.albevex.orbix.world.model.sectors;
 using ru.albevex.orbix.world.utils;
+using src.PlanetTooltips;
 using src.PopupSrc;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -132,12 +133,16 @@ public static class Host
         app.plates = Unique("Plate", terrains.Append(6), typeof(SpriteRenderer));
         app.covers = Unique("Cover", data.CampLimitData.Select(r => r.THLevel), typeof(Cover));
         app.otherDecor = Unique("OtherDecor", new[] { 0 }).Concat(Unique("OtherDecor", new[] { 1 }, typeof(CampLimitsManager)))
-            .Concat(Unique("OtherDecor", new[] { 2 }, typeof(PlanetUndergroundSource))).ToArray();
+            .Concat(Unique("OtherDecor", new[] { 2 }, typeof(PlanetUndergroundSource))).Concat(Unique("OtherDecor", new[] { 3 })).Concat(Unique("OtherDecor", new[] { 4 }, typeof(UILabel))).ToArray();
         if (!app.otherDecor[0].prefab.transform.Find("Core")) Child(app.otherDecor[0].prefab, "Core").AddComponent<Core>();
+        if (!app.otherDecor[3].prefab.transform.Find("timerLbl")) Child(app.otherDecor[3].prefab, "timerLbl");
         app.units = Unique("Unit", new[] { -1 }, typeof(NeutralGroundMoveState), typeof(BuilderController)).Concat(Unique("Unit", new[] { -2 }, typeof(SheepRoamingState), typeof(SheepController)))
             .Concat(Unique("Unit", new[] { -3, -4 }, typeof(PeasantRoamingState), typeof(PeasantController))).ToArray();
         app.effects = Each(typeof(BaseVFX));
-        app.buildingHints = typeof(BuildingHintType).GetFields().Select(f => Prefab("BuildingHint" + f.GetValue(null))).ToArray();
+        // By BuildingHintType id, the informer HintsController takes from each.
+        app.buildingHints = new[] { typeof(PBInformer), typeof(PBUnitInformer), typeof(PBCoreInformer), typeof(ProductionTooltipInformer), typeof(UpgradeTooltipInformer),
+            typeof(ArmyCampFullInformer), typeof(StorageTooltipInformer), typeof(HPTooltipInformer), typeof(IslandHpTooltipInformer), typeof(BoostFriendTooltipArmyInformer),
+            typeof(BoostFriendTooltipBuildingInformer), typeof(BoostFriendTooltipUndSourceInformer) }.Select((t, id) => Prefab("BuildingHint" + id, t)).ToArray();
         app.buildingChest = Prefab("BuildingChest");
         app.constructionYardPrefab = Prefab("ConstructionYard");
         app.missionPlanet = Prefab("MissionPlanet");
@@ -156,7 +161,8 @@ public static class Host
     }
 
     // A prefab's references, wired in the prefab: a GameObject field to a blank child named after it, a component
-    // field to a component of its type on the same object, added if missing.
+    // field to a component of its type on the same object, added if missing; a field of the component's own kind refers to
+    // another object: that kind on a child named after the field (a still effect for an effect of any kind).
     static void Wire(Component c)
     {
         foreach (var f in Serialized(Filled(c)))
@@ -164,6 +170,7 @@ public static class Host
             if (f.FieldType == typeof(GameObject) && !(GameObject)f.GetValue(c)) f.SetValue(c, Child(c.gameObject, f.Name));
             if (!typeof(Component).IsAssignableFrom(f.FieldType) || (Component)f.GetValue(c)) continue;
             var other = c.gameObject.GetComponent(f.FieldType);
+            if (other == c) other = Child(c.gameObject, f.Name).AddComponent(f.FieldType == typeof(BaseVFX) ? typeof(StillEffect) : f.FieldType);
             if (!other && f.FieldType.IsAbstract) continue;
             f.SetValue(c, other ?? c.gameObject.AddComponent(f.FieldType));
             if (!other) Wire((Component)f.GetValue(c));
@@ -221,4 +228,10 @@ public class DialogView : MonoBehaviour
         var dialog = RootModel.instance.rootContext.DialogWindow;
         Debug.Log("[host] dialog: " + dialog.Title + ": " + dialog.Description);
     }
+}
+
+// An effect of a placeholder prefab: plays until its object goes.
+public class StillEffect : BaseVFX
+{
+    public override void Play() { IsPlaying = true; }
 }

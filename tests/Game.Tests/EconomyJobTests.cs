@@ -1,12 +1,16 @@
 using System;
 using System.Linq;
 using generated.com.albevex.orbix.messages.server;
+using generated.com.albevex.orbix.messages.structures;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
+using ru.albevex.orbix.external.models;
+using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.model.buildings;
 using src.Interfaces;
 using Xunit;
 
-// Economy jobs of the started host (deck, move), run as JobTests runs them: the client's state and the stand-in's.
+// Economy jobs of the started host (deck, move, shield, collect), run as JobTests runs them: the client's state and the stand-in's.
 [Collection("Game statics")]
 public class EconomyJobTests : IDisposable
 {
@@ -53,5 +57,44 @@ public class EconomyJobTests : IDisposable
         Assert.Equal(-1, kept[0].buildingId);
         var at = kept.Single(s => s.id == to.GetId());
         Assert.Equal(new[] { 1, 0, 1 }, new int[] { at.categoryId, at.buildingId, at.buildingLevel });
+    }
+
+    [Fact]
+    public void BuyingAShieldShowsItAndPaysForItOnBothSides()
+    {
+        var shield = Get<IProfiles>().UserPlanet.ShieldController;
+        int gems = job.Kept.gem;
+        // The shop's shield card.
+        JobTests.Reply<BuyShieldResponse>(() => Get<ISectorUIManager>().TryBuildItem(new ShopItemContext { IsShieldCard = true, TypeID = 1 }));
+
+        Assert.True(shield.IsViewShield);
+        Assert.True(shield.IsLockShopCart(1));
+        Assert.Equal(gems - 100, job.Kept.gem);
+        Assert.Equal(job.Kept.gem, Get<IProfiles>().UserProfile.Gems);
+        Assert.True(job.Kept.planet.shieldExpirationTime > 0);
+    }
+
+    [Fact]
+    public void CollectingFromAFinishedGoldMineAddsTheServersAmount()
+    {
+        var planet = Get<IProfiles>().UserPlanet;
+        var data = Get<IGameDataManager>().GetBuildingData<BuildingData>(101, 1);
+        // Built at once on the client; the stand-in's worker finishes now and its collector counts from an hour ago (200 gold).
+        data.BuildTimeM = 0;
+        Get<ISectorUIManager>().TryBuildItem(new ShopItemContext { Data = data });
+        var sector = Get<ISectorUIManager>().GetSelectedSector();
+        JobTests.Reply<CreateBuildingResponse>(planet.TryBuyBuilding);
+        job.Kept.planet.workers.Single(w => w.sectorId == sector.GetId()).finishTime = 0;
+        var mine = (ProductionBuilding)sector.GetBuilding();
+        StartTests.Until(() => mine.GetLevel() == 1 && mine.GetStoredAmount() >= 1);
+        job.Kept.planet.resourceCollectors = new[] { new ResourceCollector { sectorId = (byte)sector.GetId(), lastUpdate = GameServer.Now() - 3600 } };
+        // Room in the gold storage on both sides (a new player's is full).
+        Get<UserProfileManager>().ChangeResourceValue(ResourceType.Gold, -500);
+        int gold = job.Kept.gold -= 500;
+        // A tap on the mine's collect tooltip.
+        JobTests.Reply<CollectResourcesResponse>(mine.Collect);
+
+        Assert.Equal(gold + 200, job.Kept.gold);
+        Assert.Equal(job.Kept.gold, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
     }
 }
