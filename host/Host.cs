@@ -85,6 +85,10 @@ public static class Host
         mm.popupManager.buttonPrototypes = Each(typeof(PopupButtonBase));
         mm.GuiBlocker = Child(uiCamera, "GuiBlocker");
         mm.GuiBlocker.AddComponent<GuiBlockerClickProcessor>();
+        // The toast messages: their camera, the point they stack under and the label each one is copied from.
+        mm.MessagesCamera = Child(uiCamera, "MessagesCamera");
+        mm.MessageLabelPsition = Child(uiCamera, "Messages").transform;
+        mm.MessageLabelPrototype = Prefab("MessageLabel", typeof(UILabel), typeof(src.Interfaces.KillGameObject), typeof(TweenScale), typeof(TweenAlpha)).GetComponent<UILabel>();
         // The start controls page, found by MenuBuilder by name: its references, the left menu's sprites and the name plate.
         var start = Page<StartMenuController>(shared.GuiMainMenu, "StartMenuControls");
         foreach (var g in new[] { start.LeftMenuShips, start.LeftMenuCups, start.LeftMenuAttack, start.LeftMenuChat, start.LeftMenuCards, start.PlayerNameBg }) g.AddComponent<UISprite>();
