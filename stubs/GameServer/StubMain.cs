@@ -1,6 +1,7 @@
 // Stand-in for the game's main server (part of stubs/GameServer): keeps each player's profile and planet in memory and
 // answers every client command from that state. Building costs, times, production, storage, gem prices and shields
 // come from the game data file (src/Resources/GameData.json); a new player gets the buildings that cost nothing there.
+// A global chat post goes out as a ChatEvent with the next reply of each logged-in player.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,6 +26,8 @@ class StubMain
         public string authKey;
         public string session;
         public int renameAct = Settings.COUNT_START_RENAME;
+        // Events (ChatEvent) waiting to go out with this player's next reply.
+        public readonly List<BasicCommand> events = new List<BasicCommand>();
     }
 
     class Row
@@ -189,6 +192,7 @@ class StubMain
         R<PostToChat>((p, m) =>
         {
             chat.Add(new ChatMessageItem { date = GameServer.Now(), profileId = p.profile.profileId, profileName = p.profile.name, text = m.text, actionCode = m.actionCode, leagueRank = p.profile.leagueRank });
+            foreach (var x in players.Values.Where(x => x.session != null)) x.events.Add(new ChatEvent { chatMessage = chat.Last() });
             return null;
         });
         R<GetUserProfile>((p, m) =>
@@ -274,6 +278,8 @@ class StubMain
         Func<Player, BasicCommand, BasicCommand> h;
         var reply = handlers.TryGetValue(cmd.GetType(), out h) ? h(p, cmd) : Reply(cmd, OK);
         if (reply != null && !noReply.Contains(cmd.GetType().Name)) replies.Add(reply);
+        replies.AddRange(p.events);
+        p.events.Clear();
         return replies;
     }
 

@@ -1,0 +1,90 @@
+using System;
+using generated.com.albevex.orbix.messages.client;
+using generated.com.albevex.orbix.messages.mission;
+using generated.com.albevex.orbix.messages.pvp;
+using generated.com.albevex.orbix.messages.server;
+using ru.albevex.orbix.attack;
+using ru.albevex.orbix.network.Soket;
+using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.managers;
+using ru.albevex.orbix.world.model;
+using Xunit;
+
+// Jobs that look beyond the own planet (missions, visit, random attack) on the started host, against the servers' stand-in.
+[Collection("Game statics")]
+public class VisitJobTests : IDisposable
+{
+    readonly StartTests process = new StartTests();
+    readonly GameServer server = GameServer.Start(StartTests.FreePort());
+    readonly EnterAccount other;
+
+    public VisitJobTests()
+    {
+        // A second player, logged in on the stand-in before the host starts.
+        other = (EnterAccount)server.MainStub.Handle(new Login(), null)[0];
+        StartTests.StartHost("http://127.0.0.1:" + server.Port);
+        Assert.True(StartTests.loaded);
+    }
+
+    public void Dispose()
+    {
+        server.Stop();
+        process.Dispose();
+    }
+
+    static T Get<T>() => JobTests.Get<T>();
+
+    [Fact]
+    public void OpeningTheMissionsWindowShowsTheServersList()
+    {
+        var win = RootModel.instance.rootContext.MissionWin;
+        var reply = JobTests.Reply<GetMissionsResponse>(win.InitMissons);
+        StartTests.Until(() => !win.IsLoading);
+
+        Assert.Empty(reply.missions);
+        Assert.Equal(new[] { 0, 0 }, new[] { win.Missions.Count, win.Stars.Count });
+        Assert.False(win.IsLoading);
+    }
+
+    [Fact]
+    public void VisitingAnotherPlayerLoadsHisPlanet()
+    {
+        // The player popup's visit button passes the id as a string.
+        string id = other.userProfileStructure.profileId.ToString();
+        JobTests.Reply<GetUserProfileSuccessed>(() => Get<IGameManager>().VisitPlanet(id));
+        StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Visit);
+
+        Assert.IsType<VisitPlanet>(Get<IProfiles>().CurrentPlanet);
+        Assert.Equal(other.userProfileStructure.name, Get<IProfiles>().CurrentProfile.Name);
+        Assert.NotSame(Get<IProfiles>().UserPlanet, Get<IProfiles>().CurrentPlanet);
+    }
+
+    [Fact]
+    public void ARandomAttackCreatesABattleOnTheOtherPlayersPlanet()
+    {
+        // The bet window's mission load: with PVE mode on the random attack asks the main server for an enemy.
+        var reply = JobTests.Reply<RequestBattlePVPResponse>(() => Assert.True(Get<IGameManager>().RequestBattlePVP()));
+        StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Attack);
+
+        Assert.Equal(0, reply.status);
+        Assert.Equal(other.userProfileStructure.profileId, reply.enemyProfile.profileId);
+        Assert.Equal(reply.battleId, Get<IGameManager>().GetBattleId());
+        Assert.Equal(AttackStateEnum.Battle, Get<IAttackManager>().AttackState);
+        Assert.IsType<EnemyPlanet>(Get<IProfiles>().CurrentPlanet);
+        Assert.Equal(other.userProfileStructure.name, Get<IProfiles>().CurrentProfile.Name);
+    }
+
+    [Fact]
+    public void ADuelRequestCreatesABattleOnThePvpSocket()
+    {
+        // The bet window's duel: the session key is restored, then the PvP socket asks for a battle.
+        RootModel.instance.rootContext.WindowPvpBet.LoadPvpPlanet(BattleType.DUEL);
+        StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Attack);
+
+        Assert.True(Get<IAttackManager>().IsPVP);
+        Assert.Equal(AttackStateEnum.Battle, Get<IAttackManager>().AttackState);
+        Assert.IsType<PVPPlanet>(Get<IProfiles>().CurrentPlanet);
+        // The PvP stand-in numbers its battles from 1000000.
+        Assert.Equal(1000000, Get<IPvpConnectionController>().BattleId);
+    }
+}
