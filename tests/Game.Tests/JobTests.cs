@@ -21,8 +21,15 @@ public class JobTests : IDisposable
     readonly GameServer server = GameServer.Start(StartTests.FreePort());
     readonly EnterAccount enter;
 
-    public JobTests()
+    public JobTests() : this(null)
     {
+    }
+
+    // beforeStart runs on the stand-in before the host starts (another player's login, say).
+    internal JobTests(Action<GameServer> beforeStart)
+    {
+        if (beforeStart != null)
+            beforeStart(server);
         enter = StartTests.StartHost("http://127.0.0.1:" + server.Port);
         Assert.True(StartTests.loaded);
     }

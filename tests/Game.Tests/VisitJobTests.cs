@@ -14,22 +14,18 @@ using Xunit;
 [Collection("Game statics")]
 public class VisitJobTests : IDisposable
 {
-    readonly StartTests process = new StartTests();
-    readonly GameServer server = GameServer.Start(StartTests.FreePort());
-    readonly EnterAccount other;
+    readonly JobTests job;
+    EnterAccount other;
 
     public VisitJobTests()
     {
         // A second player, logged in on the stand-in before the host starts.
-        other = (EnterAccount)server.MainStub.Handle(new Login(), null)[0];
-        StartTests.StartHost("http://127.0.0.1:" + server.Port);
-        Assert.True(StartTests.loaded);
+        job = new JobTests(server => other = (EnterAccount)server.MainStub.Handle(new Login(), null)[0]);
     }
 
     public void Dispose()
     {
-        server.Stop();
-        process.Dispose();
+        job.Dispose();
     }
 
     static T Get<T>() => JobTests.Get<T>();
