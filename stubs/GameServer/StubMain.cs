@@ -16,7 +16,10 @@ using generated.com.albevex.orbix.messages.server;
 using generated.com.albevex.orbix.messages.structures;
 using generated.com.albevex.orbix.model;
 using generated.com.albevex.payment.messages;
+using LitJson;
+using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.settings;
+using ru.albevex.orbix.world.common;
 
 class StubMain
 {
@@ -41,7 +44,10 @@ class StubMain
     readonly List<int[]> resourceToGem = new List<int[]>(), timeToGem = new List<int[]>();
     readonly Dictionary<int, int[]> shields = new Dictionary<int, int[]>();
     double stopPenalty;
-    int weaponCount;
+    // The cards' rows as the client reads them: a level's research cards and cost.
+    List<UnitData> units = new List<UnitData>();
+    List<SpellData> spells = new List<SpellData>();
+    List<WeaponData> weapons = new List<WeaponData>();
     const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
 
     internal readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
@@ -172,9 +178,33 @@ class StubMain
             s.obstacle = 0;
             return OK;
         });
-        S<UpgradeUnit>((p, m) => Level(ref p.profile.planet.unitsLevels, m.itemId));
-        S<UpgradeSpell>((p, m) => Level(ref p.profile.planet.spellsLevels, m.itemId));
-        S<UpgradeWeapon>((p, m) => Level(ref p.profile.planet.weaponsLevels, m.itemId));
+        S<UpgradeUnit>((p, m) =>
+        {
+            var pl = p.profile.planet;
+            var next = units.FirstOrDefault(x => x.TypeID == m.itemId && x.Level == pl.unitsLevels.ElementAtOrDefault(m.itemId) + 1);
+            return next == null ? ERR_ARGUMENT : Upgrade(p, pl.unitsLevels, pl.unitsCardCounts, m.itemId, next.ResearchCardCount, next.ResearchCost);
+        });
+        S<UpgradeSpell>((p, m) =>
+        {
+            var pl = p.profile.planet;
+            var next = spells.FirstOrDefault(x => x.TypeID == m.itemId && x.Level == pl.spellsLevels.ElementAtOrDefault(m.itemId) + 1);
+            return next == null ? ERR_ARGUMENT : Upgrade(p, pl.spellsLevels, pl.spellsCardCounts, m.itemId, next.ResearchCardCount, next.ResearchCost);
+        });
+        S<UpgradeWeapon>((p, m) =>
+        {
+            var pl = p.profile.planet;
+            var next = weapons.FirstOrDefault(x => x.TypeID == m.itemId && x.Level == pl.weaponsLevels.ElementAtOrDefault(m.itemId) + 1);
+            return next == null ? ERR_ARGUMENT : Upgrade(p, pl.weaponsLevels, pl.weaponsCardCounts, m.itemId, next.ResearchCardCount, next.ResearchCost);
+        });
+        S<SelectWeapon>((p, m) =>
+        {
+            var s = Find(p, m.layer, m.sectorId);
+            if (s == null || s.buildingId == -1 || s.categoryId != 2) return ERR_NO_BUILDING;
+            var pl = p.profile.planet;
+            pl.buildingWeapons = (pl.buildingWeapons ?? new BuildingWeapon[0]).Where(w => w.layer != m.layer || w.sectorId != m.sectorId)
+                .Concat(new[] { new BuildingWeapon { layer = m.layer, sectorId = m.sectorId, weaponId = m.weaponId } }).ToArray();
+            return OK;
+        });
         S<BuyShield>((p, m) =>
         {
             int[] shield;
@@ -329,10 +359,16 @@ class StubMain
             profile = new UserProfileStructure
             {
                 profileId = id, name = "Player" + id, gem = 500, gold = 1000, fish = 1000, bread = 1000, meat = 1000, wood = 1000, stone = 1000, iron = 1000,
-                planet = new Planet { sectors = sectors, weaponsLevels = new byte[weaponCount], islandsLayer1 = new Sector[0], undergroundBuildings = new Sector[0], battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } } },
+                planet = new Planet { sectors = sectors, islandsLayer1 = new Sector[0], undergroundBuildings = new Sector[0], battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } } },
                 clanMember = new ClanMemberWraperStructure(), socialLinks = new SocialLink[0]
             }
         };
+        // The cards as the client reads them: a level and a card count per type id, at the level where the data starts.
+        var pl = p.profile.planet;
+        pl.unitsLevels = FirstLevels(units.Select(x => new[] { x.TypeID, x.Level }));
+        pl.spellsLevels = FirstLevels(spells.Select(x => new[] { x.TypeID, x.Level }));
+        pl.weaponsLevels = FirstLevels(weapons.Select(x => new[] { x.TypeID, x.Level }));
+        pl.unitsCardCounts = new int[pl.unitsLevels.Length]; pl.spellsCardCounts = new int[pl.spellsLevels.Length]; pl.weaponsCardCounts = new int[pl.weaponsLevels.Length];
         players[id] = p;
         return p;
     }
@@ -457,8 +493,7 @@ class StubMain
                     });
             foreach (var e in Table(root, "ResourceToGemData")) resourceToGem.Add(new[] { Int(e, "Gold"), Int(e, "Gems") });
             foreach (var e in Table(root, "TimeToGemData")) timeToGem.Add(new[] { Int(e, "TimeS"), Int(e, "Gems") });
-            // The client reads a weapon's level by its id, so a new planet carries one level per weapon id.
-            foreach (var e in Table(root, "WeaponData")) weaponCount = Math.Max(weaponCount, Int(e, "TypeID") + 1);
+            units = Rows<UnitData>(root, "UnitData"); spells = Rows<SpellData>(root, "SpellData"); weapons = Rows<WeaponData>(root, "WeaponData");
             foreach (var e in Table(root, "ShieldData")) shields[Int(e, "TypeID")] = new[] { Int(e, "PriceInGems"), Int(e, "TimeInSeconds") };
             foreach (var e in Table(root, "CommonData")) if (Str(e, "Name") == "StopBuildingPenalty") stopPenalty = e.GetProperty("Value").GetDouble();
         }
@@ -502,10 +537,30 @@ class StubMain
         return true;
     }
 
-    static short Level(ref byte[] levels, byte item)
+    /// <summary>A table's rows in the client's own data classes, read as the client's DataProvider reads them.</summary>
+    static List<T> Rows<T>(JsonElement root, string name)
     {
-        if (levels == null || levels.Length <= item) Array.Resize(ref levels, item + 1);
-        levels[item]++;
+        JsonElement a;
+        return root.TryGetProperty(name, out a) ? JsonMapper.ToObject<List<T>>(a.GetRawText()) : new List<T>();
+    }
+
+    /// <summary>Levels by type id (the client indexes them so): each type's first level in the data, 1 where no type has the id.</summary>
+    static byte[] FirstLevels(IEnumerable<int[]> typeAndLevel)
+    {
+        var rows = typeAndLevel.ToList();
+        var levels = new byte[rows.Count == 0 ? 0 : rows.Max(r => r[0]) + 1];
+        for (int i = 0; i < levels.Length; i++) levels[i] = (byte)rows.Where(r => r[0] == i).Select(r => r[1]).DefaultIfEmpty(1).Min();
+        return levels;
+    }
+
+    /// <summary>An upgrade as the client makes it (BattleDeckManager.Upgrade*, the *Action's CheckResources): the next level's
+    /// research cards and cost taken, the level raised; refused, taking nothing, without them.</summary>
+    static short Upgrade(Player p, byte[] levels, int[] cards, int id, int cardCount, string cost)
+    {
+        if (cards == null || cards.Length <= id || cards[id] < cardCount) return ERR_RESOURCES;
+        if (!Pay(p, ResourceMap.StringToResourceMap(cost).ToServerArray())) return ERR_RESOURCES;
+        cards[id] -= cardCount;
+        levels[id]++;
         return OK;
     }
 

@@ -44,6 +44,14 @@ public class JobTests : IDisposable
 
     internal UserProfileStructure Kept => server.MainStub.players[enter.userProfileStructure.profileId].profile;
 
+    // A second start against the same stand-in, as a new process: the same player logs in again.
+    internal void StartAgain()
+    {
+        StartTests.NewProcess();
+        Assert.Equal(enter.userProfileStructure.profileId, StartTests.StartHost("http://127.0.0.1:" + server.Port).userProfileStructure.profileId);
+        Assert.True(StartTests.loaded);
+    }
+
     // Runs act, then the frames until the client has handled the reply of type T.
     internal static T Reply<T>(Action act) where T : BasicCommand
     {

@@ -421,6 +421,8 @@ namespace ru.albevex.orbix.world.common
 			{
 				int id = curr.TypeID;
 				int lvl = curr.Level;
+				// The unit's own weapon (the first of WeaponIds) at the unit's level, as the spawn and the info card read it.
+				curr.WeaponData = dataProvider.WeaponData.FirstOrDefault(w => w.TypeID == curr.GetWeapon(0) && w.Level == lvl);
 				if (!units.ContainsKey(id))
 				{
 					var lvlToUnit = new Dictionary<int, UnitData>();
