@@ -1,8 +1,9 @@
 // The Unity host's part of the start, and no more: points Settings at the servers' stand-in, builds scene 0 (LoadMainScena)
 // and scene 1's root objects with the components and fields the start path uses, fills DataProvider from the game data
 // file (Resources/GameData.json beside the program, copied from src/Resources), and runs the engine stand-in's frame loop,
-// printing the log. Usage: host [http://127.0.0.1:<port>] [<frames>] (the server URL also from $GAME_SERVER_URL; default
-// http://127.0.0.1:8080; PvP on port+1). Without <frames> it runs until stopped (Ctrl+C).
+// printing the log. Usage: host [http://127.0.0.1:<port>] [--edit-mode] [<frames>] (the server URL also from $GAME_SERVER_URL;
+// default http://127.0.0.1:8080; PvP on port+1; --edit-mode ticks the scene's GameContext.EditMod). Without <frames> it runs
+// until stopped (Ctrl+C).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,8 +32,13 @@ using UnityEngine.SceneManagement;
 
 public static class Host
 {
+    // GameContext.EditMod, the scene's inspector field: set before scene 1 wakes.
+    public static bool EditMode;
+
     public static void Main(string[] args)
     {
+        EditMode = args.Contains("--edit-mode");
+        args = args.Where(a => a != "--edit-mode").ToArray();
         string url = args.Length > 0 && !int.TryParse(args[0], out _) ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:8080";
         int frames = args.Length > 0 && int.TryParse(args[args.Length - 1], out var n) ? n : -1;
         Console.CancelKeyPress += (s, e) => { e.Cancel = true; Application.Quit(); };
@@ -55,6 +61,9 @@ public static class Host
         Settings.SERVER_URL_STAT = root + "orbix_android_stat/";
         Settings.SOCKET_SERVER_URL = uri.Host;
         Settings.SOCKET_SERVER_PORT = uri.Port + 1;
+        // The project's asset folders that the edit mode's mission and units editors save into.
+        Directory.CreateDirectory(Application.dataPath + "/resources/levels");
+        Directory.CreateDirectory(Application.dataPath + "/resources/EditModData");
         SceneManager.SceneBuilder = BuildScene;
         BuildScene(0);
     }
@@ -89,11 +98,15 @@ public static class Host
         mm.MessagesCamera = Child(uiCamera, "MessagesCamera");
         mm.MessageLabelPsition = Child(uiCamera, "Messages").transform;
         mm.MessageLabelPrototype = Prefab("MessageLabel", typeof(UILabel), typeof(src.Interfaces.KillGameObject), typeof(TweenScale), typeof(TweenAlpha)).GetComponent<UILabel>();
-        // The start controls page, found by MenuBuilder by name: its references, the left menu's sprites and the name plate.
-        var start = Page<StartMenuController>(shared.GuiMainMenu, "StartMenuControls");
-        foreach (var g in new[] { start.LeftMenuShips, start.LeftMenuCups, start.LeftMenuAttack, start.LeftMenuChat, start.LeftMenuCards, start.PlayerNameBg }) g.AddComponent<UISprite>();
-        start.PlayerNameBg.AddComponent<UIStretch>();
-        Child(start.PlayerNameBg, "Label").AddComponent<UILabel>();
+        // The start controls page, found by MenuBuilder by name (the edit mode's instead in edit mode): its references, the
+        // left menu's sprites and the name plate.
+        foreach (var page in new[] { "StartMenuControls", "EditModeStartMenuControls" })
+        {
+            var start = Page<StartMenuController>(shared.GuiMainMenu, page);
+            foreach (var g in new[] { start.LeftMenuShips, start.LeftMenuCups, start.LeftMenuAttack, start.LeftMenuChat, start.LeftMenuCards, start.PlayerNameBg }) g.AddComponent<UISprite>();
+            start.PlayerNameBg.AddComponent<UIStretch>();
+            Child(start.PlayerNameBg, "Label").AddComponent<UILabel>();
+        }
         Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();
         Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
 
@@ -112,7 +125,7 @@ public static class Host
         app.soundManager = Child(app.gameObject, "SoundManager");
         app.gameObjectPool = Child(app.gameObject, "GameObjectPool").AddComponent<GameObjectPool>();
         // Last to wake, as in the scene: the container's services reach RootModel.instance while Main is built.
-        Root("GameContext").AddComponent<GameContext>();
+        Root("GameContext").AddComponent<GameContext>().EditMod = EditMode;
         Activate();
         DataProvider.LoadFrom(File.ReadAllText(Path.Combine(Resources.Root, "GameData.json")));
         Prefabs(app, data);

@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # The start: the servers' stand-in on 127.0.0.1:$GAME_SERVER_PORT (default 8080; started unless one answers there already,
-# and left running so that a later start logs the same player in), then the host. Usage: host/start.sh [<frames>]
+# and left running so that a later start logs the same player in), then the host. Usage: host/start.sh [--edit-mode] [<frames>]
+# (--edit-mode: the game's edit mode, GameContext.EditMod)
 # Stop the stand-in: kill $(cat "${TMPDIR:-/tmp}/game-server-8080.pid") (8080: the port it was started on).
 set -e
 cd "$(dirname "$0")/.."

@@ -73,7 +73,9 @@ namespace UnityEngine
         public static bool isEditor => false;
         public static bool runInBackground { get; set; }
         public static int targetFrameRate { get; set; } = -1;
-        public static string dataPath => Path.GetDirectoryName(Path.GetFullPath(Resources.Root).TrimEnd('/', '\\')).Replace('\\', '/');
+        // The project's asset folder, where the editor's tools write: an "Assets" folder under the persistent data path (the host
+        // makes the folders the code writes into).
+        public static string dataPath => persistentDataPath + "/Assets";
         internal static string persistent;
         public static string persistentDataPath
         {

@@ -310,7 +310,8 @@ public class ConvertServerType
             sectors = sectors.ToArray(),
             islandsLayer1 = islands.ToArray(),
             undergroundBuildings = new Sector[0],
-            workers = new Worker[0],
+            // The planet's first worker is read when its sectors are built; a free one works on no layer.
+            workers = new[] { new Worker { layer = byte.MaxValue } },
             resourceCollectors = new ResourceCollector[0],
             battleDecks = new BattleDeck[0],
             undergroundSources = new UndergroundSource[0],
@@ -328,7 +329,9 @@ public class ConvertServerType
             form = sector.GetForm(),
             obstacle = (byte)sector.GetObstacleId(),
             frontDecoration = sector.GetFrontDecoration(),
-            backDecoration = sector.GetBackDecoration()
+            backDecoration = sector.GetBackDecoration(),
+            // No building is a negative id, as the sector reads it.
+            buildingId = -1
         };
         IBuilding building = sector.GetBuilding();
         if (building != null)
