@@ -48,6 +48,7 @@ class StubMain
     List<UnitData> units = new List<UnitData>();
     List<SpellData> spells = new List<SpellData>();
     List<WeaponData> weapons = new List<WeaponData>();
+    List<DefenseBuildingData> defences = new List<DefenseBuildingData>();
     const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
 
     internal readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
@@ -407,8 +408,9 @@ class StubMain
     }
 
     /// <summary>Finishes the upgrades whose time has passed. The client reads the first worker of the planet it is sent,
-    /// so a free builder is kept there as a worker on no layer.</summary>
-    static void Settle(Player p)
+    /// so a free builder is kept there as a worker on no layer; and it reads a defence building's weapon from the planet's
+    /// list alone, so each one is listed (its data's default weapon until one is selected).</summary>
+    void Settle(Player p)
     {
         var pl = p.profile.planet;
         pl.workers = pl.workers ?? new Worker[0];
@@ -419,6 +421,9 @@ class StubMain
         }
         pl.workers = pl.workers.Where(w => w.finishTime > GameServer.Now()).ToArray();
         if (pl.workers.Length == 0) pl.workers = new[] { new Worker { layer = byte.MaxValue } };
+        pl.buildingWeapons = new[] { pl.sectors, pl.islandsLayer1 }.SelectMany((layer, i) => (layer ?? new Sector[0]).Where(s => s.buildingId != -1 && s.categoryId == 2)
+            .Select(s => (pl.buildingWeapons ?? new BuildingWeapon[0]).FirstOrDefault(w => w.layer == i && w.sectorId == s.id)
+                ?? new BuildingWeapon { layer = (byte)i, sectorId = s.id, weaponId = (byte)defences.First(d => d.TypeID == s.buildingId).GetDefaultWeapon() })).ToArray();
     }
 
     static Sector Find(Player p, int layer, int id)
@@ -494,6 +499,7 @@ class StubMain
             foreach (var e in Table(root, "ResourceToGemData")) resourceToGem.Add(new[] { Int(e, "Gold"), Int(e, "Gems") });
             foreach (var e in Table(root, "TimeToGemData")) timeToGem.Add(new[] { Int(e, "TimeS"), Int(e, "Gems") });
             units = Rows<UnitData>(root, "UnitData"); spells = Rows<SpellData>(root, "SpellData"); weapons = Rows<WeaponData>(root, "WeaponData");
+            defences = Rows<DefenseBuildingData>(root, "DefenseBuildingData");
             foreach (var e in Table(root, "ShieldData")) shields[Int(e, "TypeID")] = new[] { Int(e, "PriceInGems"), Int(e, "TimeInSeconds") };
             foreach (var e in Table(root, "CommonData")) if (Str(e, "Name") == "StopBuildingPenalty") stopPenalty = e.GetProperty("Value").GetDouble();
         }
