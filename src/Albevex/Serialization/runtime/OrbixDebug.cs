@@ -18,7 +18,7 @@ namespace Albevex.Serialization.runtime
             Debug.Log(message);
             if (saveToFile)
             {
-                File.AppendAllText(Path.Combine(Application.persistentDataPath, "OrbixDebug.log"), message + Environment.NewLine);
+                File.AppendAllText(Path.Combine(Application.persistentDataPath, "log.txt"), message + Environment.NewLine);
             }
         }
     }
