@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: a plain stand-in that lets the project's code run, not the real servers.
 // One HttpListener on http://127.0.0.1:<port>/ serves the main server (any path), the clan server (a path
 // containing /clan/) and the stats GET; a TcpListener on 127.0.0.1:<pvpPort> (default port+1) serves PvP.
-// Run: dotnet run --project stubs/GameServer -- <port> [pvpPort]. In-process: GameServer.Start(port), Stop().
+// Run: dotnet run --project stubs/GameServer -- <port> [pvpPort]. In-process: GameServer.Start(port), Stop(), and Start() again.
 // Frames are decoded and encoded with the project's own serializers; state is kept in memory only.
 using System;
 using System.Collections;
@@ -53,17 +53,24 @@ public class GameServer
     public static GameServer Start(int port, int pvpPort = 0)
     {
         var server = new GameServer(port, pvpPort == 0 ? port + 1 : pvpPort);
-        server.http.Start();
-        server.tcp.Start();
-        new Thread(server.HttpLoop) { IsBackground = true }.Start();
-        new Thread(server.TcpLoop) { IsBackground = true }.Start();
+        server.Start();
         return server;
+    }
+
+    /// <summary>Answers on its ports: after Stop, again on the same state (the players are kept).</summary>
+    public void Start()
+    {
+        running = true;
+        http.Start();
+        tcp.Start();
+        new Thread(HttpLoop) { IsBackground = true }.Start();
+        new Thread(TcpLoop) { IsBackground = true }.Start();
     }
 
     public void Stop()
     {
         running = false;
-        http.Close();
+        http.Stop();
         tcp.Stop();
         Pvp.CloseAll();
     }

@@ -26,6 +26,8 @@ class StubMain
         public string authKey;
         public string session;
         public int renameAct = Settings.COUNT_START_RENAME;
+        // The language the client last sent (LanguageType), at login and with SetLang.
+        public short lang;
         // Events (ChatEvent) waiting to go out with this player's next reply.
         public readonly List<BasicCommand> events = new List<BasicCommand>();
     }
@@ -235,6 +237,8 @@ class StubMain
         R<ClanSummaryRequest_Twin>((p, m) => WithClans(m, Clans.List().FirstOrDefault(c => c.id == m.clanId)));
         R<ListClansRequest_Twin>((p, m) => WithClans(m, null));
         R<TopClansRequest_Twin>((p, m) => WithClans(m, null));
+        // Settings: the language the player picks.
+        S<SetLang>((p, m) => { p.lang = m.lang; return OK; });
     }
 
     internal StubClan Clans;
@@ -301,6 +305,7 @@ class StubMain
             return new LoginError { error = 1 };
         }
         if (p.session != null) sessions.Remove(p.session);
+        p.lang = m.lang;
         p.session = Guid.NewGuid().ToString("N");
         sessions[p.session] = p;
         Settle(p);

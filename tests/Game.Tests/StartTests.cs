@@ -34,10 +34,11 @@ public class StartTests : IDisposable
         Directory.Delete(dir, true);
     }
 
-    // What a new process starts from: no objects, no container, no scene singletons; PlayerPrefs stay in their file.
-    static void NewProcess()
+    // What a new process starts from: no objects, no container, no scene singletons, no language chosen; PlayerPrefs stay in their file.
+    internal static void NewProcess()
     {
         EngineLoop.Reset();
+        Localization.language = null;
         MonoInjection.Container = null;
         RootModel.instance = null;
         typeof(MainMenuController).GetProperty("Instance").SetValue(null, null);
@@ -113,13 +114,35 @@ public class StartTests : IDisposable
     }
 
     [Fact]
-    public void WithNoServerTheStartShowsTheConnectionErrorDialog()
+    public void WithNoServerTheStartShowsTheConnectionErrorDialogAndItsButtonReconnectsWhenTheServerIsBack()
     {
-        Assert.Null(StartHost("http://127.0.0.1:" + FreePort()));
-        Assert.Equal(MainMenuState.DialogWindow, MainMenuController.Instance.CurrentState);
-        Assert.EndsWith("id = 204", RootModel.instance.rootContext.DialogWindow.Description);
-        EngineLoop.Run(60);
-        Assert.False(loaded);
-        Assert.False(GameObject.Find("World/Planet"));
+        var server = GameServer.Start(FreePort());
+        try
+        {
+            var first = StartHost("http://127.0.0.1:" + server.Port);
+            // The stand-in stops answering, and the next start finds no server.
+            server.Stop();
+            NewProcess();
+            Assert.Null(StartHost("http://127.0.0.1:" + server.Port));
+            Assert.Equal(MainMenuState.DialogWindow, MainMenuController.Instance.CurrentState);
+            Assert.EndsWith("id = 204", RootModel.instance.rootContext.DialogWindow.Description);
+            EngineLoop.Run(60);
+            Assert.False(loaded);
+            Assert.False(GameObject.Find("World/Planet"));
+
+            // It answers again with its players kept: the dialog's button logs the same player in, onto his planet.
+            server.Start();
+            EnterAccount second = null;
+            MonoInjection.Container.Build<IConnection>().AddListener(typeof(EnterAccount), cmd => second = (EnterAccount)cmd);
+            RootModel.instance.rootContext.DialogWindow.OnSingleButtonClick();
+            Until(() => loaded);
+            Assert.NotEqual(MainMenuState.DialogWindow, MainMenuController.Instance.CurrentState);
+            Assert.Equal(first.userProfileStructure.profileId, second.userProfileStructure.profileId);
+            AssertPlanet(second);
+        }
+        finally
+        {
+            server.Stop();
+        }
     }
 }

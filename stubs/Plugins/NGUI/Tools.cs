@@ -122,6 +122,7 @@ public static class Localization
 	static Dictionary<string, Dictionary<string, string>> mTables;
 	static Dictionary<string, string> mTable;
 	static string mLanguage;
+	static readonly HashSet<string> mWarned = new HashSet<string>();
 
 	static Dictionary<string, Dictionary<string, string>> tables
 	{
@@ -161,12 +162,16 @@ public static class Localization
 		}
 	}
 
+	// Until a language is set, the first known language is used.
 	public static string Get(string key, bool warnIfMissing = true)
 	{
+		if (mLanguage == null && tables.Count > 0)
+			language = knownLanguages[0];
 		string value;
 		if (key != null && mTable != null && mTable.TryGetValue(key, out value))
 			return value;
-		if (warnIfMissing && mTable != null)
+		// A missing key is reported once per language.
+		if (warnIfMissing && mTable != null && mWarned.Add(mLanguage + "/" + key))
 			Debug.LogWarning("Localization key not found: '" + key + "' for language " + mLanguage);
 		return key;
 	}
