@@ -96,6 +96,7 @@ public static class Host
         Child(start.PlayerNameBg, "Label").AddComponent<UILabel>();
         Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();
         Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
+        Page<ChatSwitcher>(shared.GuiMainMenu, "Chat");
 
         var loader = Root("Loader");
         loader.AddComponent<Camera>();

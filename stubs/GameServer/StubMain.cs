@@ -18,9 +18,9 @@ using generated.com.albevex.orbix.model;
 using generated.com.albevex.payment.messages;
 using ru.albevex.orbix.settings;
 
-class StubMain
+partial class StubMain
 {
-    internal class Player
+    internal partial class Player
     {
         public UserProfileStructure profile;
         public string authKey;
@@ -235,6 +235,8 @@ class StubMain
         R<ClanSummaryRequest_Twin>((p, m) => WithClans(m, Clans.List().FirstOrDefault(c => c.id == m.clanId)));
         R<ListClansRequest_Twin>((p, m) => WithClans(m, null));
         R<TopClansRequest_Twin>((p, m) => WithClans(m, null));
+        // Chests, ships and the daily shop (StubMain.Chests.cs).
+        Chests(dataFile);
     }
 
     internal StubClan Clans;
@@ -307,7 +309,7 @@ class StubMain
         return new EnterAccount
         {
             userProfileStructure = p.profile, serverTime = GameServer.Now(), chat = chat.ToArray(), sessionKey = p.session,
-            endSeasonTime = GameServer.Now() + 7 * 86400, renameAct = (byte)p.renameAct, dailyItems = new DailyItemsStructure(), authKey = p.authKey
+            endSeasonTime = GameServer.Now() + 7 * 86400, renameAct = (byte)p.renameAct, dailyItems = Daily(p), chests = p.chests, authKey = p.authKey
         };
     }
 
@@ -333,6 +335,7 @@ class StubMain
                 clanMember = new ClanMemberWraperStructure(), socialLinks = new SocialLink[0]
             }
         };
+        NewCards(p.profile.planet);
         players[id] = p;
         return p;
     }
@@ -354,7 +357,8 @@ class StubMain
         int cups = stars > 0 ? 10 : -Math.Min(5, p.profile.cups);
         p.profile.cups += cups;
         p.profile.stars += stars;
-        return new AttackResultPVPResponse { chestTypeId = -1, cups = cups };
+        int chest = stars > 0 ? WonChest(p) : -1;
+        return new AttackResultPVPResponse { chestTypeId = chest, cups = cups };
     }
 
     BasicCommand WithClans(BasicCommand m, generated.com.albevex.clanserver.messages.structures.ClanTO clan)

@@ -63,11 +63,11 @@ namespace ru.albevex.orbix.world.managers
                         count = priceToGoldData.WoodCount;
                         break;
                     case ResourceType.STONE:
-                        price = priceToGoldData.WoodPrice;
+                        price = priceToGoldData.StonePrice;
                         count = priceToGoldData.StoneCount;
                         break;
                     case ResourceType.IRON:
-                        price = priceToGoldData.WoodPrice;
+                        price = priceToGoldData.IronPrice;
                         count = priceToGoldData.IronCount;
                         break;
                 }

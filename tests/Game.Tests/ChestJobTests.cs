@@ -1,0 +1,94 @@
+using System;
+using System.Linq;
+using generated.com.albevex.orbix.messages.client;
+using generated.com.albevex.orbix.messages.pvp;
+using generated.com.albevex.orbix.messages.server;
+using generated.com.albevex.orbix.messages.structures;
+using generated.com.albevex.orbix.model;
+using ru.albevex.orbix.network;
+using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.managers;
+using Xunit;
+
+// Chests, ships and the daily shop of the started host, run as JobTests runs them: the client's state and the stand-in's.
+[Collection("Game statics")]
+public class ChestJobTests : IDisposable
+{
+    readonly JobTests job;
+    GameServer server;
+
+    public ChestJobTests()
+    {
+        job = new JobTests(s => server = s);
+    }
+
+    public void Dispose()
+    {
+        job.Dispose();
+    }
+
+    static T Get<T>() => JobTests.Get<T>();
+
+    StubMain.Player Kept => server.MainStub.players[job.Kept.profileId];
+
+    static int[] ClientCards()
+    {
+        var deck = Get<IBattleDeckManager>();
+        return deck.GetUnitCardCounts().Concat(deck.GetSpellCardCounts()).Concat(deck.GetWeaponCardCounts()).ToArray();
+    }
+
+    int[] KeptCards => job.Kept.planet.unitsCardCounts.Concat(job.Kept.planet.spellsCardCounts).Concat(job.Kept.planet.weaponsCardCounts).ToArray();
+
+    [Fact]
+    public void AWonChestOpensAfterItsTimeAndItsCardsAreCountedOnBothSides()
+    {
+        var root = RootModel.instance.rootContext;
+        // The battle's end reports a star as BattleStats does; the home button logs in again.
+        var won = JobTests.Reply<AttackResultPVPResponse>(() => Get<IConnection>().SendMessage(new AttackResultPVE { attackResult = new AttackResultPVPStructure { starsCount = 1 } }, null));
+        Assert.Equal(0, won.chestTypeId);
+        JobTests.Reply<EnterAccount>(Get<IGameManager>().Reconnect);
+        StartTests.Until(() => StartTests.loaded);
+        root.ShipsBoard.Init();
+        var ship = root.ShipsBoard.Items.GetItem(0);
+        Assert.Equal(2, ship.Status);
+
+        // The ship starts its flight (the info window's button, which in the tutorial also boosts it at once); its time is
+        // then over on both sides, and a tap on the ship opens it.
+        JobTests.Reply<OpenChestResponse>(() => Get<IShipsManager>().StartFlight(0));
+        Assert.True(Kept.chests[0].openFinishTime > GameServer.Now());
+        Get<IShipsManager>().GetShips()[0].serverFinishTime = Kept.chests[0].openFinishTime = GameServer.Now() - 1;
+        root.ShipsBoard.Init();
+        var opened = JobTests.Reply<CollectChestResponse>(ship.OnClick);
+
+        Assert.Equal(0, opened.status);
+        Assert.Equal(6, opened.chest.unitCards.Sum() + opened.chest.spellCards.Sum() + opened.chest.weaponCards.Sum());
+        Assert.Equal(6, KeptCards.Sum());
+        Assert.Equal(KeptCards, ClientCards());
+        Assert.Null(Kept.chests[0]);
+        Assert.True(Get<IShipsManager>().GetShips()[0].isEmpty);
+    }
+
+    [Fact]
+    public void BuyingTheDailyResourceTakesItsGoldAndGivesItOnBothSides()
+    {
+        var shop = RootModel.instance.rootContext.WindowChestShop;
+        var offer = Get<IDailyItemsManager>().GoldForRec;
+        // Room in the offered resource's storage on both sides (a new player's is full).
+        var kept = typeof(UserProfileStructure).GetField(ResourceType.FromInt(offer.Id).ToString().ToLower());
+        Get<UserProfileManager>().ChangeResourceValue(ResourceType.FromInt(offer.Id), -offer.Count);
+        kept.SetValue(job.Kept, (int)kept.GetValue(job.Kept) - offer.Count);
+        int gold = job.Kept.gold, had = (int)kept.GetValue(job.Kept);
+        // The shop's window, then the resource offer's button and the dialog's buy button (in the cancel button's place).
+        MainMenuController.Instance.ChangeState(MainMenuState.WindowChestShop);
+        int price = shop.RecForGoldPrice;
+        shop.OnClickRec();
+        JobTests.Reply<BuyDailyItemResponse>(RootModel.instance.rootContext.DialogWindow.OnCancelButtonClick);
+
+        Assert.Equal(10, price);
+        Assert.Equal(new[] { gold - price, had + offer.Count }, new[] { job.Kept.gold, (int)kept.GetValue(job.Kept) });
+        var u = job.Kept;
+        Assert.Equal(new[] { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron }, Get<UserProfileManager>().GetStored().ToServerArray());
+        Assert.Equal(1, Kept.daily.resourceBuyCount);
+        Assert.Equal(2 * price, shop.RecForGoldPrice);
+    }
+}
