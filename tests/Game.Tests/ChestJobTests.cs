@@ -50,7 +50,7 @@ public class ChestJobTests : IDisposable
         StartTests.Until(() => StartTests.loaded);
         root.ShipsBoard.Init();
         var ship = root.ShipsBoard.Items.GetItem(0);
-        Assert.Equal(2, ship.Status);
+        Assert.Equal((int)ShipsBoard.shipStatus.notFly, ship.Status);
 
         // The ship starts its flight (the info window's button, which in the tutorial also boosts it at once); its time is
         // then over on both sides, and a tap on the ship opens it.
@@ -81,6 +81,8 @@ public class ChestJobTests : IDisposable
         // The shop's window, then the resource offer's button and the dialog's buy button (in the cancel button's place).
         MainMenuController.Instance.ChangeState(MainMenuState.WindowChestShop);
         int price = shop.RecForGoldPrice;
+        // Its chest slots: the chest for sale at town hall level 1 and the two that level 2 opens.
+        Assert.Equal(new[] { 0, 1, 2 }, Enumerable.Range(0, 3).Select(i => shop.ChestItems.GetItem(i).data.ChestType));
         shop.OnClickRec();
         JobTests.Reply<BuyDailyItemResponse>(RootModel.instance.rootContext.DialogWindow.OnCancelButtonClick);
 
