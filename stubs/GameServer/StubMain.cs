@@ -16,19 +16,21 @@ using generated.com.albevex.orbix.messages.server;
 using generated.com.albevex.orbix.messages.structures;
 using generated.com.albevex.orbix.model;
 using generated.com.albevex.payment.messages;
-using LitJson;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.utils;
 
-class StubMain
+partial class StubMain
 {
-    internal class Player
+    internal partial class Player
     {
         public UserProfileStructure profile;
         public string authKey;
         public string session;
         public int renameAct = Settings.COUNT_START_RENAME;
+        // The language the client last sent (LanguageType), at login and with SetLang.
+        public short lang;
         // Events (ChatEvent) waiting to go out with this player's next reply.
         public readonly List<BasicCommand> events = new List<BasicCommand>();
     }
@@ -44,11 +46,7 @@ class StubMain
     readonly List<int[]> resourceToGem = new List<int[]>(), timeToGem = new List<int[]>();
     readonly Dictionary<int, int[]> shields = new Dictionary<int, int[]>();
     double stopPenalty;
-    // The cards' rows as the client reads them: a level's research cards and cost.
-    List<UnitData> units = new List<UnitData>();
-    List<SpellData> spells = new List<SpellData>();
-    List<WeaponData> weapons = new List<WeaponData>();
-    List<DefenseBuildingData> defences = new List<DefenseBuildingData>();
+    int weaponCount;
     const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
 
     internal readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
@@ -182,19 +180,19 @@ class StubMain
         S<UpgradeUnit>((p, m) =>
         {
             var pl = p.profile.planet;
-            var next = units.FirstOrDefault(x => x.TypeID == m.itemId && x.Level == pl.unitsLevels.ElementAtOrDefault(m.itemId) + 1);
+            var next = clientData.GetUnit(m.itemId, pl.unitsLevels.ElementAtOrDefault(m.itemId) + 1);
             return next == null ? ERR_ARGUMENT : Upgrade(p, pl.unitsLevels, pl.unitsCardCounts, m.itemId, next.ResearchCardCount, next.ResearchCost);
         });
         S<UpgradeSpell>((p, m) =>
         {
             var pl = p.profile.planet;
-            var next = spells.FirstOrDefault(x => x.TypeID == m.itemId && x.Level == pl.spellsLevels.ElementAtOrDefault(m.itemId) + 1);
+            var next = clientData.GetSpell(m.itemId, pl.spellsLevels.ElementAtOrDefault(m.itemId) + 1);
             return next == null ? ERR_ARGUMENT : Upgrade(p, pl.spellsLevels, pl.spellsCardCounts, m.itemId, next.ResearchCardCount, next.ResearchCost);
         });
         S<UpgradeWeapon>((p, m) =>
         {
             var pl = p.profile.planet;
-            var next = weapons.FirstOrDefault(x => x.TypeID == m.itemId && x.Level == pl.weaponsLevels.ElementAtOrDefault(m.itemId) + 1);
+            var next = clientData.GetWeapon(m.itemId, pl.weaponsLevels.ElementAtOrDefault(m.itemId) + 1);
             return next == null ? ERR_ARGUMENT : Upgrade(p, pl.weaponsLevels, pl.weaponsCardCounts, m.itemId, next.ResearchCardCount, next.ResearchCost);
         });
         S<SelectWeapon>((p, m) =>
@@ -266,6 +264,10 @@ class StubMain
         R<ClanSummaryRequest_Twin>((p, m) => WithClans(m, Clans.List().FirstOrDefault(c => c.id == m.clanId)));
         R<ListClansRequest_Twin>((p, m) => WithClans(m, null));
         R<TopClansRequest_Twin>((p, m) => WithClans(m, null));
+        // Settings: the language the player picks.
+        S<SetLang>((p, m) => { p.lang = m.lang; return OK; });
+        // Chests, ships and the daily shop (StubMain.Chests.cs).
+        Chests(dataFile);
     }
 
     internal StubClan Clans;
@@ -332,13 +334,14 @@ class StubMain
             return new LoginError { error = 1 };
         }
         if (p.session != null) sessions.Remove(p.session);
+        p.lang = m.lang;
         p.session = Guid.NewGuid().ToString("N");
         sessions[p.session] = p;
         Settle(p);
         return new EnterAccount
         {
             userProfileStructure = p.profile, serverTime = GameServer.Now(), chat = chat.ToArray(), sessionKey = p.session,
-            endSeasonTime = GameServer.Now() + 7 * 86400, renameAct = (byte)p.renameAct, dailyItems = new DailyItemsStructure(), authKey = p.authKey
+            endSeasonTime = GameServer.Now() + 7 * 86400, renameAct = (byte)p.renameAct, dailyItems = Daily(p), chests = p.chests, authKey = p.authKey
         };
     }
 
@@ -364,12 +367,12 @@ class StubMain
                 clanMember = new ClanMemberWraperStructure(), socialLinks = new SocialLink[0]
             }
         };
-        // The cards as the client reads them: a level and a card count per type id, at the level where the data starts.
+        NewCards(p.profile.planet);
+        // The levels as the client reads them: one per type id, as the card counts, at level 1 where the data starts.
         var pl = p.profile.planet;
-        pl.unitsLevels = FirstLevels(units.Select(x => new[] { x.TypeID, x.Level }));
-        pl.spellsLevels = FirstLevels(spells.Select(x => new[] { x.TypeID, x.Level }));
-        pl.weaponsLevels = FirstLevels(weapons.Select(x => new[] { x.TypeID, x.Level }));
-        pl.unitsCardCounts = new int[pl.unitsLevels.Length]; pl.spellsCardCounts = new int[pl.spellsLevels.Length]; pl.weaponsCardCounts = new int[pl.weaponsLevels.Length];
+        pl.unitsLevels = pl.unitsCardCounts.Select(x => (byte)1).ToArray();
+        pl.spellsLevels = pl.spellsCardCounts.Select(x => (byte)1).ToArray();
+        pl.weaponsLevels = pl.weaponsCardCounts.Select(x => (byte)1).ToArray();
         players[id] = p;
         return p;
     }
@@ -391,7 +394,8 @@ class StubMain
         int cups = stars > 0 ? 10 : -Math.Min(5, p.profile.cups);
         p.profile.cups += cups;
         p.profile.stars += stars;
-        return new AttackResultPVPResponse { chestTypeId = -1, cups = cups };
+        int chest = stars > 0 ? WonChest(p) : -1;
+        return new AttackResultPVPResponse { chestTypeId = chest, cups = cups };
     }
 
     BasicCommand WithClans(BasicCommand m, generated.com.albevex.clanserver.messages.structures.ClanTO clan)
@@ -423,7 +427,7 @@ class StubMain
         if (pl.workers.Length == 0) pl.workers = new[] { new Worker { layer = byte.MaxValue } };
         pl.buildingWeapons = new[] { pl.sectors, pl.islandsLayer1 }.SelectMany((layer, i) => (layer ?? new Sector[0]).Where(s => s.buildingId != -1 && s.categoryId == 2)
             .Select(s => (pl.buildingWeapons ?? new BuildingWeapon[0]).FirstOrDefault(w => w.layer == i && w.sectorId == s.id)
-                ?? new BuildingWeapon { layer = (byte)i, sectorId = s.id, weaponId = (byte)defences.First(d => d.TypeID == s.buildingId).GetDefaultWeapon() })).ToArray();
+                ?? new BuildingWeapon { layer = (byte)i, sectorId = s.id, weaponId = (byte)clientData.GetBuildingData<DefenseBuildingData>(PlanetHelper.GetUniqueBuildingId(s.buildingId, 2), 1).GetDefaultWeapon() })).ToArray();
     }
 
     static Sector Find(Player p, int layer, int id)
@@ -498,8 +502,8 @@ class StubMain
                     });
             foreach (var e in Table(root, "ResourceToGemData")) resourceToGem.Add(new[] { Int(e, "Gold"), Int(e, "Gems") });
             foreach (var e in Table(root, "TimeToGemData")) timeToGem.Add(new[] { Int(e, "TimeS"), Int(e, "Gems") });
-            units = Rows<UnitData>(root, "UnitData"); spells = Rows<SpellData>(root, "SpellData"); weapons = Rows<WeaponData>(root, "WeaponData");
-            defences = Rows<DefenseBuildingData>(root, "DefenseBuildingData");
+            // The client reads a weapon's level by its id, so a new planet carries one level per weapon id.
+            foreach (var e in Table(root, "WeaponData")) weaponCount = Math.Max(weaponCount, Int(e, "TypeID") + 1);
             foreach (var e in Table(root, "ShieldData")) shields[Int(e, "TypeID")] = new[] { Int(e, "PriceInGems"), Int(e, "TimeInSeconds") };
             foreach (var e in Table(root, "CommonData")) if (Str(e, "Name") == "StopBuildingPenalty") stopPenalty = e.GetProperty("Value").GetDouble();
         }
@@ -541,22 +545,6 @@ class StubMain
         if (p.profile.gem < gems) return false;
         p.profile.gem -= gems;
         return true;
-    }
-
-    /// <summary>A table's rows in the client's own data classes, read as the client's DataProvider reads them.</summary>
-    static List<T> Rows<T>(JsonElement root, string name)
-    {
-        JsonElement a;
-        return root.TryGetProperty(name, out a) ? JsonMapper.ToObject<List<T>>(a.GetRawText()) : new List<T>();
-    }
-
-    /// <summary>Levels by type id (the client indexes them so): each type's first level in the data, 1 where no type has the id.</summary>
-    static byte[] FirstLevels(IEnumerable<int[]> typeAndLevel)
-    {
-        var rows = typeAndLevel.ToList();
-        var levels = new byte[rows.Count == 0 ? 0 : rows.Max(r => r[0]) + 1];
-        for (int i = 0; i < levels.Length; i++) levels[i] = (byte)rows.Where(r => r[0] == i).Select(r => r[1]).DefaultIfEmpty(1).Min();
-        return levels;
     }
 
     /// <summary>An upgrade as the client makes it (BattleDeckManager.Upgrade*, the *Action's CheckResources): the next level's
