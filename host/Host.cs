@@ -135,6 +135,8 @@ public static class Host
         app.sectors = Unique("Sector", terrains);
         app.sectorShifts = Unique("SectorShift", terrains, typeof(SectorShift));
         app.plates = Unique("Plate", terrains.Append(6), typeof(SpriteRenderer));
+        app.islands = Unique("Island", data.IslandData.Select(r => r.ViewPrefix).Distinct(), typeof(IslandSector));
+        app.obstacles = Unique("Obstacle", data.ObstacleData.Select(r => r.ObstacleID));
         app.covers = Unique("Cover", data.CampLimitData.Select(r => r.THLevel), typeof(Cover));
         app.otherDecor = Unique("OtherDecor", new[] { 0 }).Concat(Unique("OtherDecor", new[] { 1 }, typeof(CampLimitsManager)))
             .Concat(Unique("OtherDecor", new[] { 2 }, typeof(PlanetUndergroundSource))).Concat(Unique("OtherDecor", new[] { 3 })).Concat(Unique("OtherDecor", new[] { 4 }, typeof(UILabel))).ToArray();

@@ -1,6 +1,9 @@
 // Stand-in for the game's main server (part of stubs/GameServer): keeps each player's profile and planet in memory and
 // answers every client command from that state. Building costs, times, production, storage, gem prices and shields
-// come from the game data file (src/Resources/GameData.json); a new player gets the buildings that cost nothing there.
+// come from the game data file (src/Resources/GameData.json); gem prices, obstacles, islands and the core through the
+// client's own data classes and ResourceHelper. A new player gets the buildings that cost nothing there and a finished
+// gold storage (with the town hall, the two buildings the tutorial's first step asks for), and one obstacle of each
+// ObstacleData row on the free sectors of the planet's far side.
 // A global chat post goes out as a ChatEvent with the next reply of each logged-in player.
 using System;
 using System.Collections.Generic;
@@ -17,6 +20,8 @@ using generated.com.albevex.orbix.messages.structures;
 using generated.com.albevex.orbix.model;
 using generated.com.albevex.payment.messages;
 using ru.albevex.orbix.settings;
+using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.utils;
 
 class StubMain
 {
@@ -38,10 +43,10 @@ class StubMain
 
     static readonly string[] resourceNames = { "Gold", "Fish", "Bread", "Meat", "Wood", "Stone", "Iron" };
     readonly List<Row> rows = new List<Row>();
-    readonly List<int[]> resourceToGem = new List<int[]>(), timeToGem = new List<int[]>();
     readonly Dictionary<int, int[]> shields = new Dictionary<int, int[]>();
-    double stopPenalty;
     int weaponCount;
+    readonly GameDataManager data = new GameDataManager();
+    readonly ResourceHelper prices = new ResourceHelper();
     const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
 
     internal readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
@@ -66,12 +71,19 @@ class StubMain
     public StubMain(string dataFile)
     {
         Load(dataFile);
+        // The client's data tables, filled from the same file in a provider of the stand-in's own.
+        var holder = new UnityEngine.GameObject("GameServer data");
+        holder.AddComponent<DataProvider>();
+        DataProvider.LoadFrom(File.ReadAllText(dataFile));
+        data.Initialize();
+        UnityEngine.Object.DestroyImmediate(holder);
+        prices.GameDataManager = data;
         S<CreateBuilding>((p, m) =>
         {
             var s = Find(p, m.layer, m.sectorId);
             var row = Data(m.categoryId, m.buildingId, 1);
             if (s == null) return ERR_SECTOR;
-            if (s.buildingId != -1) return ERR_BUSY;
+            if (s.buildingId != -1 || Busy(p)) return ERR_BUSY;
             if (row == null) return ERR_NO_BUILDING;
             if (!Pay(p, row.cost)) return ERR_RESOURCES;
             // Built as the client shows it: level 0 under construction until the build time has passed.
@@ -83,7 +95,7 @@ class StubMain
         {
             var s = Find(p, m.layer, m.sectorId);
             if (s == null || s.buildingId == -1) return ERR_NO_BUILDING;
-            if (WorkerAt(p, m.layer, m.sectorId) != null) return ERR_BUSY;
+            if (Busy(p)) return ERR_BUSY;
             var next = Data(s.categoryId, s.buildingId, s.buildingLevel + 1);
             if (next == null) return ERR_ARGUMENT;
             if (!Pay(p, next.cost)) return ERR_RESOURCES;
@@ -95,18 +107,12 @@ class StubMain
             var s = Find(p, m.layer, m.sectorId);
             if (s == null || !RemoveWorker(p, m.layer, m.sectorId)) return ERR_NO_BUILDING;
             var next = Data(s.categoryId, s.buildingId, s.buildingLevel + 1);
-            if (next != null) Pay(p, next.cost.Select(x => -(int)(x * (1 - stopPenalty))).ToArray());
+            if (next != null) Refund(p, next.cost);
+            // A cancelled construction leaves the sector empty, as the client shows it.
+            if (s.buildingLevel == 0) { s.buildingId = -1; s.categoryId = 0; }
             return OK;
         });
-        S<BoostUpgrade>((p, m) =>
-        {
-            var w = WorkerAt(p, m.layer, m.sectorId);
-            if (w == null) return ERR_NO_BUILDING;
-            if (!Spend(p, Gems(timeToGem, w.finishTime - GameServer.Now()))) return ERR_RESOURCES;
-            w.finishTime = 0;
-            Settle(p);
-            return OK;
-        });
+        S<BoostUpgrade>((p, m) => Boost(p, m.layer, m.sectorId));
         R<CollectResources>((p, m) =>
         {
             var r = new CollectResourcesResponse { resources = new int[7] };
@@ -123,8 +129,9 @@ class StubMain
         S<BuyResource>((p, m) =>
         {
             if (m.resources == null || m.resources.Any(x => x < 0)) return ERR_ARGUMENT;
-            if (!Spend(p, Gems(resourceToGem, m.resources.Sum()))) return ERR_RESOURCES;
-            Pay(p, m.resources.Concat(new int[7]).Take(7).Select(x => -x).ToArray());
+            var amounts = m.resources.Concat(new int[7]).Take(7).ToArray();
+            if (!Spend(p, prices.GetResourceGemPrice(ResourceMap.FromServerArray(amounts)))) return ERR_RESOURCES;
+            Pay(p, amounts.Select(x => -x).ToArray());
             return OK;
         });
         S<SetName>((p, m) =>
@@ -153,25 +160,33 @@ class StubMain
         });
         S<MoveSectors>((p, m) =>
         {
-            // The listed sectors pass their contents on in a ring: the first's go to the second, and so on.
-            var list = (m.sectorsIds ?? new int[0]).Select(id => Find(p, m.layer, id)).ToList();
-            if (list.Count < 2 || list.Any(s => s == null)) return ERR_SECTOR;
-            var last = list[list.Count - 1];
-            short b = last.buildingId; byte c = last.categoryId, l = last.buildingLevel;
-            for (int i = list.Count - 1; i > 0; i--)
-            {
-                list[i].buildingId = list[i - 1].buildingId; list[i].categoryId = list[i - 1].categoryId; list[i].buildingLevel = list[i - 1].buildingLevel;
-            }
-            list[0].buildingId = b; list[0].categoryId = c; list[0].buildingLevel = l;
+            // The client sends the ids of the whole layer in their new ring order, an empty island place as -1.
+            var pl = p.profile.planet;
+            var old = m.layer == 0 ? pl.sectors : m.layer == 1 ? pl.islandsLayer1 : null;
+            var ids = m.sectorsIds ?? new int[0];
+            var order = ids.Select(id => id == -1 ? null : Find(p, m.layer, id)).ToArray();
+            if (old == null || ids.Where(id => id != -1).Distinct().Count() != old.Count(s => s != null) || order.Count(s => s != null) != old.Count(s => s != null)
+                || m.layer == 0 && order.Length != old.Length) return ERR_SECTOR;
+            if (m.layer == 0) pl.sectors = order; else pl.islandsLayer1 = order;
             return OK;
         });
         S<RemoveObstacle>((p, m) =>
         {
             var s = Find(p, m.layer, m.sectorId);
-            if (s == null || s.obstacle == 0) return ERR_NO_BUILDING;
-            s.obstacle = 0;
+            if (s == null || data.GetObstacleData(s.obstacle) == null) return ERR_NO_BUILDING;
+            if (Busy(p)) return ERR_BUSY;
+            if (!Pay(p, data.GetObstacleRemovalCost(s.obstacle).ToServerArray())) return ERR_RESOURCES;
+            p.profile.planet.workers = Add(p.profile.planet.workers, new Worker { layer = m.layer, sectorId = m.sectorId, finishTime = GameServer.Now() + data.GetObstacleData(s.obstacle).RemovalTime });
             return OK;
         });
+        S<CancelRemoveObstacle>((p, m) =>
+        {
+            var s = Find(p, m.layer, m.sectorId);
+            if (s == null || !RemoveWorker(p, m.layer, m.sectorId)) return ERR_NO_BUILDING;
+            Refund(p, data.GetObstacleRemovalCost(s.obstacle).ToServerArray());
+            return OK;
+        });
+        S<BoostRemoveObstacle>((p, m) => Boost(p, m.layer, m.sectorId));
         S<UpgradeUnit>((p, m) => Level(ref p.profile.planet.unitsLevels, m.itemId));
         S<UpgradeSpell>((p, m) => Level(ref p.profile.planet.spellsLevels, m.itemId));
         S<UpgradeWeapon>((p, m) => Level(ref p.profile.planet.weaponsLevels, m.itemId));
@@ -185,9 +200,39 @@ class StubMain
         });
         S<BuyIsland>((p, m) =>
         {
+            // terrainId is the ground sector under the new island: the island takes its place in the ring, the next free
+            // id and the type of the other islands (the client's first type, 1, for the first), as the client's prototype.
             var pl = p.profile.planet;
-            pl.islandsLayer1 = Add(pl.islandsLayer1, new Sector { id = (byte)(pl.islandsLayer1 == null ? 0 : pl.islandsLayer1.Length), type = m.terrainId, buildingId = -1 });
+            int place = Array.FindIndex(pl.sectors, s => s.id == m.terrainId);
+            var islands = pl.islandsLayer1.Where(s => s != null).ToList();
+            if (place < 0 || place < pl.islandsLayer1.Length && pl.islandsLayer1[place] != null) return ERR_SECTOR;
+            if (Busy(p)) return ERR_BUSY;
+            if (!Pay(p, data.GetIslandCost(islands.Count + 1).ToServerArray())) return ERR_RESOURCES;
+            if (pl.islandsLayer1.Length < pl.sectors.Length) Array.Resize(ref pl.islandsLayer1, pl.sectors.Length);
+            pl.islandsLayer1[place] = new Sector { id = (byte)(islands.Count == 0 ? 0 : islands.Max(s => s.id) + 1), type = islands.Count == 0 ? (byte)1 : islands.Last().type, buildingId = -1 };
             return OK;
+        });
+        S<UpgradeIslands>((p, m) =>
+        {
+            var pl = p.profile.planet;
+            var next = data.GetIsland(pl.islandsLevel + 1);
+            if (next == null) return ERR_ARGUMENT;
+            if (pl.islandsCardCount < next.ResearchCardCount) return ERR_RESOURCES;
+            if (!Pay(p, ResourceMap.StringToResourceMap(next.ResearchCost).ToServerArray())) return ERR_RESOURCES;
+            pl.islandsCardCount -= next.ResearchCardCount;
+            // The experience of the level left, as the client adds it.
+            p.profile.experience += data.GetIsland(pl.islandsLevel).Exp;
+            pl.islandsLevel++;
+            return OK;
+        });
+        R<ActivateCore>((p, m) =>
+        {
+            // Priced by the town hall's level; no underground source is placed (255 on every underground sector).
+            var hall = p.profile.planet.sectors.First(s => s.categoryId == 1 && s.buildingId == 0);
+            var r = new ActivateCoreResponse { errors = "", newSourcePositions = Enumerable.Repeat(byte.MaxValue, Settings.NUM_SECTORS).ToArray() };
+            if (!Pay(p, ResourceMap.StringToResourceMap(data.GetСoreActivationCostData(hall.buildingLevel).CoreActivationCost).ToServerArray())) r.status = ERR_RESOURCES;
+            else p.profile.planet.lastActivateCoreTime = GameServer.Now();
+            return r;
         });
         R<PostToChat>((p, m) =>
         {
@@ -311,7 +356,8 @@ class StubMain
         };
     }
 
-    /// <summary>A new player's planet: the buildings whose first level costs nothing (the town hall first) on the first sectors.</summary>
+    /// <summary>A new player's planet: the buildings whose first level costs nothing (the town hall first) and a gold storage
+    /// on the first sectors, an obstacle of each ObstacleData row from the middle of the ring on, islands at the first level.</summary>
     Player NewPlayer()
     {
         int id = nextProfileId++;
@@ -319,17 +365,21 @@ class StubMain
         for (int i = 0; i < sectors.Length; i++) sectors[i] = new Sector { id = (byte)i, buildingId = -1 };
         var free = rows.Where(r => r.level == 1 && r.cost.All(x => x == 0)).OrderBy(r => r.cat).ThenBy(r => r.type).ToList();
         if (free.Count == 0) free.Add(new Row { cat = 1, type = 0 });
+        int storage = BuildingType.GoldStorage.BuildingTypeId;
+        free.Add(new Row { cat = storage / 100, type = storage % 100 });
         for (int i = 0; i < free.Count && i < sectors.Length; i++)
         {
             sectors[i].buildingId = (short)free[i].type; sectors[i].categoryId = (byte)free[i].cat; sectors[i].buildingLevel = 1;
         }
+        var obstacles = data.GetObstacles();
+        for (int i = 0; i < obstacles.Count; i++) sectors[sectors.Length / 2 + i].obstacle = (byte)obstacles[i].ObstacleID;
         var p = new Player
         {
             authKey = Guid.NewGuid().ToString("N"),
             profile = new UserProfileStructure
             {
                 profileId = id, name = "Player" + id, gem = 500, gold = 1000, fish = 1000, bread = 1000, meat = 1000, wood = 1000, stone = 1000, iron = 1000,
-                planet = new Planet { sectors = sectors, weaponsLevels = new byte[weaponCount], islandsLayer1 = new Sector[0], undergroundBuildings = new Sector[0], battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } } },
+                planet = new Planet { sectors = sectors, weaponsLevels = new byte[weaponCount], islandsLayer1 = new Sector[0], islandsLevel = (byte)data.GetIsland(0).Level, undergroundBuildings = new Sector[0], battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } } },
                 clanMember = new ClanMemberWraperStructure(), socialLinks = new SocialLink[0]
             }
         };
@@ -370,16 +420,29 @@ class StubMain
         return new VerifyPaymentResult { result = 1, count = 0, sessionKey = sessionKey };
     }
 
-    /// <summary>Finishes the upgrades whose time has passed. The client reads the first worker of the planet it is sent,
-    /// so a free builder is kept there as a worker on no layer.</summary>
-    static void Settle(Player p)
+    /// <summary>Finishes the builds, upgrades and obstacle removals whose time has passed, with the experience the client
+    /// adds for their time; a finished production building starts producing. The client reads the first worker of the
+    /// planet it is sent, so a free builder is kept there as a worker on no layer.</summary>
+    void Settle(Player p)
     {
         var pl = p.profile.planet;
         pl.workers = pl.workers ?? new Worker[0];
         foreach (var w in pl.workers.Where(w => w.finishTime <= GameServer.Now()))
         {
             var s = Find(p, w.layer, w.sectorId);
-            if (s != null) s.buildingLevel++;
+            if (s != null && s.buildingId == -1 && s.obstacle != 0)
+            {
+                Pay(p, (-data.GetObstacleReward(s.obstacle)).ToServerArray());
+                p.profile.experience += UserProfileHelper.GetExperienceByTime(data.GetObstacleData(s.obstacle).RemovalTime);
+                s.obstacle = 0;
+            }
+            else if (s != null)
+            {
+                var row = Data(s.categoryId, s.buildingId, ++s.buildingLevel);
+                if (row == null) continue;
+                p.profile.experience += UserProfileHelper.GetExperienceByTime(row.seconds);
+                if (s.buildingLevel == 1 && row.production.Any(x => x > 0)) Collector(p, s.id).lastUpdate = w.finishTime;
+            }
         }
         pl.workers = pl.workers.Where(w => w.finishTime > GameServer.Now()).ToArray();
         if (pl.workers.Length == 0) pl.workers = new[] { new Worker { layer = byte.MaxValue } };
@@ -389,7 +452,7 @@ class StubMain
     {
         var pl = p.profile.planet;
         var arr = layer == 0 ? pl.sectors : layer == 1 ? pl.islandsLayer1 : layer == 2 ? pl.undergroundBuildings : null;
-        return arr == null ? null : arr.FirstOrDefault(s => s.id == id);
+        return arr == null ? null : arr.FirstOrDefault(s => s != null && s.id == id);
     }
 
     static Worker WorkerAt(Player p, int layer, int id)
@@ -433,12 +496,27 @@ class StubMain
         return true;
     }
 
-    /// <summary>Gems for an amount (of resources or seconds) at the rate of the first price step that covers it.</summary>
-    static int Gems(List<int[]> steps, int amount)
+    /// <summary>Gives back the cost less the penalty for stopping, as the client's SectorUIManager.ResourcesBack.</summary>
+    void Refund(Player p, int[] cost)
     {
-        if (amount <= 0 || steps.Count == 0) return 0;
-        var step = steps.FirstOrDefault(s => s[0] >= amount) ?? steps[steps.Count - 1];
-        return (int)Math.Ceiling(amount * (double)step[1] / step[0]);
+        Pay(p, (-(ResourceMap.FromServerArray(cost) * (1 - data.GetCommonData("StopBuildingPenalty")))).ToServerArray());
+    }
+
+    /// <summary>Finishes the builder's work on the sector now, for the gems the client's ResourceHelper asks for the time left.</summary>
+    short Boost(Player p, int layer, int id)
+    {
+        var w = WorkerAt(p, layer, id);
+        if (w == null) return ERR_NO_BUILDING;
+        if (!Spend(p, prices.GetTimeGemPrice(w.finishTime - GameServer.Now()))) return ERR_RESOURCES;
+        w.finishTime = GameServer.Now();
+        Settle(p);
+        return OK;
+    }
+
+    /// <summary>The one builder works on a sector (the free builder is kept as a worker on no layer).</summary>
+    static bool Busy(Player p)
+    {
+        return p.profile.planet.workers.Any(w => w.layer != byte.MaxValue);
     }
 
     void Load(string path)
@@ -455,12 +533,9 @@ class StubMain
                         cat = cat, type = Int(e, "TypeID"), level = Int(e, "Level"), cost = Amounts(Str(e, "BuildCost")), production = Amounts(Str(e, "Production")),
                         capacity = Amounts(Str(e, "StorageCapacity")), seconds = Int(e, "BuildTimeD") * 86400 + Int(e, "BuildTimeH") * 3600 + Int(e, "BuildTimeM") * 60 + Int(e, "BuildTimeS")
                     });
-            foreach (var e in Table(root, "ResourceToGemData")) resourceToGem.Add(new[] { Int(e, "Gold"), Int(e, "Gems") });
-            foreach (var e in Table(root, "TimeToGemData")) timeToGem.Add(new[] { Int(e, "TimeS"), Int(e, "Gems") });
             // The client reads a weapon's level by its id, so a new planet carries one level per weapon id.
             foreach (var e in Table(root, "WeaponData")) weaponCount = Math.Max(weaponCount, Int(e, "TypeID") + 1);
             foreach (var e in Table(root, "ShieldData")) shields[Int(e, "TypeID")] = new[] { Int(e, "PriceInGems"), Int(e, "TimeInSeconds") };
-            foreach (var e in Table(root, "CommonData")) if (Str(e, "Name") == "StopBuildingPenalty") stopPenalty = e.GetProperty("Value").GetDouble();
         }
     }
 
