@@ -3,7 +3,7 @@
 // come from the game data file (src/Resources/GameData.json); gem prices, obstacles, islands and the core through the
 // client's own data classes and ResourceHelper. A new player gets the buildings that cost nothing there and a finished
 // gold storage (with the town hall, the two buildings the tutorial's first step asks for), and one obstacle of each
-// ObstacleData row on the free sectors of the planet's far side.
+// ObstacleData row on the free sectors left of the town hall.
 // A global chat post goes out as a ChatEvent with the next reply of each logged-in player.
 using System;
 using System.Collections.Generic;
@@ -227,10 +227,12 @@ class StubMain
         });
         R<ActivateCore>((p, m) =>
         {
-            // Priced by the town hall's level; no underground source is placed (255 on every underground sector).
+            // Priced and timed by the town hall's level; no underground source is placed (255 on every underground sector).
             var hall = p.profile.planet.sectors.First(s => s.categoryId == 1 && s.buildingId == 0);
+            var core = data.GetСoreActivationCostData(hall.buildingLevel);
             var r = new ActivateCoreResponse { errors = "", newSourcePositions = Enumerable.Repeat(byte.MaxValue, Settings.NUM_SECTORS).ToArray() };
-            if (!Pay(p, ResourceMap.StringToResourceMap(data.GetСoreActivationCostData(hall.buildingLevel).CoreActivationCost).ToServerArray())) r.status = ERR_RESOURCES;
+            if (GameServer.Now() - p.profile.planet.lastActivateCoreTime < core.CoreActivationTimeSec) r.status = ERR_BUSY;
+            else if (!Pay(p, ResourceMap.StringToResourceMap(core.CoreActivationCost).ToServerArray())) r.status = ERR_RESOURCES;
             else p.profile.planet.lastActivateCoreTime = GameServer.Now();
             return r;
         });
@@ -357,7 +359,8 @@ class StubMain
     }
 
     /// <summary>A new player's planet: the buildings whose first level costs nothing (the town hall first) and a gold storage
-    /// on the first sectors, an obstacle of each ObstacleData row from the middle of the ring on, islands at the first level.</summary>
+    /// on the first sectors, an obstacle of each ObstacleData row on the last sectors backwards (the camp's left side, then beyond), islands at
+    /// the first level.</summary>
     Player NewPlayer()
     {
         int id = nextProfileId++;
@@ -372,7 +375,7 @@ class StubMain
             sectors[i].buildingId = (short)free[i].type; sectors[i].categoryId = (byte)free[i].cat; sectors[i].buildingLevel = 1;
         }
         var obstacles = data.GetObstacles();
-        for (int i = 0; i < obstacles.Count; i++) sectors[sectors.Length / 2 + i].obstacle = (byte)obstacles[i].ObstacleID;
+        for (int i = 0; i < obstacles.Count; i++) sectors[sectors.Length - 1 - i].obstacle = (byte)obstacles[i].ObstacleID;
         var p = new Player
         {
             authKey = Guid.NewGuid().ToString("N"),

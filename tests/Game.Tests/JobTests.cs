@@ -44,6 +44,13 @@ public class JobTests : IDisposable
 
     internal UserProfileStructure Kept => server.MainStub.players[enter.userProfileStructure.profileId].profile;
 
+    // A second start of the game against the same stand-in, as StartTests does it: the same player logs in again.
+    internal EnterAccount SecondLogin()
+    {
+        StartTests.NewProcess();
+        return StartTests.StartHost("http://127.0.0.1:" + server.Port);
+    }
+
     // Runs act, then the frames until the client has handled the reply of type T.
     internal static T Reply<T>(Action act) where T : BasicCommand
     {
