@@ -3,7 +3,7 @@
 // come from the game data file (src/Resources/GameData.json); gem prices, obstacles, islands and the core through the
 // client's own data classes and ResourceHelper. A new player gets the buildings that cost nothing there and a finished
 // gold storage (with the town hall, the two buildings the tutorial's first step asks for), and one obstacle of each
-// ObstacleData row on the free sectors left of the town hall.
+// ObstacleData row on the free sectors beside the camp, which the town hall's second level reaches.
 // A global chat post goes out as a ChatEvent with the next reply of each logged-in player.
 using System;
 using System.Collections.Generic;
@@ -359,8 +359,7 @@ class StubMain
     }
 
     /// <summary>A new player's planet: the buildings whose first level costs nothing (the town hall first) and a gold storage
-    /// on the first sectors, an obstacle of each ObstacleData row on the last sectors backwards (the camp's left side, then beyond), islands at
-    /// the first level.</summary>
+    /// on the first sectors, an obstacle of each ObstacleData row beside the camp, islands at the first level.</summary>
     Player NewPlayer()
     {
         int id = nextProfileId++;
@@ -374,8 +373,10 @@ class StubMain
         {
             sectors[i].buildingId = (short)free[i].type; sectors[i].categoryId = (byte)free[i].cat; sectors[i].buildingLevel = 1;
         }
+        // Just outside the first camp (the client's span of the town hall's available sectors), right, left, right...
         var obstacles = data.GetObstacles();
-        for (int i = 0; i < obstacles.Count; i++) sectors[sectors.Length - 1 - i].obstacle = (byte)obstacles[i].ObstacleID;
+        int edge = (data.GetAvailableSectorsAmount(1) - 1) / 2 + 1;
+        for (int i = 0; i < obstacles.Count; i++) sectors[i % 2 == 0 ? edge + i / 2 : sectors.Length - edge - i / 2].obstacle = (byte)obstacles[i].ObstacleID;
         var p = new Player
         {
             authKey = Guid.NewGuid().ToString("N"),

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using generated.com.albevex.orbix.messages.server;
-using generated.com.albevex.orbix.messages.structures;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.external.models;
@@ -79,15 +78,14 @@ public class EconomyJobTests : IDisposable
     {
         var planet = Get<IProfiles>().UserPlanet;
         var data = Get<IGameDataManager>().GetBuildingData<BuildingData>(101, 1);
-        // Built at once on the client; the stand-in's worker finishes now and its collector counts from an hour ago (200 gold).
+        // Built at once on the client; the stand-in's worker finished an hour ago, and the mine produced since (200 gold).
         data.BuildTimeM = 0;
         Get<ISectorUIManager>().TryBuildItem(new ShopItemContext { Data = data });
         var sector = Get<ISectorUIManager>().GetSelectedSector();
         JobTests.Reply<CreateBuildingResponse>(planet.TryBuyBuilding);
-        job.Kept.planet.workers.Single(w => w.sectorId == sector.GetId()).finishTime = 0;
+        job.Kept.planet.workers.Single(w => w.sectorId == sector.GetId()).finishTime = GameServer.Now() - 3600;
         var mine = (ProductionBuilding)sector.GetBuilding();
         StartTests.Until(() => mine.GetLevel() == 1 && mine.GetStoredAmount() >= 1);
-        job.Kept.planet.resourceCollectors = new[] { new ResourceCollector { sectorId = (byte)sector.GetId(), lastUpdate = GameServer.Now() - 3600 } };
         // Room in the gold storage on both sides (a new player's is full).
         Get<UserProfileManager>().ChangeResourceValue(ResourceType.Gold, -500);
         int gold = job.Kept.gold -= 500;

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.server;
+using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.network;
 using ru.albevex.orbix.tutorial;
 using ru.albevex.orbix.world.common;
@@ -84,6 +85,30 @@ public class PlanetJobTests : IDisposable
     }
 
     [Fact]
+    public void ABuildingWhileTheBuilderIsBusyIsRefusedOnBothSides()
+    {
+        var planet = Get<IProfiles>().UserPlanet;
+        var ui = Get<ISectorUIManager>();
+        var data = Get<IGameDataManager>();
+        ui.TryBuildItem(new ShopItemContext { Data = data.GetBuildingData<BuildingData>(101, 1) });
+        JobTests.Reply<CreateBuildingResponse>(planet.TryBuyBuilding);
+        // The wood farm's card while the mine is built: the popup's confirm offers to free the builder (free with a
+        // minute left) and sends nothing; the stand-in refuses the same command.
+        int offered = -1;
+        ui.OnUnsufficientBuilder += gems => offered = gems;
+        ui.TryBuildItem(new ShopItemContext { Data = data.GetBuildingData<BuildingData>(106, 1) });
+        var sector = ui.GetSelectedSector();
+        planet.TryBuyBuilding();
+        var reply = JobTests.Reply<CreateBuildingResponse>(() => Get<IConnection>().SendMessage(new CreateBuilding { sectorId = (byte)sector.GetId(), categoryId = 1, buildingId = 6 }));
+
+        Assert.Equal(0, offered);
+        Assert.True(sector.IsPrototype);
+        Assert.Equal(2, reply.status);
+        Assert.Equal(-1, job.Kept.planet.sectors.Single(s => s.id == sector.GetId()).buildingId);
+        Assert.Equal(KeptResources(), ClientResources());
+    }
+
+    [Fact]
     public void SwappingTwoSectorsKeepsTheClientsOrderOnTheServerAndAtTheNextLogin()
     {
         var planet = Get<IProfiles>().UserPlanet;
@@ -102,31 +127,34 @@ public class PlanetJobTests : IDisposable
     [Fact]
     public void ObstaclesAreRemovedCancelledAndBoostedWithTheirCostTimeRewardAndExperience()
     {
+        // A player whose town hall is at level 2: its camp reaches the obstacles beside the first one.
+        job.Kept.planet.sectors[0].buildingLevel = 2;
+        job.SecondLogin();
         var planet = Get<IProfiles>().UserPlanet;
         var ui = Get<ISectorUIManager>();
         Change(ResourceType.Wood, -100);
         Change(ResourceType.Stone, -100);
-        // The tree left of the town hall (10 s): the removal dialog's button; it ends on both sides.
-        planet.SetSelectedSector(planet.GetSector(27));
+        // The tree right of the camp (10 s): the removal dialog's button; it ends on both sides.
+        planet.SetSelectedSector(planet.GetSector(3));
         JobTests.Reply<RemoveObstacleResponse>(() => ui.GetObstacle().TryStartDestruction());
         Assert.True(Get<IBuilderManager>().IsBusy);
-        job.Kept.planet.workers.Single(w => w.sectorId == 27).finishTime = GameServer.Now();
+        job.Kept.planet.workers.Single(w => w.sectorId == 3).finishTime = GameServer.Now();
         StartTests.Until(() => !Get<IBuilderManager>().IsBusy);
-        Assert.Null(planet.GetSector(27).GetObstacle());
-        // The stone beside it (10 minutes): started and cancelled (half the cost back), started again and finished now
+        Assert.Null(planet.GetSector(3).GetObstacle());
+        // The stone left of it (10 minutes): started and cancelled (half the cost back), started again and finished now
         // for the gems the popup's finish-now shows.
-        planet.SetSelectedSector(planet.GetSector(26));
+        planet.SetSelectedSector(planet.GetSector(25));
         JobTests.Reply<RemoveObstacleResponse>(() => ui.GetObstacle().TryStartDestruction());
         JobTests.Reply<CancelRemoveObstacleResponse>(ui.CancelObstacleDestruction);
-        Assert.NotNull(planet.GetSector(26).GetObstacle());
+        Assert.NotNull(planet.GetSector(25).GetObstacle());
         Assert.False(Get<IBuilderManager>().IsBusy);
         JobTests.Reply<RemoveObstacleResponse>(() => ui.GetObstacle().TryStartDestruction());
         int price = ui.GetGemBuildTimePrice();
         JobTests.Reply<BoostRemoveObstacleResponse>(() => ui.BoostProcess(price));
 
         Assert.Equal(3, price);
-        Assert.Null(planet.GetSector(26).GetObstacle());
-        Assert.Equal(new[] { 0, 0 }, job.Kept.planet.sectors.Where(s => s.id >= 26).Select(s => (int)s.obstacle));
+        Assert.Null(planet.GetSector(25).GetObstacle());
+        Assert.Equal(new[] { 0, 0, 2 }, new[] { 3, 25, 4 }.Select(id => (int)job.Kept.planet.sectors[id].obstacle));
         Assert.DoesNotContain(job.Kept.planet.workers, w => w.layer == 0);
         // 100 + 200 - 100 + 200 gold taken; 5 wood and 10 stone given; sqrt(10) + sqrt(600) experience; 3 gems.
         Assert.Equal(new[] { 600, 905, 910 }, new[] { job.Kept.gold, job.Kept.wood, job.Kept.stone });
