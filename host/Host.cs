@@ -136,11 +136,16 @@ public static class Host
         app.sectorShifts = Unique("SectorShift", terrains, typeof(SectorShift));
         app.plates = Unique("Plate", terrains.Append(6), typeof(SpriteRenderer));
         app.islands = Unique("Island", data.IslandData.Select(r => r.ViewPrefix).Distinct(), typeof(IslandSector));
-        app.obstacles = Unique("Obstacle", data.ObstacleData.Select(r => r.ObstacleID));
+        app.obstacles = Unique("Obstacle", data.ObstacleData.Select(r => r.ObstacleID), typeof(SpriteRenderer));
         app.covers = Unique("Cover", data.CampLimitData.Select(r => r.THLevel), typeof(Cover));
         app.otherDecor = Unique("OtherDecor", new[] { 0 }).Concat(Unique("OtherDecor", new[] { 1 }, typeof(CampLimitsManager)))
             .Concat(Unique("OtherDecor", new[] { 2 }, typeof(PlanetUndergroundSource))).Concat(Unique("OtherDecor", new[] { 3 })).Concat(Unique("OtherDecor", new[] { 4 }, typeof(UILabel))).ToArray();
-        if (!app.otherDecor[0].prefab.transform.Find("Core")) Child(app.otherDecor[0].prefab, "Core").AddComponent<Core>();
+        if (!app.otherDecor[0].prefab.transform.Find("Core"))
+        {
+            // The core, with the activation effect that its activation switches on and off, on a child.
+            var core = Child(app.otherDecor[0].prefab, "Core").AddComponent<Core>();
+            core.activateEffect = Child(core.gameObject, "activateEffect").AddComponent<Animator>();
+        }
         if (!app.otherDecor[3].prefab.transform.Find("timerLbl")) Child(app.otherDecor[3].prefab, "timerLbl");
         app.units = Unique("Unit", new[] { -1 }, typeof(NeutralGroundMoveState), typeof(BuilderController)).Concat(Unique("Unit", new[] { -2 }, typeof(SheepRoamingState), typeof(SheepController)))
             .Concat(Unique("Unit", new[] { -3, -4 }, typeof(PeasantRoamingState), typeof(PeasantController))).ToArray();

@@ -164,9 +164,9 @@ class StubMain
             var pl = p.profile.planet;
             var old = m.layer == 0 ? pl.sectors : m.layer == 1 ? pl.islandsLayer1 : null;
             var ids = m.sectorsIds ?? new int[0];
+            if (old == null || m.layer == 0 && ids.Length != old.Length
+                || !ids.Where(id => id != -1).OrderBy(id => id).SequenceEqual(old.Where(s => s != null).Select(s => (int)s.id).OrderBy(id => id))) return ERR_SECTOR;
             var order = ids.Select(id => id == -1 ? null : Find(p, m.layer, id)).ToArray();
-            if (old == null || ids.Where(id => id != -1).Distinct().Count() != old.Count(s => s != null) || order.Count(s => s != null) != old.Count(s => s != null)
-                || m.layer == 0 && order.Length != old.Length) return ERR_SECTOR;
             if (m.layer == 0) pl.sectors = order; else pl.islandsLayer1 = order;
             return OK;
         });
