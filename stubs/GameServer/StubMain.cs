@@ -1,7 +1,7 @@
 // Stand-in for the game's main server (part of stubs/GameServer): keeps each player's profile and planet in memory and
-// answers every client command from that state. Building costs, times, production, storage, gem prices and shields
-// come from the game data file (src/Resources/GameData.json); gem prices, obstacles, islands and the core through the
-// client's own data classes and ResourceHelper. A new player gets the buildings that cost nothing there and a finished
+// answers every client command from that state. Building costs, times, production, storage and shields come from the
+// game data file (src/Resources/GameData.json); gem prices, obstacles, islands and the core from the same file through
+// the client's own data classes and ResourceHelper. A new player gets the buildings that cost nothing there and a finished
 // gold storage (with the town hall, the two buildings the tutorial's first step asks for), and one obstacle of each
 // ObstacleData row on the free sectors beside the camp, which the town hall's second level reaches.
 // A global chat post goes out as a ChatEvent with the next reply of each logged-in player.

@@ -196,12 +196,14 @@ public class PlanetJobTests : IDisposable
     public void ActivatingTheCoreTakesItsPriceAndKeepsItsTime()
     {
         var core = Get<IProfiles>().UserPlanet.Core;
-        // The core's activation button and its dialog: 1000 gold at town hall level 1.
+        // The core's activation dialog's button: 1000 gold at town hall level 1.
         var reply = JobTests.Reply<ActivateCoreResponse>(core.TryStartCoreActivation);
 
         Assert.Equal(0, reply.status);
         Assert.Equal(0, job.Kept.gold);
         Assert.Equal(KeptResources(), ClientResources());
         Assert.InRange(job.Kept.planet.lastActivateCoreTime, core.LastActiveTime - 2, core.LastActiveTime + 2);
+        job.SecondLogin();
+        Assert.Equal(job.Kept.planet.lastActivateCoreTime, Get<IProfiles>().UserPlanet.Core.LastActiveTime);
     }
 }
