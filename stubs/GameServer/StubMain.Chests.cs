@@ -27,16 +27,8 @@ partial class StubMain
     // The stars the client fills before the stars chest can be taken (ShipStarsItemViewBinding's 10).
     const int STARS_FOR_CHEST = 10;
 
-    GameDataManager clientData;
-    ResourceHelper resourceHelper;
-
-    void Chests(string dataFile)
+    void Chests()
     {
-        DataProvider.LoadFrom(File.ReadAllText(dataFile));
-        clientData = new GameDataManager();
-        clientData.Initialize();
-        resourceHelper = new ResourceHelper { GameDataManager = clientData };
-
         S<OpenChest>((p, m) =>
         {
             var c = Slot(p, m.chestIndex);
@@ -58,7 +50,7 @@ partial class StubMain
             var c = Slot(p, m.chestIndex);
             if (c == null) return new CollectChestResponse { status = ERR_ARGUMENT };
             int left = c.openFinishTime == 0 ? OpeningTime(c) : c.openFinishTime - GameServer.Now();
-            if (!Spend(p, resourceHelper.GetTimeGemPrice(left))) return new CollectChestResponse { status = ERR_RESOURCES };
+            if (!Spend(p, prices.GetTimeGemPrice(left))) return new CollectChestResponse { status = ERR_RESOURCES };
             p.chests[m.chestIndex] = null;
             return Opened(p, c.chestTypeId, c.townhallLevel);
         });
@@ -66,7 +58,7 @@ partial class StubMain
         {
             int th = TownHallLevel(p);
             ChestGenData gen;
-            if (!clientData.GetChestGen(th).TryGetValue(m.chestId, out gen) || gen.GemCost < 0) return new CollectChestResponse { status = ERR_ARGUMENT };
+            if (!data.GetChestGen(th).TryGetValue(m.chestId, out gen) || gen.GemCost < 0) return new CollectChestResponse { status = ERR_ARGUMENT };
             if (!Spend(p, gen.GemCost)) return new CollectChestResponse { status = ERR_RESOURCES };
             return Opened(p, m.chestId, th);
         });
@@ -112,8 +104,8 @@ partial class StubMain
     /// <summary>A new planet's card counts: an entry per unit, spell and weapon id, as the client adds cards to them.</summary>
     void NewCards(Planet pl)
     {
-        pl.unitsCardCounts = new int[clientData.GetAllUnits().Max(u => u.TypeID) + 1];
-        pl.spellsCardCounts = new int[clientData.GetAllSpells().Max(s => s.TypeID) + 1];
+        pl.unitsCardCounts = new int[data.GetAllUnits().Max(u => u.TypeID) + 1];
+        pl.spellsCardCounts = new int[data.GetAllSpells().Max(s => s.TypeID) + 1];
         pl.weaponsCardCounts = new int[weaponCount];
     }
 
@@ -131,7 +123,7 @@ partial class StubMain
     /// <summary>One of ChestGen's chest types for the town hall level, drawn by their chances.</summary>
     int DrawChest(int th)
     {
-        var gens = clientData.GetChestGen(th).Values.ToList();
+        var gens = data.GetChestGen(th).Values.ToList();
         int roll = random.Next(gens.Sum(g => g.Chance));
         foreach (var g in gens)
         {
@@ -145,7 +137,7 @@ partial class StubMain
     /// different cards (a count with no card of its rarity falls to the next lower one), added to the player's cards.</summary>
     CollectChestResponse Opened(Player p, int type, int th)
     {
-        var gen = clientData.GetChestGenDate(th, type);
+        var gen = data.GetChestGenDate(th, type);
         var cards = Cards(p, th);
         int[] counts = { gen.Commons, gen.Rares, gen.Epics }, kinds = { gen.MaxDiffCommons, gen.MaxDiffRares, gen.MaxDiffEpics };
         var got = new[] { new int[0], new int[0], new int[0] };
@@ -169,14 +161,14 @@ partial class StubMain
     {
         var pl = p.profile.planet;
         var cards = new List<int[]>();
-        foreach (var u in clientData.GetAllUnits())
-            if (u.MinTHLevel <= th && clientData.GetUnit(u.TypeID, LevelOf(pl.unitsLevels, u.TypeID, 1)) != null) cards.Add(new[] { CardType.UNIT, u.TypeID, u.RareCard });
-        foreach (var s in clientData.GetAllSpells())
-            if (s.MinTHLevel <= th && clientData.GetSpell(s.TypeID, LevelOf(pl.spellsLevels, s.TypeID, 0)) != null) cards.Add(new[] { CardType.SPELL, s.TypeID, s.RareCard });
+        foreach (var u in data.GetAllUnits())
+            if (u.MinTHLevel <= th && data.GetUnit(u.TypeID, LevelOf(pl.unitsLevels, u.TypeID, 1)) != null) cards.Add(new[] { CardType.UNIT, u.TypeID, u.RareCard });
+        foreach (var s in data.GetAllSpells())
+            if (s.MinTHLevel <= th && data.GetSpell(s.TypeID, LevelOf(pl.spellsLevels, s.TypeID, 0)) != null) cards.Add(new[] { CardType.SPELL, s.TypeID, s.RareCard });
         for (int id = 0; id < weaponCount; id++)
         {
-            var w = clientData.GetWeapon(id);
-            if (w != null && w.MinTHLevel <= th && clientData.GetWeapon(id, LevelOf(pl.weaponsLevels, id, 0)) != null) cards.Add(new[] { CardType.WEAPON, id, w.RareCard });
+            var w = data.GetWeapon(id);
+            if (w != null && w.MinTHLevel <= th && data.GetWeapon(id, LevelOf(pl.weaponsLevels, id, 0)) != null) cards.Add(new[] { CardType.WEAPON, id, w.RareCard });
         }
         return cards;
     }
@@ -215,7 +207,7 @@ partial class StubMain
 
     int OpeningTime(ChestHeader c)
     {
-        return clientData.GetSpaceship(c.chestTypeId).openingTimeM * 60;
+        return data.GetSpaceship(c.chestTypeId).openingTimeM * 60;
     }
 
     static int TownHallLevel(Player p)
@@ -254,7 +246,7 @@ partial class StubMain
     /// <summary>The offer a BuyDailyItem asks for, priced as DailyItemsManager prices it from PriceToGoldData.</summary>
     DailyItem DailyOffer(DailyItemsStructure d, BuyDailyItem m)
     {
-        var g = clientData.GetPriceToGoldData(d.updateTownhallLevel);
+        var g = data.GetPriceToGoldData(d.updateTownhallLevel);
         if (m.resource > 0)
         {
             int[] price = { 0, g.FishPrice, g.BreadPrice, g.MeatPrice, g.WoodPrice, g.StonePrice, g.IronPrice };

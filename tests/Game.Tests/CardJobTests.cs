@@ -75,7 +75,7 @@ public class CardJobTests : IDisposable
         var kept = job.Kept.planet.buildingWeapons.Single();
         Assert.Equal(new[] { 0, sector.GetId(), 4 }, new int[] { kept.layer, kept.sectorId, kept.weaponId });
 
-        job.StartAgain();
+        job.SecondLogin();
         var again = (DefenseBuilding)Get<IProfiles>().UserPlanet.GetSector(sector.GetId()).GetBuilding();
         Assert.Equal(4, again.GetWeaponId());
     }

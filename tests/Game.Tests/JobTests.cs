@@ -44,12 +44,14 @@ public class JobTests : IDisposable
 
     internal UserProfileStructure Kept => server.MainStub.players[enter.userProfileStructure.profileId].profile;
 
-    // A second start against the same stand-in, as a new process: the same player logs in again.
-    internal void StartAgain()
+    // A second start of the game against the same stand-in, as StartTests does it: the same player logs in again.
+    internal EnterAccount SecondLogin()
     {
         StartTests.NewProcess();
-        Assert.Equal(enter.userProfileStructure.profileId, StartTests.StartHost("http://127.0.0.1:" + server.Port).userProfileStructure.profileId);
+        var second = StartTests.StartHost("http://127.0.0.1:" + server.Port);
+        Assert.Equal(enter.userProfileStructure.profileId, second.userProfileStructure.profileId);
         Assert.True(StartTests.loaded);
+        return second;
     }
 
     // Runs act, then the frames until the client has handled the reply of type T.
