@@ -89,11 +89,29 @@ public static class Host
         mm.MessagesCamera = Child(uiCamera, "MessagesCamera");
         mm.MessageLabelPsition = Child(uiCamera, "Messages").transform;
         mm.MessageLabelPrototype = Prefab("MessageLabel", typeof(UILabel), typeof(src.Interfaces.KillGameObject), typeof(TweenScale), typeof(TweenAlpha)).GetComponent<UILabel>();
-        // The start controls page, found by MenuBuilder by name: its references, the left menu's sprites and the name plate.
-        var start = Page<StartMenuController>(shared.GuiMainMenu, "StartMenuControls");
-        foreach (var g in new[] { start.LeftMenuShips, start.LeftMenuCups, start.LeftMenuAttack, start.LeftMenuChat, start.LeftMenuCards, start.PlayerNameBg }) g.AddComponent<UISprite>();
-        start.PlayerNameBg.AddComponent<UIStretch>();
-        Child(start.PlayerNameBg, "Label").AddComponent<UILabel>();
+        // The start controls pages (the edit mode's too), found by MenuBuilder by name: their references, the left menu's
+        // sprites and the name plate.
+        foreach (var name in new[] { "StartMenuControls", "EditModeStartMenuControls" })
+        {
+            var start = Page<StartMenuController>(shared.GuiMainMenu, name);
+            foreach (var g in new[] { start.LeftMenuShips, start.LeftMenuCups, start.LeftMenuAttack, start.LeftMenuChat, start.LeftMenuCards, start.PlayerNameBg }) g.AddComponent<UISprite>();
+            start.PlayerNameBg.AddComponent<UIStretch>();
+            Child(start.PlayerNameBg, "Label").AddComponent<UILabel>();
+        }
+        // The attack page's countdown label, which it hands to MainMenuController; the info popup's label.
+        Page<RegisterAttackUI>(shared.GuiMainMenu, "Attack");
+        Child(shared.GuiMainMenu.gameObject, "PopUpInfo").AddComponent<UILabel>();
+        // The chat page: its switcher, and under its tabs a scroll for each kind of chat page, which the switcher tells apart.
+        // It wakes when MenuBuilder loads it after the planet, as the page's prefab does.
+        var chat = Child(shared.GuiMainMenu.gameObject, "Chat").AddComponent<ChatSwitcher>();
+        chat.Tabs = Child(chat.gameObject, "Tabs");
+        chat.ClanScroll = Scroll(chat.Tabs, ChatPageContext.PageType.clan);
+        chat.GlobalScroll = Scroll(chat.Tabs, ChatPageContext.PageType.global);
+        Wire(chat);
+        chat.gameObject.SetActive(false);
+        // The reconnect prompt and the labels it looks up.
+        var reconnect = Page<ReconnectPrompt>(shared.GuiWindows, "ReconnectPrompt").gameObject;
+        foreach (var g in new[] { Child(reconnect, "Title"), Child(reconnect, "Desc"), Child(Child(reconnect, "ButtonConfirm"), "Label") }) g.AddComponent<UILabel>();
         Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();
         Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
 
@@ -111,6 +129,8 @@ public static class Host
         app.loader = loaderService;
         app.soundManager = Child(app.gameObject, "SoundManager");
         app.gameObjectPool = Child(app.gameObject, "GameObjectPool").AddComponent<GameObjectPool>();
+        // Sends the first error or exception of the log to the server as a crash log.
+        Root("DebugService").AddComponent<DebugService>();
         // Last to wake, as in the scene: the container's services reach RootModel.instance while Main is built.
         Root("GameContext").AddComponent<GameContext>();
         Activate();
@@ -132,17 +152,25 @@ public static class Host
     static void Prefabs(ApplicationManager app, DataProvider data)
     {
         var terrains = Enum.GetValues(typeof(Assets.World.Terrain.TerrainType)).Cast<int>().ToArray();
-        app.sectors = Unique("Sector", terrains);
+        app.sectors = Unique("Sector", terrains, typeof(SpriteRenderer));
         app.sectorShifts = Unique("SectorShift", terrains, typeof(SectorShift));
         app.plates = Unique("Plate", terrains.Append(6), typeof(SpriteRenderer));
         app.covers = Unique("Cover", data.CampLimitData.Select(r => r.THLevel), typeof(Cover));
         app.otherDecor = Unique("OtherDecor", new[] { 0 }).Concat(Unique("OtherDecor", new[] { 1 }, typeof(CampLimitsManager)))
             .Concat(Unique("OtherDecor", new[] { 2 }, typeof(PlanetUndergroundSource))).Concat(Unique("OtherDecor", new[] { 3 })).Concat(Unique("OtherDecor", new[] { 4 }, typeof(UILabel))).ToArray();
-        if (!app.otherDecor[0].prefab.transform.Find("Core")) Child(app.otherDecor[0].prefab, "Core").AddComponent<Core>();
+        if (!app.otherDecor[0].prefab.transform.Find("Core"))
+        {
+            // The core, and its activation effect on an object of its own, hidden until an activation shows it.
+            var core = Child(app.otherDecor[0].prefab, "Core").AddComponent<Core>();
+            core.activateEffect = Child(core.gameObject, "ActivateEffect").AddComponent<Animator>();
+            core.activateEffect.gameObject.SetActive(false);
+        }
         if (!app.otherDecor[3].prefab.transform.Find("timerLbl")) Child(app.otherDecor[3].prefab, "timerLbl");
         app.units = Unique("Unit", new[] { -1 }, typeof(NeutralGroundMoveState), typeof(BuilderController)).Concat(Unique("Unit", new[] { -2 }, typeof(SheepRoamingState), typeof(SheepController)))
             .Concat(Unique("Unit", new[] { -3, -4 }, typeof(PeasantRoamingState), typeof(PeasantController))).ToArray();
         app.effects = Each(typeof(BaseVFX));
+        app.islands = Unique("Island", data.IslandData.Select(r => r.ViewPrefix).Distinct(), typeof(SpriteRenderer), typeof(IslandSector));
+        app.obstacles = Unique("Obstacle", data.ObstacleData.Select(r => r.ObstacleID));
         // By BuildingHintType id, the informer HintsController takes from each.
         app.buildingHints = new[] { typeof(PBInformer), typeof(PBUnitInformer), typeof(PBCoreInformer), typeof(ProductionTooltipInformer), typeof(UpgradeTooltipInformer),
             typeof(ArmyCampFullInformer), typeof(StorageTooltipInformer), typeof(HPTooltipInformer), typeof(IslandHpTooltipInformer), typeof(BoostFriendTooltipArmyInformer),
@@ -155,6 +183,18 @@ public static class Host
 
     // A UI page that MenuBuilder.LoadPage finds by name, with the component the code takes from it, wired.
     static T Page<T>(Transform parent, string name) where T : Component { var c = Child(parent.gameObject, name).AddComponent<T>(); Wire(c); return c; }
+
+    // A chat scroll of one kind of page: its grid, a row's size, and the message prefab its rows are copied from.
+    static ChatScroll Scroll(GameObject parent, ChatPageContext.PageType type)
+    {
+        var scroll = Child(parent, type + "Scroll").AddComponent<ChatScroll>();
+        scroll.PageType = type;
+        scroll.itemSize = Vector2.one;
+        scroll.grid = Child(scroll.gameObject, "Grid").AddComponent<UIGrid>();
+        scroll.prefub = Prefab("ChatMessage", typeof(ChatMessageInformer));
+        Wire(scroll);
+        return scroll;
+    }
 
     // A blank placeholder prefab (an asset, not in the scene) with the components the code looks up on its copies.
     static GameObject Prefab(string name, params Type[] components)

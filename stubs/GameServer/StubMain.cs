@@ -28,6 +28,8 @@ class StubMain
         public int renameAct = Settings.COUNT_START_RENAME;
         // Events (ChatEvent) waiting to go out with this player's next reply.
         public readonly List<BasicCommand> events = new List<BasicCommand>();
+        // The crash logs the client's DebugService sent.
+        public readonly List<string> crashLogs = new List<string>();
     }
 
     class Row
@@ -235,6 +237,13 @@ class StubMain
         R<ClanSummaryRequest_Twin>((p, m) => WithClans(m, Clans.List().FirstOrDefault(c => c.id == m.clanId)));
         R<ListClansRequest_Twin>((p, m) => WithClans(m, null));
         R<TopClansRequest_Twin>((p, m) => WithClans(m, null));
+        // Crash logs: kept per player and printed.
+        R<CrashLog>((p, m) =>
+        {
+            p.crashLogs.Add(m.log);
+            Console.WriteLine("[stand-in] crash log from player " + p.profile.profileId + " (" + m.platform + "): " + m.log);
+            return null;
+        });
     }
 
     internal StubClan Clans;

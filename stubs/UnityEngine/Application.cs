@@ -57,11 +57,13 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         static LogCallback registered;
         [ThreadStatic] static bool dispatching;
-        public static void RegisterLogCallback(LogCallback handler) => registered = handler;
-        // Logs written by the handler itself are not passed back to it.
+        // Every log goes to the handlers of logMessageReceived; RegisterLogCallback keeps one of them, replacing the last.
+        public static event LogCallback logMessageReceived;
+        public static void RegisterLogCallback(LogCallback handler) { logMessageReceived -= registered; logMessageReceived += registered = handler; }
+        // Logs written by a handler itself are not passed back to the handlers.
         internal static void Dispatch(string msg, string trace, LogType type)
         {
-            var h = registered;
+            var h = logMessageReceived;
             if (h == null || dispatching) return;
             dispatching = true;
             try { h(msg, trace ?? new StackTrace(3, true).ToString(), type); }

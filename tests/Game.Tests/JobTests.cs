@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Albevex.Serialization;
 using generated.com.albevex.orbix.model;
@@ -20,6 +21,9 @@ public class JobTests : IDisposable
     readonly StartTests process = new StartTests();
     readonly GameServer server = GameServer.Start(StartTests.FreePort());
     readonly EnterAccount enter;
+    // The exceptions the game logs while the job runs (the engine logs those of MonoBehaviour messages and coroutines):
+    // the job fails on any.
+    internal readonly List<string> exceptions = new List<string>();
 
     public JobTests() : this(null)
     {
@@ -28,21 +32,40 @@ public class JobTests : IDisposable
     // beforeStart runs on the stand-in before the host starts (another player's login, say).
     internal JobTests(Action<GameServer> beforeStart)
     {
+        UnityEngine.Application.logMessageReceived += Logged;
         if (beforeStart != null)
             beforeStart(server);
         enter = StartTests.StartHost("http://127.0.0.1:" + server.Port);
         Assert.True(StartTests.loaded);
     }
 
+    void Logged(string message, string trace, UnityEngine.LogType type)
+    {
+        if (type == UnityEngine.LogType.Exception)
+            lock (exceptions) exceptions.Add(message + "\n" + trace);
+    }
+
     public void Dispose()
     {
+        UnityEngine.Application.logMessageReceived -= Logged;
         server.Stop();
         process.Dispose();
+        Assert.Empty(exceptions);
     }
 
     internal static T Get<T>() => MonoInjection.Container.Build<T>();
 
-    internal UserProfileStructure Kept => server.MainStub.players[enter.userProfileStructure.profileId].profile;
+    internal StubMain.Player Player => server.MainStub.players[enter.userProfileStructure.profileId];
+
+    internal UserProfileStructure Kept => Player.profile;
+
+    // A second login of the same player: a new process started against the same stand-in.
+    internal void Restart()
+    {
+        StartTests.NewProcess();
+        StartTests.StartHost("http://127.0.0.1:" + server.Port);
+        Assert.True(StartTests.loaded);
+    }
 
     // Runs act, then the frames until the client has handled the reply of type T.
     internal static T Reply<T>(Action act) where T : BasicCommand
