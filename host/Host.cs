@@ -184,13 +184,17 @@ public static class Host
     // A UI page that MenuBuilder.LoadPage finds by name, with the component the code takes from it, wired.
     static T Page<T>(Transform parent, string name) where T : Component { var c = Child(parent.gameObject, name).AddComponent<T>(); Wire(c); return c; }
 
-    // A chat scroll of one kind of page: its grid, a row's size, and the message prefab its rows are copied from.
+    // A chat scroll of one kind of page: a vertical table of rows of their own heights (a row's size for the count that
+    // fits), and the message prefab its rows are copied from.
     static ChatScroll Scroll(GameObject parent, ChatPageContext.PageType type)
     {
         var scroll = Child(parent, type + "Scroll").AddComponent<ChatScroll>();
         scroll.PageType = type;
-        scroll.itemSize = Vector2.one;
+        scroll.aligment = InfiniteScroll.Aligment.vertical;
+        scroll.scrollType = InfiniteScroll.ScrollType.table;
+        scroll.table = Child(scroll.gameObject, "Table").AddComponent<UITable>();
         scroll.grid = Child(scroll.gameObject, "Grid").AddComponent<UIGrid>();
+        scroll.itemSize = Vector2.one;
         scroll.prefub = Prefab("ChatMessage", typeof(ChatMessageInformer));
         Wire(scroll);
         return scroll;
