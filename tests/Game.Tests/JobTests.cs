@@ -39,18 +39,12 @@ public class JobTests : IDisposable
         Assert.True(StartTests.loaded);
     }
 
-    void Logged(string message, string trace, UnityEngine.LogType type)
-    {
-        if (type == UnityEngine.LogType.Exception)
-            lock (exceptions) exceptions.Add(message + "\n" + trace);
-    }
-
     public void Dispose()
     {
         UnityEngine.Application.logMessageReceived -= Logged;
         server.Stop();
         process.Dispose();
-        Assert.Empty(exceptions);
+        Assert.True(exceptions.Count == 0, "The game logged:\n" + string.Join("\n", exceptions));
     }
 
     internal static T Get<T>() => MonoInjection.Container.Build<T>();
@@ -58,14 +52,6 @@ public class JobTests : IDisposable
     internal StubMain.Player Player => server.MainStub.players[enter.userProfileStructure.profileId];
 
     internal UserProfileStructure Kept => Player.profile;
-
-    // A second login of the same player: a new process started against the same stand-in.
-    internal void Restart()
-    {
-        StartTests.NewProcess();
-        StartTests.StartHost("http://127.0.0.1:" + server.Port);
-        Assert.True(StartTests.loaded);
-    }
 
     // Runs act, then the frames until the client has handled the reply of type T.
     internal static T Reply<T>(Action act) where T : BasicCommand
@@ -76,6 +62,20 @@ public class JobTests : IDisposable
         StartTests.Until(() => reply != null);
         Assert.NotNull(reply);
         return reply;
+    }
+
+    // A second login of the same player: a new process started against the same stand-in.
+    internal void Restart()
+    {
+        StartTests.NewProcess();
+        StartTests.StartHost("http://127.0.0.1:" + server.Port);
+        Assert.True(StartTests.loaded);
+    }
+
+    void Logged(string message, string trace, UnityEngine.LogType type)
+    {
+        if (type == UnityEngine.LogType.Exception)
+            lock (exceptions) exceptions.Add(message + "\n" + trace);
     }
 
     [Fact]
