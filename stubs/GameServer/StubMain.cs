@@ -36,6 +36,8 @@ partial class StubMain
         public short lang;
         // Events (ChatEvent) waiting to go out with this player's next reply.
         public readonly List<BasicCommand> events = new List<BasicCommand>();
+        // The crash logs the client's DebugService sent.
+        public readonly List<string> crashLogs = new List<string>();
     }
 
     class Row
@@ -313,6 +315,13 @@ partial class StubMain
         S<SetLang>((p, m) => { p.lang = m.lang; return OK; });
         // Chests, ships and the daily shop (StubMain.Chests.cs).
         Chests();
+        // Crash logs: kept per player and printed.
+        R<CrashLog>((p, m) =>
+        {
+            p.crashLogs.Add(m.log);
+            Console.WriteLine("[stand-in] crash log from player " + p.profile.profileId + " (" + m.platform + "): " + m.log);
+            return null;
+        });
     }
 
     internal StubClan Clans;

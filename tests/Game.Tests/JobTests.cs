@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Albevex.Serialization;
 using generated.com.albevex.orbix.model;
@@ -20,6 +21,9 @@ public class JobTests : IDisposable
     readonly StartTests process = new StartTests();
     readonly GameServer server = GameServer.Start(StartTests.FreePort());
     readonly EnterAccount enter;
+    // The exceptions the game logs while the job runs (the engine logs those of MonoBehaviour messages and coroutines):
+    // the job fails on any.
+    internal readonly List<string> exceptions = new List<string>();
 
     public JobTests() : this(null)
     {
@@ -28,6 +32,7 @@ public class JobTests : IDisposable
     // beforeStart runs on the stand-in before the host starts (another player's login, say).
     internal JobTests(Action<GameServer> beforeStart)
     {
+        UnityEngine.Application.logMessageReceived += Logged;
         if (beforeStart != null)
             beforeStart(server);
         enter = StartTests.StartHost("http://127.0.0.1:" + server.Port);
@@ -36,13 +41,17 @@ public class JobTests : IDisposable
 
     public void Dispose()
     {
+        UnityEngine.Application.logMessageReceived -= Logged;
         server.Stop();
         process.Dispose();
+        Assert.True(exceptions.Count == 0, "The game logged:\n" + string.Join("\n", exceptions));
     }
 
     internal static T Get<T>() => MonoInjection.Container.Build<T>();
 
-    internal UserProfileStructure Kept => server.MainStub.players[enter.userProfileStructure.profileId].profile;
+    internal StubMain.Player Player => server.MainStub.players[enter.userProfileStructure.profileId];
+
+    internal UserProfileStructure Kept => Player.profile;
 
     // A second start of the game against the same stand-in, as StartTests does it: the same player logs in again.
     internal EnterAccount SecondLogin()
@@ -63,6 +72,12 @@ public class JobTests : IDisposable
         StartTests.Until(() => reply != null);
         Assert.NotNull(reply);
         return reply;
+    }
+
+    void Logged(string message, string trace, UnityEngine.LogType type)
+    {
+        if (type == UnityEngine.LogType.Exception)
+            lock (exceptions) exceptions.Add(message + "\n" + trace);
     }
 
     [Fact]

@@ -1,0 +1,73 @@
+using System;
+using System.Linq;
+using generated.com.albevex.orbix.messages.client;
+using generated.com.albevex.orbix.messages.server;
+using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.managers;
+using ru.albevex.orbix.world.model;
+using ru.albevex.orbix.world.model.sectors;
+using src.Interfaces;
+using UnityEngine;
+using Xunit;
+
+// Jobs that reach what the host gives scene 1 (pages, prefabs, the core's effect, DebugService), run as JobTests runs them.
+[Collection("Game statics")]
+public class SceneJobTests : IDisposable
+{
+    readonly JobTests job;
+    EnterAccount other;
+
+    public SceneJobTests()
+    {
+        // A second player, logged in on the stand-in before the host starts.
+        job = new JobTests(server => other = (EnterAccount)server.MainStub.Handle(new Login(), null)[0]);
+        // The start's last step: the tutorial's first menu change, two frames after the windows are built.
+        EngineLoop.Run(3);
+    }
+
+    public void Dispose()
+    {
+        job.Dispose();
+    }
+
+    static T Get<T>() => JobTests.Get<T>();
+
+    static MainMenuController Menu => MainMenuController.Instance;
+
+    [Fact]
+    public void TheTopsWindowsPlayersTabShowsTheServersRating()
+    {
+        // The left menu's tops button, then the players' tab (the league tab it opens on loads none for a new player).
+        Menu.ChangeState(MainMenuState.TopsWindow, true, true);
+        var clanWindow = RootModel.instance.rootContext.ClanWindow;
+        JobTests.Reply<GetTopResponse>(clanWindow.Tabs.GetItem(1).OnClickTab);
+        StartTests.Until(() => clanWindow.TopPlayers.Count == 2);
+
+        Assert.Equal(MainMenuState.TopsWindow, Menu.CurrentState);
+        Assert.Equal(new[] { job.Kept.profileId, other.userProfileStructure.profileId }.OrderBy(x => x), clanWindow.TopPlayers.Items.Select(p => p.Id).OrderBy(x => x));
+    }
+
+    [Fact]
+    public void ThePlayerPopupsVisitLoadsHisPlanet()
+    {
+        var button = new PopUpBtnContext { Type = PopUpBtnContext.PopUpBtnType.PlayerVisit, id = other.userProfileStructure.profileId };
+        JobTests.Reply<GetUserProfileSuccessed>(button.OnClick);
+        StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Visit);
+
+        Assert.IsType<VisitPlanet>(Get<IProfiles>().CurrentPlanet);
+        Assert.Equal(other.userProfileStructure.name, Get<IProfiles>().CurrentProfile.Name);
+        Assert.Equal(MainMenuState.Visit, Menu.CurrentState);
+    }
+
+    [Fact]
+    public void ALoggedExceptionReachesTheServerAsACrashLog()
+    {
+        Debug.LogException(new InvalidOperationException("boom"));
+        StartTests.Until(() => job.Player.crashLogs.Count > 0);
+
+        Assert.Contains("InvalidOperationException: boom", job.Player.crashLogs.Single());
+        // The job helper has it too, and would fail the job on it.
+        Assert.Contains("InvalidOperationException: boom", job.exceptions.Single());
+        job.exceptions.Clear();
+    }
+}
