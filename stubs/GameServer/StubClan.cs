@@ -4,11 +4,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json;
 using Albevex.Serialization;
 using generated.com.albevex.clanserver.messages.events;
 using generated.com.albevex.clanserver.messages.request;
 using generated.com.albevex.clanserver.messages.response;
 using generated.com.albevex.clanserver.messages.structures;
+using generated.com.albevex.orbix.clan.messages;
+using generated.com.albevex.orbix.messages.structures;
+using UnityEngine;
 
 class StubClan
 {
@@ -20,13 +24,28 @@ class StubClan
         public readonly List<NewsTO> news = new List<NewsTO>();
     }
 
-    const short OK = 0, ERR_LOGIN = 1, ERR_NO_CLAN = 2, ERR_NO_MEMBER = 3;
+    const short OK = 0, ERR_LOGIN = 1, ERR_NO_CLAN = 2, ERR_NO_MEMBER = 3, ERR_ACCESS_DENIED = 102, ERR_NOT_ENOUGH_MONEY = 105, ERR_REQUIREMENTS_FAILURE = 106;
     const short LEADER = 1, MEMBER = 4;
+    // The chat's action codes the client reads (ActionCodeType).
+    const short JOIN_REQUEST = 7000, KICK_OUT = 7104, QUIT_CLAN = 7105, PROMOTED_IN_RANK = 7106, LOWER_IN_RANK = 7107, POST_MAIL = 7110,
+        ACCEPT_JOIN_REQUEST = 7120, DECLINE_JOIN_REQUEST = 7121, DONATE_TROOPS_CHAT_REQUEST = 7122, DONATE_TROOPS_REQUEST = 7123;
+
+    // A troop request's parameters, as the client reads them (ConvertServerType.ConvertClanChatMessageTO).
+    class Troops
+    {
+        public string text;
+        public int capacity, received;
+        public List<int> troops = new List<int>();
+    }
+
+    static readonly JsonSerializerOptions jsonFields = new JsonSerializerOptions { IncludeFields = true };
 
     readonly StubMain main;
     readonly Dictionary<int, Clan> clans = new Dictionary<int, Clan>();
     readonly Dictionary<string, int> sessions = new Dictionary<string, int>();
     readonly Dictionary<int, List<BasicCommand>> events = new Dictionary<int, List<BasicCommand>>();
+    // Each member's last troop request (server time).
+    readonly Dictionary<int, int> troopsRequestTimes = new Dictionary<int, int>();
     int nextClanId = 1;
 
     public StubClan(StubMain main)
@@ -78,6 +97,9 @@ class StubClan
         var join = cmd as LoginJoinRequest;
         if (create != null)
         {
+            // The clan's price, as the client takes it (CreateClanAction).
+            if (player.profile.gold < main.clanPrice) return new LoginErrorResponse { serviceResult = ERR_NOT_ENOUGH_MONEY };
+            player.profile.gold -= main.clanPrice;
             Leave(m.profileId);
             clan = new Clan { to = new ClanTO { id = nextClanId++, name = create.clanName, emblem = create.clanEmblem, description = create.clanDescription, joinRating = create.joinRating, type = create.type, level = 1, createDate = GameServer.Now() } };
             clans[clan.to.id] = clan;
@@ -96,7 +118,7 @@ class StubClan
         }
         var session = Guid.NewGuid().ToString("N");
         sessions[session] = m.profileId;
-        return new EnterAccount { serviceResult = OK, sessionKey = session, clan = Snapshot(clan), chat = clan.chat.ToArray(), newsBoard = clan.news.ToArray() };
+        return new EnterAccount { serviceResult = OK, sessionKey = session, clan = Snapshot(clan), chat = clan.chat.ToArray(), newsBoard = clan.news.ToArray(), troopsRequestTime = RequestTime(m.profileId) };
     }
 
     /// <summary>The common login fields of the three login requests.</summary>
@@ -118,21 +140,54 @@ class StubClan
             return new PostToChatResponse { serviceResult = OK };
         }
         var donate = cmd as DonateTroopsChatRequest;
-        if (donate != null) Chat(clan, me, 1, donate.text);
+        if (donate != null)
+        {
+            // From a built castle, once its cooldown is over; a member's new request takes the place of his last.
+            var player = main.players[me.profileId];
+            if (main.CastleCapacity(player) == 0) return StubMain.Reply(cmd, ERR_REQUIREMENTS_FAILURE);
+            if (GameServer.Now() - RequestTime(me.profileId) < main.troopsCooldown) return StubMain.Reply(cmd, ERR_ACCESS_DENIED);
+            troopsRequestTimes[me.profileId] = GameServer.Now();
+            clan.chat.RemoveAll(x => x.actionCode == DONATE_TROOPS_CHAT_REQUEST && x.publisherProfileId == me.profileId);
+            Chat(clan, me, DONATE_TROOPS_CHAT_REQUEST, JsonSerializer.Serialize(new Troops { text = donate.text ?? "", capacity = main.CastleCapacity(player) }, jsonFields));
+        }
+        var boost = cmd as BoostDonateTroopsChatRequest;
+        if (boost != null)
+        {
+            // The rest of the cooldown for gems, priced as the castle prices it (ClanCastleBuillding.GetRequestTroopsNowPriceGem).
+            var player = main.players[me.profileId];
+            float elapsed = GameServer.Now() - RequestTime(me.profileId);
+            if (elapsed >= main.troopsCooldown) return new BoostDonateTroopsChatResponse { serviceResult = ERR_ACCESS_DENIED };
+            int cost = (int)Mathf.Ceil(Mathf.Lerp(main.troopsCooldownGems, 1, elapsed / main.troopsCooldown));
+            if (player.profile.gem < cost) return new BoostDonateTroopsChatResponse { serviceResult = ERR_NOT_ENOUGH_MONEY };
+            player.profile.gem -= cost;
+            troopsRequestTimes[me.profileId] = 0;
+            return new BoostDonateTroopsChatResponse { serviceResult = OK, cost = cost };
+        }
         var news = cmd as PostNewsRequest;
-        if (news != null) clan.news.Add(new NewsTO { logDate = GameServer.Now(), publisherProfileId = me.profileId, publisherName = me.name, text = news.text });
-        if (cmd is QuitClanRequest) Leave(me.profileId);
+        if (news != null)
+        {
+            // On the news board, and to the members' inbox now (the history leaves it out: the board carries it).
+            clan.news.Add(new NewsTO { logDate = GameServer.Now(), publisherProfileId = me.profileId, publisherName = me.name, text = news.text });
+            Send(clan, new ChatMessageTO { actionCode = POST_MAIL, logDate = GameServer.Now(), publisherProfileId = me.profileId, publisherName = me.name, parameters = news.text });
+        }
+        if (cmd is QuitClanRequest)
+        {
+            Leave(me.profileId);
+            Chat(clan, me, QUIT_CLAN, null);
+        }
         var expel = cmd as ExpelFromClanRequest;
         if (expel != null)
         {
-            if (Member(clan, expel.profileId) == null) return StubMain.Reply(cmd, ERR_NO_MEMBER);
+            var member = Member(clan, expel.profileId);
+            if (member == null) return StubMain.Reply(cmd, ERR_NO_MEMBER);
+            Chat(clan, me, KICK_OUT, null, member);
             Leave(expel.profileId);
             return new ExpelFromClanResponse { serviceResult = OK, socialId = expel.socialId, profileId = expel.profileId };
         }
         var promote = cmd as PromoteInRankRequest;
-        if (promote != null) return Rank(clan, promote.socialId, promote.profileId, promote.targetRank, new PromoteInRankResponse());
+        if (promote != null) return Rank(clan, me, PROMOTED_IN_RANK, promote.socialId, promote.profileId, promote.targetRank, new PromoteInRankResponse());
         var lower = cmd as LowerInRankRequest;
-        if (lower != null) return Rank(clan, lower.socialId, lower.profileId, lower.targetRank, new LowerInRankResponse());
+        if (lower != null) return Rank(clan, me, LOWER_IN_RANK, lower.socialId, lower.profileId, lower.targetRank, new LowerInRankResponse());
         var info = cmd as ChangeClanInfoRequest;
         if (info != null)
         {
@@ -145,10 +200,16 @@ class StubClan
             return new ExpandClanResponse { serviceResult = OK, level = clan.to.level };
         }
         var confirm = cmd as ConfirmJoinRequest;
-        if (confirm != null && confirm.accept && Member(clan, confirm.profileId) == null)
+        if (confirm != null)
         {
-            Leave(confirm.profileId);
-            AddMember(clan, new LoginRequest { profileId = confirm.profileId, name = confirm.profileName, socialProfileId = confirm.socialProfileId }, MEMBER);
+            // The request leaves the chat; an accepted player joins; the members are told either way.
+            clan.chat.RemoveAll(x => x.actionCode == JOIN_REQUEST && x.publisherProfileId == confirm.profileId);
+            if (confirm.accept && Member(clan, confirm.profileId) == null)
+            {
+                Leave(confirm.profileId);
+                AddMember(clan, new LoginRequest { profileId = confirm.profileId, name = confirm.profileName, socialProfileId = confirm.socialProfileId }, MEMBER);
+            }
+            Chat(clan, me, confirm.accept ? ACCEPT_JOIN_REQUEST : DECLINE_JOIN_REQUEST, null, new ClanMemberTO { profileId = confirm.profileId, name = confirm.profileName });
         }
         var rating = cmd as UpdateRatingRequest;
         if (rating != null && Member(clan, rating.profileId) != null) Member(clan, rating.profileId).rating = rating.rating;
@@ -160,11 +221,13 @@ class StubClan
         {
             top.clans = List().OrderByDescending(x => x.rating).ToArray();
             top.position = Array.FindIndex(top.clans, x => x.id == clan.to.id) + 1;
+            top.oldPlaces = new int[top.clans.Length];
+            top.finishSeasonDate = main.seasonEnd;
         }
         return reply;
     }
 
-    BasicCommand Rank(Clan clan, short socialId, int profileId, short rank, BasicCommand reply)
+    BasicCommand Rank(Clan clan, ClanMemberTO me, short actionCode, short socialId, int profileId, short rank, BasicCommand reply)
     {
         var member = Member(clan, profileId);
         if (member == null)
@@ -173,21 +236,70 @@ class StubClan
             return reply;
         }
         member.rank = rank;
+        Chat(clan, me, actionCode, null, member);
         GameServer.Set(reply, "socialId", socialId);
         GameServer.Set(reply, "profileId", profileId);
         GameServer.Set(reply, "rank", rank);
         return reply;
     }
 
-    void Chat(Clan clan, ClanMemberTO me, short actionCode, string text)
+    /// <summary>A message in the clan's chat, sent to the members; member is whom a join, rank or expel concerns.</summary>
+    void Chat(Clan clan, ClanMemberTO me, short actionCode, string text, ClanMemberTO member = null)
     {
         var msg = new ChatMessageTO { actionCode = actionCode, logDate = GameServer.Now(), publisherProfileId = me.profileId, publisherName = me.name, parameters = text, leagueRank = me.leagueRank };
+        if (member != null)
+        {
+            msg.memberProfileId = member.profileId;
+            msg.memberName = member.name;
+        }
         clan.chat.Add(msg);
+        Send(clan, msg);
+    }
+
+    void Send(Clan clan, ChatMessageTO msg)
+    {
         foreach (var member in clan.members)
         {
             if (!events.ContainsKey(member.profileId)) events[member.profileId] = new List<BasicCommand>();
             events[member.profileId].Add(new ChatMessageEvent { message = msg });
         }
+    }
+
+    /// <summary>A join request (JoinRequest on the main server) in the clan's chat, for its leaders to confirm.</summary>
+    internal void JoinRequest(StubMain.Player p, int clanId, string text)
+    {
+        Clan clan;
+        if (!clans.TryGetValue(clanId, out clan) || Member(clan, p.profile.profileId) != null) return;
+        var asking = new ClanMemberTO { profileId = p.profile.profileId, name = p.profile.name, leagueRank = p.profile.leagueRank };
+        Chat(clan, asking, JOIN_REQUEST, text, asking);
+    }
+
+    /// <summary>A unit donated (DonateTroopRequest on the main server) to a clanmate's open troop request: it goes to his castle,
+    /// the request counts it and the members see the count (7123); the donor gets the unit's donation reward in experience.</summary>
+    internal BasicCommand Donate(StubMain.Player donor, int memberId, int unitTypeId)
+    {
+        var clan = ClanOf(donor.profile.profileId);
+        var request = clan == null || memberId == donor.profile.profileId ? null : clan.chat.LastOrDefault(x => x.actionCode == DONATE_TROOPS_CHAT_REQUEST && x.publisherProfileId == memberId);
+        var troops = request == null ? null : JsonSerializer.Deserialize<Troops>(request.parameters, jsonFields);
+        int key = StubMain.UnitKey(donor, unitTypeId), space, reward;
+        if (troops == null || !main.unitSpace.TryGetValue(key, out space) || troops.received + space > troops.capacity || troops.troops.Count >= main.donateLimit)
+            return new DonateTroopResponse { serviceResult = ERR_ACCESS_DENIED, award = new GenericAwardStructure() };
+        troops.received += space;
+        troops.troops.Add(unitTypeId);
+        request.parameters = JsonSerializer.Serialize(troops, jsonFields);
+        var castle = main.players[memberId].profile.planet;
+        if (castle.donatedUnits == null || castle.donatedUnits.Length <= unitTypeId) Array.Resize(ref castle.donatedUnits, unitTypeId + 1);
+        castle.donatedUnits[unitTypeId]++;
+        reward = main.unitReward[key];
+        donor.profile.experience += reward;
+        Send(clan, new ChatMessageTO { actionCode = DONATE_TROOPS_REQUEST, logDate = GameServer.Now(), publisherProfileId = memberId, publisherName = request.publisherName, parameters = request.parameters });
+        return new DonateTroopResponse { serviceResult = OK, award = new GenericAwardStructure { count = reward } };
+    }
+
+    int RequestTime(int profileId)
+    {
+        int time;
+        return troopsRequestTimes.TryGetValue(profileId, out time) ? time : 0;
     }
 
     void AddMember(Clan clan, BasicCommand login, short rank)

@@ -18,7 +18,7 @@ using generated.com.albevex.orbix.model;
 using generated.com.albevex.payment.messages;
 using ru.albevex.orbix.settings;
 
-class StubMain
+partial class StubMain
 {
     internal class Player
     {
@@ -205,12 +205,14 @@ class StubMain
         });
         R<GetTop>((p, m) =>
         {
-            var top = players.Values.OrderByDescending(x => x.profile.cups).ToList();
+            // The global top, or the top of the asking player's league.
+            var top = players.Values.Where(x => m.global || x.profile.leagueRank == p.profile.leagueRank).OrderByDescending(x => x.profile.cups).ToList();
             int place = top.IndexOf(p) + 1;
             return new GetTopResponse
             {
                 place = place, oldPlace = place,
-                top = top.Take(100).Select(x => new RatingProfileStructure { profileId = x.profile.profileId, name = x.profile.name, cups = x.profile.cups, experience = x.profile.experience, leagueRank = x.profile.leagueRank }).ToArray()
+                top = top.Take(100).Select(x => new RatingProfileStructure { profileId = x.profile.profileId, name = x.profile.name, cups = x.profile.cups, experience = x.profile.experience, leagueRank = x.profile.leagueRank,
+                    clanId = x.profile.clanMember.clanId, clanName = x.profile.clanMember.clanName, clanEmblem = x.profile.clanMember.clanEmblem == null ? (byte)0 : x.profile.clanMember.clanEmblem[0] }).ToArray()
             };
         });
         R<GetFriendListPage>((p, m) => new GetFriendListPageResponse
@@ -235,6 +237,8 @@ class StubMain
         R<ClanSummaryRequest_Twin>((p, m) => WithClans(m, Clans.List().FirstOrDefault(c => c.id == m.clanId)));
         R<ListClansRequest_Twin>((p, m) => WithClans(m, null));
         R<TopClansRequest_Twin>((p, m) => WithClans(m, null));
+        // Tops, clans, the troops and the inbox (StubMain.Social.cs).
+        Social(dataFile);
     }
 
     internal StubClan Clans;
@@ -304,9 +308,10 @@ class StubMain
         p.session = Guid.NewGuid().ToString("N");
         sessions[p.session] = p;
         Settle(p);
+        // The global chat goes newest first: the client adds it from the last entry back (ClanModel.OnEnterAccountReceived).
         return new EnterAccount
         {
-            userProfileStructure = p.profile, serverTime = GameServer.Now(), chat = chat.ToArray(), sessionKey = p.session,
+            userProfileStructure = p.profile, serverTime = GameServer.Now(), chat = Enumerable.Reverse(chat).ToArray(), inbox = Inbox(p), sessionKey = p.session,
             endSeasonTime = GameServer.Now() + 7 * 86400, renameAct = (byte)p.renameAct, dailyItems = new DailyItemsStructure(), authKey = p.authKey
         };
     }
@@ -362,6 +367,9 @@ class StubMain
         var r = Reply(m, clan == null && m is ClanSummaryRequest_Twin ? ERR_ARGUMENT : OK);
         if (clan != null) GameServer.Set(r, "clan", clan);
         GameServer.Set(r, "clans", Clans.List().OrderByDescending(c => c.rating).ToArray());
+        // The clans' top: no earlier places, and the season's end.
+        GameServer.Set(r, "oldPlaces", new int[Clans.List().Length]);
+        GameServer.Set(r, "finishSeasonDate", seasonEnd);
         return r;
     }
 

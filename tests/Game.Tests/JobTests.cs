@@ -40,6 +40,14 @@ public class JobTests : IDisposable
         process.Dispose();
     }
 
+    // A second start against the same stand-in: a new process logs the same player in.
+    internal void Restart()
+    {
+        StartTests.NewProcess();
+        StartTests.StartHost("http://127.0.0.1:" + server.Port);
+        Assert.True(StartTests.loaded);
+    }
+
     internal static T Get<T>() => MonoInjection.Container.Build<T>();
 
     internal UserProfileStructure Kept => server.MainStub.players[enter.userProfileStructure.profileId].profile;

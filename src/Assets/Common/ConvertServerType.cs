@@ -368,7 +368,7 @@ public class ConvertServerType
 
     private static string EmblemName(byte[] emblem)
     {
-        return emblem != null && emblem.Length > 0 ? emblem[0].ToString() : "0";
+        return AlbevexHelper.GetClanIcon(emblem != null && emblem.Length > 0 ? emblem[0] : (byte)0);
     }
 
     private void FillTopPlayer(TopPlayerContext context, int id, string name, int cups, int experience, int leagueRank, int clanId, string clanName, byte clanEmblem)
@@ -376,7 +376,8 @@ public class ConvertServerType
         FillPlayer(context, id, name, cups, experience, leagueRank, clanId, clanName);
         context.PlayerName = name;
         context.ClanName = clanName;
-        context.ClanIcon = clanEmblem.ToString();
+        context.ClanIcon = AlbevexHelper.GetClanIcon(clanEmblem);
+        context.IsYou = id == RootModel.instance.rootContext.Player.Id;
     }
 
     private void FillPlayer(PlayerContext context, int id, string name, int cups, int experience, int leagueRank, int clanId, string clanName)
