@@ -144,6 +144,8 @@ namespace UnityEngine
         public static void Step(float deltaTime)
         {
             Time.BeginFrame(deltaTime);
+            // What came to life since the last frame starts before its first FixedUpdate, as in Unity.
+            StartPending();
             fixedAccumulator += Time.deltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
             {
