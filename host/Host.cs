@@ -141,7 +141,9 @@ public static class Host
         if (!app.otherDecor[0].prefab.transform.Find("Core")) Child(app.otherDecor[0].prefab, "Core").AddComponent<Core>();
         if (!app.otherDecor[3].prefab.transform.Find("timerLbl")) Child(app.otherDecor[3].prefab, "timerLbl");
         app.units = Unique("Unit", new[] { -1 }, typeof(NeutralGroundMoveState), typeof(BuilderController)).Concat(Unique("Unit", new[] { -2 }, typeof(SheepRoamingState), typeof(SheepController)))
-            .Concat(Unique("Unit", new[] { -3, -4 }, typeof(PeasantRoamingState), typeof(PeasantController))).ToArray();
+            .Concat(Unique("Unit", new[] { -3, -4 }, typeof(PeasantRoamingState), typeof(PeasantController)))
+            // The army camp's figures: one a unit id, from 0 (ArmyCampUnits.Init).
+            .Concat(Unique("Unit", Enumerable.Range(0, data.UnitData.Max(u => u.TypeID) + 1))).ToArray();
         app.effects = Each(typeof(BaseVFX));
         // By BuildingHintType id, the informer HintsController takes from each.
         app.buildingHints = new[] { typeof(PBInformer), typeof(PBUnitInformer), typeof(PBCoreInformer), typeof(ProductionTooltipInformer), typeof(UpgradeTooltipInformer),
@@ -186,7 +188,8 @@ public static class Host
         kind.Assembly.GetTypes().Where(t => t.IsSubclassOf(kind) && !t.IsAbstract).Select(t => Prefab(kind.Name + "/" + t.FullName, t)).ToArray();
 
     // The components a building's view prefab carries for its building class.
-    static Type[] View(Type building) => building == typeof(TownhallBuilding) ? new[] { typeof(TownhallInformer) } : new Type[0];
+    static Type[] View(Type building) => building == typeof(TownhallBuilding) ? new[] { typeof(TownhallInformer) }
+        : building == BuildingType.ArmyCamp.BuildingClass ? new[] { typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampFire), typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampCounter), typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampUnits) } : new Type[0];
 
     static UniquePrefab[] Unique(string kind, IEnumerable<int> ids, params Type[] components) =>
         ids.Select(id => new UniquePrefab { uniqueId = id, prefab = Prefab(kind + id, components) }).ToArray();

@@ -1,0 +1,143 @@
+using System;
+using System.Linq;
+using generated.com.albevex.clanserver.messages.request;
+using generated.com.albevex.clanserver.messages.response;
+using generated.com.albevex.orbix.clan.messages;
+using generated.com.albevex.orbix.messages.client;
+using generated.com.albevex.orbix.messages.server;
+using ru.albevex.orbix.settings;
+using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.managers;
+using ru.albevex.orbix.world.model;
+using ru.albevex.orbix.world.model.buildings;
+using Xunit;
+using ClanEnterAccount = generated.com.albevex.clanserver.messages.response.EnterAccount;
+using EnterAccount = generated.com.albevex.orbix.messages.server.EnterAccount;
+
+// Tops, clans and the inbox on the started host with two more players on the stand-in: the client's state and the stand-in's.
+[Collection("Game statics")]
+public class ClanJobTests : IDisposable
+{
+    readonly JobTests job;
+    GameServer server;
+    EnterAccount a, b;
+
+    public ClanJobTests()
+    {
+        // Two more players, logged in on the stand-in before the host starts.
+        job = new JobTests(s =>
+        {
+            server = s;
+            a = Login(new Login());
+            b = Login(new Login());
+        });
+    }
+
+    public void Dispose()
+    {
+        job.Dispose();
+    }
+
+    static RootContext Root => RootModel.instance.rootContext;
+
+    static T Get<T>() => JobTests.Get<T>();
+
+    EnterAccount Login(Login login) => (EnterAccount)server.MainStub.Handle(login, null)[0];
+
+    StubMain.Player Kept(EnterAccount player) => server.MainStub.players[player.userProfileStructure.profileId];
+
+    // Another player's new clan on the clan server (with its price in gold); returns his clan session.
+    string NewClan(EnterAccount player, string name, byte emblem)
+    {
+        Kept(player).profile.gold = 40000;
+        var enter = (ClanEnterAccount)server.Clan.Handle(new LoginCreateRequest { profileId = player.userProfileStructure.profileId, name = player.userProfileStructure.name,
+            sessionKey = Kept(player).session, clanName = name, clanEmblem = new[] { emblem }, clanDescription = "" }, null)[0];
+        return enter.sessionKey;
+    }
+
+    [Fact]
+    public void TheClansTopListsTheServersClans()
+    {
+        NewClan(a, "Alphas", 2);
+        NewClan(b, "Betas", 5);
+        // The tops window's best clans tab.
+        JobTests.Reply<TopClansResponse>(Root.ClanWindow.OpenBestClansTab);
+
+        var top = Enumerable.Range(0, Root.ClanWindow.TopClans.Count).Select(Root.ClanWindow.TopClans.GetItem).ToList();
+        Assert.Equal(server.Clan.List().Select(c => c.name), top.Select(c => c.Name));
+        Assert.Equal(new[] { "1 clan_icons/clan_icon_2", "2 clan_icons/clan_icon_5" }, top.Select(c => ((TopClanContext)c).CurrentPlace + " " + c.IconName));
+        // The season runs on: the top is not asked again at once.
+        Assert.True(Root.ClanWindow.IsRunCooldown());
+        Assert.False(Get<ITopsDataManager>().IsTopClansDirty);
+    }
+
+    [Fact]
+    public void TheLeagueTopShowsThePlayersOfTheLeague()
+    {
+        // The host's player and a, in league 1 on the stand-in, at the next login.
+        job.Kept.leagueRank = 1;
+        Kept(a).profile.leagueRank = 1;
+        job.Restart();
+        // The tops window opens on its league tab.
+        JobTests.Reply<GetTopResponse>(Root.ClanWindow.OpenLeagueTab);
+
+        Assert.Equal("League1", Root.MyLeague.NameKey);
+        var top = Enumerable.Range(0, Root.MyLeague.TopPlayers.Count).Select(Root.MyLeague.TopPlayers.GetItem).ToList();
+        Assert.Equal(new[] { a.userProfileStructure.profileId, job.Kept.profileId }, top.Select(p => p.Id).OrderBy(id => id));
+        Assert.Equal(new[] { job.Kept.profileId }, top.Where(p => p.IsYou).Select(p => p.Id));
+    }
+
+    [Fact]
+    public void DonatingAUnitToAClanmatesRequestPutsItInHisCastle()
+    {
+        string session = NewClan(a, "Alphas", 2);
+        // a has a clan castle and asks for troops; the host's player has an army camp and is in a's clan at his next login.
+        var castle = Kept(a).profile.planet.sectors[1];
+        castle.categoryId = 3; castle.buildingId = 2; castle.buildingLevel = 1;
+        server.Clan.Handle(new DonateTroopsChatRequest { text = "need" }, session);
+        var camp = job.Kept.planet.sectors[1];
+        camp.categoryId = 3; camp.buildingId = 1; camp.buildingLevel = 1;
+        server.Clan.Handle(new LoginJoinRequest { profileId = job.Kept.profileId, name = job.Kept.name, sessionKey = server.MainStub.players[job.Kept.profileId].session, clanId = server.Clan.List()[0].id }, null);
+        job.Restart();
+        StartTests.Until(() => Root.Chat.ClanChatPage.Messages.Count > 0);
+        var request = Root.Chat.ClanChatPage.Messages.GetItem(0);
+        // A warrior trained in the camp; the request's donate popup (BindPopUpInWindow.BindUnits) and a tap on the warrior.
+        var army = (IArmyCampBuilding)Get<IProfiles>().UserPlanet.GetBuilding(BuildingType.ArmyCamp);
+        army.AddUnit(1);
+        var popup = Get<INdataContextFactory>().Build(() => new PopUpSendTroopsContext { parentMessage = request, publisherId = request.PublisherId, donatedTroops = request.DonatedTroops });
+        popup.Init();
+        var warrior = Enumerable.Range(0, popup.Units.Count).Select(popup.Units.GetItem).Single(u => u.unitType == 1);
+        var reply = JobTests.Reply<DonateTroopResponse>(warrior.SendUnit);
+
+        Assert.Equal(0, reply.serviceResult);
+        Assert.Equal(new[] { 10, 1 }, new[] { request.TroopsCapacity, request.TroopsReceived });
+        Assert.Empty(army.Units);
+        Assert.Equal(new[] { 0, 1 }, Kept(a).profile.planet.donatedUnits);
+        Assert.Equal(1, job.Kept.experience);
+        Assert.Equal(job.Kept.experience, Get<UserProfileManager>().GetExperience());
+        // The request the clan keeps counts the unit: a's next clan login shows it.
+        var kept = ((ClanEnterAccount)server.Clan.Handle(new LoginRequest { profileId = a.userProfileStructure.profileId, sessionKey = Kept(a).session }, null)[0]).chat.Last();
+        Assert.Contains("\"received\":1", kept.parameters);
+    }
+
+    [Fact]
+    public void AnInboxMessageReachesItsRecipientAtHisNextLogin()
+    {
+        // The friends' top popup's send-mail button on a (OnClickTopFriends), the text typed and sent.
+        var mail = new PopUpBtnContext { Type = PopUpBtnContext.PopUpBtnType.SendMail, id = a.userProfileStructure.profileId };
+        MonoInjection.Container.Inject(mail);
+        mail.OnClick();
+        Root.InputBox.Message = "hello";
+        Root.InputBox.Send();
+        var relogin = new Login { profileId = a.userProfileStructure.profileId, authKey = a.authKey };
+        StartTests.Until(() => Login(relogin).inbox.Length > 0);
+
+        var sent = Login(relogin).inbox.Single();
+        Assert.Equal(new object[] { "hello", job.Kept.profileId, (short)8110 }, new object[] { sent.text, sent.profileId, sent.actionCode });
+        // a's answer reaches the host's player at his next login.
+        server.MainStub.Handle(new PostToInbox { toProfileId = job.Kept.profileId, actionCode = 8110, text = "hi" }, Kept(a).session);
+        job.Restart();
+        var shown = Root.DefLogWindow.DefLogItemMsgCol.GetItem(0);
+        Assert.Equal(new object[] { "hi", a.userProfileStructure.profileId, (byte)DefLogItemMsgContext.Status.Mail }, new object[] { shown.Text, shown.Player.Id, shown.MsgType });
+    }
+}
