@@ -1,15 +1,23 @@
 using System;
 using System.Linq;
+using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.server;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.settings;
+using ru.albevex.orbix.world.managers;
 using Xunit;
 
 // Social jobs of the started host (clan, chat, tops), run as JobTests runs them: the client's state and the stand-in's.
 [Collection("Game statics")]
 public class SocialJobTests : IDisposable
 {
-    readonly JobTests job = new JobTests();
+    readonly JobTests job;
+    GameServer server;
+
+    public SocialJobTests()
+    {
+        job = new JobTests(s => server = s);
+    }
 
     public void Dispose()
     {
@@ -18,17 +26,24 @@ public class SocialJobTests : IDisposable
 
     static RootContext Root => RootModel.instance.rootContext;
 
-    // The create form filled in; its create runs CreateClanAction's gold check (40000, more than a new player has), then this step.
-    static void CreateClan()
+    // A town hall at level 3 with a clan castle and the clan's price in gold, as the stand-in keeps them, at the next login;
+    // then the create form filled in and its create button (CreateClanAction takes the gold).
+    void CreateClan()
     {
-        Root.Player.HaveClanBuilding = true;
+        var castle = job.Kept.planet.sectors[1];
+        castle.categoryId = 3; castle.buildingId = 2; castle.buildingLevel = 1;
+        job.Kept.planet.sectors[0].buildingLevel = 3;
+        job.Kept.gold = 40000;
+        job.Restart();
         var form = Root.ClanWindow.CreateForm;
         form.Name = "Zeds";
         form.Description = "d";
         form.Icon = "clan_icons/clan_icon_3";
-        form.CreateClanInModel();
+        form.Create();
         StartTests.Until(() => Root.MyClan != null && Root.MyClan.ClanId > 0);
     }
+
+    static string[] Texts(ChatPageContext page) => Enumerable.Range(0, page.Messages.Count).Select(i => page.Messages.GetItem(i).Text).ToArray();
 
     [Fact]
     public void CreatingAClanLogsIntoTheClanServerAsItsLeader()
@@ -36,41 +51,70 @@ public class SocialJobTests : IDisposable
         CreateClan();
 
         Assert.Equal("Zeds", Root.MyClan.Name);
+        Assert.Equal("clan_icons/clan_icon_3", Root.MyClan.IconName);
         Assert.Equal(Root.MyClan.ClanId, Root.Player.ClanId);
+        Assert.Equal(new[] { 0, 0 }, new[] { job.Kept.gold, JobTests.Get<UserProfileManager>().GetStored().ToServerArray()[0] });
         Assert.Same(Root.MyClan, Root.ClanWindow.SelectedClan);
         var kept = job.Kept.clanMember;
         Assert.Equal(new object[] { Root.MyClan.ClanId, "Zeds", (short)1, (byte)3 }, new object[] { kept.clanId, kept.clanName, kept.rank, kept.clanEmblem.Single() });
     }
 
-    [Fact]
-    public void PostingToTheClanChatShowsTheMessageTheClanServerSendsBack()
+    // The page picked, each text typed, Enter (ChatSwitcher), until the clan server sends it back.
+    static void PostToClan(params string[] texts)
     {
-        CreateClan();
         var chat = Root.Chat;
-        // The clan page picked, the text typed, Enter (ChatSwitcher).
         chat.CurrentPage = chat.ClanChatPage;
-        chat.Message = "hi all";
-        chat.SendMsg();
-        StartTests.Until(() => chat.ClanChatPage.Messages.Count > 0);
+        foreach (var text in texts)
+        {
+            int count = chat.ClanChatPage.Messages.Count;
+            chat.Message = text;
+            chat.SendMsg();
+            StartTests.Until(() => chat.ClanChatPage.Messages.Count > count);
+            Assert.Equal("", chat.Message);
+        }
+    }
 
-        Assert.Equal("", chat.Message);
-        var shown = chat.ClanChatPage.Messages.GetItem(0);
-        Assert.Equal(new[] { "hi all", job.Kept.name }, new[] { shown.Text, shown.PlayerName });
+    static void PostToGlobal(params string[] texts)
+    {
+        var chat = Root.Chat;
+        chat.CurrentPage = chat.GlobalChatPage;
+        foreach (var text in texts)
+        {
+            chat.Message = text;
+            Assert.Equal(text, JobTests.Reply<ChatEvent>(chat.SendMsg).chatMessage.text);
+            Assert.Equal("", chat.Message);
+        }
     }
 
     [Fact]
-    public void PostingToTheGlobalChatShowsTheMessageTheServerSendsBack()
+    public void ClanChatMessagesKeepTheirOrderAcrossASecondLogin()
     {
-        var chat = Root.Chat;
-        // The global page picked, the text typed, Enter (ChatSwitcher).
-        chat.CurrentPage = chat.GlobalChatPage;
-        chat.Message = "hello";
-        var sent = JobTests.Reply<ChatEvent>(chat.SendMsg);
+        CreateClan();
+        PostToClan("one", "two");
+        job.Restart();
+        StartTests.Until(() => Root.Chat.ClanChatPage.Messages.Count == 2);
+        PostToClan("three");
 
-        Assert.Equal("", chat.Message);
-        Assert.Equal("hello", sent.chatMessage.text);
-        var shown = chat.GlobalChatPage.Messages.GetItem(0);
-        Assert.Equal(new[] { "hello", job.Kept.name }, new[] { shown.Text, shown.PlayerName });
+        // Oldest first: ChatScroll shows the last one as the newest.
+        Assert.Equal(new[] { "one", "two", "three" }, Texts(Root.Chat.ClanChatPage));
+        Assert.Equal(job.Kept.name, Root.Chat.ClanChatPage.Messages.GetItem(2).PlayerName);
+    }
+
+    [Fact]
+    public void GlobalChatMessagesKeepTheirOrderAcrossASecondLogin()
+    {
+        PostToGlobal("one", "two");
+        // An empty text is not sent.
+        Root.Chat.Message = " ";
+        Root.Chat.SendMsg();
+        job.Restart();
+        PostToGlobal("three");
+
+        Assert.Equal(new[] { "one", "two", "three" }, Texts(Root.Chat.GlobalChatPage));
+        Assert.Equal(job.Kept.name, Root.Chat.GlobalChatPage.Messages.GetItem(2).PlayerName);
+        // What the stand-in keeps, newest first as a login hands it over.
+        var enter = (EnterAccount)server.MainStub.Handle(new Login(), null)[0];
+        Assert.Equal(new[] { "three", "two", "one" }, enter.chat.Select(m => m.text));
     }
 
     [Fact]
@@ -81,7 +125,7 @@ public class SocialJobTests : IDisposable
         StartTests.Until(() => Root.ClanWindow.TopPlayers.Count > 0);
 
         var row = Root.ClanWindow.TopPlayers.GetItem(0);
-        Assert.Equal(new object[] { 1, job.Kept.profileId, job.Kept.name }, new object[] { row.CurrentPlace, row.Id, row.PlayerName });
+        Assert.Equal(new object[] { 1, job.Kept.profileId, job.Kept.name, true }, new object[] { row.CurrentPlace, row.Id, row.PlayerName, row.IsYou });
         Assert.False(JobTests.Get<ITopsDataManager>().IsTopPlayersDirty);
     }
 }
