@@ -101,6 +101,8 @@ public class ServerTests : IDisposable
     public void TheClanLoginOfANewClanReturnsIt()
     {
         var enter = Started();
+        // The clan's price in gold, which the stand-in takes.
+        server.MainStub.players[enter.userProfileStructure.profileId].profile.gold = 40000;
         var clan = new ClanContext { Name = "Stars", IconName = "clan_icons/clan_icon_3", Description = "d", MinRating = 0, ClanTypeId = 0 };
         ClanEnterAccount reply = null;
 
