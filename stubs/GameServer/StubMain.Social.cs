@@ -10,7 +10,7 @@ using ru.albevex.orbix.world.utils;
 
 partial class StubMain
 {
-    // The league's and the clans' season end a week after the stand-in starts.
+    // The clans' season ends a week after the stand-in starts.
     internal readonly int seasonEnd = GameServer.Now() + 7 * 86400;
     // From the game data: the clan's price in gold, the troop request's cooldown (seconds) and its price in gems, the
     // donations a request takes; the castle's capacity by level; a unit's space and donation reward by type * 100 + level.

@@ -61,14 +61,14 @@ public class ClanJobTests : IDisposable
         NewClan(a, "Alphas", 2);
         NewClan(b, "Betas", 5);
         // The tops window's best clans tab.
-        JobTests.Reply<TopClansResponse>(Root.ClanWindow.OpenBestClansTab);
+        var reply = JobTests.Reply<TopClansResponse>(Root.ClanWindow.OpenBestClansTab);
 
         var top = Enumerable.Range(0, Root.ClanWindow.TopClans.Count).Select(Root.ClanWindow.TopClans.GetItem).ToList();
         Assert.Equal(server.Clan.List().Select(c => c.name), top.Select(c => c.Name));
         Assert.Equal(new[] { "1 clan_icons/clan_icon_2", "2 clan_icons/clan_icon_5" }, top.Select(c => ((TopClanContext)c).CurrentPlace + " " + c.IconName));
-        // The season runs on: the top is not asked again at once.
-        Assert.True(Root.ClanWindow.IsRunCooldown());
         Assert.False(Get<ITopsDataManager>().IsTopClansDirty);
+        // The season's cooldown runs for days: the top is not asked again at once.
+        Assert.True(reply.finishSeasonDate - GameServer.Now() > 86400);
     }
 
     [Fact]

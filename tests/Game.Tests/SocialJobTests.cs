@@ -4,7 +4,10 @@ using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.server;
 using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.settings;
+using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
+using ru.albevex.orbix.world.model;
+using src.Interfaces;
 using Xunit;
 
 // Social jobs of the started host (clan, chat, tops), run as JobTests runs them: the client's state and the stand-in's.
@@ -26,15 +29,16 @@ public class SocialJobTests : IDisposable
 
     static RootContext Root => RootModel.instance.rootContext;
 
-    // A town hall at level 3 with a clan castle and the clan's price in gold, as the stand-in keeps them, at the next login;
-    // then the create form filled in and its create button (CreateClanAction takes the gold).
+    // A town hall at level 3 and the gold of a clan castle and a clan, as the stand-in keeps them, at the next login; the
+    // shop's castle card bought; then the create form filled in and its create button (CreateClanAction takes the gold).
     void CreateClan()
     {
-        var castle = job.Kept.planet.sectors[1];
-        castle.categoryId = 3; castle.buildingId = 2; castle.buildingLevel = 1;
         job.Kept.planet.sectors[0].buildingLevel = 3;
-        job.Kept.gold = 40000;
+        job.Kept.gold = 50000;
         job.Restart();
+        JobTests.Get<ISectorUIManager>().TryBuildItem(new ShopItemContext { Data = JobTests.Get<IGameDataManager>().GetBuildingData<BuildingData>(BuildingType.ClanCastle.BuildingTypeId, 1) });
+        JobTests.Reply<CreateBuildingResponse>(JobTests.Get<IProfiles>().UserPlanet.TryBuyBuilding);
+        StartTests.Until(() => Root.Player.HaveClanBuilding);
         var form = Root.ClanWindow.CreateForm;
         form.Name = "Zeds";
         form.Description = "d";
