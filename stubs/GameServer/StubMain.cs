@@ -281,12 +281,14 @@ partial class StubMain
         });
         R<GetTop>((p, m) =>
         {
-            var top = players.Values.OrderByDescending(x => x.profile.cups).ToList();
+            // The global top, or the top of the asking player's league.
+            var top = players.Values.Where(x => m.global || x.profile.leagueRank == p.profile.leagueRank).OrderByDescending(x => x.profile.cups).ToList();
             int place = top.IndexOf(p) + 1;
             return new GetTopResponse
             {
                 place = place, oldPlace = place,
-                top = top.Take(100).Select(x => new RatingProfileStructure { profileId = x.profile.profileId, name = x.profile.name, cups = x.profile.cups, experience = x.profile.experience, leagueRank = x.profile.leagueRank }).ToArray()
+                top = top.Take(100).Select(x => new RatingProfileStructure { profileId = x.profile.profileId, name = x.profile.name, cups = x.profile.cups, experience = x.profile.experience, leagueRank = x.profile.leagueRank,
+                    clanId = x.profile.clanMember.clanId, clanName = x.profile.clanMember.clanName, clanEmblem = x.profile.clanMember.clanEmblem == null ? (byte)0 : x.profile.clanMember.clanEmblem[0] }).ToArray()
             };
         });
         R<GetFriendListPage>((p, m) => new GetFriendListPageResponse
@@ -322,6 +324,8 @@ partial class StubMain
             Console.WriteLine("[stand-in] crash log from player " + p.profile.profileId + " (" + m.platform + "): " + m.log);
             return null;
         });
+        // Tops, clans, the troops and the inbox (StubMain.Social.cs).
+        Social(dataFile);
     }
 
     internal StubClan Clans;
@@ -392,9 +396,10 @@ partial class StubMain
         p.session = Guid.NewGuid().ToString("N");
         sessions[p.session] = p;
         Settle(p);
+        // The global chat goes newest first: the client adds it from the last entry back (ClanModel.OnEnterAccountReceived).
         return new EnterAccount
         {
-            userProfileStructure = p.profile, serverTime = GameServer.Now(), chat = chat.ToArray(), sessionKey = p.session,
+            userProfileStructure = p.profile, serverTime = GameServer.Now(), chat = Enumerable.Reverse(chat).ToArray(), inbox = Inbox(p), sessionKey = p.session,
             endSeasonTime = GameServer.Now() + 7 * 86400, renameAct = (byte)p.renameAct, dailyItems = Daily(p), chests = p.chests, authKey = p.authKey
         };
     }
@@ -464,6 +469,9 @@ partial class StubMain
         var r = Reply(m, clan == null && m is ClanSummaryRequest_Twin ? ERR_ARGUMENT : OK);
         if (clan != null) GameServer.Set(r, "clan", clan);
         GameServer.Set(r, "clans", Clans.List().OrderByDescending(c => c.rating).ToArray());
+        // The clans' top: no earlier places, and the season's end.
+        GameServer.Set(r, "oldPlaces", new int[Clans.List().Length]);
+        GameServer.Set(r, "finishSeasonDate", seasonEnd);
         return r;
     }
 
