@@ -507,7 +507,7 @@ partial class StubMain
         }
         pl.workers = pl.workers.Where(w => w.finishTime > GameServer.Now()).ToArray();
         if (pl.workers.Length == 0) pl.workers = new[] { new Worker { layer = byte.MaxValue } };
-        pl.buildingWeapons = new[] { pl.sectors, pl.islandsLayer1 }.SelectMany((layer, i) => (layer ?? new Sector[0]).Where(s => s.buildingId != -1 && s.categoryId == 2)
+        pl.buildingWeapons = new[] { pl.sectors, pl.islandsLayer1 }.SelectMany((layer, i) => (layer ?? new Sector[0]).Where(s => s != null && s.buildingId != -1 && s.categoryId == 2)
             .Select(s => (pl.buildingWeapons ?? new BuildingWeapon[0]).FirstOrDefault(w => w.layer == i && w.sectorId == s.id)
                 ?? new BuildingWeapon { layer = (byte)i, sectorId = s.id, weaponId = (byte)data.GetBuildingData<DefenseBuildingData>(PlanetHelper.GetUniqueBuildingId(s.buildingId, 2), 1).GetDefaultWeapon() })).ToArray();
     }
