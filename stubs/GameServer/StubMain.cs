@@ -67,8 +67,7 @@ partial class StubMain
     static readonly Dictionary<string, string> replyNames = new Dictionary<string, string>
     {
         { "Ping", "Pong" }, { "RequestBattlePVE", "RequestBattlePVPResponse" }, { "RequestBattlePVPById", "RequestBattlePVPResponse" },
-        { "AttackResultPVE", "AttackResultPVPResponse" }, { "CollectChest", "CollectChestResponse" }, { "BoostOpenChest", "CollectChestResponse" },
-        { "BuyChest", "CollectChestResponse" }, { "StarsToChest", "CollectChestResponse" }, { "ClanAwardToChest", "CollectChestResponse" },
+        { "AttackResultPVE", "AttackResultPVPResponse" },
         { "ClanSummaryRequest_Twin", "ClanSummaryResponse" }, { "TopClansRequest_Twin", "TopClansResponse" }, { "ListClansRequest_Twin", "ListClansResponse" },
         { "GoogleVerifyInappPurchase", "VerifyPaymentResult" }, { "AppleVerifyReceipt", "VerifyPaymentResult" }
     };
