@@ -94,6 +94,7 @@ public static class Host
         foreach (var g in new[] { start.LeftMenuShips, start.LeftMenuCups, start.LeftMenuAttack, start.LeftMenuChat, start.LeftMenuCards, start.PlayerNameBg }) g.AddComponent<UISprite>();
         start.PlayerNameBg.AddComponent<UIStretch>();
         Child(start.PlayerNameBg, "Label").AddComponent<UILabel>();
+        Page<RegisterAttackUI>(shared.GuiMainMenu, "Attack");
         Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();
         Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
 
@@ -137,12 +138,14 @@ public static class Host
         app.plates = Unique("Plate", terrains.Append(6), typeof(SpriteRenderer));
         app.covers = Unique("Cover", data.CampLimitData.Select(r => r.THLevel), typeof(Cover));
         app.otherDecor = Unique("OtherDecor", new[] { 0 }).Concat(Unique("OtherDecor", new[] { 1 }, typeof(CampLimitsManager)))
-            .Concat(Unique("OtherDecor", new[] { 2 }, typeof(PlanetUndergroundSource))).Concat(Unique("OtherDecor", new[] { 3 })).Concat(Unique("OtherDecor", new[] { 4 }, typeof(UILabel))).ToArray();
+            .Concat(Unique("OtherDecor", new[] { 2 }, typeof(PlanetUndergroundSource))).Concat(Unique("OtherDecor", new[] { 3 })).Concat(Unique("OtherDecor", new[] { 4 }, typeof(UILabel)))
+            .Concat(Unique("OtherDecor", new[] { 6 })).ToArray();
         if (!app.otherDecor[0].prefab.transform.Find("Core")) Child(app.otherDecor[0].prefab, "Core").AddComponent<Core>();
         if (!app.otherDecor[3].prefab.transform.Find("timerLbl")) Child(app.otherDecor[3].prefab, "timerLbl");
         app.units = Unique("Unit", new[] { -1 }, typeof(NeutralGroundMoveState), typeof(BuilderController)).Concat(Unique("Unit", new[] { -2 }, typeof(SheepRoamingState), typeof(SheepController)))
             .Concat(Unique("Unit", new[] { -3, -4 }, typeof(PeasantRoamingState), typeof(PeasantController))).ToArray();
         app.effects = Each(typeof(BaseVFX));
+        foreach (var e in app.effects.Select(g => g.GetComponent<ParticleEffectBase>()).Where(e => e)) e.particles = new[] { e.gameObject.AddComponent<ParticleSystem>() };
         // By BuildingHintType id, the informer HintsController takes from each.
         app.buildingHints = new[] { typeof(PBInformer), typeof(PBUnitInformer), typeof(PBCoreInformer), typeof(ProductionTooltipInformer), typeof(UpgradeTooltipInformer),
             typeof(ArmyCampFullInformer), typeof(StorageTooltipInformer), typeof(HPTooltipInformer), typeof(IslandHpTooltipInformer), typeof(BoostFriendTooltipArmyInformer),

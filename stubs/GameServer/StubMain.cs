@@ -18,7 +18,7 @@ using generated.com.albevex.orbix.model;
 using generated.com.albevex.payment.messages;
 using ru.albevex.orbix.settings;
 
-class StubMain
+partial class StubMain
 {
     internal class Player
     {
@@ -235,6 +235,8 @@ class StubMain
         R<ClanSummaryRequest_Twin>((p, m) => WithClans(m, Clans.List().FirstOrDefault(c => c.id == m.clanId)));
         R<ListClansRequest_Twin>((p, m) => WithClans(m, null));
         R<TopClansRequest_Twin>((p, m) => WithClans(m, null));
+        // Missions (StubMain.Missions.cs).
+        Missions();
     }
 
     internal StubClan Clans;
