@@ -95,6 +95,12 @@ public static class Host
         start.PlayerNameBg.AddComponent<UIStretch>();
         Child(start.PlayerNameBg, "Label").AddComponent<UILabel>();
         Page<RegisterAttackUI>(shared.GuiMainMenu, "Attack");
+        // The chat page, woken when MenuBuilder shows it, its two scrolls on children of their own.
+        var chat = Child(shared.GuiMainMenu.gameObject, "Chat").AddComponent<ChatSwitcher>();
+        chat.gameObject.SetActive(false);
+        chat.ClanScroll = Child(chat.gameObject, "ClanScroll").AddComponent<ChatScroll>();
+        chat.GlobalScroll = Child(chat.gameObject, "GlobalScroll").AddComponent<ChatScroll>();
+        foreach (var c in new Component[] { chat, chat.ClanScroll, chat.GlobalScroll }) Wire(c);
         Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();
         Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
 

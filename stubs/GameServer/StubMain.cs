@@ -17,6 +17,7 @@ using generated.com.albevex.orbix.messages.structures;
 using generated.com.albevex.orbix.model;
 using generated.com.albevex.payment.messages;
 using ru.albevex.orbix.settings;
+using ru.albevex.orbix.world.common;
 
 partial class StubMain
 {
@@ -26,6 +27,7 @@ partial class StubMain
         public string authKey;
         public string session;
         public int renameAct = Settings.COUNT_START_RENAME;
+        public int helpEnergy = HELP_ENERGY;
         // Events (ChatEvent) waiting to go out with this player's next reply.
         public readonly List<BasicCommand> events = new List<BasicCommand>();
     }
@@ -42,6 +44,9 @@ partial class StubMain
     readonly Dictionary<int, int[]> shields = new Dictionary<int, int[]>();
     double stopPenalty;
     int weaponCount;
+    const int HELP_ENERGY = 5, HELP_SECONDS = 300;
+    const short FRIEND_HELP = 8120;
+    readonly HashSet<Worker> helped = new HashSet<Worker>();
     const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
 
     internal readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
@@ -200,7 +205,7 @@ partial class StubMain
             int id;
             Player other;
             if (int.TryParse(m.userProfileId, out id) && players.TryGetValue(id, out other))
-                return new GetUserProfileSuccessed { userProfileStructure = other.profile, needHelpAvailable = new HelpStructure[0] };
+                return new GetUserProfileSuccessed { userProfileStructure = other.profile, needHelpAvailable = NeedsHelp(other), myHelpEnergy = p.helpEnergy };
             return new GetUserProfileError { status = ERR_ARGUMENT, userProfileId = m.userProfileId };
         });
         R<GetTop>((p, m) =>
@@ -237,6 +242,22 @@ partial class StubMain
         R<TopClansRequest_Twin>((p, m) => WithClans(m, null));
         // Missions (StubMain.Missions.cs).
         Missions();
+        // A visitor's help: an upgrade on the friend's planet finishes HELP_SECONDS sooner, once, for one of the visitor's help energy.
+        R<HelpFriend>((p, m) =>
+        {
+            Player friend;
+            var h = m.helpStructure;
+            var w = h != null && h.operation == (short)FriendBoostTypeEnum.BOOST_UPGRADE && players.TryGetValue(m.friendProfileId, out friend) && friend != p
+                ? WorkerAt(friend, h.layer, h.sectorId) : null;
+            if (w == null || helped.Contains(w) || w.finishTime <= GameServer.Now() || p.helpEnergy < 1) return new HelpFriendResponse { status = ERR_ARGUMENT };
+            p.helpEnergy--;
+            w.finishTime -= HELP_SECONDS;
+            helped.Add(w);
+            // The friend's client applies the help it reads from a chat event of this action code.
+            var item = new FriendBoostItem { operation = FriendBoostTypeEnum.BOOST_UPGRADE, layer = h.layer, sectorId = h.sectorId, secondsBoosted = HELP_SECONDS };
+            players[m.friendProfileId].events.Add(new ChatEvent { chatMessage = new ChatMessageItem { date = GameServer.Now(), profileId = p.profile.profileId, profileName = p.profile.name, text = LitJson.JsonMapper.ToJson(item), actionCode = FRIEND_HELP } });
+            return new HelpFriendResponse { helpWasApplied = true };
+        });
     }
 
     internal StubClan Clans;
@@ -385,6 +406,13 @@ partial class StubMain
         }
         pl.workers = pl.workers.Where(w => w.finishTime > GameServer.Now()).ToArray();
         if (pl.workers.Length == 0) pl.workers = new[] { new Worker { layer = byte.MaxValue } };
+    }
+
+    /// <summary>What a visitor may help with: each upgrade under way on the planet's sectors or islands, not helped yet.</summary>
+    HelpStructure[] NeedsHelp(Player p)
+    {
+        return p.profile.planet.workers.Where(w => w.layer <= 1 && w.finishTime > GameServer.Now() && !helped.Contains(w))
+            .Select(w => new HelpStructure { operation = (short)FriendBoostTypeEnum.BOOST_UPGRADE, layer = w.layer, sectorId = w.sectorId }).ToArray();
     }
 
     static Sector Find(Player p, int layer, int id)

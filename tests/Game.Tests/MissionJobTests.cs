@@ -8,6 +8,8 @@ using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;
+using ru.albevex.orbix.world.BuildingHints;
+using src.PlanetTooltips;
 using Xunit;
 
 // Missions, a visit's help and a replay on the started host, against the servers' stand-in.
@@ -17,9 +19,17 @@ public class MissionJobTests : IDisposable
     readonly JobTests job;
     GameServer server;
 
+    EnterAccount other;
+
     public MissionJobTests()
     {
-        job = new JobTests(s => server = s);
+        // A second player, logged in on the stand-in before the host starts, upgrading his town hall.
+        job = new JobTests(s =>
+        {
+            server = s;
+            other = (EnterAccount)s.MainStub.Handle(new Login(), null)[0];
+            s.MainStub.Handle(new UpgradeBuilding { layer = 0, sectorId = 0 }, other.sessionKey);
+        });
     }
 
     public void Dispose()
@@ -42,7 +52,6 @@ public class MissionJobTests : IDisposable
     public void AMissionWonKeepsItsStarsAndChestAfterASecondLogin()
     {
         var win = OpenMissions();
-        Assert.Equal(new[] { 1, 2, 3 }, Enumerable.Range(0, win.Missions.Count).Select(i => win.Missions.GetItem(i).Id));
         // The selected mission's attack button; then every building of the mission's planet falls to the attack.
         JobTests.Reply<StartMissionResponse>(win.Missions.GetItem(0).Attack);
         StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Attack);
@@ -63,5 +72,45 @@ public class MissionJobTests : IDisposable
         var first = win.Missions.GetItem(0);
         Assert.Equal(new object[] { true, 3, true }, new object[] { first.IsPassed, first.Stars, first.HaveChest });
         Assert.Equal(3, win.MyStar);
+
+        // The earned chest's open button: its gems on both sides, and the list shows it no more.
+        int gems = job.Kept.gem;
+        var chest = JobTests.Reply<OpenMissionChestResponse>(first.OpenChest);
+        Assert.Equal(0, chest.status);
+        Assert.Equal(gems + chest.chest.gems, job.Kept.gem);
+        Assert.Equal(job.Kept.gem, Get<IProfiles>().UserProfile.Gems);
+        Assert.False(OpenMissions().Missions.GetItem(0).HaveChest);
+    }
+
+    [Fact]
+    public void AnUnknownMissionIsRefused()
+    {
+        var reply = JobTests.Reply<StartMissionResponse>(() => Get<IGameManager>().RequestStartMission(99));
+
+        Assert.NotEqual(0, reply.status);
+        Assert.IsNotType<MissionPlanet>(Get<IProfiles>().CurrentPlanet);
+        var list = JobTests.Reply<GetMissionsResponse>(RootModel.instance.rootContext.MissionWin.InitMissons);
+        Assert.All(list.missions, m => Assert.Equal(0, m.attempt));
+    }
+
+    [Fact]
+    public void AHelpOnAVisitedPlanetSpeedsHisUpgradeUpOnBothSides()
+    {
+        var friend = server.MainStub.players[other.userProfileStructure.profileId];
+        int finish = friend.profile.planet.workers.Single(w => w.layer == 0).finishTime;
+        JobTests.Reply<GetUserProfileSuccessed>(() => Get<IGameManager>().VisitPlanet(other.userProfileStructure.profileId.ToString()));
+        StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Visit);
+        var planet = (VisitPlanet)Get<IProfiles>().CurrentPlanet;
+        var hall = planet.GetSectorById(0).GetBuilding().GetGameObject();
+        // The boost tooltip the visit shows on his town hall, clicked.
+        var tooltip = (BoostFriendTooltipBuildingInformer)Get<IHintsController>().GetHintInformer(hall);
+        var reply = JobTests.Reply<HelpFriendResponse>(tooltip.OnClick);
+
+        Assert.True(reply.helpWasApplied);
+        Assert.Equal(4, planet.CountHelpFriendEnergy);
+        Assert.Null(Get<IHintsController>().GetHintInformer(hall));
+        Assert.Equal(finish - 300, friend.profile.planet.workers.Single(w => w.layer == 0).finishTime);
+        Assert.Equal(4, server.MainStub.players[job.Kept.profileId].helpEnergy);
+        Assert.Contains(friend.events, e => ((ChatEvent)e).chatMessage.actionCode == 8120);
     }
 }

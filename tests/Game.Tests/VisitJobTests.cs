@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.mission;
 using generated.com.albevex.orbix.messages.pvp;
@@ -37,8 +38,10 @@ public class VisitJobTests : IDisposable
         var reply = JobTests.Reply<GetMissionsResponse>(win.InitMissons);
         StartTests.Until(() => !win.IsLoading);
 
-        Assert.Empty(reply.missions);
-        Assert.Equal(new[] { 0, 0 }, new[] { win.Missions.Count, win.Stars.Count });
+        // The stand-in's three missions, none passed: one star group, the first mission selected.
+        Assert.Equal(new[] { 1, 2, 3 }, reply.missions.Select(m => m.id));
+        Assert.Equal(new[] { 3, 1 }, new[] { win.Missions.Count, win.Stars.Count });
+        Assert.True(win.Missions.GetItem(0).IsFirstNotPassed);
         Assert.False(win.IsLoading);
     }
 
