@@ -95,12 +95,13 @@ public static class Host
         start.PlayerNameBg.AddComponent<UIStretch>();
         Child(start.PlayerNameBg, "Label").AddComponent<UILabel>();
         Page<RegisterAttackUI>(shared.GuiMainMenu, "Attack");
-        // The chat page, woken when MenuBuilder shows it, its two scrolls on children of their own.
+        // The chat page, woken when MenuBuilder shows it, its two scrolls on children of their own, with a size for their items.
         var chat = Child(shared.GuiMainMenu.gameObject, "Chat").AddComponent<ChatSwitcher>();
         chat.gameObject.SetActive(false);
         chat.ClanScroll = Child(chat.gameObject, "ClanScroll").AddComponent<ChatScroll>();
         chat.GlobalScroll = Child(chat.gameObject, "GlobalScroll").AddComponent<ChatScroll>();
         foreach (var c in new Component[] { chat, chat.ClanScroll, chat.GlobalScroll }) Wire(c);
+        chat.ClanScroll.itemSize = chat.GlobalScroll.itemSize = Vector2.one;
         Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();
         Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
 
@@ -139,7 +140,7 @@ public static class Host
     static void Prefabs(ApplicationManager app, DataProvider data)
     {
         var terrains = Enum.GetValues(typeof(Assets.World.Terrain.TerrainType)).Cast<int>().ToArray();
-        app.sectors = Unique("Sector", terrains);
+        app.sectors = Unique("Sector", terrains, typeof(SpriteRenderer));
         app.sectorShifts = Unique("SectorShift", terrains, typeof(SectorShift));
         app.plates = Unique("Plate", terrains.Append(6), typeof(SpriteRenderer));
         app.covers = Unique("Cover", data.CampLimitData.Select(r => r.THLevel), typeof(Cover));

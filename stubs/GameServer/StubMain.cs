@@ -1,7 +1,9 @@
 // Stand-in for the game's main server (part of stubs/GameServer): keeps each player's profile and planet in memory and
 // answers every client command from that state. Building costs, times, production, storage, gem prices and shields
 // come from the game data file (src/Resources/GameData.json); a new player gets the buildings that cost nothing there.
-// A global chat post goes out as a ChatEvent with the next reply of each logged-in player.
+// A global chat post goes out as a ChatEvent with the next reply of each logged-in player. A visitor sees what the
+// visited planet's upgrades need of help and may help them; each attack's defender, attacker and result are kept for its
+// replay. Missions: StubMain.Missions.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,6 +49,7 @@ partial class StubMain
     const int HELP_ENERGY = 5, HELP_SECONDS = 300;
     const short FRIEND_HELP = 8120;
     readonly HashSet<Worker> helped = new HashSet<Worker>();
+    readonly Dictionary<long, RequestBattleInfoResponse> battles = new Dictionary<long, RequestBattleInfoResponse>();
     const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
 
     internal readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
@@ -258,6 +261,12 @@ partial class StubMain
             players[m.friendProfileId].events.Add(new ChatEvent { chatMessage = new ChatMessageItem { date = GameServer.Now(), profileId = p.profile.profileId, profileName = p.profile.name, text = LitJson.JsonMapper.ToJson(item), actionCode = FRIEND_HELP } });
             return new HelpFriendResponse { helpWasApplied = true };
         });
+        // A battle's replay: the defender's planet, the attacker and the attack's result, once the result is in.
+        R<RequestBattleInfo>((p, m) =>
+        {
+            RequestBattleInfoResponse battle;
+            return battles.TryGetValue(m.battleId, out battle) && battle.attackResultPVPStructure != null ? battle : Reply(m, ERR_ARGUMENT);
+        });
     }
 
     internal StubClan Clans;
@@ -368,11 +377,14 @@ partial class StubMain
             if (others.Count == 0) return new RequestBattlePVPResponse { status = NO_ENEMY };
             enemy = others[random.Next(others.Count)];
         }
+        battles[nextBattleId] = new RequestBattleInfoResponse { userProfileStructure = enemy.profile, attackerProfileStructure = new SimpleProfileStructure { profileId = p.profile.profileId, name = p.profile.name, cups = p.profile.cups, experience = p.profile.experience, leagueRank = p.profile.leagueRank } };
         return new RequestBattlePVPResponse { profile = p.profile, enemyProfile = enemy.profile, battleId = nextBattleId++, winCups = 10, defeatCups = 5 };
     }
 
     BasicCommand AttackResult(Player p, AttackResultPVPStructure result)
     {
+        RequestBattleInfoResponse battle;
+        if (result != null && battles.TryGetValue(result.battleId, out battle)) battle.attackResultPVPStructure = result;
         int stars = result == null ? 0 : result.starsCount;
         int cups = stars > 0 ? 10 : -Math.Min(5, p.profile.cups);
         p.profile.cups += cups;

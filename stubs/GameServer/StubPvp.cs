@@ -1,6 +1,6 @@
 // Stand-in for the game's PvP socket server (part of stubs/GameServer): one bot battle per request (the player is its
 // only participant), the player's actions echoed back as the battle's tacts every TACT_MS, Ping answered with Pong
-// and the client pinged every second.
+// and the client pinged every second. Each battle's creation and tacts are kept, and a replay request gets them back.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,6 +34,9 @@ class StubPvp
     readonly List<Conn> conns = new List<Conn>();
     readonly Random random = new Random();
     long nextBattleId = 1000000;
+    // Each battle as it was created, and its tacts by number (tact 0 carries nothing).
+    readonly Dictionary<long, PvpBattleCreated> created = new Dictionary<long, PvpBattleCreated>();
+    readonly Dictionary<long, List<PvpTactStructure>> tacts = new Dictionary<long, List<PvpTactStructure>>();
 
     public StubPvp(GameServer server)
     {
@@ -107,6 +110,7 @@ class StubPvp
                 if (c.started && ms % TACT_MS == 0)
                 {
                     Send(c, new PvpTact { battleId = c.battleId, tactNum = ++c.tactNum, pvpActions = c.pending.ToArray() });
+                    lock (tacts) tacts[c.battleId].Add(new PvpTactStructure { pvpActions = c.pending.ToArray() });
                     c.pending.Clear();
                 }
             }
@@ -131,7 +135,23 @@ class StubPvp
                 me.name = u.name; me.gem = u.gem; me.cups = u.cups; me.experience = u.experience; me.planet = u.planet;
                 me.resources = new[] { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron };
             }
-            Send(c, new PvpBattleCreated { battleType = create.battleType, battleId = c.battleId, participants = new[] { me }, seed = random.Next(), miningCamps = new short[0] });
+            var battle = new PvpBattleCreated { battleType = create.battleType, battleId = c.battleId, participants = new[] { me }, seed = random.Next(), miningCamps = new short[0] };
+            lock (tacts)
+            {
+                created[c.battleId] = battle;
+                tacts[c.battleId] = new List<PvpTactStructure> { new PvpTactStructure { pvpActions = new PvpActionStructure[0] } };
+            }
+            Send(c, battle);
+        }
+        var replay = cmd as PvpReplayRequest;
+        if (replay != null)
+        {
+            PvpBattleCreated b;
+            lock (tacts)
+                if (created.TryGetValue(replay.battleId, out b))
+                    Send(c, new PvpBattleTacts { battleType = b.battleType, battleId = b.battleId, participants = b.participants, seed = b.seed, miningCamps = b.miningCamps, tacts = tacts[b.battleId].ToArray() });
+                else
+                    Send(c, new PvpLoginError { error = 1 });
         }
         var ready = cmd as PvpReadyForBattle;
         if (ready != null && ready.battleId == c.battleId)

@@ -4,6 +4,8 @@ using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.mission;
 using generated.com.albevex.orbix.messages.server;
 using ru.albevex.orbix.attack;
+using ru.albevex.orbix.test;
+using generated.com.albevex.orbix.messages.pvp;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
@@ -48,6 +50,14 @@ public class MissionJobTests : IDisposable
         return win;
     }
 
+    // The blows of an attack that destroys every building of the planet attacked.
+    static void DestroyAllBuildings()
+    {
+        var planet = Get<IProfiles>().CurrentPlanet;
+        foreach (var b in Enumerable.Range(0, planet.GetSectorsCount()).Select(i => planet.GetSector(i).GetBuilding()).OfType<Building>().ToList())
+            b.SetDamage(b.GetHP());
+    }
+
     [Fact]
     public void AMissionWonKeepsItsStarsAndChestAfterASecondLogin()
     {
@@ -56,9 +66,7 @@ public class MissionJobTests : IDisposable
         JobTests.Reply<StartMissionResponse>(win.Missions.GetItem(0).Attack);
         StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Attack);
         Assert.IsType<MissionPlanet>(Get<IProfiles>().CurrentPlanet);
-        var planet = Get<IProfiles>().CurrentPlanet;
-        var buildings = Enumerable.Range(0, planet.GetSectorsCount()).Select(i => planet.GetSector(i).GetBuilding()).OfType<Building>().ToList();
-        var result = JobTests.Reply<AttackResultMissionResponse>(() => buildings.ForEach(b => b.SetDamage(b.GetHP())));
+        var result = JobTests.Reply<AttackResultMissionResponse>(DestroyAllBuildings);
 
         Assert.Equal(0, result.status);
         Assert.Equal(3, Get<IBattleStats>().Stars);
@@ -112,5 +120,22 @@ public class MissionJobTests : IDisposable
         Assert.Equal(finish - 300, friend.profile.planet.workers.Single(w => w.layer == 0).finishTime);
         Assert.Equal(4, server.MainStub.players[job.Kept.profileId].helpEnergy);
         Assert.Contains(friend.events, e => ((ChatEvent)e).chatMessage.actionCode == 8120);
+    }
+
+    [Fact]
+    public void TheLastAttacksReplayPlaysToItsEnd()
+    {
+        // A random attack on the other player, ended as his buildings fall: its result goes to the stand-in.
+        var battle = JobTests.Reply<RequestBattlePVPResponse>(() => Get<IGameManager>().RequestBattlePVP());
+        JobTests.Reply<AttackResultPVPResponse>(DestroyAllBuildings);
+        // Its replay, asked for by the battle's id.
+        var info = JobTests.Reply<RequestBattleInfoResponse>(() => Get<IGameManager>().PlayReplay(battle.battleId));
+        Assert.True(Get<IReplayManager>().IsPlayReplay);
+        StartTests.Until(() => !Get<IReplayManager>().IsPlayReplay);
+
+        Assert.Equal(0, info.status);
+        Assert.Equal(other.userProfileStructure.profileId, info.userProfileStructure.profileId);
+        Assert.Equal(info.attackResultPVPStructure.endBattleFrame, Get<IReplayManager>().CurrentPlayReplay.FrameEndButtle);
+        Assert.Equal(info.attackResultPVPStructure.endBattleFrame, Get<IReplayManager>().FixedUpdateCount);
     }
 }
