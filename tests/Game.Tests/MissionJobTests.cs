@@ -3,14 +3,14 @@ using System.Linq;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.mission;
 using generated.com.albevex.orbix.messages.server;
+using generated.com.albevex.orbix.messages.pvp;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.test;
-using generated.com.albevex.orbix.messages.pvp;
+using ru.albevex.orbix.world.BuildingHints;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;
-using ru.albevex.orbix.world.BuildingHints;
 using src.PlanetTooltips;
 using Xunit;
 
@@ -20,7 +20,6 @@ public class MissionJobTests : IDisposable
 {
     readonly JobTests job;
     GameServer server;
-
     EnterAccount other;
 
     public MissionJobTests()

@@ -65,7 +65,7 @@ namespace ru.albevex.orbix.attack
             //узнаем множитель от лаборатории
             short researcherId = PlanetHelper.GetBuildingIdByUniqueId(BuildingType.Alchemist.BuildingTypeId);
             multiplicator = 1f;
-            // Only a battle the PvP server created has the player's planet there; a mission's stays at 1.
+            // Only a battle the PvP server created has the player's planet there; a mission or the main server's attack stays at 1.
             if (PvpConnectionController.PlayerPlanet != null)
             foreach (Sector sector in PvpConnectionController.PlayerPlanet.sectors)
             {
