@@ -168,7 +168,8 @@ public static class Host
         app.obstacles = Unique("Obstacle", data.ObstacleData.Select(r => r.ObstacleID), typeof(SpriteRenderer));
         app.covers = Unique("Cover", data.CampLimitData.Select(r => r.THLevel), typeof(Cover));
         app.otherDecor = Unique("OtherDecor", new[] { 0 }).Concat(Unique("OtherDecor", new[] { 1 }, typeof(CampLimitsManager)))
-            .Concat(Unique("OtherDecor", new[] { 2 }, typeof(PlanetUndergroundSource))).Concat(Unique("OtherDecor", new[] { 3 })).Concat(Unique("OtherDecor", new[] { 4 }, typeof(UILabel))).ToArray();
+            .Concat(Unique("OtherDecor", new[] { 2 }, typeof(PlanetUndergroundSource))).Concat(Unique("OtherDecor", new[] { 3 })).Concat(Unique("OtherDecor", new[] { 4 }, typeof(UILabel)))
+            .Concat(Unique("OtherDecor", new[] { 6 })).ToArray();
         if (!app.otherDecor[0].prefab.transform.Find("Core"))
         {
             // The core, and its activation effect on an object of its own, hidden until an activation shows it.
@@ -182,6 +183,7 @@ public static class Host
             // The army camp's figures: one a unit id, from 0 (ArmyCampUnits.Init).
             .Concat(Unique("Unit", Enumerable.Range(0, data.UnitData.Max(u => u.TypeID) + 1))).ToArray();
         app.effects = Each(typeof(BaseVFX));
+        foreach (var e in app.effects.Select(g => g.GetComponent<ParticleEffectBase>()).Where(e => e)) e.particles = new[] { e.gameObject.AddComponent<ParticleSystem>() };
         // By BuildingHintType id, the informer HintsController takes from each.
         app.buildingHints = new[] { typeof(PBInformer), typeof(PBUnitInformer), typeof(PBCoreInformer), typeof(ProductionTooltipInformer), typeof(UpgradeTooltipInformer),
             typeof(ArmyCampFullInformer), typeof(StorageTooltipInformer), typeof(HPTooltipInformer), typeof(IslandHpTooltipInformer), typeof(BoostFriendTooltipArmyInformer),

@@ -4,7 +4,9 @@
 // the client's own data classes and ResourceHelper. A new player gets the buildings that cost nothing there and a finished
 // gold storage (with the town hall, the two buildings the tutorial's first step asks for), and one obstacle of each
 // ObstacleData row on the free sectors beside the camp, which the town hall's second level reaches.
-// A global chat post goes out as a ChatEvent with the next reply of each logged-in player.
+// A global chat post goes out as a ChatEvent with the next reply of each logged-in player. A visitor sees what the
+// visited planet's upgrades need of help and may help them; each attack's defender, attacker and result are kept for its
+// replay. Missions: StubMain.Missions.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -34,6 +36,7 @@ partial class StubMain
         public int renameAct = Settings.COUNT_START_RENAME;
         // The language the client last sent (LanguageType), at login and with SetLang.
         public short lang;
+        public int helpEnergy = HELP_ENERGY;
         // Events (ChatEvent) waiting to go out with this player's next reply.
         public readonly List<BasicCommand> events = new List<BasicCommand>();
         // The crash logs the client's DebugService sent.
@@ -52,6 +55,10 @@ partial class StubMain
     int weaponCount;
     readonly GameDataManager data = new GameDataManager();
     readonly ResourceHelper prices = new ResourceHelper();
+    const int HELP_ENERGY = 5, HELP_SECONDS = 300;
+    const short FRIEND_HELP = 8120;
+    readonly HashSet<Worker> helped = new HashSet<Worker>();
+    readonly Dictionary<long, RequestBattleInfoResponse> battles = new Dictionary<long, RequestBattleInfoResponse>();
     const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
 
     internal readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
@@ -275,7 +282,7 @@ partial class StubMain
             int id;
             Player other;
             if (int.TryParse(m.userProfileId, out id) && players.TryGetValue(id, out other))
-                return new GetUserProfileSuccessed { userProfileStructure = other.profile, needHelpAvailable = new HelpStructure[0] };
+                return new GetUserProfileSuccessed { userProfileStructure = other.profile, needHelpAvailable = NeedsHelp(other), myHelpEnergy = p.helpEnergy };
             return new GetUserProfileError { status = ERR_ARGUMENT, userProfileId = m.userProfileId };
         });
         R<GetTop>((p, m) =>
@@ -325,6 +332,30 @@ partial class StubMain
         });
         // Tops, clans, the troops and the inbox (StubMain.Social.cs).
         Social(dataFile);
+        // Missions (StubMain.Missions.cs).
+        Missions();
+        // A visitor's help: an upgrade on the friend's planet finishes HELP_SECONDS sooner, once, for one of the visitor's help energy.
+        R<HelpFriend>((p, m) =>
+        {
+            Player friend;
+            var h = m.helpStructure;
+            var w = h != null && h.operation == (short)FriendBoostTypeEnum.BOOST_UPGRADE && players.TryGetValue(m.friendProfileId, out friend) && friend != p
+                ? WorkerAt(friend, h.layer, h.sectorId) : null;
+            if (w == null || helped.Contains(w) || w.finishTime <= GameServer.Now() || p.helpEnergy < 1) return new HelpFriendResponse { status = ERR_ARGUMENT };
+            p.helpEnergy--;
+            w.finishTime -= HELP_SECONDS;
+            helped.Add(w);
+            // The friend's client applies the help it reads from a chat event of this action code.
+            var item = new FriendBoostItem { operation = FriendBoostTypeEnum.BOOST_UPGRADE, layer = h.layer, sectorId = h.sectorId, secondsBoosted = HELP_SECONDS };
+            players[m.friendProfileId].events.Add(new ChatEvent { chatMessage = new ChatMessageItem { date = GameServer.Now(), profileId = p.profile.profileId, profileName = p.profile.name, text = LitJson.JsonMapper.ToJson(item), actionCode = FRIEND_HELP } });
+            return new HelpFriendResponse { helpWasApplied = true };
+        });
+        // A battle's replay: the defender's planet, the attacker and the attack's result, once the result is in.
+        R<RequestBattleInfo>((p, m) =>
+        {
+            RequestBattleInfoResponse battle;
+            return battles.TryGetValue(m.battleId, out battle) && battle.attackResultPVPStructure != null ? battle : Reply(m, ERR_ARGUMENT);
+        });
     }
 
     internal StubClan Clans;
@@ -450,11 +481,14 @@ partial class StubMain
             if (others.Count == 0) return new RequestBattlePVPResponse { status = NO_ENEMY };
             enemy = others[random.Next(others.Count)];
         }
+        battles[nextBattleId] = new RequestBattleInfoResponse { userProfileStructure = enemy.profile, attackerProfileStructure = new SimpleProfileStructure { profileId = p.profile.profileId, name = p.profile.name, cups = p.profile.cups, experience = p.profile.experience, leagueRank = p.profile.leagueRank } };
         return new RequestBattlePVPResponse { profile = p.profile, enemyProfile = enemy.profile, battleId = nextBattleId++, winCups = 10, defeatCups = 5 };
     }
 
     BasicCommand AttackResult(Player p, AttackResultPVPStructure result)
     {
+        RequestBattleInfoResponse battle;
+        if (result != null && battles.TryGetValue(result.battleId, out battle)) battle.attackResultPVPStructure = result;
         int stars = result == null ? 0 : result.starsCount;
         int cups = stars > 0 ? 10 : -Math.Min(5, p.profile.cups);
         p.profile.cups += cups;
@@ -509,6 +543,13 @@ partial class StubMain
         pl.buildingWeapons = new[] { pl.sectors, pl.islandsLayer1 }.SelectMany((layer, i) => (layer ?? new Sector[0]).Where(s => s != null && s.buildingId != -1 && s.categoryId == 2)
             .Select(s => (pl.buildingWeapons ?? new BuildingWeapon[0]).FirstOrDefault(w => w.layer == i && w.sectorId == s.id)
                 ?? new BuildingWeapon { layer = (byte)i, sectorId = s.id, weaponId = (byte)data.GetBuildingData<DefenseBuildingData>(PlanetHelper.GetUniqueBuildingId(s.buildingId, 2), 1).GetDefaultWeapon() })).ToArray();
+    }
+
+    /// <summary>What a visitor may help with: each upgrade under way on the planet's sectors or islands, not helped yet.</summary>
+    HelpStructure[] NeedsHelp(Player p)
+    {
+        return p.profile.planet.workers.Where(w => w.layer <= 1 && w.finishTime > GameServer.Now() && !helped.Contains(w))
+            .Select(w => new HelpStructure { operation = (short)FriendBoostTypeEnum.BOOST_UPGRADE, layer = w.layer, sectorId = w.sectorId }).ToArray();
     }
 
     static Sector Find(Player p, int layer, int id)

@@ -1,0 +1,140 @@
+using System;
+using System.Linq;
+using generated.com.albevex.orbix.messages.client;
+using generated.com.albevex.orbix.messages.mission;
+using generated.com.albevex.orbix.messages.server;
+using generated.com.albevex.orbix.messages.pvp;
+using ru.albevex.orbix.attack;
+using ru.albevex.orbix.test;
+using ru.albevex.orbix.world.BuildingHints;
+using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.managers;
+using ru.albevex.orbix.world.model;
+using ru.albevex.orbix.world.model.buildings;
+using src.PlanetTooltips;
+using Xunit;
+
+// Missions, a visit's help and a replay on the started host, against the servers' stand-in.
+[Collection("Game statics")]
+public class MissionJobTests : IDisposable
+{
+    readonly JobTests job;
+    GameServer server;
+    EnterAccount other;
+
+    public MissionJobTests()
+    {
+        // A second player, logged in on the stand-in before the host starts, upgrading his town hall.
+        job = new JobTests(s =>
+        {
+            server = s;
+            other = (EnterAccount)s.MainStub.Handle(new Login(), null)[0];
+            s.MainStub.Handle(new UpgradeBuilding { layer = 0, sectorId = 0 }, other.sessionKey);
+        });
+    }
+
+    public void Dispose()
+    {
+        job.Dispose();
+    }
+
+    static T Get<T>() => JobTests.Get<T>();
+
+    // The missions window's list, once loaded.
+    static MissionWinContext OpenMissions()
+    {
+        var win = RootModel.instance.rootContext.MissionWin;
+        JobTests.Reply<GetMissionsResponse>(win.InitMissons);
+        StartTests.Until(() => !win.IsLoading);
+        return win;
+    }
+
+    // The blows of an attack that destroys every building of the planet attacked.
+    static void DestroyAllBuildings()
+    {
+        var planet = Get<IProfiles>().CurrentPlanet;
+        foreach (var b in Enumerable.Range(0, planet.GetSectorsCount()).Select(i => planet.GetSector(i).GetBuilding()).OfType<Building>().ToList())
+            b.SetDamage(b.GetHP());
+    }
+
+    [Fact]
+    public void AMissionWonKeepsItsStarsAndChestAfterASecondLogin()
+    {
+        var win = OpenMissions();
+        // The selected mission's attack button; then every building of the mission's planet falls to the attack.
+        JobTests.Reply<StartMissionResponse>(win.Missions.GetItem(0).Attack);
+        StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Attack);
+        Assert.IsType<MissionPlanet>(Get<IProfiles>().CurrentPlanet);
+        var result = JobTests.Reply<AttackResultMissionResponse>(DestroyAllBuildings);
+
+        Assert.Equal(0, result.status);
+        Assert.Equal(3, Get<IBattleStats>().Stars);
+        Assert.Equal(30, Get<UserProfileManager>().GetExperience());
+        Assert.Equal(30, job.Kept.experience);
+
+        // A second start of the game logs the same player in: the list shows the stars and the earned chest.
+        StartTests.NewProcess();
+        StartTests.StartHost("http://127.0.0.1:" + server.Port);
+        win = OpenMissions();
+        var first = win.Missions.GetItem(0);
+        Assert.Equal(new object[] { true, 3, true }, new object[] { first.IsPassed, first.Stars, first.HaveChest });
+        Assert.Equal(3, win.MyStar);
+
+        // The earned chest's open button: its gems on both sides, and the list shows it no more.
+        int gems = job.Kept.gem;
+        var chest = JobTests.Reply<OpenMissionChestResponse>(first.OpenChest);
+        Assert.Equal(0, chest.status);
+        Assert.Equal(gems + chest.chest.gems, job.Kept.gem);
+        Assert.Equal(job.Kept.gem, Get<IProfiles>().UserProfile.Gems);
+        Assert.False(OpenMissions().Missions.GetItem(0).HaveChest);
+    }
+
+    [Fact]
+    public void AnUnknownMissionIsRefused()
+    {
+        var reply = JobTests.Reply<StartMissionResponse>(() => Get<IGameManager>().RequestStartMission(99));
+
+        Assert.NotEqual(0, reply.status);
+        Assert.IsNotType<MissionPlanet>(Get<IProfiles>().CurrentPlanet);
+        var list = JobTests.Reply<GetMissionsResponse>(RootModel.instance.rootContext.MissionWin.InitMissons);
+        Assert.All(list.missions, m => Assert.Equal(0, m.attempt));
+    }
+
+    [Fact]
+    public void AHelpOnAVisitedPlanetSpeedsHisUpgradeUpOnBothSides()
+    {
+        var friend = server.MainStub.players[other.userProfileStructure.profileId];
+        int finish = friend.profile.planet.workers.Single(w => w.layer == 0).finishTime;
+        JobTests.Reply<GetUserProfileSuccessed>(() => Get<IGameManager>().VisitPlanet(other.userProfileStructure.profileId.ToString()));
+        StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Visit);
+        var planet = (VisitPlanet)Get<IProfiles>().CurrentPlanet;
+        var hall = planet.GetSectorById(0).GetBuilding().GetGameObject();
+        // The boost tooltip the visit shows on his town hall, clicked.
+        var tooltip = (BoostFriendTooltipBuildingInformer)Get<IHintsController>().GetHintInformer(hall);
+        var reply = JobTests.Reply<HelpFriendResponse>(tooltip.OnClick);
+
+        Assert.True(reply.helpWasApplied);
+        Assert.Equal(4, planet.CountHelpFriendEnergy);
+        Assert.Null(Get<IHintsController>().GetHintInformer(hall));
+        Assert.Equal(finish - 300, friend.profile.planet.workers.Single(w => w.layer == 0).finishTime);
+        Assert.Equal(4, server.MainStub.players[job.Kept.profileId].helpEnergy);
+        Assert.Contains(friend.events, e => ((ChatEvent)e).chatMessage.actionCode == 8120);
+    }
+
+    [Fact]
+    public void TheLastAttacksReplayPlaysToItsEnd()
+    {
+        // A random attack on the other player, ended as his buildings fall: its result goes to the stand-in.
+        var battle = JobTests.Reply<RequestBattlePVPResponse>(() => Get<IGameManager>().RequestBattlePVP());
+        JobTests.Reply<AttackResultPVPResponse>(DestroyAllBuildings);
+        // Its replay, asked for by the battle's id.
+        var info = JobTests.Reply<RequestBattleInfoResponse>(() => Get<IGameManager>().PlayReplay(battle.battleId));
+        Assert.True(Get<IReplayManager>().IsPlayReplay);
+        StartTests.Until(() => !Get<IReplayManager>().IsPlayReplay);
+
+        Assert.Equal(0, info.status);
+        Assert.Equal(other.userProfileStructure.profileId, info.userProfileStructure.profileId);
+        Assert.Equal(info.attackResultPVPStructure.endBattleFrame, Get<IReplayManager>().CurrentPlayReplay.FrameEndButtle);
+        Assert.Equal(info.attackResultPVPStructure.endBattleFrame, Get<IReplayManager>().FixedUpdateCount);
+    }
+}
