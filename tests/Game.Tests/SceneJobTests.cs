@@ -45,6 +45,7 @@ public class SceneJobTests : IDisposable
 
         Assert.Equal(MainMenuState.TopsWindow, Menu.CurrentState);
         Assert.Equal(new[] { job.Kept.profileId, other.userProfileStructure.profileId }.OrderBy(x => x), clanWindow.TopPlayers.Items.Select(p => p.Id).OrderBy(x => x));
+        Assert.Equal(job.Kept.profileId, clanWindow.TopPlayers.Items.Single(p => p.IsYou).Id);
     }
 
     [Fact]

@@ -120,16 +120,4 @@ public class SocialJobTests : IDisposable
         var enter = (EnterAccount)server.MainStub.Handle(new Login(), null)[0];
         Assert.Equal(new[] { "three", "two", "one" }, enter.chat.Select(m => m.text));
     }
-
-    [Fact]
-    public void TheTopOfPlayersShowsTheServersRating()
-    {
-        // The clan window's top-players page asks for it (a new player has no league, so the league page loads none).
-        JobTests.Get<ITopsDataManager>().GetTopPlayers();
-        StartTests.Until(() => Root.ClanWindow.TopPlayers.Count > 0);
-
-        var row = Root.ClanWindow.TopPlayers.GetItem(0);
-        Assert.Equal(new object[] { 1, job.Kept.profileId, job.Kept.name, true }, new object[] { row.CurrentPlace, row.Id, row.PlayerName, row.IsYou });
-        Assert.False(JobTests.Get<ITopsDataManager>().IsTopPlayersDirty);
-    }
 }

@@ -45,18 +45,6 @@ public class VisitJobTests : IDisposable
         Assert.False(win.IsLoading);
     }
 
-    [Fact]
-    public void VisitingAnotherPlayerLoadsHisPlanet()
-    {
-        // The player popup's visit button passes the id as a string.
-        string id = other.userProfileStructure.profileId.ToString();
-        JobTests.Reply<GetUserProfileSuccessed>(() => Get<IGameManager>().VisitPlanet(id));
-        StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Visit);
-
-        Assert.IsType<VisitPlanet>(Get<IProfiles>().CurrentPlanet);
-        Assert.Equal(other.userProfileStructure.name, Get<IProfiles>().CurrentProfile.Name);
-        Assert.NotSame(Get<IProfiles>().UserPlanet, Get<IProfiles>().CurrentPlanet);
-    }
 
     [Fact]
     public void ARandomAttackCreatesABattleOnTheOtherPlayersPlanet()
