@@ -9,6 +9,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using Assets.Attack.Weapons.Bullets.Base;
 using Assets.Loader;
 using ru.albevex.orbix;
 using ru.albevex.orbix.gui;
@@ -96,6 +97,8 @@ public static class Host
         Child(start.PlayerNameBg, "Label").AddComponent<UILabel>();
         Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();
         Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
+        // The attack page hands its cooldown label to the main menu.
+        Page<RegisterAttackUI>(shared.GuiMainMenu, "Attack");
 
         var loader = Root("Loader");
         loader.AddComponent<Camera>();
@@ -143,6 +146,16 @@ public static class Host
         app.units = Unique("Unit", new[] { -1 }, typeof(NeutralGroundMoveState), typeof(BuilderController)).Concat(Unique("Unit", new[] { -2 }, typeof(SheepRoamingState), typeof(SheepController)))
             .Concat(Unique("Unit", new[] { -3, -4 }, typeof(PeasantRoamingState), typeof(PeasantController))).ToArray();
         app.effects = Each(typeof(BaseVFX));
+        // A particle effect plays for its first particle system's duration.
+        foreach (var e in app.effects.Select(g => g.GetComponent<ParticleEffectBase>()).Where(e => e && e.particles.Length == 0)) e.particles = new[] { e.gameObject.AddComponent<ParticleSystem>() };
+        // A battle's: a unit of each unit type and a spell of each spell type, each buff, and a bullet named after each weapon.
+        app.units = app.units.Concat(Unique("Unit", data.UnitData.Select(r => r.TypeID).Distinct(), typeof(AnimationEventInformer), typeof(Animator), typeof(UnitControllerrInformer))).ToArray();
+        foreach (var a in app.units.Select(u => u.prefab.GetComponent<Animator>()).Where(a => a)) a.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animators/Unit");
+        app.spells = Unique("Spell", data.SpellData.Select(r => r.TypeID).Distinct());
+        app.buffs = Each(typeof(BuffBase));
+        app.bulletsAll = data.WeaponData.Select(r => r.InternalName).Distinct().Select(name => Prefab("Bullet/" + name, typeof(BulletBase))).ToArray();
+        // A bullet's hit effect.
+        foreach (var b in app.bulletsAll.Select(g => g.GetComponent<BulletBase>()).Where(b => !b.end.GetComponent<BaseVFX>())) b.end.AddComponent<StillEffect>();
         // By BuildingHintType id, the informer HintsController takes from each.
         app.buildingHints = new[] { typeof(PBInformer), typeof(PBUnitInformer), typeof(PBCoreInformer), typeof(ProductionTooltipInformer), typeof(UpgradeTooltipInformer),
             typeof(ArmyCampFullInformer), typeof(StorageTooltipInformer), typeof(HPTooltipInformer), typeof(IslandHpTooltipInformer), typeof(BoostFriendTooltipArmyInformer),

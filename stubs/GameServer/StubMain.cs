@@ -32,7 +32,7 @@ class StubMain
 
     class Row
     {
-        public int cat, type, level, seconds;
+        public int cat, type, level, seconds, hp;
         public int[] cost, production, capacity;
     }
 
@@ -40,6 +40,10 @@ class StubMain
     readonly List<Row> rows = new List<Row>();
     readonly List<int[]> resourceToGem = new List<int[]>(), timeToGem = new List<int[]>();
     readonly Dictionary<int, int[]> shields = new Dictionary<int, int[]>();
+    // The random attack's teleport price by town hall level; the battles waiting for their result: defender, win and defeat cups.
+    readonly Dictionary<int, int[]> teleport = new Dictionary<int, int[]>();
+    readonly Dictionary<string, double> lootRates = new Dictionary<string, double>();
+    readonly Dictionary<long, Tuple<Player, Player, int, int>> battles = new Dictionary<long, Tuple<Player, Player, int, int>>();
     double stopPenalty;
     int weaponCount;
     const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
@@ -185,8 +189,11 @@ class StubMain
         });
         S<BuyIsland>((p, m) =>
         {
+            // The island layer has a place per ring position (null where there is none); the client names the position.
             var pl = p.profile.planet;
-            pl.islandsLayer1 = Add(pl.islandsLayer1, new Sector { id = (byte)(pl.islandsLayer1 == null ? 0 : pl.islandsLayer1.Length), type = m.terrainId, buildingId = -1 });
+            if (m.terrainId >= pl.islandsLayer1.Length) return ERR_SECTOR;
+            if (pl.islandsLayer1[m.terrainId] != null) return ERR_BUSY;
+            pl.islandsLayer1[m.terrainId] = new Sector { id = m.terrainId, type = pl.sectors[m.terrainId].type, buildingId = -1 };
             return OK;
         });
         R<PostToChat>((p, m) =>
@@ -219,8 +226,8 @@ class StubMain
             friendProfileStructures = players.Values.Where(x => x != p).Skip(m.pageIndex * 20).Take(20)
                 .Select(x => new FriendProfileStructure { profileId = x.profile.profileId, name = x.profile.name, cups = x.profile.cups, experience = x.profile.experience, leagueRank = x.profile.leagueRank, online = x.session != null }).ToArray()
         });
-        R<RequestBattlePVP>((p, m) => Battle(p, null));
-        R<RequestBattlePVE>((p, m) => Battle(p, null));
+        R<RequestBattlePVP>((p, m) => Teleport(p));
+        R<RequestBattlePVE>((p, m) => Teleport(p));
         R<RequestBattlePVPById>((p, m) =>
         {
             int id;
@@ -329,7 +336,7 @@ class StubMain
             profile = new UserProfileStructure
             {
                 profileId = id, name = "Player" + id, gem = 500, gold = 1000, fish = 1000, bread = 1000, meat = 1000, wood = 1000, stone = 1000, iron = 1000,
-                planet = new Planet { sectors = sectors, weaponsLevels = new byte[weaponCount], islandsLayer1 = new Sector[0], undergroundBuildings = new Sector[0], battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } } },
+                planet = new Planet { sectors = sectors, weaponsLevels = new byte[weaponCount], islandsLayer1 = new Sector[sectors.Length], undergroundBuildings = new Sector[0], battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } } },
                 clanMember = new ClanMemberWraperStructure(), socialLinks = new SocialLink[0]
             }
         };
@@ -345,16 +352,61 @@ class StubMain
             if (others.Count == 0) return new RequestBattlePVPResponse { status = NO_ENEMY };
             enemy = others[random.Next(others.Count)];
         }
-        return new RequestBattlePVPResponse { profile = p.profile, enemyProfile = enemy.profile, battleId = nextBattleId++, winCups = 10, defeatCups = 5 };
+        var r = new RequestBattlePVPResponse { profile = p.profile, enemyProfile = enemy.profile, battleId = nextBattleId++, winCups = 10, defeatCups = 5 };
+        battles[r.battleId] = Tuple.Create(p, enemy, r.winCups, r.defeatCups);
+        return r;
     }
 
+    /// <summary>A random attack: the client has paid the teleport for its town hall's level before it asks.</summary>
+    BasicCommand Teleport(Player p)
+    {
+        int[] price;
+        var hall = p.profile.planet.sectors.FirstOrDefault(s => s.categoryId == 1 && s.buildingId == 0);
+        if (hall != null && teleport.TryGetValue(hall.buildingLevel, out price) && !Pay(p, price)) return new RequestBattlePVPResponse { status = ERR_RESOURCES };
+        return Battle(p, null);
+    }
+
+    /// <summary>The battle's result as the client computed it: a win (a star) takes the win cups from the defender, a defeat
+    /// gives him the defeat cups; the stars and the damaged buildings' loot go to the attacker.</summary>
     BasicCommand AttackResult(Player p, AttackResultPVPStructure result)
     {
-        int stars = result == null ? 0 : result.starsCount;
-        int cups = stars > 0 ? 10 : -Math.Min(5, p.profile.cups);
+        Tuple<Player, Player, int, int> battle;
+        if (result == null || !battles.TryGetValue(result.battleId, out battle) || battle.Item1 != p) return new AttackResultPVPResponse { status = ERR_ARGUMENT, chestTypeId = -1 };
+        battles.Remove(result.battleId);
+        var defender = battle.Item2.profile;
+        int cups = result.starsCount > 0 ? battle.Item3 : -Math.Min(battle.Item4, p.profile.cups);
         p.profile.cups += cups;
-        p.profile.stars += stars;
+        defender.cups = Math.Max(0, defender.cups - cups);
+        p.profile.stars += result.starsCount;
+        var loot = Loot(battle.Item2, result.buildingDamages ?? new BuildingDamage[0]);
+        Pay(battle.Item2, loot);
+        Pay(p, loot.Select(x => -x).ToArray());
         return new AttackResultPVPResponse { chestTypeId = -1, cups = cups };
+    }
+
+    /// <summary>The damaged storages' loot as the client takes it: the defender's stock fills the town hall and then each storage
+    /// of its resource up to capacity, each keeping its loot rate's share; a storage loses the part of that share that the
+    /// damage is of its hit points, the town hall nothing.</summary>
+    int[] Loot(Player defender, BuildingDamage[] damages)
+    {
+        var u = defender.profile;
+        int[] have = { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron }, loot = new int[7];
+        var hall = u.planet.sectors.FirstOrDefault(x => x.categoryId == 1 && x.buildingId == 0);
+        var hallRow = hall == null ? null : Data(1, 0, hall.buildingLevel);
+        for (int i = 0; i < 7; i++)
+        {
+            int left = hallRow == null ? have[i] : have[i] - Math.Min(have[i], hallRow.capacity[i]);
+            int storage = ru.albevex.orbix.world.common.ResourceType.FromInt(i).StorageBuildingType.BuildingTypeId;
+            foreach (var s in u.planet.sectors.Where(x => x.categoryId == storage / 100 && x.buildingId == storage % 100 && x.buildingLevel > 0))
+            {
+                var row = Data(s.categoryId, s.buildingId, s.buildingLevel);
+                int fits = Math.Min(left, row.capacity[i]);
+                left -= fits;
+                var hit = damages.FirstOrDefault(d => d.layer == 0 && d.sectorId == s.id);
+                if (hit != null && row.hp > 0) loot[i] += (int)(Math.Floor(fits * lootRates["StoragesLootRate"]) * Math.Min(1, hit.damage / row.hp));
+            }
+        }
+        return loot;
     }
 
     BasicCommand WithClans(BasicCommand m, generated.com.albevex.clanserver.messages.structures.ClanTO clan)
@@ -389,7 +441,7 @@ class StubMain
     {
         var pl = p.profile.planet;
         var arr = layer == 0 ? pl.sectors : layer == 1 ? pl.islandsLayer1 : layer == 2 ? pl.undergroundBuildings : null;
-        return arr == null ? null : arr.FirstOrDefault(s => s.id == id);
+        return arr == null ? null : arr.FirstOrDefault(s => s != null && s.id == id);
     }
 
     static Worker WorkerAt(Player p, int layer, int id)
@@ -453,12 +505,14 @@ class StubMain
                     rows.Add(new Row
                     {
                         cat = cat, type = Int(e, "TypeID"), level = Int(e, "Level"), cost = Amounts(Str(e, "BuildCost")), production = Amounts(Str(e, "Production")),
-                        capacity = Amounts(Str(e, "StorageCapacity")), seconds = Int(e, "BuildTimeD") * 86400 + Int(e, "BuildTimeH") * 3600 + Int(e, "BuildTimeM") * 60 + Int(e, "BuildTimeS")
+                        capacity = Amounts(Str(e, "StorageCapacity")), hp = Int(e, "MaxHP"), seconds = Int(e, "BuildTimeD") * 86400 + Int(e, "BuildTimeH") * 3600 + Int(e, "BuildTimeM") * 60 + Int(e, "BuildTimeS")
                     });
             foreach (var e in Table(root, "ResourceToGemData")) resourceToGem.Add(new[] { Int(e, "Gold"), Int(e, "Gems") });
             foreach (var e in Table(root, "TimeToGemData")) timeToGem.Add(new[] { Int(e, "TimeS"), Int(e, "Gems") });
             // The client reads a weapon's level by its id, so a new planet carries one level per weapon id.
             foreach (var e in Table(root, "WeaponData")) weaponCount = Math.Max(weaponCount, Int(e, "TypeID") + 1);
+            foreach (var e in Table(root, "AttackModeData")) if (Str(e, "Name").EndsWith("LootRate")) lootRates[Str(e, "Name")] = e.GetProperty("Value").GetDouble();
+            foreach (var e in Table(root, "TeleportCostData")) teleport[Int(e, "THLevel")] = Amounts(Str(e, "TeleportCost"));
             foreach (var e in Table(root, "ShieldData")) shields[Int(e, "TypeID")] = new[] { Int(e, "PriceInGems"), Int(e, "TimeInSeconds") };
             foreach (var e in Table(root, "CommonData")) if (Str(e, "Name") == "StopBuildingPenalty") stopPenalty = e.GetProperty("Value").GetDouble();
         }

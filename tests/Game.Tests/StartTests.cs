@@ -35,7 +35,7 @@ public class StartTests : IDisposable
     }
 
     // What a new process starts from: no objects, no container, no scene singletons; PlayerPrefs stay in their file.
-    static void NewProcess()
+    internal static void NewProcess()
     {
         EngineLoop.Reset();
         MonoInjection.Container = null;

@@ -30,7 +30,7 @@ namespace ru.albevex.orbix.network.Soket
 
 		bool IsSendGetReplay { get; }
 
-		Planet PlayerPlanet { get; }
+		Planet PlayerPlanet { get; set; }
 
 		Planet EnemyPlanet { get; }
 

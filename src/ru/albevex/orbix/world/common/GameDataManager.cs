@@ -635,6 +635,12 @@ namespace ru.albevex.orbix.world.common
 
 				weapons[data.TypeID][data.Level] = data;
 			}
+
+			// A unit's weapon: the first of its WeaponIds, at the unit's level.
+			foreach (UnitData unit in dataProvider.UnitData)
+			{
+				unit.WeaponData = GetWeapon(unit.GetWeapon(0), unit.Level);
+			}
 		}
 
 		private void InitLeagueData()

@@ -266,6 +266,8 @@ namespace ru.albevex.orbix.world.managers
                 OnBeforePlanetLoaded.TryCall();
                 AttackManager.SetCupsResult(battleResponse.defeatCups, battleResponse.winCups);
                 battleId = battleResponse.battleId;
+                // The attacker's own planet, which the battle's mana reads as a PvP battle's creation sets it.
+                PvpConnectionController.PlayerPlanet = battleResponse.profile.planet;
                 var profile = battleResponse.enemyProfile;
                 PlanetManager.Initialize<EnemyPlanet>(profile, monoBehaviour.transform.parent);
                 loader.StopLoading();

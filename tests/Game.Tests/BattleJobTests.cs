@@ -1,0 +1,80 @@
+using System;
+using System.Linq;
+using generated.com.albevex.orbix.messages.client;
+using generated.com.albevex.orbix.messages.pvp;
+using generated.com.albevex.orbix.messages.server;
+using ru.albevex.orbix.attack;
+using ru.albevex.orbix.input.manager;
+using ru.albevex.orbix.input.manager.adapters;
+using ru.albevex.orbix.network;
+using ru.albevex.orbix.world.actions;
+using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.managers;
+using ru.albevex.orbix.world.model;
+using UnityEngine;
+using Xunit;
+
+// A battle from the enemy planet's load to its result, on the started host against the servers' stand-in with a second player.
+[Collection("Game statics")]
+public class BattleJobTests : IDisposable
+{
+    readonly JobTests job;
+    GameServer server;
+    EnterAccount other;
+
+    public BattleJobTests()
+    {
+        job = new JobTests(s => { server = s; other = (EnterAccount)s.MainStub.Handle(new Login(), null)[0]; });
+    }
+
+    public void Dispose()
+    {
+        job.Dispose();
+    }
+
+    static T Get<T>() => JobTests.Get<T>();
+
+    [Fact]
+    public void ARandomAttackWithTwoUnitsDeployedRunsToItsResultOnBothSides()
+    {
+        var deck = Get<IBattleDeckManager>();
+        // A card of each unit type (counted by id from 0, as a profile's card counts come) in the deck.
+        deck.SetUnitCard(0, 0);
+        deck.SetUnitCard(1, 1);
+        deck.SetUnitCard(2, 1);
+        JobTests.Reply<ModifyBattleDeckResponse>(deck.SetDeckItems);
+        int gold = job.Kept.gold;
+        job.Kept.cups = 100;
+        // The attack button's action pays the teleport and asks for a random enemy.
+        JobTests.Reply<RequestBattlePVPResponse>(() => Assert.True(Get<IActionManager>().RunAction<TryLoadPlanetRandom>()));
+        Assert.Equal(gold - 100, job.Kept.gold);
+        Assert.True(Get<IAttackManager>().IsInAttack);
+
+        // A tap over the enemy's town hall for each unit card, as the touch reaches the battle's input handler.
+        AttackResultPVPResponse reply = null;
+        Get<IConnection>().AddListener(typeof(AttackResultPVPResponse), cmd => reply = (AttackResultPVPResponse)cmd);
+        var attack = RootModel.instance.rootContext.Attack;
+        var hall = Get<IProfiles>().CurrentPlanet.GetSector(0).GetBuilding();
+        var tap = Camera.main.WorldToScreenPoint(hall.GetGameObject().transform.position);
+        for (int i = 0; i < 2; i++)
+        {
+            attack.AvailableUnits.SelectItem(i);
+            Get<IInputManager>().GetAdapter<SelectionAdapter>().ProcessEvent(new InputEvent(InputCommand.Click, tap));
+        }
+        Assert.Equal(new[] { 2, 2 }, new[] { attack.AvailableUnits.GetItem(0).Count, attack.AvailableUnits.GetItem(1).Count });
+        // The units and the town hall fight in the frame loop until the attack's time is up.
+        for (int i = 0; i < 8 && reply == null; i++) StartTests.Until(() => reply != null);
+
+        var stats = Get<IBattleStats>();
+        Assert.True(hall.GetCurrentHP() < hall.GetHP());
+        Assert.Equal(0, stats.Stars);
+        Assert.Equal(-5, stats.CupsEarned);
+        Assert.Equal(95, job.Kept.cups);
+        Assert.Equal(5, server.MainStub.players[other.userProfileStructure.profileId].profile.cups);
+
+        StartTests.NewProcess();
+        StartTests.StartHost("http://127.0.0.1:" + server.Port);
+        Assert.Equal(95, Get<IProfiles>().UserProfile.Cups);
+        Assert.Equal(gold - 100, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
+    }
+}
