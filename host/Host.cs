@@ -135,7 +135,7 @@ public static class Host
     static void Prefabs(ApplicationManager app, DataProvider data)
     {
         var terrains = Enum.GetValues(typeof(Assets.World.Terrain.TerrainType)).Cast<int>().ToArray();
-        app.sectors = Unique("Sector", terrains);
+        app.sectors = Unique("Sector", terrains, typeof(SpriteRenderer));
         app.sectorShifts = Unique("SectorShift", terrains, typeof(SectorShift));
         app.plates = Unique("Plate", terrains.Append(6), typeof(SpriteRenderer));
         app.covers = Unique("Cover", data.CampLimitData.Select(r => r.THLevel), typeof(Cover));
@@ -150,7 +150,8 @@ public static class Host
         foreach (var e in app.effects.Select(g => g.GetComponent<ParticleEffectBase>()).Where(e => e && e.particles.Length == 0)) e.particles = new[] { e.gameObject.AddComponent<ParticleSystem>() };
         // A battle's: a unit of each unit type and a spell of each spell type, each buff, and a bullet named after each weapon.
         app.units = app.units.Concat(Unique("Unit", data.UnitData.Select(r => r.TypeID).Distinct(), typeof(AnimationEventInformer), typeof(Animator), typeof(UnitControllerrInformer))).ToArray();
-        foreach (var a in app.units.Select(u => u.prefab.GetComponent<Animator>()).Where(a => a)) a.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animators/Unit");
+        // An island of each view the island data names (a PvP battle's map makes them).
+        app.islands = Unique("Island", data.IslandData.Select(r => r.ViewPrefix).Distinct(), typeof(IslandSector), typeof(SpriteRenderer));
         app.spells = Unique("Spell", data.SpellData.Select(r => r.TypeID).Distinct());
         app.buffs = Each(typeof(BuffBase));
         app.bulletsAll = data.WeaponData.Select(r => r.InternalName).Distinct().Select(name => Prefab("Bullet/" + name, typeof(BulletBase))).ToArray();
@@ -164,6 +165,9 @@ public static class Host
         app.constructionYardPrefab = Prefab("ConstructionYard");
         app.missionPlanet = Prefab("MissionPlanet");
         app.buildingsPrefabs = BuildingType.buildings.Select(b => new BuldingPrefabs { uniqueId = b.Key, prefabs = new[] { Prefab("Building" + b.Key, View(b.Value.BuildingClass)) } }).ToArray();
+        // The animators of what fights, with a controller (of no clips).
+        foreach (var a in app.units.Select(u => u.prefab).Concat(app.buildingsPrefabs.SelectMany(b => b.prefabs)).Select(g => g.GetComponent<Animator>()).Where(a => a))
+            a.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animators/Placeholder");
     }
 
     // A UI page that MenuBuilder.LoadPage finds by name, with the component the code takes from it, wired.
@@ -199,7 +203,8 @@ public static class Host
         kind.Assembly.GetTypes().Where(t => t.IsSubclassOf(kind) && !t.IsAbstract).Select(t => Prefab(kind.Name + "/" + t.FullName, t)).ToArray();
 
     // The components a building's view prefab carries for its building class.
-    static Type[] View(Type building) => building == typeof(TownhallBuilding) ? new[] { typeof(TownhallInformer) } : new Type[0];
+    static Type[] View(Type building) => building == typeof(TownhallBuilding) ? new[] { typeof(TownhallInformer), typeof(AnimationEventInformer), typeof(Animator) }
+        : typeof(DefenseBuilding).IsAssignableFrom(building) ? new[] { typeof(AnimationEventInformer), typeof(Animator) } : new Type[0];
 
     static UniquePrefab[] Unique(string kind, IEnumerable<int> ids, params Type[] components) =>
         ids.Select(id => new UniquePrefab { uniqueId = id, prefab = Prefab(kind + id, components) }).ToArray();

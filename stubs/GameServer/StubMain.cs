@@ -46,6 +46,7 @@ class StubMain
     readonly Dictionary<long, Tuple<Player, Player, int, int>> battles = new Dictionary<long, Tuple<Player, Player, int, int>>();
     double stopPenalty;
     int weaponCount;
+    readonly HashSet<int> spellIds = new HashSet<int>();
     const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
 
     internal readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
@@ -336,7 +337,7 @@ class StubMain
             profile = new UserProfileStructure
             {
                 profileId = id, name = "Player" + id, gem = 500, gold = 1000, fish = 1000, bread = 1000, meat = 1000, wood = 1000, stone = 1000, iron = 1000,
-                planet = new Planet { sectors = sectors, weaponsLevels = new byte[weaponCount], islandsLayer1 = new Sector[sectors.Length], undergroundBuildings = new Sector[0], battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } } },
+                planet = new Planet { sectors = sectors, weaponsLevels = new byte[weaponCount], spellsLevels = Enumerable.Range(0, spellIds.Count == 0 ? 0 : spellIds.Max() + 1).Select(i => (byte)(spellIds.Contains(i) ? 1 : 0)).ToArray(), islandsLayer1 = new Sector[sectors.Length], undergroundBuildings = new Sector[0], battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } } },
                 clanMember = new ClanMemberWraperStructure(), socialLinks = new SocialLink[0]
             }
         };
@@ -511,6 +512,8 @@ class StubMain
             foreach (var e in Table(root, "TimeToGemData")) timeToGem.Add(new[] { Int(e, "TimeS"), Int(e, "Gems") });
             // The client reads a weapon's level by its id, so a new planet carries one level per weapon id.
             foreach (var e in Table(root, "WeaponData")) weaponCount = Math.Max(weaponCount, Int(e, "TypeID") + 1);
+            // And the spells at the level the client takes for one it has no level of (1), as the battle's bot reads them by id.
+            foreach (var e in Table(root, "SpellData")) spellIds.Add(Int(e, "TypeID"));
             foreach (var e in Table(root, "AttackModeData")) if (Str(e, "Name").EndsWith("LootRate")) lootRates[Str(e, "Name")] = e.GetProperty("Value").GetDouble();
             foreach (var e in Table(root, "TeleportCostData")) teleport[Int(e, "THLevel")] = Amounts(Str(e, "TeleportCost"));
             foreach (var e in Table(root, "ShieldData")) shields[Int(e, "TypeID")] = new[] { Int(e, "PriceInGems"), Int(e, "TimeInSeconds") };

@@ -27,6 +27,8 @@ class StubPvp
         public long battleId;
         public int tactNum;
         public bool started;
+        public int playerNum, profileId;
+        public PvpBattleStatusStructure status;
         public readonly List<PvpActionStructure> pending = new List<PvpActionStructure>();
     }
 
@@ -122,6 +124,7 @@ class StubPvp
             StubMain.Player p;
             lock (server.MainStub) server.MainStub.players.TryGetValue(create.profileId, out p);
             c.battleId = nextBattleId++;
+            c.profileId = create.profileId;
             c.tactNum = 0;
             c.started = false;
             var u = p == null ? null : p.profile;
@@ -131,7 +134,7 @@ class StubPvp
                 me.name = u.name; me.gem = u.gem; me.cups = u.cups; me.experience = u.experience; me.planet = u.planet;
                 me.resources = new[] { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron };
             }
-            Send(c, new PvpBattleCreated { battleType = create.battleType, battleId = c.battleId, participants = new[] { me }, seed = random.Next(), miningCamps = new short[0] });
+            Send(c, new PvpBattleCreated { battleType = create.battleType, battleId = c.battleId, participants = new[] { me }, seed = random.Next(), miningCamps = new short[] { 0, 4, 0, 4 } });
         }
         var ready = cmd as PvpReadyForBattle;
         if (ready != null && ready.battleId == c.battleId)
@@ -142,12 +145,39 @@ class StubPvp
         var action = cmd as PvpAction;
         if (action != null && c.started) c.pending.Add(action.actionStructure);
         var status = cmd as PvpBattleStatus;
+        if (status != null && status.battleStatusStructure != null && status.battleId == c.battleId) c.status = status.battleStatusStructure;
         if (status != null && status.battleStatusStructure != null && status.battleStatusStructure.isFinal || cmd is PvpEndBattle || cmd is PvpCancelBattle)
         {
-            if (c.battleId != 0) Send(c, new PvpEndBattle { battleId = c.battleId, battleResult = 1, chestTypeId = -1, cups = 0, confirmed = true });
+            if (c.battleId != 0) Send(c, End(c));
             c.started = false;
             c.battleId = 0;
+            c.status = null;
         }
+    }
+
+    /// <summary>The duel's end from its last status: each side's points are the damage it did to the other's town hall; more
+    /// than the other's is a win (battleResult 1, 10 cups), fewer a defeat (2, down to 5 cups), as many a draw (0). The
+    /// player's cups are kept by the main stand-in.</summary>
+    PvpEndBattle End(Conn c)
+    {
+        int mine = 0, theirs = 0;
+        if (c.status != null && c.status.points != null && c.status.points.Length == 2)
+        {
+            mine = c.status.points[c.playerNum];
+            theirs = c.status.points[1 - c.playerNum];
+        }
+        short result = (short)(mine > theirs ? 1 : mine < theirs ? 2 : 0);
+        int cups = 0;
+        lock (server.MainStub)
+        {
+            StubMain.Player p;
+            if (server.MainStub.players.TryGetValue(c.profileId, out p))
+            {
+                cups = result == 1 ? 10 : result == 2 ? -Math.Min(5, p.profile.cups) : 0;
+                p.profile.cups += cups;
+            }
+        }
+        return new PvpEndBattle { battleId = c.battleId, battleResult = result, chestTypeId = -1, cups = cups, confirmed = true };
     }
 
     void Send(Conn c, BasicCommand cmd)

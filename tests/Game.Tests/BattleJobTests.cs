@@ -6,7 +6,9 @@ using generated.com.albevex.orbix.messages.server;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.input.manager;
 using ru.albevex.orbix.input.manager.adapters;
+using generated.com.albevex.pvp.messages.battle.server;
 using ru.albevex.orbix.network;
+using ru.albevex.orbix.network.Soket;
 using ru.albevex.orbix.world.actions;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
@@ -14,17 +16,16 @@ using ru.albevex.orbix.world.model;
 using UnityEngine;
 using Xunit;
 
-// A battle from the enemy planet's load to its result, on the started host against the servers' stand-in with a second player.
+// Battles from the enemy planet's load to their result, on the started host against the servers' stand-in.
 [Collection("Game statics")]
 public class BattleJobTests : IDisposable
 {
     readonly JobTests job;
     GameServer server;
-    EnterAccount other;
 
     public BattleJobTests()
     {
-        job = new JobTests(s => { server = s; other = (EnterAccount)s.MainStub.Handle(new Login(), null)[0]; });
+        job = new JobTests(s => server = s);
     }
 
     public void Dispose()
@@ -37,6 +38,8 @@ public class BattleJobTests : IDisposable
     [Fact]
     public void ARandomAttackWithTwoUnitsDeployedRunsToItsResultOnBothSides()
     {
+        // A second player, logged in on the stand-in.
+        var other = (EnterAccount)server.MainStub.Handle(new Login(), null)[0];
         var deck = Get<IBattleDeckManager>();
         // A card of each unit type (counted by id from 0, as a profile's card counts come) in the deck.
         deck.SetUnitCard(0, 0);
@@ -76,5 +79,38 @@ public class BattleJobTests : IDisposable
         StartTests.StartHost("http://127.0.0.1:" + server.Port);
         Assert.Equal(95, Get<IProfiles>().UserProfile.Cups);
         Assert.Equal(gold - 100, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
+    }
+    [Fact]
+    public void ADuelEndsWithTheResultOfItsBattle()
+    {
+        PvpEndBattle end = null;
+        Get<IPvpConnection>().Subscribe<PvpEndBattle>(cmd => end = (PvpEndBattle)cmd);
+        RootModel.instance.rootContext.WindowPvpBet.LoadPvpPlanet(BattleType.DUEL);
+        StartTests.Until(() => Get<IAttackManager>().IsInAttack);
+        // The duel's leave button, confirmed: the battle ends and its final status goes to the PvP server.
+        RootModel.instance.rootContext.AttackPVP.EndBattle();
+        RootModel.instance.rootContext.DialogWindow.OnConfirmButtonClick();
+        StartTests.Until(() => end != null);
+
+        // No town hall was hit on either side: a draw.
+        Assert.Equal(new[] { 0, 0 }, Get<IAttackManager>().GetBattleStatus(true).battleStatusStructure.points);
+        Assert.Equal(new[] { 0, 0 }, new[] { end.battleResult, end.cups });
+        Assert.Equal(0, RootModel.instance.rootContext.AttackPVP.CupsResult);
+        Assert.Equal(0, job.Kept.cups);
+    }
+
+    [Fact]
+    public void ARandomAttackWithNoOtherPlayerIsRefused()
+    {
+        int gold = job.Kept.gold;
+        var reply = JobTests.Reply<RequestBattlePVPResponse>(() => Get<IActionManager>().RunAction<TryLoadPlanetRandom>());
+        StartTests.Until(() => MainMenuController.Instance.CurrentState == MainMenuState.DialogWindow);
+
+        Assert.Equal(34, reply.status);
+        Assert.Equal(Localization.Localize("NoFindEnemy"), RootModel.instance.rootContext.DialogWindow.Description);
+        Assert.NotEqual(GameState.Attack, Get<IGameManager>().GetCurrentState());
+        // The teleport is paid on both sides, as the client pays it before it asks.
+        Assert.Equal(gold - 100, job.Kept.gold);
+        Assert.Equal(job.Kept.gold, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
     }
 }
