@@ -12,6 +12,7 @@ using System.Threading;
 using Assets.Attack.Weapons.Bullets.Base;
 using Assets.Loader;
 using ru.albevex.orbix;
+using ru.albevex.orbix.attack;
 using ru.albevex.orbix.gui;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.tutorial;
@@ -152,7 +153,13 @@ public static class Host
         app.units = app.units.Concat(Unique("Unit", data.UnitData.Select(r => r.TypeID).Distinct(), typeof(AnimationEventInformer), typeof(Animator), typeof(UnitControllerrInformer))).ToArray();
         // An island of each view the island data names (a PvP battle's map makes them).
         app.islands = Unique("Island", data.IslandData.Select(r => r.ViewPrefix).Distinct(), typeof(IslandSector), typeof(SpriteRenderer));
-        app.spells = Unique("Spell", data.SpellData.Select(r => r.TypeID).Distinct());
+        // The sectors' shapes (by terrain and the form 0 the planets use), decors and underground sectors.
+        app.shapes = Unique("Shape", terrains.Select(t => PlanetHelper.GetUniqueShapeId((short)t, 0)));
+        app.front_decors = Unique("FrontDecor", data.FrontDecorationData.Select(r => r.id));
+        app.back_decors = Unique("BackDecor", data.BackDecorationData.Select(r => r.id));
+        app.undergroundSectors = Unique("UndergroundSector", terrains);
+        // A spell carries the spell class named after it (Lightning: LightningSpell).
+        app.spells = data.SpellData.GroupBy(r => r.TypeID).SelectMany(g => Unique("Spell", new[] { g.Key }, typeof(SpellBase).Assembly.GetType(g.First().NameKey + "Spell"))).ToArray();
         app.buffs = Each(typeof(BuffBase));
         app.bulletsAll = data.WeaponData.Select(r => r.InternalName).Distinct().Select(name => Prefab("Bullet/" + name, typeof(BulletBase))).ToArray();
         // A bullet's hit effect.

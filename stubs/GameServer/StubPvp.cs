@@ -27,7 +27,7 @@ class StubPvp
         public long battleId;
         public int tactNum;
         public bool started;
-        public int playerNum, profileId;
+        public int profileId;
         public PvpBattleStatusStructure status;
         public readonly List<PvpActionStructure> pending = new List<PvpActionStructure>();
     }
@@ -155,7 +155,7 @@ class StubPvp
         }
     }
 
-    /// <summary>The duel's end from its last status: each side's points are the damage it did to the other's town hall; more
+    /// <summary>The duel's end from the player's last status: each side's points are the damage it did to the other's town hall; more
     /// than the other's is a win (battleResult 1, 10 cups), fewer a defeat (2, down to 5 cups), as many a draw (0). The
     /// player's cups are kept by the main stand-in.</summary>
     PvpEndBattle End(Conn c)
@@ -163,8 +163,8 @@ class StubPvp
         int mine = 0, theirs = 0;
         if (c.status != null && c.status.points != null && c.status.points.Length == 2)
         {
-            mine = c.status.points[c.playerNum];
-            theirs = c.status.points[1 - c.playerNum];
+            mine = c.status.points[c.status.playerNum];
+            theirs = c.status.points[1 - c.status.playerNum];
         }
         short result = (short)(mine > theirs ? 1 : mine < theirs ? 2 : 0);
         int cups = 0;

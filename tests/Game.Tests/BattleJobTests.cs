@@ -1,12 +1,11 @@
 using System;
-using System.Linq;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.pvp;
 using generated.com.albevex.orbix.messages.server;
+using generated.com.albevex.pvp.messages.battle.server;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.input.manager;
 using ru.albevex.orbix.input.manager.adapters;
-using generated.com.albevex.pvp.messages.battle.server;
 using ru.albevex.orbix.network;
 using ru.albevex.orbix.network.Soket;
 using ru.albevex.orbix.world.actions;
@@ -68,18 +67,22 @@ public class BattleJobTests : IDisposable
         // The units and the town hall fight in the frame loop until the attack's time is up.
         for (int i = 0; i < 8 && reply == null; i++) StartTests.Until(() => reply != null);
 
+        // The hall was hit but stands when the time is up: no star, a defeat's cups go from the attacker to the defender.
         var stats = Get<IBattleStats>();
         Assert.True(hall.GetCurrentHP() < hall.GetHP());
         Assert.Equal(0, stats.Stars);
+        Assert.Equal(stats.Stars, job.Kept.stars);
         Assert.Equal(-5, stats.CupsEarned);
         Assert.Equal(95, job.Kept.cups);
         Assert.Equal(5, server.MainStub.players[other.userProfileStructure.profileId].profile.cups);
 
+        // A second login shows the cups, and the gold less the teleport (the hall gives no loot).
         StartTests.NewProcess();
         StartTests.StartHost("http://127.0.0.1:" + server.Port);
         Assert.Equal(95, Get<IProfiles>().UserProfile.Cups);
         Assert.Equal(gold - 100, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
     }
+
     [Fact]
     public void ADuelEndsWithTheResultOfItsBattle()
     {
