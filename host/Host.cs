@@ -149,6 +149,16 @@ public static class Host
         app.effects = Each(typeof(BaseVFX));
         // A particle effect plays for its first particle system's duration.
         foreach (var e in app.effects.Select(g => g.GetComponent<ParticleEffectBase>()).Where(e => e && e.particles.Length == 0)) e.particles = new[] { e.gameObject.AddComponent<ParticleSystem>() };
+        // The loot effect: its count label (which it hides) and particle systems on children, one of them per resource type.
+        foreach (var e in app.effects.Select(g => g.GetComponent<CollectResourcesEffect>()).Where(e => e && e.effectPropertys.Count == 0))
+        {
+            e.countLbl = Child(e.gameObject, "countLbl").AddComponent<UILabel>();
+            e.effectPropertys = Enum.GetValues(typeof(ResourceTypeEnum)).Cast<ResourceTypeEnum>().Select(t => new CollectResourcesEffect.ResourceEffectPropertys
+                { type = t, go = Child(e.gameObject, t.ToString()), Bursts = new List<CollectResourcesEffect.BurstsPropertys>() }).ToList();
+            foreach (var g in e.effectPropertys.Select(p => p.go).Concat(new[] { e.commonEffect1, e.commonEffect2 })) g.AddComponent<ParticleSystem>();
+        }
+        // A destroyed building's ruins.
+        app.otherDecor = app.otherDecor.Concat(Unique("OtherDecor", new[] { 6 })).ToArray();
         // A battle's: a unit of each unit type and a spell of each spell type, each buff, and a bullet named after each weapon.
         app.units = app.units.Concat(Unique("Unit", data.UnitData.Select(r => r.TypeID).Distinct(), typeof(AnimationEventInformer), typeof(Animator), typeof(UnitControllerrInformer))).ToArray();
         // An island of each view the island data names (a PvP battle's map makes them).

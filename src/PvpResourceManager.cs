@@ -90,7 +90,10 @@ public class PvpResourceManager : IPvpResourceManager
             AttackManager.AddLootResource(rt, -resourceVal, !isEnemy);
             if (isEnemy)
                 resourceVal = -resourceVal;
-            resourcesContext[rt].Value -= resourceVal;
+            // Only the player's storages of a PvP battle have a counter (CreateStorage); a random attack's have none.
+            PriceContext counter;
+            if (resourcesContext.TryGetValue(rt, out counter))
+                counter.Value -= resourceVal;
         }
 
 

@@ -381,7 +381,10 @@ class StubMain
         p.profile.stars += result.starsCount;
         var loot = Loot(battle.Item2, result.buildingDamages ?? new BuildingDamage[0]);
         Pay(battle.Item2, loot);
-        Pay(p, loot.Select(x => -x).ToArray());
+        // The attacker keeps what his town hall and storages hold room for, as the client does.
+        var u = p.profile;
+        int[] have = { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron }, room = Capacity(p);
+        Pay(p, loot.Select((x, i) => -Math.Max(0, Math.Min(x, room[i] - have[i]))).ToArray());
         return new AttackResultPVPResponse { chestTypeId = -1, cups = cups };
     }
 
@@ -408,6 +411,20 @@ class StubMain
             }
         }
         return loot;
+    }
+
+    /// <summary>What the town hall and the storages of each resource hold.</summary>
+    int[] Capacity(Player p)
+    {
+        var capacity = new int[7];
+        foreach (var s in p.profile.planet.sectors.Where(x => x.buildingId != -1 && x.buildingLevel > 0))
+        {
+            var row = Data(s.categoryId, s.buildingId, s.buildingLevel);
+            for (int i = 0; row != null && i < 7; i++)
+                if (s.categoryId * 100 + s.buildingId == ru.albevex.orbix.world.common.BuildingType.TownHall.BuildingTypeId
+                    || s.categoryId * 100 + s.buildingId == ru.albevex.orbix.world.common.ResourceType.FromInt(i).StorageBuildingType.BuildingTypeId) capacity[i] += row.capacity[i];
+        }
+        return capacity;
     }
 
     BasicCommand WithClans(BasicCommand m, generated.com.albevex.clanserver.messages.structures.ClanTO clan)

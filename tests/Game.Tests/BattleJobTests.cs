@@ -37,8 +37,14 @@ public class BattleJobTests : IDisposable
     [Fact]
     public void ARandomAttackWithTwoUnitsDeployedRunsToItsResultOnBothSides()
     {
-        // A second player, logged in on the stand-in.
-        var other = (EnterAccount)server.MainStub.Handle(new Login(), null)[0];
+        // A second player on the stand-in, with 50 cups and 2000 gold: his town hall holds 1000, a gold storage the rest.
+        var other = ((EnterAccount)server.MainStub.Handle(new Login(), null)[0]).userProfileStructure;
+        other.cups = 50;
+        other.gold = 2000;
+        other.planet.sectors[1].categoryId = 1;
+        other.planet.sectors[1].buildingId = 2;
+        other.planet.sectors[1].buildingLevel = 1;
+        job.Kept.cups = 100;
         var deck = Get<IBattleDeckManager>();
         // A card of each unit type (counted by id from 0, as a profile's card counts come) in the deck.
         deck.SetUnitCard(0, 0);
@@ -46,41 +52,42 @@ public class BattleJobTests : IDisposable
         deck.SetUnitCard(2, 1);
         JobTests.Reply<ModifyBattleDeckResponse>(deck.SetDeckItems);
         int gold = job.Kept.gold;
-        job.Kept.cups = 100;
         // The attack button's action pays the teleport and asks for a random enemy.
         JobTests.Reply<RequestBattlePVPResponse>(() => Assert.True(Get<IActionManager>().RunAction<TryLoadPlanetRandom>()));
         Assert.Equal(gold - 100, job.Kept.gold);
         Assert.True(Get<IAttackManager>().IsInAttack);
 
-        // A tap over the enemy's town hall for each unit card, as the touch reaches the battle's input handler.
+        // A tap over the storage for each unit card, as the touch reaches the battle's input handler.
         AttackResultPVPResponse reply = null;
         Get<IConnection>().AddListener(typeof(AttackResultPVPResponse), cmd => reply = (AttackResultPVPResponse)cmd);
         var attack = RootModel.instance.rootContext.Attack;
-        var hall = Get<IProfiles>().CurrentPlanet.GetSector(0).GetBuilding();
-        var tap = Camera.main.WorldToScreenPoint(hall.GetGameObject().transform.position);
+        var storage = Get<IProfiles>().CurrentPlanet.GetSector(1).GetBuilding();
+        var tap = Camera.main.WorldToScreenPoint(storage.GetGameObject().transform.position);
         for (int i = 0; i < 2; i++)
         {
             attack.AvailableUnits.SelectItem(i);
             Get<IInputManager>().GetAdapter<SelectionAdapter>().ProcessEvent(new InputEvent(InputCommand.Click, tap));
         }
         Assert.Equal(new[] { 2, 2 }, new[] { attack.AvailableUnits.GetItem(0).Count, attack.AvailableUnits.GetItem(1).Count });
-        // The units and the town hall fight in the frame loop until the attack's time is up.
+        // The units fight in the frame loop until all is destroyed or the attack's time is up.
         for (int i = 0; i < 8 && reply == null; i++) StartTests.Until(() => reply != null);
 
-        // The hall was hit but stands when the time is up: no star, a defeat's cups go from the attacker to the defender.
+        // The storage fell, the hall stood when the time was up: no star, a defeat's cups go to the defender; the storage's
+        // loot share (a fifth of its 1000 gold) goes to the attacker, who keeps what his hall holds room for (1000).
         var stats = Get<IBattleStats>();
-        Assert.True(hall.GetCurrentHP() < hall.GetHP());
+        Assert.Equal(0, storage.GetCurrentHP());
         Assert.Equal(0, stats.Stars);
         Assert.Equal(stats.Stars, job.Kept.stars);
         Assert.Equal(-5, stats.CupsEarned);
-        Assert.Equal(95, job.Kept.cups);
-        Assert.Equal(5, server.MainStub.players[other.userProfileStructure.profileId].profile.cups);
+        Assert.Equal(new[] { 95, 55 }, new[] { job.Kept.cups, other.cups });
+        Assert.Equal(200, Get<IAttackManager>().GetBattleStatus(true).battleStatusStructure.lootedResources[0].resources[0]);
+        Assert.Equal(new[] { 1000, 1800 }, new[] { job.Kept.gold, other.gold });
 
-        // A second login shows the cups, and the gold less the teleport (the hall gives no loot).
+        // A second login shows the cups and the gold.
         StartTests.NewProcess();
         StartTests.StartHost("http://127.0.0.1:" + server.Port);
         Assert.Equal(95, Get<IProfiles>().UserProfile.Cups);
-        Assert.Equal(gold - 100, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
+        Assert.Equal(1000, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
     }
 
     [Fact]
