@@ -10,8 +10,10 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using Assets.Attack.Weapons.Bullets.Base;
 using Assets.Loader;
 using ru.albevex.orbix;
+using ru.albevex.orbix.attack;
 using ru.albevex.orbix.gui;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.tutorial;
@@ -123,6 +125,8 @@ public static class Host
         foreach (var g in new[] { Child(reconnect, "Title"), Child(reconnect, "Desc"), Child(Child(reconnect, "ButtonConfirm"), "Label") }) g.AddComponent<UILabel>();
         Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();
         Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
+        // The attack page hands its cooldown label to the main menu.
+        Page<RegisterAttackUI>(shared.GuiMainMenu, "Attack");
 
         var loader = Root("Loader");
         loader.AddComponent<Camera>();
@@ -180,10 +184,30 @@ public static class Host
         if (!app.otherDecor[3].prefab.transform.Find("timerLbl")) Child(app.otherDecor[3].prefab, "timerLbl");
         app.units = Unique("Unit", new[] { -1 }, typeof(NeutralGroundMoveState), typeof(BuilderController)).Concat(Unique("Unit", new[] { -2 }, typeof(SheepRoamingState), typeof(SheepController)))
             .Concat(Unique("Unit", new[] { -3, -4 }, typeof(PeasantRoamingState), typeof(PeasantController)))
-            // The army camp's figures: one a unit id, from 0 (ArmyCampUnits.Init).
-            .Concat(Unique("Unit", Enumerable.Range(0, data.UnitData.Max(u => u.TypeID) + 1))).ToArray();
+            // A unit of each id from 0: the army camp's figures (ArmyCampUnits.Init) and a battle's units.
+            .Concat(Unique("Unit", Enumerable.Range(0, data.UnitData.Max(u => u.TypeID) + 1), typeof(AnimationEventInformer), typeof(Animator), typeof(UnitControllerrInformer))).ToArray();
         app.effects = Each(typeof(BaseVFX));
-        foreach (var e in app.effects.Select(g => g.GetComponent<ParticleEffectBase>()).Where(e => e)) e.particles = new[] { e.gameObject.AddComponent<ParticleSystem>() };
+        // A particle effect plays for its first particle system's duration.
+        foreach (var e in app.effects.Select(g => g.GetComponent<ParticleEffectBase>()).Where(e => e && e.particles.Length == 0)) e.particles = new[] { e.gameObject.AddComponent<ParticleSystem>() };
+        // The loot effect: its count label (which it hides) and particle systems on children, one of them per resource type.
+        foreach (var e in app.effects.Select(g => g.GetComponent<CollectResourcesEffect>()).Where(e => e && e.effectPropertys.Count == 0))
+        {
+            e.countLbl = Child(e.gameObject, "countLbl").AddComponent<UILabel>();
+            e.effectPropertys = Enum.GetValues(typeof(ResourceTypeEnum)).Cast<ResourceTypeEnum>().Select(t => new CollectResourcesEffect.ResourceEffectPropertys
+                { type = t, go = Child(e.gameObject, t.ToString()), Bursts = new List<CollectResourcesEffect.BurstsPropertys>() }).ToList();
+            foreach (var g in e.effectPropertys.Select(p => p.go).Concat(new[] { e.commonEffect1, e.commonEffect2 })) g.AddComponent<ParticleSystem>();
+        }
+        // The sectors' shapes (by terrain and the form 0 the planets use), decors and underground sectors.
+        app.shapes = Unique("Shape", terrains.Select(t => PlanetHelper.GetUniqueShapeId((short)t, 0)));
+        app.front_decors = Unique("FrontDecor", data.FrontDecorationData.Select(r => r.id));
+        app.back_decors = Unique("BackDecor", data.BackDecorationData.Select(r => r.id));
+        app.undergroundSectors = Unique("UndergroundSector", terrains);
+        // A battle's spells, buffs and a bullet named after each weapon. A spell carries the spell class named after it (Lightning: LightningSpell).
+        app.spells = data.SpellData.GroupBy(r => r.TypeID).SelectMany(g => Unique("Spell", new[] { g.Key }, typeof(SpellBase).Assembly.GetType(g.First().NameKey + "Spell"))).ToArray();
+        app.buffs = Each(typeof(BuffBase));
+        app.bulletsAll = data.WeaponData.Select(r => r.InternalName).Distinct().Select(name => Prefab("Bullet/" + name, typeof(BulletBase))).ToArray();
+        // A bullet's hit effect.
+        foreach (var b in app.bulletsAll.Select(g => g.GetComponent<BulletBase>()).Where(b => !b.end.GetComponent<BaseVFX>())) b.end.AddComponent<StillEffect>();
         // By BuildingHintType id, the informer HintsController takes from each.
         app.buildingHints = new[] { typeof(PBInformer), typeof(PBUnitInformer), typeof(PBCoreInformer), typeof(ProductionTooltipInformer), typeof(UpgradeTooltipInformer),
             typeof(ArmyCampFullInformer), typeof(StorageTooltipInformer), typeof(HPTooltipInformer), typeof(IslandHpTooltipInformer), typeof(BoostFriendTooltipArmyInformer),
@@ -192,6 +216,9 @@ public static class Host
         app.constructionYardPrefab = Prefab("ConstructionYard");
         app.missionPlanet = Prefab("MissionPlanet");
         app.buildingsPrefabs = BuildingType.buildings.Select(b => new BuldingPrefabs { uniqueId = b.Key, prefabs = new[] { Prefab("Building" + b.Key, View(b.Value.BuildingClass)) } }).ToArray();
+        // The animators of what fights, with a controller (of no clips).
+        foreach (var a in app.units.Select(u => u.prefab).Concat(app.buildingsPrefabs.SelectMany(b => b.prefabs)).Select(g => g.GetComponent<Animator>()).Where(a => a))
+            a.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Animators/Placeholder");
     }
 
     // A UI page that MenuBuilder.LoadPage finds by name, with the component the code takes from it, wired.
@@ -243,8 +270,9 @@ public static class Host
         kind.Assembly.GetTypes().Where(t => t.IsSubclassOf(kind) && !t.IsAbstract).Select(t => Prefab(kind.Name + "/" + t.FullName, t)).ToArray();
 
     // The components a building's view prefab carries for its building class.
-    static Type[] View(Type building) => building == typeof(TownhallBuilding) ? new[] { typeof(TownhallInformer) }
-        : building == BuildingType.ArmyCamp.BuildingClass ? new[] { typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampFire), typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampCounter), typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampUnits) } : new Type[0];
+    static Type[] View(Type building) => building == typeof(TownhallBuilding) ? new[] { typeof(TownhallInformer), typeof(AnimationEventInformer), typeof(Animator) }
+        : building == BuildingType.ArmyCamp.BuildingClass ? new[] { typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampFire), typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampCounter), typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampUnits) }
+        : typeof(DefenseBuilding).IsAssignableFrom(building) ? new[] { typeof(AnimationEventInformer), typeof(Animator) } : new Type[0];
 
     static UniquePrefab[] Unique(string kind, IEnumerable<int> ids, params Type[] components) =>
         ids.Select(id => new UniquePrefab { uniqueId = id, prefab = Prefab(kind + id, components) }).ToArray();

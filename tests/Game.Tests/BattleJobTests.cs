@@ -1,0 +1,126 @@
+using System;
+using generated.com.albevex.orbix.messages.client;
+using generated.com.albevex.orbix.messages.pvp;
+using generated.com.albevex.orbix.messages.server;
+using generated.com.albevex.pvp.messages.battle.server;
+using ru.albevex.orbix.attack;
+using ru.albevex.orbix.input.manager;
+using ru.albevex.orbix.input.manager.adapters;
+using ru.albevex.orbix.network;
+using ru.albevex.orbix.network.Soket;
+using ru.albevex.orbix.world.actions;
+using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.managers;
+using ru.albevex.orbix.world.model;
+using UnityEngine;
+using Xunit;
+
+// Battles from the enemy planet's load to their result, on the started host against the servers' stand-in.
+[Collection("Game statics")]
+public class BattleJobTests : IDisposable
+{
+    readonly JobTests job;
+    GameServer server;
+
+    public BattleJobTests()
+    {
+        job = new JobTests(s => server = s);
+    }
+
+    public void Dispose()
+    {
+        job.Dispose();
+    }
+
+    static T Get<T>() => JobTests.Get<T>();
+
+    [Fact]
+    public void ARandomAttackWithTwoUnitsDeployedRunsToItsResultOnBothSides()
+    {
+        // A second player on the stand-in, with 50 cups and 2000 gold: his town hall holds 1000, a gold storage the rest.
+        var other = ((EnterAccount)server.MainStub.Handle(new Login(), null)[0]).userProfileStructure;
+        other.cups = 50;
+        other.gold = 2000;
+        other.planet.sectors[1].categoryId = 1;
+        other.planet.sectors[1].buildingId = 2;
+        other.planet.sectors[1].buildingLevel = 1;
+        job.Kept.cups = 100;
+        var deck = Get<IBattleDeckManager>();
+        // A card of each unit type (counted by id from 0, as a profile's card counts come) in the deck.
+        deck.SetUnitCard(0, 0);
+        deck.SetUnitCard(1, 1);
+        deck.SetUnitCard(2, 1);
+        JobTests.Reply<ModifyBattleDeckResponse>(deck.SetDeckItems);
+        int gold = job.Kept.gold;
+        // The attack button's action pays the teleport and asks for a random enemy.
+        JobTests.Reply<RequestBattlePVPResponse>(() => Assert.True(Get<IActionManager>().RunAction<TryLoadPlanetRandom>()));
+        Assert.Equal(gold - 100, job.Kept.gold);
+        Assert.True(Get<IAttackManager>().IsInAttack);
+
+        // A tap over the storage for each unit card, as the touch reaches the battle's input handler.
+        AttackResultPVPResponse reply = null;
+        Get<IConnection>().AddListener(typeof(AttackResultPVPResponse), cmd => reply = (AttackResultPVPResponse)cmd);
+        var attack = RootModel.instance.rootContext.Attack;
+        var storage = Get<IProfiles>().CurrentPlanet.GetSector(1).GetBuilding();
+        var tap = Camera.main.WorldToScreenPoint(storage.GetGameObject().transform.position);
+        for (int i = 0; i < 2; i++)
+        {
+            attack.AvailableUnits.SelectItem(i);
+            Get<IInputManager>().GetAdapter<SelectionAdapter>().ProcessEvent(new InputEvent(InputCommand.Click, tap));
+        }
+        Assert.Equal(new[] { 2, 2 }, new[] { attack.AvailableUnits.GetItem(0).Count, attack.AvailableUnits.GetItem(1).Count });
+        // The units fight in the frame loop until all is destroyed or the attack's time is up.
+        for (int i = 0; i < 8 && reply == null; i++) StartTests.Until(() => reply != null);
+
+        // The storage fell, the hall stood when the time was up: no star, a defeat's cups go to the defender; the storage's
+        // loot share (a fifth of its 1000 gold) goes to the attacker, who keeps what his hall holds room for (1000).
+        var stats = Get<IBattleStats>();
+        Assert.Equal(0, storage.GetCurrentHP());
+        Assert.Equal(0, stats.Stars);
+        Assert.Equal(stats.Stars, job.Kept.stars);
+        Assert.Equal(-5, stats.CupsEarned);
+        Assert.Equal(new[] { 95, 55 }, new[] { job.Kept.cups, other.cups });
+        Assert.Equal(200, Get<IAttackManager>().GetBattleStatus(true).battleStatusStructure.lootedResources[0].resources[0]);
+        Assert.Equal(new[] { 1000, 1800 }, new[] { job.Kept.gold, other.gold });
+
+        // A second login shows the cups and the gold.
+        StartTests.NewProcess();
+        StartTests.StartHost("http://127.0.0.1:" + server.Port);
+        Assert.Equal(95, Get<IProfiles>().UserProfile.Cups);
+        Assert.Equal(1000, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
+    }
+
+    [Fact]
+    public void ADuelEndsWithTheResultOfItsBattle()
+    {
+        PvpEndBattle end = null;
+        Get<IPvpConnection>().Subscribe<PvpEndBattle>(cmd => end = (PvpEndBattle)cmd);
+        RootModel.instance.rootContext.WindowPvpBet.LoadPvpPlanet(BattleType.DUEL);
+        StartTests.Until(() => Get<IAttackManager>().IsInAttack);
+        // The duel's leave button, confirmed: the battle ends and its final status goes to the PvP server.
+        RootModel.instance.rootContext.AttackPVP.EndBattle();
+        RootModel.instance.rootContext.DialogWindow.OnConfirmButtonClick();
+        StartTests.Until(() => end != null);
+
+        // No town hall was hit on either side: a draw.
+        Assert.Equal(new[] { 0, 0 }, Get<IAttackManager>().GetBattleStatus(true).battleStatusStructure.points);
+        Assert.Equal(new[] { 0, 0 }, new[] { end.battleResult, end.cups });
+        Assert.Equal(0, RootModel.instance.rootContext.AttackPVP.CupsResult);
+        Assert.Equal(0, job.Kept.cups);
+    }
+
+    [Fact]
+    public void ARandomAttackWithNoOtherPlayerIsRefused()
+    {
+        int gold = job.Kept.gold;
+        var reply = JobTests.Reply<RequestBattlePVPResponse>(() => Get<IActionManager>().RunAction<TryLoadPlanetRandom>());
+        StartTests.Until(() => MainMenuController.Instance.CurrentState == MainMenuState.DialogWindow);
+
+        Assert.Equal(34, reply.status);
+        Assert.Equal(Localization.Localize("NoFindEnemy"), RootModel.instance.rootContext.DialogWindow.Description);
+        Assert.NotEqual(GameState.Attack, Get<IGameManager>().GetCurrentState());
+        // The teleport is paid on both sides, as the client pays it before it asks.
+        Assert.Equal(gold - 100, job.Kept.gold);
+        Assert.Equal(job.Kept.gold, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
+    }
+}
