@@ -73,7 +73,7 @@ public class BattleJobTests : IDisposable
         for (int i = 0; i < 8 && reply == null; i++) StartTests.Until(() => reply != null);
 
         // The storage fell, the hall stood when the time was up: no star, a defeat's cups go to the defender; the storage's
-        // loot share (a fifth of its 1000 gold) goes to the attacker, who keeps what his hall holds room for (1000).
+        // loot share (a fifth of its 1000 gold) goes to the attacker, whose hall and gold storage hold room for it.
         var stats = Get<IBattleStats>();
         Assert.Equal(0, storage.GetCurrentHP());
         Assert.Equal(0, stats.Stars);
@@ -81,13 +81,12 @@ public class BattleJobTests : IDisposable
         Assert.Equal(-5, stats.CupsEarned);
         Assert.Equal(new[] { 95, 55 }, new[] { job.Kept.cups, other.cups });
         Assert.Equal(200, Get<IAttackManager>().GetBattleStatus(true).battleStatusStructure.lootedResources[0].resources[0]);
-        Assert.Equal(new[] { 1000, 1800 }, new[] { job.Kept.gold, other.gold });
+        Assert.Equal(new[] { 1100, 1800 }, new[] { job.Kept.gold, other.gold });
 
         // A second login shows the cups and the gold.
-        StartTests.NewProcess();
-        StartTests.StartHost("http://127.0.0.1:" + server.Port);
+        job.SecondLogin();
         Assert.Equal(95, Get<IProfiles>().UserProfile.Cups);
-        Assert.Equal(1000, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
+        Assert.Equal(1100, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
     }
 
     [Fact]

@@ -6,6 +6,7 @@ using generated.com.albevex.orbix.messages.server;
 using generated.com.albevex.orbix.messages.structures;
 using generated.com.albevex.orbix.model;
 using ru.albevex.orbix.network;
+using ru.albevex.orbix.world.actions;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
 using Xunit;
@@ -43,8 +44,11 @@ public class ChestJobTests : IDisposable
     public void AWonChestOpensAfterItsTimeAndItsCardsAreCountedOnBothSides()
     {
         var root = RootModel.instance.rootContext;
-        // The battle's end reports a star as BattleStats does; the home button logs in again.
-        var won = JobTests.Reply<AttackResultPVPResponse>(() => Get<IConnection>().SendMessage(new AttackResultPVE { attackResult = new AttackResultPVPStructure { starsCount = 1 } }, null));
+        // A random attack on a second player (the attack button's action); its end reports a star as BattleStats does; the
+        // home button logs in again.
+        server.MainStub.Handle(new Login(), null);
+        var battle = JobTests.Reply<RequestBattlePVPResponse>(() => Get<IActionManager>().RunAction<TryLoadPlanetRandom>());
+        var won = JobTests.Reply<AttackResultPVPResponse>(() => Get<IConnection>().SendMessage(new AttackResultPVE { attackResult = new AttackResultPVPStructure { battleId = battle.battleId, starsCount = 1 } }, null));
         Assert.Equal(0, won.chestTypeId);
         JobTests.Reply<EnterAccount>(Get<IGameManager>().Reconnect);
         StartTests.Until(() => StartTests.loaded);

@@ -61,6 +61,9 @@ public class MissionJobTests : IDisposable
     public void AMissionWonKeepsItsStarsAndChestAfterASecondLogin()
     {
         var win = OpenMissions();
+        // The stand-in's three missions, none passed yet, the first selected.
+        Assert.Equal(3, win.Missions.Count);
+        Assert.True(win.Missions.GetItem(0).IsFirstNotPassed);
         // The selected mission's attack button; then every building of the mission's planet falls to the attack.
         JobTests.Reply<StartMissionResponse>(win.Missions.GetItem(0).Attack);
         StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Attack);
@@ -73,8 +76,7 @@ public class MissionJobTests : IDisposable
         Assert.Equal(30, job.Kept.experience);
 
         // A second start of the game logs the same player in: the list shows the stars and the earned chest.
-        StartTests.NewProcess();
-        StartTests.StartHost("http://127.0.0.1:" + server.Port);
+        job.SecondLogin();
         win = OpenMissions();
         var first = win.Missions.GetItem(0);
         Assert.Equal(new object[] { true, 3, true }, new object[] { first.IsPassed, first.Stars, first.HaveChest });
