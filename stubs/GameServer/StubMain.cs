@@ -1,7 +1,7 @@
 // Stand-in for the game's main server (part of stubs/GameServer): keeps each player's profile and planet in memory and
-// answers every client command from that state. Building costs, times, production, storage and shields come from the
-// game data file (src/Resources/GameData.json); gem prices, obstacles, islands and the core from the same file through
-// the client's own data classes and ResourceHelper. A new player gets the buildings that cost nothing there and a finished
+// answers every client command from that state. Building costs, times, production, storage, shields, teleports, loot
+// rates, gem prices, obstacles, islands and the core come from the game data file (src/Resources/GameData.json) through
+// the client's own data classes (GameDataManager) and ResourceHelper. A new player gets the buildings that cost nothing there and a finished
 // gold storage (with the town hall, the two buildings the tutorial's first step asks for), and one obstacle of each
 // ObstacleData row on the free sectors beside the camp, which the town hall's second level reaches.
 // A global chat post goes out as a ChatEvent with the next reply of each logged-in player. A visitor sees what the
@@ -43,25 +43,16 @@ partial class StubMain
         public readonly List<string> crashLogs = new List<string>();
     }
 
-    class Row
-    {
-        public int cat, type, level, seconds, hp;
-        public int[] cost, production, capacity;
-    }
-
-    static readonly string[] resourceNames = { "Gold", "Fish", "Bread", "Meat", "Wood", "Stone", "Iron" };
-    readonly List<Row> rows = new List<Row>();
-    readonly Dictionary<int, int[]> shields = new Dictionary<int, int[]>();
-    int weaponCount;
+    // The buildings whose first level costs nothing, by unique id (category and type order); the number of weapon ids.
+    readonly List<int> freeBuildings;
+    readonly int weaponCount;
     readonly GameDataManager data = new GameDataManager();
     readonly ResourceHelper prices = new ResourceHelper();
     const int HELP_ENERGY = 5, HELP_SECONDS = 300;
     const short FRIEND_HELP = 8120;
     readonly HashSet<Worker> helped = new HashSet<Worker>();
     readonly Dictionary<long, RequestBattleInfoResponse> replays = new Dictionary<long, RequestBattleInfoResponse>();
-    // The random attack's teleport price by town hall level; the battles waiting for their result: defender, win and defeat cups.
-    readonly Dictionary<int, int[]> teleport = new Dictionary<int, int[]>();
-    readonly Dictionary<string, double> lootRates = new Dictionary<string, double>();
+    // The battles waiting for their result: defender, win and defeat cups.
     readonly Dictionary<long, Tuple<Player, Player, int, int>> battles = new Dictionary<long, Tuple<Player, Player, int, int>>();
     const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
 
@@ -85,12 +76,15 @@ partial class StubMain
 
     public StubMain(string dataFile)
     {
-        Load(dataFile);
         // The client's data tables, filled from the same file in a provider of the stand-in's own.
         var holder = new UnityEngine.GameObject("GameServer data");
         holder.AddComponent<DataProvider>();
-        DataProvider.LoadFrom(File.ReadAllText(dataFile));
+        var provider = DataProvider.LoadFrom(File.ReadAllText(dataFile));
         data.Initialize();
+        freeBuildings = provider.ResourceBuildingData.Cast<BuildingData>().Concat(provider.DefenseBuildingData).Concat(provider.ArmyBuildingData).Concat(provider.ResearcherBuildingData)
+            .Where(b => b.Level == 1 && data.GetBuildingCost(b).Count == 0).Select(b => b.GetUniqueId()).OrderBy(id => id).ToList();
+        // The client reads a weapon's level by its id, so a new planet carries one level per weapon id.
+        weaponCount = provider.WeaponData.Max(w => w.TypeID) + 1;
         UnityEngine.Object.DestroyImmediate(holder);
         prices.GameDataManager = data;
         S<CreateBuilding>((p, m) =>
@@ -100,10 +94,10 @@ partial class StubMain
             if (s == null) return ERR_SECTOR;
             if (s.buildingId != -1 || Busy(p)) return ERR_BUSY;
             if (row == null) return ERR_NO_BUILDING;
-            if (!Pay(p, row.cost)) return ERR_RESOURCES;
+            if (!Pay(p, data.GetBuildingCost(row).ToServerArray())) return ERR_RESOURCES;
             // Built as the client shows it: level 0 under construction until the build time has passed.
             s.buildingId = m.buildingId; s.categoryId = m.categoryId; s.buildingLevel = 0;
-            p.profile.planet.workers = Add(p.profile.planet.workers, new Worker { layer = m.layer, sectorId = m.sectorId, finishTime = GameServer.Now() + row.seconds });
+            p.profile.planet.workers = Add(p.profile.planet.workers, new Worker { layer = m.layer, sectorId = m.sectorId, finishTime = GameServer.Now() + row.BuildTime });
             return OK;
         });
         S<UpgradeBuilding>((p, m) =>
@@ -113,8 +107,8 @@ partial class StubMain
             if (Busy(p)) return ERR_BUSY;
             var next = Data(s.categoryId, s.buildingId, s.buildingLevel + 1);
             if (next == null) return ERR_ARGUMENT;
-            if (!Pay(p, next.cost)) return ERR_RESOURCES;
-            p.profile.planet.workers = Add(p.profile.planet.workers, new Worker { layer = m.layer, sectorId = m.sectorId, finishTime = GameServer.Now() + next.seconds });
+            if (!Pay(p, data.GetBuildingCost(next).ToServerArray())) return ERR_RESOURCES;
+            p.profile.planet.workers = Add(p.profile.planet.workers, new Worker { layer = m.layer, sectorId = m.sectorId, finishTime = GameServer.Now() + next.BuildTime });
             return OK;
         });
         S<CancelUpgradeBuilding>((p, m) =>
@@ -122,7 +116,7 @@ partial class StubMain
             var s = Find(p, m.layer, m.sectorId);
             if (s == null || !RemoveWorker(p, m.layer, m.sectorId)) return ERR_NO_BUILDING;
             var next = Data(s.categoryId, s.buildingId, s.buildingLevel + 1);
-            if (next != null) Refund(p, next.cost);
+            if (next != null) Refund(p, data.GetBuildingCost(next).ToServerArray());
             // A cancelled construction leaves the sector empty, as the client shows it.
             if (s.buildingLevel == 0) { s.buildingId = -1; s.categoryId = 0; }
             return OK;
@@ -136,7 +130,8 @@ partial class StubMain
             if (row == null) { r.status = ERR_NO_BUILDING; return r; }
             var c = Collector(p, m.sectorId);
             int now = GameServer.Now();
-            for (int i = 0; i < 7; i++) r.resources[i] = (int)Math.Min((now - c.lastUpdate) * (long)row.production[i] / 3600, row.capacity[i]);
+            int[] production = Amounts(data.GetProduction(row)), capacity = Amounts(data.GetCapacity(row));
+            for (int i = 0; i < 7; i++) r.resources[i] = (int)Math.Min((now - c.lastUpdate) * (long)production[i] / 3600, capacity[i]);
             c.lastUpdate = now;
             Pay(p, r.resources.Select(x => -x).ToArray());
             return r;
@@ -231,10 +226,10 @@ partial class StubMain
         });
         S<BuyShield>((p, m) =>
         {
-            int[] shield;
-            if (!shields.TryGetValue(m.type, out shield)) return ERR_ARGUMENT;
-            if (!Spend(p, shield[0])) return ERR_RESOURCES;
-            p.profile.planet.shieldExpirationTime = Math.Max(p.profile.planet.shieldExpirationTime, GameServer.Now()) + shield[1];
+            var shield = data.GetShields().FirstOrDefault(x => x.TypeID == m.type);
+            if (shield == null) return ERR_ARGUMENT;
+            if (!Spend(p, shield.PriceInGems)) return ERR_RESOURCES;
+            p.profile.planet.shieldExpirationTime = Math.Max(p.profile.planet.shieldExpirationTime, GameServer.Now()) + (int)shield.TimeInSeconds;
             return OK;
         });
         S<BuyIsland>((p, m) =>
@@ -445,13 +440,12 @@ partial class StubMain
         int id = nextProfileId++;
         var sectors = new Sector[Settings.NUM_SECTORS];
         for (int i = 0; i < sectors.Length; i++) sectors[i] = new Sector { id = (byte)i, buildingId = -1 };
-        var free = rows.Where(r => r.level == 1 && r.cost.All(x => x == 0)).OrderBy(r => r.cat).ThenBy(r => r.type).ToList();
-        if (free.Count == 0) free.Add(new Row { cat = 1, type = 0 });
-        int storage = BuildingType.GoldStorage.BuildingTypeId;
-        free.Add(new Row { cat = storage / 100, type = storage % 100 });
+        var free = freeBuildings.ToList();
+        if (free.Count == 0) free.Add(BuildingType.TownHall.BuildingTypeId);
+        free.Add(BuildingType.GoldStorage.BuildingTypeId);
         for (int i = 0; i < free.Count && i < sectors.Length; i++)
         {
-            sectors[i].buildingId = (short)free[i].type; sectors[i].categoryId = (byte)free[i].cat; sectors[i].buildingLevel = 1;
+            sectors[i].buildingId = PlanetHelper.GetBuildingIdByUniqueId(free[i]); sectors[i].categoryId = PlanetHelper.GetCategoryByUniqueId(free[i]); sectors[i].buildingLevel = 1;
         }
         // Just outside the first camp (the client's span of the town hall's available sectors), right, left, right...
         var obstacles = data.GetObstacles();
@@ -494,9 +488,8 @@ partial class StubMain
     /// <summary>A random attack: the client has paid the teleport for its town hall's level before it asks.</summary>
     BasicCommand Teleport(Player p)
     {
-        int[] price;
         var hall = p.profile.planet.sectors.FirstOrDefault(s => s.categoryId == 1 && s.buildingId == 0);
-        if (hall != null && teleport.TryGetValue(hall.buildingLevel, out price) && !Pay(p, price)) return new RequestBattlePVPResponse { status = ERR_RESOURCES };
+        if (hall != null && !Pay(p, data.GetTeleportCostData(hall.buildingLevel).GetResourceBuildCost().ToServerArray())) return new RequestBattlePVPResponse { status = ERR_RESOURCES };
         return Battle(p, null);
     }
 
@@ -531,18 +524,18 @@ partial class StubMain
         var u = defender.profile;
         int[] have = { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron }, loot = new int[7];
         var hall = u.planet.sectors.FirstOrDefault(x => x.categoryId == 1 && x.buildingId == 0);
-        var hallRow = hall == null ? null : Data(1, 0, hall.buildingLevel);
+        var hallCapacity = hall == null ? null : Amounts(data.GetCapacity(Data(1, 0, hall.buildingLevel)));
         for (int i = 0; i < 7; i++)
         {
-            int left = hallRow == null ? have[i] : have[i] - Math.Min(have[i], hallRow.capacity[i]);
+            int left = hallCapacity == null ? have[i] : have[i] - Math.Min(have[i], hallCapacity[i]);
             int storage = ru.albevex.orbix.world.common.ResourceType.FromInt(i).StorageBuildingType.BuildingTypeId;
             foreach (var s in u.planet.sectors.Where(x => x.categoryId == storage / 100 && x.buildingId == storage % 100 && x.buildingLevel > 0))
             {
                 var row = Data(s.categoryId, s.buildingId, s.buildingLevel);
-                int fits = Math.Min(left, row.capacity[i]);
+                int fits = Math.Min(left, Amounts(data.GetCapacity(row))[i]);
                 left -= fits;
                 var hit = damages.FirstOrDefault(d => d.layer == 0 && d.sectorId == s.id);
-                if (hit != null && row.hp > 0) loot[i] += (int)(Math.Floor(fits * lootRates["StoragesLootRate"]) * Math.Min(1, hit.damage / row.hp));
+                if (hit != null && row.MaxHP > 0) loot[i] += (int)(Math.Floor(fits * data.GetAttackData("StoragesLootRate")) * Math.Min(1, hit.damage / row.MaxHP));
             }
         }
         return loot;
@@ -554,10 +547,10 @@ partial class StubMain
         var capacity = new int[7];
         foreach (var s in p.profile.planet.sectors.Where(x => x.buildingId != -1 && x.buildingLevel > 0))
         {
-            var row = Data(s.categoryId, s.buildingId, s.buildingLevel);
-            for (int i = 0; row != null && i < 7; i++)
+            var row = Amounts(data.GetCapacity(Data(s.categoryId, s.buildingId, s.buildingLevel)));
+            for (int i = 0; i < 7; i++)
                 if (s.categoryId * 100 + s.buildingId == ru.albevex.orbix.world.common.BuildingType.TownHall.BuildingTypeId
-                    || s.categoryId * 100 + s.buildingId == ru.albevex.orbix.world.common.ResourceType.FromInt(i).StorageBuildingType.BuildingTypeId) capacity[i] += row.capacity[i];
+                    || s.categoryId * 100 + s.buildingId == ru.albevex.orbix.world.common.ResourceType.FromInt(i).StorageBuildingType.BuildingTypeId) capacity[i] += row[i];
         }
         return capacity;
     }
@@ -599,8 +592,8 @@ partial class StubMain
             {
                 var row = Data(s.categoryId, s.buildingId, ++s.buildingLevel);
                 if (row == null) continue;
-                p.profile.experience += UserProfileHelper.GetExperienceByTime(row.seconds);
-                if (s.buildingLevel == 1 && row.production.Any(x => x > 0)) Collector(p, s.id).lastUpdate = w.finishTime;
+                p.profile.experience += UserProfileHelper.GetExperienceByTime(row.BuildTime);
+                if (s.buildingLevel == 1 && Amounts(data.GetProduction(row)).Any(x => x > 0)) Collector(p, s.id).lastUpdate = w.finishTime;
             }
         }
         pl.workers = pl.workers.Where(w => w.finishTime > GameServer.Now()).ToArray();
@@ -650,9 +643,17 @@ partial class StubMain
         return c;
     }
 
-    Row Data(int cat, int type, int level)
+    /// <summary>The client's data of the building at the level; none for level 0 (under construction) or a building the data lacks.</summary>
+    BuildingData Data(int cat, int type, int level)
     {
-        return rows.FirstOrDefault(r => r.cat == cat && r.type == type && r.level == level);
+        try { return level == 0 ? null : data.GetBuildingData<BuildingData>(PlanetHelper.GetUniqueBuildingId((short)type, (byte)cat), level); }
+        catch (KeyNotFoundException) { return null; }
+    }
+
+    /// <summary>A resource building's production or capacity in resource order; nothing for other buildings.</summary>
+    static int[] Amounts(ResourceMap map)
+    {
+        return map == null ? new int[7] : map.ToServerArray();
     }
 
     /// <summary>Takes the resources (gold, fish, bread, meat, wood, stone, iron) if all are there; negative amounts give.</summary>
@@ -688,29 +689,6 @@ partial class StubMain
         return p.profile.planet.workers.Any(w => w.layer != byte.MaxValue);
     }
 
-    void Load(string path)
-    {
-        if (path == null || !File.Exists(path)) return;
-        using (var doc = JsonDocument.Parse(File.ReadAllText(path)))
-        {
-            var root = doc.RootElement;
-            string[] tables = { null, "ResourceBuildingData", "DefenseBuildingData", "ArmyBuildingData", "ResearcherBuildingData" };
-            for (int cat = 1; cat < tables.Length; cat++)
-                foreach (var e in Table(root, tables[cat]))
-                    rows.Add(new Row
-                    {
-                        cat = cat, type = Int(e, "TypeID"), level = Int(e, "Level"), cost = Amounts(Str(e, "BuildCost")), production = Amounts(Str(e, "Production")),
-                        capacity = Amounts(Str(e, "StorageCapacity")), hp = Int(e, "MaxHP"), seconds = Int(e, "BuildTimeD") * 86400 + Int(e, "BuildTimeH") * 3600 + Int(e, "BuildTimeM") * 60 + Int(e, "BuildTimeS")
-                    });
-            // The client reads a weapon's level by its id, so a new planet carries one level per weapon id.
-            foreach (var e in Table(root, "WeaponData")) weaponCount = Math.Max(weaponCount, Int(e, "TypeID") + 1);
-            // And the spells at the level the client takes for one it has no level of (1), as the battle's bot reads them by id.
-            foreach (var e in Table(root, "AttackModeData")) if (Str(e, "Name").EndsWith("LootRate")) lootRates[Str(e, "Name")] = e.GetProperty("Value").GetDouble();
-            foreach (var e in Table(root, "TeleportCostData")) teleport[Int(e, "THLevel")] = Amounts(Str(e, "TeleportCost"));
-            foreach (var e in Table(root, "ShieldData")) shields[Int(e, "TypeID")] = new[] { Int(e, "PriceInGems"), Int(e, "TimeInSeconds") };
-        }
-    }
-
     static List<JsonElement> Table(JsonElement root, string name)
     {
         JsonElement a;
@@ -727,19 +705,6 @@ partial class StubMain
     {
         JsonElement v;
         return e.TryGetProperty(name, out v) && v.ValueKind == JsonValueKind.String ? v.GetString() : "";
-    }
-
-    /// <summary>"1000 Gold,1000 Wood" as amounts in resource order.</summary>
-    static int[] Amounts(string text)
-    {
-        var r = new int[7];
-        foreach (var part in text.Split(','))
-        {
-            var w = part.Trim().Split(' ');
-            int i = w.Length == 2 ? Array.IndexOf(resourceNames, w[1]) : -1;
-            if (i >= 0) r[i] += int.Parse(w[0]);
-        }
-        return r;
     }
 
     static bool Spend(Player p, int gems)
