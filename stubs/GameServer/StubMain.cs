@@ -1,9 +1,9 @@
 // Stand-in for the game's main server (part of stubs/GameServer): keeps each player's profile and planet in memory and
 // answers every client command from that state. Building costs, times, production, storage, shields, teleports, loot
 // rates, gem prices, obstacles, islands and the core come from the game data file (src/Resources/GameData.json) through
-// the client's own data classes (GameDataManager) and ResourceHelper. A new player gets the buildings that cost nothing there and a finished
-// gold storage (with the town hall, the two buildings the tutorial's first step asks for), and one obstacle of each
-// ObstacleData row on the free sectors beside the camp, which the town hall's second level reaches.
+// the client's own data classes (GameDataManager) and ResourceHelper. A new player gets the buildings that cost nothing
+// there and a finished gold storage (with the town hall, the two buildings the tutorial's first step asks for), and one
+// obstacle of each ObstacleData row on the free sectors beside the camp, which the town hall's second level reaches.
 // A global chat post goes out as a ChatEvent with the next reply of each logged-in player. A visitor sees what the
 // visited planet's upgrades need of help and may help them; each attack's defender, attacker and result are kept for its
 // replay. Missions: StubMain.Missions.cs.
@@ -524,10 +524,10 @@ partial class StubMain
         var u = defender.profile;
         int[] have = { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron }, loot = new int[7];
         var hall = u.planet.sectors.FirstOrDefault(x => x.categoryId == 1 && x.buildingId == 0);
-        var hallCapacity = hall == null ? null : Amounts(data.GetCapacity(Data(1, 0, hall.buildingLevel)));
+        var hallCapacity = Amounts(data.GetCapacity(hall == null ? null : Data(1, 0, hall.buildingLevel)));
         for (int i = 0; i < 7; i++)
         {
-            int left = hallCapacity == null ? have[i] : have[i] - Math.Min(have[i], hallCapacity[i]);
+            int left = have[i] - Math.Min(have[i], hallCapacity[i]);
             int storage = ru.albevex.orbix.world.common.ResourceType.FromInt(i).StorageBuildingType.BuildingTypeId;
             foreach (var s in u.planet.sectors.Where(x => x.categoryId == storage / 100 && x.buildingId == storage % 100 && x.buildingLevel > 0))
             {
@@ -547,10 +547,10 @@ partial class StubMain
         var capacity = new int[7];
         foreach (var s in p.profile.planet.sectors.Where(x => x.buildingId != -1 && x.buildingLevel > 0))
         {
-            var row = Amounts(data.GetCapacity(Data(s.categoryId, s.buildingId, s.buildingLevel)));
+            var held = Amounts(data.GetCapacity(Data(s.categoryId, s.buildingId, s.buildingLevel)));
             for (int i = 0; i < 7; i++)
                 if (s.categoryId * 100 + s.buildingId == ru.albevex.orbix.world.common.BuildingType.TownHall.BuildingTypeId
-                    || s.categoryId * 100 + s.buildingId == ru.albevex.orbix.world.common.ResourceType.FromInt(i).StorageBuildingType.BuildingTypeId) capacity[i] += row[i];
+                    || s.categoryId * 100 + s.buildingId == ru.albevex.orbix.world.common.ResourceType.FromInt(i).StorageBuildingType.BuildingTypeId) capacity[i] += held[i];
         }
         return capacity;
     }
