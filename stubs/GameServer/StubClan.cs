@@ -98,8 +98,9 @@ class StubClan
         if (create != null)
         {
             // The clan's price, as the client takes it (CreateClanAction).
-            if (player.profile.gold < main.clanPrice) return new LoginErrorResponse { serviceResult = ERR_NOT_ENOUGH_MONEY };
-            player.profile.gold -= main.clanPrice;
+            int price = (int)main.Common("ClanCreatePriceGold");
+            if (player.profile.gold < price) return new LoginErrorResponse { serviceResult = ERR_NOT_ENOUGH_MONEY };
+            player.profile.gold -= price;
             Leave(m.profileId);
             clan = new Clan { to = new ClanTO { id = nextClanId++, name = create.clanName, emblem = create.clanEmblem, description = create.clanDescription, joinRating = create.joinRating, type = create.type, level = 1, createDate = GameServer.Now() } };
             clans[clan.to.id] = clan;
@@ -145,7 +146,7 @@ class StubClan
             // From a built castle, once its cooldown is over; a member's new request takes the place of his last.
             var player = main.players[me.profileId];
             if (main.CastleCapacity(player) == 0) return StubMain.Reply(cmd, ERR_REQUIREMENTS_FAILURE);
-            if (GameServer.Now() - RequestTime(me.profileId) < main.troopsCooldown) return StubMain.Reply(cmd, ERR_ACCESS_DENIED);
+            if (GameServer.Now() - RequestTime(me.profileId) < TroopsCooldown()) return StubMain.Reply(cmd, ERR_ACCESS_DENIED);
             troopsRequestTimes[me.profileId] = GameServer.Now();
             clan.chat.RemoveAll(x => x.actionCode == DONATE_TROOPS_CHAT_REQUEST && x.publisherProfileId == me.profileId);
             Chat(clan, me, DONATE_TROOPS_CHAT_REQUEST, JsonSerializer.Serialize(new Troops { text = donate.text ?? "", capacity = main.CastleCapacity(player) }, jsonFields));
@@ -156,8 +157,8 @@ class StubClan
             // The rest of the cooldown for gems, priced as the castle prices it (ClanCastleBuillding.GetRequestTroopsNowPriceGem).
             var player = main.players[me.profileId];
             float elapsed = GameServer.Now() - RequestTime(me.profileId);
-            if (elapsed >= main.troopsCooldown) return new BoostDonateTroopsChatResponse { serviceResult = ERR_ACCESS_DENIED };
-            int cost = (int)Mathf.Ceil(Mathf.Lerp(main.troopsCooldownGems, 1, elapsed / main.troopsCooldown));
+            if (elapsed >= TroopsCooldown()) return new BoostDonateTroopsChatResponse { serviceResult = ERR_ACCESS_DENIED };
+            int cost = (int)Mathf.Ceil(Mathf.Lerp((int)main.Common("ClanTroopsRequestCooldownGems"), 1, elapsed / TroopsCooldown()));
             if (player.profile.gem < cost) return new BoostDonateTroopsChatResponse { serviceResult = ERR_NOT_ENOUGH_MONEY };
             player.profile.gem -= cost;
             troopsRequestTimes[me.profileId] = 0;
@@ -281,19 +282,24 @@ class StubClan
         var clan = ClanOf(donor.profile.profileId);
         var request = clan == null || memberId == donor.profile.profileId ? null : clan.chat.LastOrDefault(x => x.actionCode == DONATE_TROOPS_CHAT_REQUEST && x.publisherProfileId == memberId);
         var troops = request == null ? null : JsonSerializer.Deserialize<Troops>(request.parameters, jsonFields);
-        int key = StubMain.UnitKey(donor, unitTypeId), space, reward;
-        if (troops == null || !main.unitSpace.TryGetValue(key, out space) || troops.received + space > troops.capacity || troops.troops.Count >= main.donateLimit)
+        var unit = main.Unit(donor, unitTypeId);
+        if (troops == null || unit == null || troops.received + unit.BarracksSpace > troops.capacity || troops.troops.Count >= (int)main.Common("ChatTroopsDonateLimit"))
             return new DonateTroopResponse { serviceResult = ERR_ACCESS_DENIED, award = new GenericAwardStructure() };
-        troops.received += space;
+        troops.received += unit.BarracksSpace;
         troops.troops.Add(unitTypeId);
         request.parameters = JsonSerializer.Serialize(troops, jsonFields);
         var castle = main.players[memberId].profile.planet;
         if (castle.donatedUnits == null || castle.donatedUnits.Length <= unitTypeId) Array.Resize(ref castle.donatedUnits, unitTypeId + 1);
         castle.donatedUnits[unitTypeId]++;
-        reward = main.unitReward[key];
-        donor.profile.experience += reward;
+        donor.profile.experience += unit.ClanDonateReward;
         Send(clan, new ChatMessageTO { actionCode = DONATE_TROOPS_REQUEST, logDate = GameServer.Now(), publisherProfileId = memberId, publisherName = request.publisherName, parameters = request.parameters });
-        return new DonateTroopResponse { serviceResult = OK, award = new GenericAwardStructure { count = reward } };
+        return new DonateTroopResponse { serviceResult = OK, award = new GenericAwardStructure { count = unit.ClanDonateReward } };
+    }
+
+    /// <summary>The troop request's cooldown in seconds, as the castle counts it (ClanCastleBuillding).</summary>
+    float TroopsCooldown()
+    {
+        return main.Common("ClanTroopsRequestCooldownM") * 60;
     }
 
     int RequestTime(int profileId)

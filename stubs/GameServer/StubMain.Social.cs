@@ -5,6 +5,7 @@ using System.Linq;
 using generated.com.albevex.orbix.clan.messages;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.structures;
+using ru.albevex.orbix.external.models;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.utils;
 
@@ -12,17 +13,11 @@ partial class StubMain
 {
     // The clans' season ends a week after the stand-in starts.
     internal readonly int seasonEnd = GameServer.Now() + 7 * 86400;
-    // From the game data: the clan's price in gold, the troop request's cooldown (seconds) and its price in gems, the
-    // donations a request takes; the castle's capacity by level; a unit's space and donation reward by type * 100 + level.
-    internal int clanPrice, troopsCooldown, troopsCooldownGems, donateLimit;
-    readonly Dictionary<int, int> castleCapacity = new Dictionary<int, int>();
-    internal readonly Dictionary<int, int> unitSpace = new Dictionary<int, int>(), unitReward = new Dictionary<int, int>();
     // Each recipient's inbox, oldest first.
     readonly Dictionary<int, List<ChatMessageItem>> inboxes = new Dictionary<int, List<ChatMessageItem>>();
 
-    void Social(string dataFile)
+    void Social()
     {
-        LoadSocial(dataFile);
         R<PostToInbox>((p, m) =>
         {
             if (players.ContainsKey(m.toProfileId))
@@ -51,37 +46,19 @@ partial class StubMain
     internal int CastleCapacity(Player p)
     {
         var castle = p.profile.planet.sectors.FirstOrDefault(s => s.buildingId != -1 && PlanetHelper.GetUniqueBuildingId(s.buildingId, s.categoryId) == BuildingType.ClanCastle.BuildingTypeId);
-        int capacity;
-        return castle != null && castleCapacity.TryGetValue(castle.buildingLevel, out capacity) ? capacity : 0;
+        return castle != null ? data.GetBuildingData<ArmyBuildingData>(BuildingType.ClanCastle.BuildingTypeId, castle.buildingLevel).TroopCapacity : 0;
     }
 
-    /// <summary>A unit's key in unitSpace and unitReward at the player's level of it (1 if he has none), as the client reads it.</summary>
-    internal static int UnitKey(Player p, int unitTypeId)
+    /// <summary>A unit's game data at the player's level of it (1 if he has none), as the client reads it; null for no such unit.</summary>
+    internal UnitData Unit(Player p, int unitTypeId)
     {
         var levels = p.profile.planet.unitsLevels;
-        return unitTypeId * 100 + (levels != null && levels.Length > unitTypeId ? levels[unitTypeId] : 1);
+        return data.GetUnit(unitTypeId, levels != null && levels.Length > unitTypeId ? levels[unitTypeId] : 1);
     }
 
-    void LoadSocial(string path)
+    /// <summary>A value of the game data's common table (a price, a cooldown, a limit), as the client reads it.</summary>
+    internal float Common(string name)
     {
-        if (path == null || !System.IO.File.Exists(path)) return;
-        using (var doc = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(path)))
-        {
-            var root = doc.RootElement;
-            foreach (var e in Table(root, "CommonData"))
-            {
-                if (Str(e, "Name") == "ClanCreatePriceGold") clanPrice = Int(e, "Value");
-                if (Str(e, "Name") == "ClanTroopsRequestCooldownM") troopsCooldown = Int(e, "Value") * 60;
-                if (Str(e, "Name") == "ClanTroopsRequestCooldownGems") troopsCooldownGems = Int(e, "Value");
-                if (Str(e, "Name") == "ChatTroopsDonateLimit") donateLimit = Int(e, "Value");
-            }
-            foreach (var e in Table(root, "ArmyBuildingData"))
-                if (PlanetHelper.GetUniqueBuildingId((short)Int(e, "TypeID"), 3) == BuildingType.ClanCastle.BuildingTypeId) castleCapacity[Int(e, "Level")] = Int(e, "TroopCapacity");
-            foreach (var e in Table(root, "UnitData"))
-            {
-                unitSpace[Int(e, "TypeID") * 100 + Int(e, "Level")] = Int(e, "BarracksSpace");
-                unitReward[Int(e, "TypeID") * 100 + Int(e, "Level")] = Int(e, "ClanDonateReward");
-            }
-        }
+        return data.GetCommonData(name);
     }
 }

@@ -335,7 +335,7 @@ partial class StubMain
             return null;
         });
         // Tops, clans, the troops and the inbox (StubMain.Social.cs).
-        Social(dataFile);
+        Social();
         // Missions (StubMain.Missions.cs).
         Missions();
         // A visitor's help: an upgrade on the friend's planet finishes HELP_SECONDS sooner, once, for one of the visitor's help energy.
