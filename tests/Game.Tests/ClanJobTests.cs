@@ -121,6 +121,29 @@ public class ClanJobTests : IDisposable
     }
 
     [Fact]
+    public void TheLeaderConfirmsAJoinRequestFromTheClanChat()
+    {
+        // The host's player leads a clan at his next login; b asks to join it (the JoinRequest of ClanContext.SendJoinRequest).
+        job.Kept.gold = 40000;
+        server.Clan.Handle(new LoginCreateRequest { profileId = job.Kept.profileId, name = job.Kept.name, sessionKey = job.Player.session, clanName = "Zeds", clanEmblem = new byte[] { 3 }, clanDescription = "", type = 2 }, null);
+        job.SecondLogin();
+        StartTests.Until(() => Root.MyClan != null && Root.MyClan.Players.Count == 1);
+        server.MainStub.Handle(new JoinRequest { clanId = Root.MyClan.ClanId, text = "let me in" }, Kept(b).session);
+        StartTests.Until(() => Root.Chat.ClanChatPage.Messages.Count > 0);
+        var request = Root.Chat.ClanChatPage.Messages.GetItem(0);
+        Assert.Equal(new object[] { true, "let me in", b.userProfileStructure.name }, new object[] { request.IsActiveJoinRequest, request.Text, request.PlayerName });
+        // The leader's confirm of the request (ClanModel.ConfirmNewMember): the request leaves the chat, the clan reloads with b.
+        RootModel.instance.ClanModel.ConfirmNewMember(request.PublisherId, request.PlayerName);
+        StartTests.Until(() => Root.MyClan.Players.Count == 2);
+
+        Assert.False(request.IsActiveJoinRequest);
+        Assert.DoesNotContain(request, Enumerable.Range(0, Root.Chat.ClanChatPage.Messages.Count).Select(Root.Chat.ClanChatPage.Messages.GetItem));
+        Assert.Equal(Root.MyClan.ClanId, Kept(b).profile.clanMember.clanId);
+        var chat = ((ClanEnterAccount)server.Clan.Handle(new LoginRequest { profileId = b.userProfileStructure.profileId, sessionKey = Kept(b).session }, null)[0]).chat;
+        Assert.Equal(new short[] { 7120 }, chat.Select(m => m.actionCode));
+    }
+
+    [Fact]
     public void AnInboxMessageReachesItsRecipientAtHisNextLogin()
     {
         // The friends' top popup's send-mail button on a (OnClickTopFriends), the text typed and sent.
