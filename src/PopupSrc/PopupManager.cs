@@ -490,6 +490,7 @@ namespace src.PopupSrc
         public void AddClanButtons()
         {
             AddButton<PopupButtonClan>();
+            AddButton<PopupButtonTroopsRequest>();
         }
 
         void ShowButtons()
