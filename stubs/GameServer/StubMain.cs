@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 using Albevex.Serialization;
 using generated.com.albevex.orbix.clan.messages;
 using generated.com.albevex.orbix.clan.structures;
@@ -687,24 +686,6 @@ partial class StubMain
     static bool Busy(Player p)
     {
         return p.profile.planet.workers.Any(w => w.layer != byte.MaxValue);
-    }
-
-    static List<JsonElement> Table(JsonElement root, string name)
-    {
-        JsonElement a;
-        return root.TryGetProperty(name, out a) ? a.EnumerateArray().ToList() : new List<JsonElement>();
-    }
-
-    static int Int(JsonElement e, string name)
-    {
-        JsonElement v;
-        return e.TryGetProperty(name, out v) && v.ValueKind == JsonValueKind.Number ? (int)v.GetDouble() : 0;
-    }
-
-    static string Str(JsonElement e, string name)
-    {
-        JsonElement v;
-        return e.TryGetProperty(name, out v) && v.ValueKind == JsonValueKind.String ? v.GetString() : "";
     }
 
     static bool Spend(Player p, int gems)
