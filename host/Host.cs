@@ -127,6 +127,14 @@ public static class Host
         Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
         // The attack page hands its cooldown label to the main menu.
         Page<RegisterAttackUI>(shared.GuiMainMenu, "Attack");
+        // The duel's page and its emotes: an animator with a clip (its length is the emote's time) on each animated one, a
+        // label on each text one.
+        var smiles = Page<SmilesController>(shared.GuiMainMenu, "AttackPVP");
+        foreach (var g in new[] { smiles.SmilePlayerAngry, smiles.SmilePlayerCool, smiles.SmilePlayerCry, smiles.SmilePlayerHappy,
+            smiles.SmileEnemyAngry, smiles.SmileEnemyCool, smiles.SmileEnemyCry, smiles.SmileEnemyHappy })
+            g.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { new AnimationClip { length = 1f } } };
+        smiles.smilePlayerTxt.AddComponent<UILabel>();
+        smiles.smileEnemyTxt.AddComponent<UILabel>();
 
         var loader = Root("Loader");
         loader.AddComponent<Camera>();

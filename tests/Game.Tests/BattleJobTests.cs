@@ -109,6 +109,46 @@ public class BattleJobTests : IDisposable
     }
 
     [Fact]
+    public void TheLastDuelsReplayPlaysToItsEnd()
+    {
+        // A duel, left a little after the frame of the first tact that carries the bot's deploy.
+        var frames = Get<ISpawnUnitManager>();
+        PvpTact deploy = null;
+        Get<IPvpConnection>().Subscribe<PvpTact>(cmd => { if (deploy == null && ((PvpTact)cmd).pvpActions.Length > 0) deploy = (PvpTact)cmd; });
+        RootModel.instance.rootContext.WindowPvpBet.LoadPvpPlanet(BattleType.DUEL);
+        // The battle's frames keep pace with the stand-in's tacts; the bot deploys within 12 seconds.
+        for (int i = 0; i < 12 && deploy == null; i++) StartTests.Until(() => deploy != null);
+        // A tact's actions run on frame (tact + 2) * 25 + 30; a group's units come 10 frames apart.
+        int frame = (deploy.tactNum + 2) * 25 + 30 + 40;
+        StartTests.Until(() => frames.FixedUpdateCount >= frame);
+        int units = Get<ITargetManager>().GetAllEnemyUnits().Count;
+        Assert.NotEqual(0, units);
+        RootModel.instance.rootContext.AttackPVP.EndBattle();
+        RootModel.instance.rootContext.DialogWindow.OnConfirmButtonClick();
+        StartTests.Until(() => !Get<IAttackManager>().IsInAttack);
+        var pvp = Get<IPvpConnectionController>();
+        long battleId = pvp.BattleId;
+
+        // The last replay's button asks the PvP server for the battle it kept: its tacts deploy the bot's units again.
+        PvpBattleTacts replay = null;
+        Get<IPvpConnection>().Subscribe<PvpBattleTacts>(cmd => replay = (PvpBattleTacts)cmd);
+        var button = new GameObject("PlayLastReplayBtn").AddComponent<PlayLastReplayBtn>();
+        EngineLoop.Step(1f / 30f);
+        button.OnClick();
+        StartTests.Until(() => replay != null && Get<IAttackManager>().IsInAttack);
+        Assert.True(pvp.IsPlayReplay);
+        Assert.Equal(battleId, replay.battleId);
+        Assert.Equal(deploy.pvpActions[0].actions, replay.tacts[deploy.tactNum].pvpActions[0].actions);
+        for (int i = 0; i < 4 && frames.FixedUpdateCount < frame; i++) StartTests.Until(() => frames.FixedUpdateCount >= frame);
+        Assert.Equal(units, Get<ITargetManager>().GetAllEnemyUnits().Count);
+        // It plays on until the attack's time is up or a town hall falls.
+        for (int i = 0; i < 8 && Get<IAttackManager>().IsInAttack; i++) StartTests.Until(() => !Get<IAttackManager>().IsInAttack);
+
+        Assert.False(pvp.IsPlayReplay);
+        Assert.Equal(6, RootModel.instance.rootContext.AttackPVP.AttackPhase);
+    }
+
+    [Fact]
     public void ARandomAttackWithNoOtherPlayerIsRefused()
     {
         int gold = job.Kept.gold;
