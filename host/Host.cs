@@ -125,8 +125,6 @@ public static class Host
         foreach (var g in new[] { Child(reconnect, "Title"), Child(reconnect, "Desc"), Child(Child(reconnect, "ButtonConfirm"), "Label") }) g.AddComponent<UILabel>();
         Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();
         Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
-        // The attack page hands its cooldown label to the main menu.
-        Page<RegisterAttackUI>(shared.GuiMainMenu, "Attack");
         // The duel's page and its emotes: an animator with a clip (its length is the emote's time) on each animated one, a
         // label on each text one.
         var smiles = Page<SmilesController>(shared.GuiMainMenu, "AttackPVP");
