@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.Json;
 using Albevex.Serialization;
 using generated.com.albevex.clanserver.messages.events;
 using generated.com.albevex.clanserver.messages.request;
@@ -12,6 +11,7 @@ using generated.com.albevex.clanserver.messages.response;
 using generated.com.albevex.clanserver.messages.structures;
 using generated.com.albevex.orbix.clan.messages;
 using generated.com.albevex.orbix.messages.structures;
+using LitJson;
 using UnityEngine;
 
 class StubClan
@@ -26,9 +26,6 @@ class StubClan
 
     const short OK = 0, ERR_LOGIN = 1, ERR_NO_CLAN = 2, ERR_NO_MEMBER = 3, ERR_ACCESS_DENIED = 102, ERR_NOT_ENOUGH_MONEY = 105, ERR_REQUIREMENTS_FAILURE = 106;
     const short LEADER = 1, MEMBER = 4;
-    // The chat's action codes the client reads (ActionCodeType).
-    const short JOIN_REQUEST = 7000, KICK_OUT = 7104, QUIT_CLAN = 7105, PROMOTED_IN_RANK = 7106, LOWER_IN_RANK = 7107, POST_MAIL = 7110,
-        ACCEPT_JOIN_REQUEST = 7120, DECLINE_JOIN_REQUEST = 7121, DONATE_TROOPS_CHAT_REQUEST = 7122, DONATE_TROOPS_REQUEST = 7123;
 
     // A troop request's parameters, as the client reads them (ConvertServerType.ConvertClanChatMessageTO).
     class Troops
@@ -37,8 +34,6 @@ class StubClan
         public int capacity, received;
         public List<int> troops = new List<int>();
     }
-
-    static readonly JsonSerializerOptions jsonFields = new JsonSerializerOptions { IncludeFields = true };
 
     readonly StubMain main;
     readonly Dictionary<int, Clan> clans = new Dictionary<int, Clan>();
@@ -148,8 +143,8 @@ class StubClan
             if (main.CastleCapacity(player) == 0) return StubMain.Reply(cmd, ERR_REQUIREMENTS_FAILURE);
             if (GameServer.Now() - RequestTime(me.profileId) < TroopsCooldown()) return StubMain.Reply(cmd, ERR_ACCESS_DENIED);
             troopsRequestTimes[me.profileId] = GameServer.Now();
-            clan.chat.RemoveAll(x => x.actionCode == DONATE_TROOPS_CHAT_REQUEST && x.publisherProfileId == me.profileId);
-            Chat(clan, me, DONATE_TROOPS_CHAT_REQUEST, JsonSerializer.Serialize(new Troops { text = donate.text ?? "", capacity = main.CastleCapacity(player) }, jsonFields));
+            clan.chat.RemoveAll(x => x.actionCode == (short)ActionCodeType.DONATE_TROOPS_CHAT_REQUEST && x.publisherProfileId == me.profileId);
+            Chat(clan, me, ActionCodeType.DONATE_TROOPS_CHAT_REQUEST, JsonMapper.ToJson(new Troops { text = donate.text ?? "", capacity = main.CastleCapacity(player) }));
         }
         var boost = cmd as BoostDonateTroopsChatRequest;
         if (boost != null)
@@ -169,26 +164,26 @@ class StubClan
         {
             // On the news board, and to the members' inbox now (the history leaves it out: the board carries it).
             clan.news.Add(new NewsTO { logDate = GameServer.Now(), publisherProfileId = me.profileId, publisherName = me.name, text = news.text });
-            Send(clan, new ChatMessageTO { actionCode = POST_MAIL, logDate = GameServer.Now(), publisherProfileId = me.profileId, publisherName = me.name, parameters = news.text });
+            Send(clan, new ChatMessageTO { actionCode = (short)ActionCodeType.POST_MAIL, logDate = GameServer.Now(), publisherProfileId = me.profileId, publisherName = me.name, parameters = news.text });
         }
         if (cmd is QuitClanRequest)
         {
             Leave(me.profileId);
-            Chat(clan, me, QUIT_CLAN, null);
+            Chat(clan, me, ActionCodeType.QUIT_CLAN, null);
         }
         var expel = cmd as ExpelFromClanRequest;
         if (expel != null)
         {
             var member = Member(clan, expel.profileId);
             if (member == null) return StubMain.Reply(cmd, ERR_NO_MEMBER);
-            Chat(clan, me, KICK_OUT, null, member);
+            Chat(clan, me, ActionCodeType.KICK_OUT, null, member);
             Leave(expel.profileId);
             return new ExpelFromClanResponse { serviceResult = OK, socialId = expel.socialId, profileId = expel.profileId };
         }
         var promote = cmd as PromoteInRankRequest;
-        if (promote != null) return Rank(clan, me, PROMOTED_IN_RANK, promote.socialId, promote.profileId, promote.targetRank, new PromoteInRankResponse());
+        if (promote != null) return Rank(clan, me, ActionCodeType.PROMOTED_IN_RANK, promote.socialId, promote.profileId, promote.targetRank, new PromoteInRankResponse());
         var lower = cmd as LowerInRankRequest;
-        if (lower != null) return Rank(clan, me, LOWER_IN_RANK, lower.socialId, lower.profileId, lower.targetRank, new LowerInRankResponse());
+        if (lower != null) return Rank(clan, me, ActionCodeType.LOWER_IN_RANK, lower.socialId, lower.profileId, lower.targetRank, new LowerInRankResponse());
         var info = cmd as ChangeClanInfoRequest;
         if (info != null)
         {
@@ -204,13 +199,13 @@ class StubClan
         if (confirm != null)
         {
             // The request leaves the chat; an accepted player joins; the members are told either way.
-            clan.chat.RemoveAll(x => x.actionCode == JOIN_REQUEST && x.publisherProfileId == confirm.profileId);
+            clan.chat.RemoveAll(x => x.actionCode == (short)ActionCodeType.JOIN_REQUEST && x.publisherProfileId == confirm.profileId);
             if (confirm.accept && Member(clan, confirm.profileId) == null)
             {
                 Leave(confirm.profileId);
                 AddMember(clan, new LoginRequest { profileId = confirm.profileId, name = confirm.profileName, socialProfileId = confirm.socialProfileId }, MEMBER);
             }
-            Chat(clan, me, confirm.accept ? ACCEPT_JOIN_REQUEST : DECLINE_JOIN_REQUEST, null, new ClanMemberTO { profileId = confirm.profileId, name = confirm.profileName });
+            Chat(clan, me, confirm.accept ? ActionCodeType.ACCEPT_JOIN_REQUEST : ActionCodeType.DECLINE_JOIN_REQUEST, null, new ClanMemberTO { profileId = confirm.profileId, name = confirm.profileName });
         }
         var rating = cmd as UpdateRatingRequest;
         if (rating != null && Member(clan, rating.profileId) != null) Member(clan, rating.profileId).rating = rating.rating;
@@ -228,7 +223,7 @@ class StubClan
         return reply;
     }
 
-    BasicCommand Rank(Clan clan, ClanMemberTO me, short actionCode, short socialId, int profileId, short rank, BasicCommand reply)
+    BasicCommand Rank(Clan clan, ClanMemberTO me, ActionCodeType actionCode, short socialId, int profileId, short rank, BasicCommand reply)
     {
         var member = Member(clan, profileId);
         if (member == null)
@@ -245,9 +240,9 @@ class StubClan
     }
 
     /// <summary>A message in the clan's chat, sent to the members; member is whom a join, rank or expel concerns.</summary>
-    void Chat(Clan clan, ClanMemberTO me, short actionCode, string text, ClanMemberTO member = null)
+    void Chat(Clan clan, ClanMemberTO me, ActionCodeType actionCode, string text, ClanMemberTO member = null)
     {
-        var msg = new ChatMessageTO { actionCode = actionCode, logDate = GameServer.Now(), publisherProfileId = me.profileId, publisherName = me.name, parameters = text, leagueRank = me.leagueRank };
+        var msg = new ChatMessageTO { actionCode = (short)actionCode, logDate = GameServer.Now(), publisherProfileId = me.profileId, publisherName = me.name, parameters = text, leagueRank = me.leagueRank };
         if (member != null)
         {
             msg.memberProfileId = member.profileId;
@@ -272,7 +267,7 @@ class StubClan
         Clan clan;
         if (!clans.TryGetValue(clanId, out clan) || Member(clan, p.profile.profileId) != null) return;
         var asking = new ClanMemberTO { profileId = p.profile.profileId, name = p.profile.name, leagueRank = p.profile.leagueRank };
-        Chat(clan, asking, JOIN_REQUEST, text, asking);
+        Chat(clan, asking, ActionCodeType.JOIN_REQUEST, text, asking);
     }
 
     /// <summary>A unit donated (DonateTroopRequest on the main server) to a clanmate's open troop request: it goes to his castle,
@@ -280,19 +275,19 @@ class StubClan
     internal BasicCommand Donate(StubMain.Player donor, int memberId, int unitTypeId)
     {
         var clan = ClanOf(donor.profile.profileId);
-        var request = clan == null || memberId == donor.profile.profileId ? null : clan.chat.LastOrDefault(x => x.actionCode == DONATE_TROOPS_CHAT_REQUEST && x.publisherProfileId == memberId);
-        var troops = request == null ? null : JsonSerializer.Deserialize<Troops>(request.parameters, jsonFields);
+        var request = clan == null || memberId == donor.profile.profileId ? null : clan.chat.LastOrDefault(x => x.actionCode == (short)ActionCodeType.DONATE_TROOPS_CHAT_REQUEST && x.publisherProfileId == memberId);
+        var troops = request == null ? null : JsonMapper.ToObject<Troops>(request.parameters);
         var unit = main.Unit(donor, unitTypeId);
         if (troops == null || unit == null || troops.received + unit.BarracksSpace > troops.capacity || troops.troops.Count >= (int)main.Common("ChatTroopsDonateLimit"))
             return new DonateTroopResponse { serviceResult = ERR_ACCESS_DENIED, award = new GenericAwardStructure() };
         troops.received += unit.BarracksSpace;
         troops.troops.Add(unitTypeId);
-        request.parameters = JsonSerializer.Serialize(troops, jsonFields);
+        request.parameters = JsonMapper.ToJson(troops);
         var castle = main.players[memberId].profile.planet;
         if (castle.donatedUnits == null || castle.donatedUnits.Length <= unitTypeId) Array.Resize(ref castle.donatedUnits, unitTypeId + 1);
         castle.donatedUnits[unitTypeId]++;
         donor.profile.experience += unit.ClanDonateReward;
-        Send(clan, new ChatMessageTO { actionCode = DONATE_TROOPS_REQUEST, logDate = GameServer.Now(), publisherProfileId = memberId, publisherName = request.publisherName, parameters = request.parameters });
+        Send(clan, new ChatMessageTO { actionCode = (short)ActionCodeType.DONATE_TROOPS_REQUEST, logDate = GameServer.Now(), publisherProfileId = memberId, publisherName = request.publisherName, parameters = request.parameters });
         return new DonateTroopResponse { serviceResult = OK, award = new GenericAwardStructure { count = unit.ClanDonateReward } };
     }
 

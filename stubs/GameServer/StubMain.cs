@@ -48,7 +48,6 @@ partial class StubMain
     readonly GameDataManager data = new GameDataManager();
     readonly ResourceHelper prices = new ResourceHelper();
     const int HELP_ENERGY = 5, HELP_SECONDS = 300;
-    const short FRIEND_HELP = 8120;
     readonly HashSet<Worker> helped = new HashSet<Worker>();
     readonly Dictionary<long, RequestBattleInfoResponse> replays = new Dictionary<long, RequestBattleInfoResponse>();
     // The battles waiting for their result: defender, win and defeat cups.
@@ -345,7 +344,7 @@ partial class StubMain
             helped.Add(w);
             // The friend's client applies the help it reads from a chat event of this action code.
             var item = new FriendBoostItem { operation = FriendBoostTypeEnum.BOOST_UPGRADE, layer = h.layer, sectorId = h.sectorId, secondsBoosted = HELP_SECONDS };
-            players[m.friendProfileId].events.Add(new ChatEvent { chatMessage = new ChatMessageItem { date = GameServer.Now(), profileId = p.profile.profileId, profileName = p.profile.name, text = LitJson.JsonMapper.ToJson(item), actionCode = FRIEND_HELP } });
+            players[m.friendProfileId].events.Add(new ChatEvent { chatMessage = new ChatMessageItem { date = GameServer.Now(), profileId = p.profile.profileId, profileName = p.profile.name, text = LitJson.JsonMapper.ToJson(item), actionCode = (short)ActionCodeType.HELP_RECEIVED } });
             return new HelpFriendResponse { helpWasApplied = true };
         });
         // A battle's replay: the defender's planet, the attacker and the attack's result, once the result is in.
