@@ -210,12 +210,6 @@ partial class StubMain
         return data.GetSpaceship(c.chestTypeId).openingTimeM * 60;
     }
 
-    static int TownHallLevel(Player p)
-    {
-        return p.profile.planet.sectors.Where(s => s.buildingId != -1 && PlanetHelper.GetUniqueBuildingId(s.buildingId, s.categoryId) == BuildingType.TownHall.BuildingTypeId)
-            .Select(s => (int)s.buildingLevel).DefaultIfEmpty(1).Max();
-    }
-
     /// <summary>The daily shop's offers, new each day for the player's town hall level: a resource (FISH to IRON), a
     /// common and a rare card (a common one where the data has no rare card), as DailyItemsManager decodes them: the
     /// card's id in the last two digits and 2 in the ten thousands for a spell, 1 for a unit.</summary>

@@ -260,8 +260,7 @@ partial class StubMain
         R<ActivateCore>((p, m) =>
         {
             // Priced and timed by the town hall's level; no underground source is placed (255 on every underground sector).
-            var hall = p.profile.planet.sectors.First(s => s.categoryId == 1 && s.buildingId == 0);
-            var core = data.GetСoreActivationCostData(hall.buildingLevel);
+            var core = data.GetСoreActivationCostData(TownHallLevel(p));
             var r = new ActivateCoreResponse { errors = "", newSourcePositions = Enumerable.Repeat(byte.MaxValue, Settings.NUM_SECTORS).ToArray() };
             if (GameServer.Now() - p.profile.planet.lastActivateCoreTime < core.CoreActivationTimeSec) r.status = ERR_BUSY;
             else if (!Pay(p, ResourceMap.StringToResourceMap(core.CoreActivationCost).ToServerArray())) r.status = ERR_RESOURCES;
@@ -486,8 +485,7 @@ partial class StubMain
     /// <summary>A random attack: the client has paid the teleport for its town hall's level before it asks.</summary>
     BasicCommand Teleport(Player p)
     {
-        var hall = p.profile.planet.sectors.FirstOrDefault(s => s.categoryId == 1 && s.buildingId == 0);
-        if (hall != null && !Pay(p, data.GetTeleportCostData(hall.buildingLevel).GetResourceBuildCost().ToServerArray())) return new RequestBattlePVPResponse { status = ERR_RESOURCES };
+        if (!Pay(p, data.GetTeleportCostData(TownHallLevel(p)).GetResourceBuildCost().ToServerArray())) return new RequestBattlePVPResponse { status = ERR_RESOURCES };
         return Battle(p, null);
     }
 
@@ -507,8 +505,7 @@ partial class StubMain
         var loot = Loot(battle.Item2, result.buildingDamages ?? new BuildingDamage[0]);
         Pay(battle.Item2, loot);
         // The attacker keeps what his town hall and storages hold room for, as the client does.
-        var u = p.profile;
-        int[] have = { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron }, room = Capacity(p);
+        int[] have = Stored(p.profile), room = Capacity(p);
         Pay(p, loot.Select((x, i) => -Math.Max(0, Math.Min(x, room[i] - have[i]))).ToArray());
         int chest = result.starsCount > 0 ? WonChest(p) : -1;
         return new AttackResultPVPResponse { chestTypeId = chest, cups = cups };
@@ -520,14 +517,13 @@ partial class StubMain
     int[] Loot(Player defender, BuildingDamage[] damages)
     {
         var u = defender.profile;
-        int[] have = { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron }, loot = new int[7];
-        var hall = u.planet.sectors.FirstOrDefault(x => x.categoryId == 1 && x.buildingId == 0);
-        var hallCapacity = Amounts(data.GetCapacity(hall == null ? null : Data(1, 0, hall.buildingLevel)));
+        int[] have = Stored(u), loot = new int[7];
+        var hallCapacity = Amounts(data.GetCapacity(Data(1, 0, TownHallLevel(defender))));
         for (int i = 0; i < 7; i++)
         {
             int left = have[i] - Math.Min(have[i], hallCapacity[i]);
             int storage = ru.albevex.orbix.world.common.ResourceType.FromInt(i).StorageBuildingType.BuildingTypeId;
-            foreach (var s in u.planet.sectors.Where(x => x.categoryId == storage / 100 && x.buildingId == storage % 100 && x.buildingLevel > 0))
+            foreach (var s in u.planet.sectors.Where(x => x.buildingId != -1 && PlanetHelper.GetUniqueBuildingId(x.buildingId, x.categoryId) == storage && x.buildingLevel > 0))
             {
                 var row = Data(s.categoryId, s.buildingId, s.buildingLevel);
                 int fits = Math.Min(left, Amounts(data.GetCapacity(row))[i]);
@@ -546,9 +542,9 @@ partial class StubMain
         foreach (var s in p.profile.planet.sectors.Where(x => x.buildingId != -1 && x.buildingLevel > 0))
         {
             var held = Amounts(data.GetCapacity(Data(s.categoryId, s.buildingId, s.buildingLevel)));
+            int id = PlanetHelper.GetUniqueBuildingId(s.buildingId, s.categoryId);
             for (int i = 0; i < 7; i++)
-                if (s.categoryId * 100 + s.buildingId == ru.albevex.orbix.world.common.BuildingType.TownHall.BuildingTypeId
-                    || s.categoryId * 100 + s.buildingId == ru.albevex.orbix.world.common.ResourceType.FromInt(i).StorageBuildingType.BuildingTypeId) capacity[i] += held[i];
+                if (id == BuildingType.TownHall.BuildingTypeId || id == ru.albevex.orbix.world.common.ResourceType.FromInt(i).StorageBuildingType.BuildingTypeId) capacity[i] += held[i];
         }
         return capacity;
     }
@@ -658,10 +654,16 @@ partial class StubMain
     static bool Pay(Player p, int[] cost)
     {
         var u = p.profile;
-        int[] have = { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron };
+        int[] have = Stored(u);
         for (int i = 0; i < 7; i++) if (have[i] < cost[i]) return false;
         u.gold -= cost[0]; u.fish -= cost[1]; u.bread -= cost[2]; u.meat -= cost[3]; u.wood -= cost[4]; u.stone -= cost[5]; u.iron -= cost[6];
         return true;
+    }
+
+    /// <summary>The player's resources in resource order (gold, fish, bread, meat, wood, stone, iron).</summary>
+    internal static int[] Stored(UserProfileStructure u)
+    {
+        return new[] { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron };
     }
 
     /// <summary>Gives back the cost less the penalty for stopping, as the client's SectorUIManager.ResourcesBack.</summary>
@@ -679,6 +681,13 @@ partial class StubMain
         w.finishTime = GameServer.Now();
         Settle(p);
         return OK;
+    }
+
+    /// <summary>The level of the player's town hall (1 without one).</summary>
+    static int TownHallLevel(Player p)
+    {
+        return p.profile.planet.sectors.Where(s => s.buildingId != -1 && PlanetHelper.GetUniqueBuildingId(s.buildingId, s.categoryId) == BuildingType.TownHall.BuildingTypeId)
+            .Select(s => (int)s.buildingLevel).DefaultIfEmpty(1).Max();
     }
 
     /// <summary>The one builder works on a sector (the free builder is kept as a worker on no layer).</summary>

@@ -136,7 +136,7 @@ class StubPvp
             if (u != null)
             {
                 me.name = u.name; me.gem = u.gem; me.cups = u.cups; me.experience = u.experience; me.planet = u.planet;
-                me.resources = new[] { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron };
+                me.resources = StubMain.Stored(u);
             }
             var battle = new PvpBattleCreated { battleType = create.battleType, battleId = c.battleId, participants = new[] { me }, seed = random.Next(), miningCamps = new short[] { 0, 4, 0, 4 } };
             lock (tacts)
