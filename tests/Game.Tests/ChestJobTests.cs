@@ -30,7 +30,7 @@ public class ChestJobTests : IDisposable
 
     static T Get<T>() => JobTests.Get<T>();
 
-    StubMain.Player Kept => server.MainStub.players[job.Kept.profileId];
+    StubMain.Player Kept => job.Player;
 
     static int[] ClientCards()
     {

@@ -97,7 +97,7 @@ public class ClanJobTests : IDisposable
         server.Clan.Handle(new DonateTroopsChatRequest { text = "need" }, session);
         var camp = job.Kept.planet.sectors[1];
         camp.categoryId = 3; camp.buildingId = 1; camp.buildingLevel = 1;
-        server.Clan.Handle(new LoginJoinRequest { profileId = job.Kept.profileId, name = job.Kept.name, sessionKey = server.MainStub.players[job.Kept.profileId].session, clanId = server.Clan.List()[0].id }, null);
+        server.Clan.Handle(new LoginJoinRequest { profileId = job.Kept.profileId, name = job.Kept.name, sessionKey = job.Player.session, clanId = server.Clan.List()[0].id }, null);
         job.SecondLogin();
         StartTests.Until(() => Root.Chat.ClanChatPage.Messages.Count > 0);
         var request = Root.Chat.ClanChatPage.Messages.GetItem(0);

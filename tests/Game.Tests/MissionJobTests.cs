@@ -119,7 +119,7 @@ public class MissionJobTests : IDisposable
         Assert.Equal(4, planet.CountHelpFriendEnergy);
         Assert.Null(Get<IHintsController>().GetHintInformer(hall));
         Assert.Equal(finish - 300, friend.profile.planet.workers.Single(w => w.layer == 0).finishTime);
-        Assert.Equal(4, server.MainStub.players[job.Kept.profileId].helpEnergy);
+        Assert.Equal(4, job.Player.helpEnergy);
         Assert.Contains(friend.events, e => ((ChatEvent)e).chatMessage.actionCode == 8120);
     }
 

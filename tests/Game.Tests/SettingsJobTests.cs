@@ -8,13 +8,7 @@ using Xunit;
 [Collection("Game statics")]
 public class SettingsJobTests : IDisposable
 {
-    readonly JobTests job;
-    GameServer server;
-
-    public SettingsJobTests()
-    {
-        job = new JobTests(s => server = s);
-    }
+    readonly JobTests job = new JobTests();
 
     public void Dispose()
     {
@@ -25,7 +19,7 @@ public class SettingsJobTests : IDisposable
     public void PickingALanguageTranslatesTheWindowTellsTheServerAndIsKeptAfterARestart()
     {
         var settings = RootModel.instance.rootContext.SettingsWindow;
-        var kept = server.MainStub.players[job.Kept.profileId];
+        var kept = job.Player;
         // One flag per text table, named in the language in use.
         Assert.Equal(new[] { "English", "Russian" }, settings.Languages.Items.Select(f => f.LanguageName));
         var russian = settings.Languages.Items.Single(f => f.languageInternalName == "Russian");
@@ -38,9 +32,7 @@ public class SettingsJobTests : IDisposable
         Assert.Equal("Русский", Localization.Get("LanguageRussian"));
         Assert.Equal((short)LanguageType.Russian, kept.lang);
 
-        StartTests.NewProcess();
-        StartTests.StartHost("http://127.0.0.1:" + server.Port);
-        Assert.True(StartTests.loaded);
+        job.SecondLogin();
         Assert.Equal(LanguageType.Russian, JobTests.Get<IGameSettingsManager>().GetLanguage());
         Assert.Equal("Russian", Localization.language);
         Assert.Equal((short)LanguageType.Russian, kept.lang);
