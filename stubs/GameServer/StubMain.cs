@@ -52,6 +52,8 @@ partial class StubMain
     readonly Dictionary<long, RequestBattleInfoResponse> replays = new Dictionary<long, RequestBattleInfoResponse>();
     // The battles waiting for their result: defender, win and defeat cups.
     readonly Dictionary<long, Tuple<Player, Player, int, int>> battles = new Dictionary<long, Tuple<Player, Player, int, int>>();
+    // The cups a battle gives its winner and takes from its loser (a duel too).
+    internal const int WIN_CUPS = 10, DEFEAT_CUPS = 5;
     const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
 
     internal readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
@@ -476,7 +478,7 @@ partial class StubMain
             if (others.Count == 0) return new RequestBattlePVPResponse { status = NO_ENEMY };
             enemy = others[random.Next(others.Count)];
         }
-        var r = new RequestBattlePVPResponse { profile = p.profile, enemyProfile = enemy.profile, battleId = nextBattleId++, winCups = 10, defeatCups = 5 };
+        var r = new RequestBattlePVPResponse { profile = p.profile, enemyProfile = enemy.profile, battleId = nextBattleId++, winCups = WIN_CUPS, defeatCups = DEFEAT_CUPS };
         battles[r.battleId] = Tuple.Create(p, enemy, r.winCups, r.defeatCups);
         replays[r.battleId] = new RequestBattleInfoResponse { userProfileStructure = enemy.profile, attackerProfileStructure = new SimpleProfileStructure { profileId = p.profile.profileId, name = p.profile.name, cups = p.profile.cups, experience = p.profile.experience, leagueRank = p.profile.leagueRank } };
         return r;

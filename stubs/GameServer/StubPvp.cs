@@ -193,7 +193,7 @@ class StubPvp
             StubMain.Player p;
             if (server.MainStub.players.TryGetValue(c.profileId, out p))
             {
-                cups = result == 1 ? 10 : result == 2 ? -Math.Min(5, p.profile.cups) : 0;
+                cups = result == 1 ? StubMain.WIN_CUPS : result == 2 ? -Math.Min(StubMain.DEFEAT_CUPS, p.profile.cups) : 0;
                 p.profile.cups += cups;
             }
         }
