@@ -166,6 +166,15 @@ partial class StubMain
             if (to.buildingId != -1) return ERR_BUSY;
             to.buildingId = from.buildingId; to.categoryId = from.categoryId; to.buildingLevel = from.buildingLevel;
             from.buildingId = -1; from.categoryId = 0; from.buildingLevel = 0;
+            // Its resource collector and a tower's weapon go with it; the client reads collectors on the ground's sectors alone
+            // (by id), so one taken off the ground is kept on no sector.
+            var pl = p.profile.planet;
+            var c = m.fromLayer == 0 && pl.resourceCollectors != null ? pl.resourceCollectors.FirstOrDefault(x => x.sectorId == m.fromSectorId) : null;
+            if (c != null) c.sectorId = m.toLayer == 0 ? m.toSectorId : byte.MaxValue;
+            foreach (var w in (pl.buildingWeapons ?? new BuildingWeapon[0]).Where(w => w.layer == m.fromLayer && w.sectorId == m.fromSectorId))
+            {
+                w.layer = m.toLayer; w.sectorId = m.toSectorId;
+            }
             return OK;
         });
         S<MoveSectors>((p, m) =>

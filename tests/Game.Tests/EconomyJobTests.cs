@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using generated.com.albevex.orbix.messages.server;
+using generated.com.albevex.orbix.messages.structures;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.external.models;
@@ -39,25 +40,42 @@ public class EconomyJobTests : IDisposable
     }
 
     [Fact]
-    public void MovingTheTownHallPutsItOnTheNewSectorOnBothSides()
+    public void AMovedGoldMineAndTowerKeepTheirCollectorAndWeaponOnBothSidesAndAtTheNextLogin()
     {
+        // A gold mine that has produced for an hour and an archer tower with its second weapon, on the stand-in at the next login.
         var planet = Get<IProfiles>().UserPlanet;
+        var free = Enumerable.Range(1, planet.GetSectorsCount() - 1).Select(planet.GetSector).Where(s => s.IsReadyForNewBuilding()).Select(s => (byte)s.GetId()).ToList();
+        var kept = job.Kept.planet;
+        foreach (var (id, category) in new[] { (free[0], 1), (free[1], 2) })
+        {
+            var s = kept.sectors.Single(x => x.id == id);
+            s.categoryId = (byte)category; s.buildingId = 1; s.buildingLevel = 1;
+        }
+        kept.resourceCollectors = new[] { new ResourceCollector { sectorId = free[0], lastUpdate = GameServer.Now() - 3600 } };
+        kept.buildingWeapons = new[] { new BuildingWeapon { sectorId = free[1], weaponId = 4 } };
+        job.SecondLogin();
+        planet = Get<IProfiles>().UserPlanet;
         var ui = Get<ISectorUIManager>();
-        var hall = planet.GetSector(0).GetBuilding();
-        // The popup's move button on the selected hall, a tap on a free sector, which ends the move.
-        planet.SetSelectedSector(planet.GetSector(0));
-        ui.StartBuildingMove();
-        var to = Enumerable.Range(1, planet.GetSectorsCount() - 1).Select(planet.GetSector).First(s => s.IsReadyForNewBuilding());
-        planet.GetSector(0).MoveBuilding(to);
-        planet.SetSelectedSector(to);
-        JobTests.Reply<MoveBuildingResponse>(ui.FinishBuildingMove);
+        // For each, the popup's move button on the selected building, a tap on a free sector (the tower's is the mine's old one),
+        // which ends the move.
+        foreach (var (from, to) in new[] { (free[0], free[2]), (free[1], free[0]) })
+        {
+            var building = planet.GetSectorById(from).GetBuilding();
+            planet.SetSelectedSector(planet.GetSectorById(from));
+            ui.StartBuildingMove();
+            planet.GetSectorById(from).MoveBuilding(planet.GetSectorById(to));
+            planet.SetSelectedSector(planet.GetSectorById(to));
+            JobTests.Reply<MoveBuildingResponse>(ui.FinishBuildingMove);
+            Assert.Same(building, planet.GetSectorById(to).GetBuilding());
+            Assert.Equal(-1, kept.sectors.Single(s => s.id == from).buildingId);
+        }
 
-        Assert.Same(hall, to.GetBuilding());
-        Assert.Null(planet.GetSector(0).GetBuilding());
-        var kept = job.Kept.planet.sectors;
-        Assert.Equal(-1, kept[0].buildingId);
-        var at = kept.Single(s => s.id == to.GetId());
-        Assert.Equal(new[] { 1, 0, 1 }, new int[] { at.categoryId, at.buildingId, at.buildingLevel });
+        job.SecondLogin();
+        planet = Get<IProfiles>().UserPlanet;
+        Assert.Equal(free[2], kept.resourceCollectors.Single().sectorId);
+        Assert.True(((ProductionBuilding)planet.GetSectorById(free[2]).GetBuilding()).GetStoredAmount() >= 200);
+        Assert.Equal(4, ((DefenseBuilding)planet.GetSectorById(free[0]).GetBuilding()).GetWeaponId());
+        Assert.Equal(new[] { free[0] }, kept.buildingWeapons.Select(w => w.sectorId));
     }
 
     [Fact]
