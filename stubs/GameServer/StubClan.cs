@@ -1,6 +1,6 @@
 // Stand-in for the game's clan server (part of stubs/GameServer): keeps the clans, their members, chat and news in
 // memory; a clan login is accepted for a player logged in on the main stand-in with that session key. Events
-// (ChatMessageEvent) wait in each member's queue and go out with that member's next reply.
+// (ChatMessageEvent) wait in each member's queue and go out with that member's next reply after his clan login.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -114,6 +114,8 @@ class StubClan
         }
         var session = Guid.NewGuid().ToString("N");
         sessions[session] = m.profileId;
+        // The login's answer holds the clan as the events waiting for him left it.
+        events.Remove(m.profileId);
         return new EnterAccount { serviceResult = OK, sessionKey = session, clan = Snapshot(clan), chat = clan.chat.ToArray(), newsBoard = clan.news.ToArray(), troopsRequestTime = RequestTime(m.profileId) };
     }
 

@@ -36,7 +36,7 @@ partial class StubMain
         // The language the client last sent (LanguageType), at login and with SetLang.
         public short lang;
         public int helpEnergy = HELP_ENERGY;
-        // Events (ChatEvent) waiting to go out with this player's next reply.
+        // Events (ChatEvent) waiting to go out with this player's next reply after his login.
         public readonly List<BasicCommand> events = new List<BasicCommand>();
         // The crash logs the client's DebugService sent.
         public readonly List<string> crashLogs = new List<string>();
@@ -432,6 +432,8 @@ partial class StubMain
         p.lang = m.lang;
         p.session = Guid.NewGuid().ToString("N");
         sessions[p.session] = p;
+        // The login's answer holds what the events waiting for him told (the chat, the helped upgrades).
+        p.events.Clear();
         Settle(p);
         // The global chat goes newest first: the client adds it from the last entry back (ClanModel.OnEnterAccountReceived).
         return new EnterAccount

@@ -5,6 +5,7 @@ using generated.com.albevex.clanserver.messages.response;
 using generated.com.albevex.orbix.clan.messages;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.server;
+using ru.albevex.orbix.network;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
@@ -118,6 +119,33 @@ public class ClanJobTests : IDisposable
         // The request the clan keeps counts the unit: a's next clan login shows it.
         var kept = ((ClanEnterAccount)server.Clan.Handle(new LoginRequest { profileId = a.userProfileStructure.profileId, sessionKey = Kept(a).session }, null)[0]).chat.Last();
         Assert.Contains("\"received\":1", kept.parameters);
+    }
+
+    [Fact]
+    public void AClanmateRankedAndAChatMessagePostedWhileAwayAreShownOnceAtTheNextLogin()
+    {
+        // a leads a clan of the host's player and b; while the host's player is away, a promotes b to Elder, lowers him
+        // and promotes him again, and writes in the global chat.
+        string session = NewClan(a, "Alphas", 2);
+        foreach (var p in new[] { job.Player, Kept(b) })
+            server.Clan.Handle(new LoginJoinRequest { profileId = p.profile.profileId, name = p.profile.name, sessionKey = p.session, clanId = server.Clan.List()[0].id }, null);
+        int id = b.userProfileStructure.profileId;
+        server.Clan.Handle(new PromoteInRankRequest { profileId = id, targetRank = 3 }, session);
+        server.Clan.Handle(new LowerInRankRequest { profileId = id, targetRank = 4 }, session);
+        server.Clan.Handle(new PromoteInRankRequest { profileId = id, targetRank = 3 }, session);
+        server.MainStub.Handle(new PostToChat { text = "hi" }, Kept(a).session);
+        job.SecondLogin();
+        StartTests.Until(() => Root.MyClan != null && Root.MyClan.Players.Count == 3);
+        // The next replies of both servers: the league top's, and that of a post in the clan chat.
+        JobTests.Reply<GetTopResponse>(Root.ClanWindow.OpenLeagueTab);
+        Root.Chat.CurrentPage = Root.Chat.ClanChatPage;
+        Root.Chat.Message = "back";
+        JobTests.Reply<PostToChatResponse>(Root.Chat.SendMsg, Get<IClanConnection>());
+
+        var clanmate = Enumerable.Range(0, Root.MyClan.Players.Count).Select(Root.MyClan.Players.GetItem).Single(x => x.Id == id);
+        Assert.Equal(PlayerContext.StatusInClan.Elder, clanmate.PlayerStatusInClan);
+        var global = Root.Chat.GlobalChatPage.Messages;
+        Assert.Equal(new[] { "hi" }, Enumerable.Range(0, global.Count).Select(i => global.GetItem(i).Text));
     }
 
     [Fact]

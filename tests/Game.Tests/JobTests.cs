@@ -63,11 +63,12 @@ public class JobTests : IDisposable
         return second;
     }
 
-    // Runs act, then the frames until the client has handled the reply of type T.
-    internal static T Reply<T>(Action act) where T : BasicCommand
+    // Runs act, then the frames until the client has handled the reply of type T (from the main server, or from the
+    // connection given).
+    internal static T Reply<T>(Action act, IConnection from = null) where T : BasicCommand
     {
         T reply = null;
-        Get<IConnection>().AddListener(typeof(T), cmd => reply = (T)cmd);
+        (from ?? Get<IConnection>()).AddListener(typeof(T), cmd => reply = (T)cmd);
         act();
         StartTests.Until(() => reply != null);
         Assert.NotNull(reply);
