@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: a plain stand-in that lets the project's code run, not the real servers.
 // One HttpListener on http://127.0.0.1:<port>/ serves the main server (any path), the clan server (a path
-// containing /clan/) and the stats GET; a TcpListener on 127.0.0.1:<pvpPort> (default port+1) serves PvP.
+// containing /clan/) and the stats GET, one request at a time in the order they came (a player's purchase before the
+// clan creation it pays for); a TcpListener on 127.0.0.1:<pvpPort> (default port+1) serves PvP.
 // Run: dotnet run --project stubs/GameServer -- <port> [pvpPort]. In-process: GameServer.Start(port), Stop(), and Start() again.
 // Frames are decoded and encoded with the project's own serializers; state is kept in memory only.
 using System;
@@ -100,7 +101,7 @@ public class GameServer
             HttpListenerContext ctx;
             try { ctx = http.GetContext(); }
             catch (Exception) { return; }
-            ThreadPool.QueueUserWorkItem(_ => Serve(ctx));
+            Serve(ctx);
         }
     }
 

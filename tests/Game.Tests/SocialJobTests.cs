@@ -29,12 +29,13 @@ public class SocialJobTests : IDisposable
 
     static RootContext Root => RootModel.instance.rootContext;
 
-    // A town hall at level 3 and the gold of a clan castle and a clan, as the stand-in keeps them, at the next login; the
-    // shop's castle card bought; then the create form filled in and its create button (CreateClanAction takes the gold).
+    // A town hall at level 3 and the gold of a clan castle and of all but 1000 of a clan, as the stand-in keeps them, at the
+    // next login; the shop's castle card bought; then the create form filled in, its create button and the buy window's
+    // button, which buys the missing gold for gems (CreateClanAction then takes the gold).
     void CreateClan()
     {
         job.Kept.planet.sectors[0].buildingLevel = 3;
-        job.Kept.gold = 50000;
+        job.Kept.gold = 49000;
         job.SecondLogin();
         JobTests.Get<ISectorUIManager>().TryBuildItem(new ShopItemContext { Data = JobTests.Get<IGameDataManager>().GetBuildingData<BuildingData>(BuildingType.ClanCastle.BuildingTypeId, 1) });
         JobTests.Reply<CreateBuildingResponse>(JobTests.Get<IProfiles>().UserPlanet.TryBuyBuilding);
@@ -44,6 +45,7 @@ public class SocialJobTests : IDisposable
         form.Description = "d";
         form.Icon = "clan_icons/clan_icon_3";
         form.Create();
+        Root.BuyResourceWindow.OnClick();
         StartTests.Until(() => Root.MyClan != null && Root.MyClan.ClanId > 0);
     }
 
@@ -58,6 +60,7 @@ public class SocialJobTests : IDisposable
         Assert.Equal("clan_icons/clan_icon_3", Root.MyClan.IconName);
         Assert.Equal(Root.MyClan.ClanId, Root.Player.ClanId);
         Assert.Equal(new[] { 0, 0 }, new[] { job.Kept.gold, JobTests.Get<UserProfileManager>().GetStored().ToServerArray()[0] });
+        Assert.Equal(job.Kept.gem, JobTests.Get<IProfiles>().UserProfile.Gems);
         Assert.Same(Root.MyClan, Root.ClanWindow.SelectedClan);
         var kept = job.Kept.clanMember;
         Assert.Equal(new object[] { Root.MyClan.ClanId, "Zeds", (short)1, (byte)3 }, new object[] { kept.clanId, kept.clanName, kept.rank, kept.clanEmblem.Single() });
