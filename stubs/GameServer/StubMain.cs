@@ -514,6 +514,7 @@ partial class StubMain
         int cups = result.starsCount > 0 ? battle.Item3 : -Math.Min(battle.Item4, p.profile.cups);
         p.profile.cups += cups;
         defender.cups = Math.Max(0, defender.cups - cups);
+        defender.leagueRank = League(defender.cups);
         p.profile.stars += result.starsCount;
         var loot = Loot(battle.Item2, result.buildingDamages ?? new BuildingDamage[0]);
         Pay(battle.Item2, loot);
@@ -581,9 +582,11 @@ partial class StubMain
     /// <summary>Finishes the builds, upgrades and obstacle removals whose time has passed, with the experience the client
     /// adds for their time; a finished production building starts producing. The client reads the first worker of the
     /// planet it is sent, so a free builder is kept there as a worker on no layer; and it reads a defence building's weapon
-    /// from the planet's list alone, so each one is listed (its data's default weapon until one is selected).</summary>
+    /// from the planet's list alone, so each one is listed (its data's default weapon until one is selected). His league
+    /// follows his cups.</summary>
     void Settle(Player p)
     {
+        p.profile.leagueRank = League(p.profile.cups);
         var pl = p.profile.planet;
         pl.workers = pl.workers ?? new Worker[0];
         foreach (var w in pl.workers.Where(w => w.finishTime <= GameServer.Now()))
@@ -608,6 +611,12 @@ partial class StubMain
         pl.buildingWeapons = new[] { pl.sectors, pl.islandsLayer1 }.SelectMany((layer, i) => (layer ?? new Sector[0]).Where(s => s != null && s.buildingId != -1 && s.categoryId == 2)
             .Select(s => (pl.buildingWeapons ?? new BuildingWeapon[0]).FirstOrDefault(w => w.layer == i && w.sectorId == s.id)
                 ?? new BuildingWeapon { layer = (byte)i, sectorId = s.id, weaponId = (byte)data.GetBuildingData<DefenseBuildingData>(PlanetHelper.GetUniqueBuildingId(s.buildingId, 2), 1).GetDefaultWeapon() })).ToArray();
+    }
+
+    /// <summary>The rank of the league of the cups, as the client's LeaguesData bounds them: the highest whose least cups they reach.</summary>
+    byte League(int cups)
+    {
+        return (byte)Enumerable.Range(1, data.GetLeaguesCount()).Select(data.GetLeagueData).Where(l => l.MinCups <= cups).Select(l => l.Rank).DefaultIfEmpty(0).Last();
     }
 
     /// <summary>What a visitor may help with: each upgrade under way on the planet's sectors or islands, not helped yet.</summary>

@@ -75,10 +75,9 @@ public class ClanJobTests : IDisposable
     [Fact]
     public void TheLeagueTopShowsThePlayersOfTheLeague()
     {
-        // The host's player and a, in league 1 on the stand-in, at the next login.
-        job.Kept.leagueRank = 1;
-        Kept(a).profile.leagueRank = 1;
-        job.SecondLogin();
+        // The host's player and a have no cups (league 1); b has the 400 of league 2 at his next login.
+        Kept(b).profile.cups = 400;
+        Login(new Login { profileId = b.userProfileStructure.profileId, authKey = b.authKey });
         // The tops window opens on its league tab.
         JobTests.Reply<GetTopResponse>(Root.ClanWindow.OpenLeagueTab);
 
