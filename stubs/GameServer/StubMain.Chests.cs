@@ -85,8 +85,8 @@ partial class StubMain
             if (m.resource > 0)
             {
                 var give = new int[7];
-                give[d.resource] = -item.Count;
-                Pay(p, give);
+                give[d.resource] = item.Count;
+                Give(p, give);
                 d.resourceBuyCount++;
             }
             else

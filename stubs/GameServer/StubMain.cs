@@ -518,9 +518,7 @@ partial class StubMain
         p.profile.stars += result.starsCount;
         var loot = Loot(battle.Item2, result.buildingDamages ?? new BuildingDamage[0]);
         Pay(battle.Item2, loot);
-        // The attacker keeps what his town hall and storages hold room for, as the client does.
-        int[] have = Stored(p.profile), room = Capacity(p);
-        Pay(p, loot.Select((x, i) => -Math.Max(0, Math.Min(x, room[i] - have[i]))).ToArray());
+        Give(p, loot);
         int chest = result.starsCount > 0 ? WonChest(p) : -1;
         return new AttackResultPVPResponse { chestTypeId = chest, cups = cups };
     }
@@ -547,6 +545,13 @@ partial class StubMain
             }
         }
         return loot;
+    }
+
+    /// <summary>Gives what the player's town hall and storages hold room for, as the client does (ChangeResourceValue).</summary>
+    void Give(Player p, int[] amounts)
+    {
+        int[] have = Stored(p.profile), room = Capacity(p);
+        Pay(p, amounts.Select((x, i) => -Math.Max(0, Math.Min(x, room[i] - have[i]))).ToArray());
     }
 
     /// <summary>What the town hall and the storages of each resource hold.</summary>

@@ -73,14 +73,14 @@ public class ChestJobTests : IDisposable
     }
 
     [Fact]
-    public void BuyingTheDailyResourceTakesItsGoldAndGivesItOnBothSides()
+    public void BuyingTheDailyResourceTakesItsGoldAndGivesWhatFitsOnBothSides()
     {
         var shop = RootModel.instance.rootContext.WindowChestShop;
         var offer = Get<IDailyItemsManager>().GoldForRec;
-        // Room in the offered resource's storage on both sides (a new player's is full).
+        // Room for half the offer in its resource's storage on both sides (a new player's is full).
         var kept = typeof(UserProfileStructure).GetField(ResourceType.FromInt(offer.Id).ToString().ToLower());
-        Get<UserProfileManager>().ChangeResourceValue(ResourceType.FromInt(offer.Id), -offer.Count);
-        kept.SetValue(job.Kept, (int)kept.GetValue(job.Kept) - offer.Count);
+        Get<UserProfileManager>().ChangeResourceValue(ResourceType.FromInt(offer.Id), -offer.Count / 2);
+        kept.SetValue(job.Kept, (int)kept.GetValue(job.Kept) - offer.Count / 2);
         int gold = job.Kept.gold, had = (int)kept.GetValue(job.Kept);
         // The shop's window, then the resource offer's button and the dialog's buy button (in the cancel button's place).
         MainMenuController.Instance.ChangeState(MainMenuState.WindowChestShop);
@@ -91,7 +91,8 @@ public class ChestJobTests : IDisposable
         JobTests.Reply<BuyDailyItemResponse>(RootModel.instance.rootContext.DialogWindow.OnCancelButtonClick);
 
         Assert.Equal(10, price);
-        Assert.Equal(new[] { gold - price, had + offer.Count }, new[] { job.Kept.gold, (int)kept.GetValue(job.Kept) });
+        // The half that fits.
+        Assert.Equal(new[] { gold - price, had + offer.Count / 2 }, new[] { job.Kept.gold, (int)kept.GetValue(job.Kept) });
         var u = job.Kept;
         Assert.Equal(new[] { u.gold, u.fish, u.bread, u.meat, u.wood, u.stone, u.iron }, Get<UserProfileManager>().GetStored().ToServerArray());
         Assert.Equal(1, Kept.daily.resourceBuyCount);
