@@ -96,7 +96,8 @@ partial class StubMain
         return metas;
     }
 
-    /// <summary>A mission's planet, made as a new player's is: all sectors, its buildings on theirs, the chest on the town hall.</summary>
+    /// <summary>A mission's planet, made as a new player's is: all sectors and their island places, its buildings on theirs,
+    /// the chest on the town hall.</summary>
     Planet MissionPlanet(int[][] buildings)
     {
         var sectors = new Sector[Settings.NUM_SECTORS];
@@ -107,7 +108,7 @@ partial class StubMain
         }
         return new Planet
         {
-            sectors = sectors, weaponsLevels = new byte[weaponCount], islandsLayer1 = new Sector[0], undergroundBuildings = new Sector[0],
+            sectors = sectors, weaponsLevels = new byte[weaponCount], islandsLayer1 = new Sector[sectors.Length], undergroundBuildings = new Sector[0],
             workers = new[] { new Worker { layer = byte.MaxValue } }, battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } },
             chests = new[] { new ChestInfo { layer = 0, sectorId = 0, chestId = CHEST_TYPE, chestStatus = CHEST_CLOSED } }
         };

@@ -5,6 +5,9 @@ using generated.com.albevex.orbix.messages.mission;
 using generated.com.albevex.orbix.messages.server;
 using generated.com.albevex.orbix.messages.pvp;
 using ru.albevex.orbix.attack;
+using ru.albevex.orbix.input.manager;
+using ru.albevex.orbix.input.manager.adapters;
+using ru.albevex.orbix.network;
 using ru.albevex.orbix.test;
 using ru.albevex.orbix.world.BuildingHints;
 using ru.albevex.orbix.world.common;
@@ -12,6 +15,7 @@ using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;
 using src.PlanetTooltips;
+using UnityEngine;
 using Xunit;
 
 // Missions, a visit's help and a replay on the started host, against the servers' stand-in.
@@ -64,23 +68,38 @@ public class MissionJobTests : IDisposable
         // The stand-in's three missions, none passed yet, the first selected.
         Assert.Equal(3, win.Missions.Count);
         Assert.True(win.Missions.GetItem(0).IsFirstNotPassed);
-        // The selected mission's attack button; then every building of the mission's planet falls to the attack.
+        // A card of each unit type in the deck; the selected mission's attack button.
+        var deck = Get<IBattleDeckManager>();
+        for (int i = 0; i < 3; i++) deck.SetUnitCard(i, 1);
+        JobTests.Reply<ModifyBattleDeckResponse>(deck.SetDeckItems);
         JobTests.Reply<StartMissionResponse>(win.Missions.GetItem(0).Attack);
         StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Attack);
         Assert.IsType<MissionPlanet>(Get<IProfiles>().CurrentPlanet);
-        var result = JobTests.Reply<AttackResultMissionResponse>(DestroyAllBuildings);
+        // A tap over the town hall for each unit card (the mana pays for three), as the touch reaches the battle's input
+        // handler; the units fight in the frame loop until all is destroyed or the attack's time is up.
+        AttackResultMissionResponse result = null;
+        Get<IConnection>().AddListener(typeof(AttackResultMissionResponse), cmd => result = (AttackResultMissionResponse)cmd);
+        var tap = Camera.main.WorldToScreenPoint(Get<IProfiles>().CurrentPlanet.GetSector(0).GetBuilding().GetGameObject().transform.position);
+        for (int i = 0; i < 3; i++)
+        {
+            RootModel.instance.rootContext.Attack.AvailableUnits.SelectItem(i);
+            Get<IInputManager>().GetAdapter<SelectionAdapter>().ProcessEvent(new InputEvent(InputCommand.Click, tap));
+        }
+        for (int i = 0; i < 8 && result == null; i++) StartTests.Until(() => result != null);
 
+        // The hall fell, the mine stood when the time was up: a star and its experience on both sides.
         Assert.Equal(0, result.status);
-        Assert.Equal(3, Get<IBattleStats>().Stars);
-        Assert.Equal(30, Get<UserProfileManager>().GetExperience());
-        Assert.Equal(30, job.Kept.experience);
+        Assert.Null(Get<IProfiles>().CurrentPlanet.GetSector(0).GetBuilding());
+        Assert.Equal(1, Get<IBattleStats>().Stars);
+        Assert.Equal(10, Get<UserProfileManager>().GetExperience());
+        Assert.Equal(10, job.Kept.experience);
 
         // A second start of the game logs the same player in: the list shows the stars and the earned chest.
         job.SecondLogin();
         win = OpenMissions();
         var first = win.Missions.GetItem(0);
-        Assert.Equal(new object[] { true, 3, true }, new object[] { first.IsPassed, first.Stars, first.HaveChest });
-        Assert.Equal(3, win.MyStar);
+        Assert.Equal(new object[] { true, 1, true }, new object[] { first.IsPassed, first.Stars, first.HaveChest });
+        Assert.Equal(1, win.MyStar);
 
         // The earned chest's open button: its gems on both sides, and the list shows it no more.
         int gems = job.Kept.gem;
