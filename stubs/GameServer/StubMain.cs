@@ -6,7 +6,7 @@
 // obstacle of each ObstacleData row on the free sectors beside the camp, which the town hall's second level reaches.
 // A global chat post goes out as a ChatEvent with the next reply of each logged-in player. A visitor sees what the
 // visited planet's upgrades need of help and may help them; each attack's defender, attacker and result are kept for its
-// replay. Missions: StubMain.Missions.cs.
+// replay and the defender's revenge. A player's league follows his cups. Missions: StubMain.Missions.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,9 +52,11 @@ partial class StubMain
     readonly Dictionary<long, RequestBattleInfoResponse> replays = new Dictionary<long, RequestBattleInfoResponse>();
     // The battles waiting for their result: defender, win and defeat cups.
     readonly Dictionary<long, Tuple<Player, Player, int, int>> battles = new Dictionary<long, Tuple<Player, Player, int, int>>();
+    // Each attack's defender and attacker: whether the defender has taken his revenge since.
+    readonly Dictionary<Tuple<Player, Player>, bool> revenged = new Dictionary<Tuple<Player, Player>, bool>();
     // The cups a battle gives its winner and takes from its loser (a duel too).
     internal const int WIN_CUPS = 10, DEFEAT_CUPS = 5;
-    const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
+    const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34, SHIELDED = 42, REVENGED = 43;
 
     internal readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
     readonly Dictionary<string, Player> sessions = new Dictionary<string, Player>();
@@ -318,6 +320,7 @@ partial class StubMain
             Player other;
             return int.TryParse(m.stringId, out id) && players.TryGetValue(id, out other) && other != p ? Battle(p, other) : Reply(m, NO_ENEMY);
         });
+        R<AttackAgressorPlanetPVP>((p, m) => Revenge(p, m.agressorProfileId));
         R<AttackResultPVP>((p, m) => AttackResult(p, m.attackResult));
         R<AttackResultPVE>((p, m) => AttackResult(p, m.attackResult));
         R<GoogleVerifyInappPurchase>((p, m) => NotPaid(m.sessionKey));
@@ -495,6 +498,19 @@ partial class StubMain
         return r;
     }
 
+    /// <summary>A revenge on the player who attacked: his planet, as a random attack's; refused while his shield is up and
+    /// once his attack is revenged, with the codes GameManager reads.</summary>
+    BasicCommand Revenge(Player p, int aggressorId)
+    {
+        Player enemy;
+        bool done;
+        if (!players.TryGetValue(aggressorId, out enemy) || !revenged.TryGetValue(Tuple.Create(p, enemy), out done)) return new AttackAgressorPlanetPVPResponse { status = ERR_ARGUMENT };
+        if (done || enemy.profile.planet.shieldExpirationTime > GameServer.Now()) return new AttackAgressorPlanetPVPResponse { status = done ? REVENGED : SHIELDED };
+        revenged[Tuple.Create(p, enemy)] = true;
+        var b = (RequestBattlePVPResponse)Battle(p, enemy);
+        return new AttackAgressorPlanetPVPResponse { profile = b.profile, enemyProfile = b.enemyProfile, battleId = b.battleId, winCups = b.winCups, defeatCups = b.defeatCups };
+    }
+
     /// <summary>A random attack: the client has paid the teleport for its town hall's level before it asks.</summary>
     BasicCommand Teleport(Player p)
     {
@@ -509,6 +525,7 @@ partial class StubMain
         Tuple<Player, Player, int, int> battle;
         if (result == null || !battles.TryGetValue(result.battleId, out battle) || battle.Item1 != p) return new AttackResultPVPResponse { status = ERR_ARGUMENT, chestTypeId = -1 };
         battles.Remove(result.battleId);
+        revenged[Tuple.Create(battle.Item2, p)] = false;
         replays[result.battleId].attackResultPVPStructure = result;
         var defender = battle.Item2.profile;
         int cups = result.starsCount > 0 ? battle.Item3 : -Math.Min(battle.Item4, p.profile.cups);

@@ -2,6 +2,7 @@ using System;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.pvp;
 using generated.com.albevex.orbix.messages.server;
+using generated.com.albevex.orbix.messages.structures;
 using generated.com.albevex.pvp.messages.battle.server;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.input.manager;
@@ -146,6 +147,30 @@ public class BattleJobTests : IDisposable
 
         Assert.False(pvp.IsPlayReplay);
         Assert.Equal(6, RootModel.instance.rootContext.AttackPVP.AttackPhase);
+    }
+
+    [Fact]
+    public void ARevengeOpensTheAttackersPlanetAndIsRefusedWhileHisShieldIsUp()
+    {
+        // A second player attacks the host's player and ends the attack; then he buys a shield.
+        var other = (EnterAccount)server.MainStub.Handle(new Login(), null)[0];
+        var battle = (RequestBattlePVPResponse)server.MainStub.Handle(new RequestBattlePVPById { stringId = job.Kept.profileId.ToString() }, other.sessionKey)[0];
+        server.MainStub.Handle(new AttackResultPVP { attackResult = new AttackResultPVPStructure { battleId = battle.battleId } }, other.sessionKey);
+        server.MainStub.Handle(new BuyShield { type = 1 }, other.sessionKey);
+        // The revenge (GameManager.LoadRevengePlanet: no window of the game calls it) is refused with its message.
+        var refused = JobTests.Reply<AttackAgressorPlanetPVPResponse>(() => Get<IGameManager>().LoadRevengePlanet(other.userProfileStructure.profileId));
+        StartTests.Until(() => MainMenuController.Instance.CurrentState == MainMenuState.DialogWindow);
+        Assert.Equal(42, refused.status);
+        Assert.Equal(Localization.Localize("RevengeUnablePlanetShieldMessage"), RootModel.instance.rootContext.DialogWindow.Description);
+        Assert.NotEqual(GameState.Attack, Get<IGameManager>().GetCurrentState());
+
+        // With his shield down, it opens his planet for the attack.
+        server.MainStub.players[other.userProfileStructure.profileId].profile.planet.shieldExpirationTime = 0;
+        var revenge = JobTests.Reply<AttackAgressorPlanetPVPResponse>(() => Get<IGameManager>().LoadRevengePlanet(other.userProfileStructure.profileId));
+        StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Attack);
+        Assert.Equal(0, revenge.status);
+        Assert.IsType<EnemyPlanet>(Get<IProfiles>().CurrentPlanet);
+        Assert.Equal(other.userProfileStructure.profileId, Get<IProfiles>().CurrentProfile.ProfileId);
     }
 
     [Fact]
