@@ -6,7 +6,7 @@
 // obstacle of each ObstacleData row on the free sectors beside the camp, which the town hall's second level reaches.
 // A global chat post goes out as a ChatEvent with the next reply of each logged-in player. A visitor sees what the
 // visited planet's upgrades need of help and may help them; each attack's defender, attacker and result are kept for its
-// replay. Missions: StubMain.Missions.cs.
+// replay and the defender's revenge. A player's league follows his cups. Missions: StubMain.Missions.cs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,7 +36,7 @@ partial class StubMain
         // The language the client last sent (LanguageType), at login and with SetLang.
         public short lang;
         public int helpEnergy = HELP_ENERGY;
-        // Events (ChatEvent) waiting to go out with this player's next reply.
+        // Events (ChatEvent) waiting to go out with this player's next reply after his login.
         public readonly List<BasicCommand> events = new List<BasicCommand>();
         // The crash logs the client's DebugService sent.
         public readonly List<string> crashLogs = new List<string>();
@@ -52,9 +52,11 @@ partial class StubMain
     readonly Dictionary<long, RequestBattleInfoResponse> replays = new Dictionary<long, RequestBattleInfoResponse>();
     // The battles waiting for their result: defender, win and defeat cups.
     readonly Dictionary<long, Tuple<Player, Player, int, int>> battles = new Dictionary<long, Tuple<Player, Player, int, int>>();
+    // Each attack's defender and attacker: whether the defender has taken his revenge since.
+    readonly Dictionary<Tuple<Player, Player>, bool> revenged = new Dictionary<Tuple<Player, Player>, bool>();
     // The cups a battle gives its winner and takes from its loser (a duel too).
     internal const int WIN_CUPS = 10, DEFEAT_CUPS = 5;
-    const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34;
+    const short OK = 0, ERR_SECTOR = 1, ERR_BUSY = 2, ERR_NO_BUILDING = 3, ERR_RESOURCES = 4, ERR_ARGUMENT = 5, NO_ENEMY = 34, SHIELDED = 42, REVENGED = 43;
 
     internal readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
     readonly Dictionary<string, Player> sessions = new Dictionary<string, Player>();
@@ -166,6 +168,15 @@ partial class StubMain
             if (to.buildingId != -1) return ERR_BUSY;
             to.buildingId = from.buildingId; to.categoryId = from.categoryId; to.buildingLevel = from.buildingLevel;
             from.buildingId = -1; from.categoryId = 0; from.buildingLevel = 0;
+            // Its resource collector and a tower's weapon go with it; the client reads collectors on the ground's sectors alone
+            // (by id), so one taken off the ground is kept on no sector.
+            var pl = p.profile.planet;
+            var c = m.fromLayer == 0 && pl.resourceCollectors != null ? pl.resourceCollectors.FirstOrDefault(x => x.sectorId == m.fromSectorId) : null;
+            if (c != null) c.sectorId = m.toLayer == 0 ? m.toSectorId : byte.MaxValue;
+            foreach (var w in (pl.buildingWeapons ?? new BuildingWeapon[0]).Where(w => w.layer == m.fromLayer && w.sectorId == m.fromSectorId))
+            {
+                w.layer = m.toLayer; w.sectorId = m.toSectorId;
+            }
             return OK;
         });
         S<MoveSectors>((p, m) =>
@@ -309,6 +320,7 @@ partial class StubMain
             Player other;
             return int.TryParse(m.stringId, out id) && players.TryGetValue(id, out other) && other != p ? Battle(p, other) : Reply(m, NO_ENEMY);
         });
+        R<AttackAgressorPlanetPVP>((p, m) => Revenge(p, m.agressorProfileId));
         R<AttackResultPVP>((p, m) => AttackResult(p, m.attackResult));
         R<AttackResultPVE>((p, m) => AttackResult(p, m.attackResult));
         R<GoogleVerifyInappPurchase>((p, m) => NotPaid(m.sessionKey));
@@ -423,6 +435,8 @@ partial class StubMain
         p.lang = m.lang;
         p.session = Guid.NewGuid().ToString("N");
         sessions[p.session] = p;
+        // The login's answer holds what the events waiting for him told (the chat, the helped upgrades).
+        p.events.Clear();
         Settle(p);
         // The global chat goes newest first: the client adds it from the last entry back (ClanModel.OnEnterAccountReceived).
         return new EnterAccount
@@ -484,6 +498,19 @@ partial class StubMain
         return r;
     }
 
+    /// <summary>A revenge on the player who attacked: his planet, as a random attack's; refused while his shield is up and
+    /// once his attack is revenged, with the codes GameManager reads.</summary>
+    BasicCommand Revenge(Player p, int aggressorId)
+    {
+        Player enemy;
+        bool done;
+        if (!players.TryGetValue(aggressorId, out enemy) || !revenged.TryGetValue(Tuple.Create(p, enemy), out done)) return new AttackAgressorPlanetPVPResponse { status = ERR_ARGUMENT };
+        if (done || enemy.profile.planet.shieldExpirationTime > GameServer.Now()) return new AttackAgressorPlanetPVPResponse { status = done ? REVENGED : SHIELDED };
+        revenged[Tuple.Create(p, enemy)] = true;
+        var b = (RequestBattlePVPResponse)Battle(p, enemy);
+        return new AttackAgressorPlanetPVPResponse { profile = b.profile, enemyProfile = b.enemyProfile, battleId = b.battleId, winCups = b.winCups, defeatCups = b.defeatCups };
+    }
+
     /// <summary>A random attack: the client has paid the teleport for its town hall's level before it asks.</summary>
     BasicCommand Teleport(Player p)
     {
@@ -498,17 +525,17 @@ partial class StubMain
         Tuple<Player, Player, int, int> battle;
         if (result == null || !battles.TryGetValue(result.battleId, out battle) || battle.Item1 != p) return new AttackResultPVPResponse { status = ERR_ARGUMENT, chestTypeId = -1 };
         battles.Remove(result.battleId);
+        revenged[Tuple.Create(battle.Item2, p)] = false;
         replays[result.battleId].attackResultPVPStructure = result;
         var defender = battle.Item2.profile;
         int cups = result.starsCount > 0 ? battle.Item3 : -Math.Min(battle.Item4, p.profile.cups);
         p.profile.cups += cups;
         defender.cups = Math.Max(0, defender.cups - cups);
+        defender.leagueRank = League(defender.cups);
         p.profile.stars += result.starsCount;
         var loot = Loot(battle.Item2, result.buildingDamages ?? new BuildingDamage[0]);
         Pay(battle.Item2, loot);
-        // The attacker keeps what his town hall and storages hold room for, as the client does.
-        int[] have = Stored(p.profile), room = Capacity(p);
-        Pay(p, loot.Select((x, i) => -Math.Max(0, Math.Min(x, room[i] - have[i]))).ToArray());
+        Give(p, loot);
         int chest = result.starsCount > 0 ? WonChest(p) : -1;
         return new AttackResultPVPResponse { chestTypeId = chest, cups = cups };
     }
@@ -535,6 +562,13 @@ partial class StubMain
             }
         }
         return loot;
+    }
+
+    /// <summary>Gives what the player's town hall and storages hold room for, as the client does (ChangeResourceValue).</summary>
+    void Give(Player p, int[] amounts)
+    {
+        int[] have = Stored(p.profile), room = Capacity(p);
+        Pay(p, amounts.Select((x, i) => -Math.Max(0, Math.Min(x, room[i] - have[i]))).ToArray());
     }
 
     /// <summary>What the town hall and the storages of each resource hold.</summary>
@@ -570,9 +604,11 @@ partial class StubMain
     /// <summary>Finishes the builds, upgrades and obstacle removals whose time has passed, with the experience the client
     /// adds for their time; a finished production building starts producing. The client reads the first worker of the
     /// planet it is sent, so a free builder is kept there as a worker on no layer; and it reads a defence building's weapon
-    /// from the planet's list alone, so each one is listed (its data's default weapon until one is selected).</summary>
+    /// from the planet's list alone, so each one is listed (its data's default weapon until one is selected). His league
+    /// follows his cups.</summary>
     void Settle(Player p)
     {
+        p.profile.leagueRank = League(p.profile.cups);
         var pl = p.profile.planet;
         pl.workers = pl.workers ?? new Worker[0];
         foreach (var w in pl.workers.Where(w => w.finishTime <= GameServer.Now()))
@@ -597,6 +633,12 @@ partial class StubMain
         pl.buildingWeapons = new[] { pl.sectors, pl.islandsLayer1 }.SelectMany((layer, i) => (layer ?? new Sector[0]).Where(s => s != null && s.buildingId != -1 && s.categoryId == 2)
             .Select(s => (pl.buildingWeapons ?? new BuildingWeapon[0]).FirstOrDefault(w => w.layer == i && w.sectorId == s.id)
                 ?? new BuildingWeapon { layer = (byte)i, sectorId = s.id, weaponId = (byte)data.GetBuildingData<DefenseBuildingData>(PlanetHelper.GetUniqueBuildingId(s.buildingId, 2), 1).GetDefaultWeapon() })).ToArray();
+    }
+
+    /// <summary>The rank of the league of the cups, as the client's LeaguesData bounds them: the highest whose least cups they reach.</summary>
+    byte League(int cups)
+    {
+        return (byte)Enumerable.Range(1, data.GetLeaguesCount()).Select(data.GetLeagueData).Where(l => l.MinCups <= cups).Select(l => l.Rank).DefaultIfEmpty(0).Last();
     }
 
     /// <summary>What a visitor may help with: each upgrade under way on the planet's sectors or islands, not helped yet.</summary>
