@@ -66,6 +66,9 @@ public static class Host
         // The project's asset folders that the edit mode's mission and units editors save into.
         Directory.CreateDirectory(Application.dataPath + "/resources/levels");
         Directory.CreateDirectory(Application.dataPath + "/resources/EditModData");
+        // The units editor's files beside the levels, as the game ships them (no units), where missing.
+        foreach (var name in new[] { "Units.txt", "ClanUnits.txt" })
+            if (!File.Exists(Application.dataPath + "/resources/EditModData/" + name)) File.Copy(Path.Combine(Resources.Root, "EditModData", name), Application.dataPath + "/resources/EditModData/" + name);
         SceneManager.SceneBuilder = BuildScene;
         BuildScene(0);
     }

@@ -5,7 +5,7 @@ using ru.albevex.orbix.world.model;
 using UnityEngine;
 using Xunit;
 
-// The edit mode, started with the host's option, as JobTests runs the host: the mission editor's level files.
+// The edit mode, started with the host's option, as JobTests runs the host: the mission and units editors' files.
 [Collection("Game statics")]
 public class EditModeJobTests : IDisposable
 {
@@ -47,5 +47,20 @@ public class EditModeJobTests : IDisposable
         console.NextLevel();
         console.LoadEnterAccount();
         Assert.Equal(0, Planet.GetSector(3).GetObstacleId());
+    }
+
+    [Fact]
+    public void TheUnitsEditorOpensEmptyOnAFreshStartAndSavesTwoUnits()
+    {
+        var units = RootModel.instance.rootContext.EditModeUnitsWindow;
+        units.Init();
+        Assert.Equal(new[] { 0, 0 }, new[] { units.Units.Count, units.ClanUnits.Count });
+        // The add button with unit 0, then with unit 1 picked.
+        units.AddUnit();
+        units.CurrentUnit.Id = 1;
+        units.AddUnit();
+
+        var saved = LitJson.JsonMapper.ToObject<EditModUnitsSaveData>(File.ReadAllText(units.GetSavePath(false))).Units;
+        Assert.Equal(new[] { 0, 1 }, saved.ConvertAll(u => u.Id));
     }
 }
