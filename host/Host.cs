@@ -103,6 +103,12 @@ public static class Host
         mm.MessagesCamera = Child(uiCamera, "MessagesCamera");
         mm.MessageLabelPsition = Child(uiCamera, "Messages").transform;
         mm.MessageLabelPrototype = Prefab("MessageLabel", typeof(UILabel), typeof(src.Interfaces.KillGameObject), typeof(TweenScale), typeof(TweenAlpha)).GetComponent<UILabel>();
+        // The level-up banner (its fade, touch area and level label; shown 3 s, then fading for 1 s) and where it is copied to.
+        var banner = Prefab("NewLevelBanner", typeof(NewLevelBanner)).GetComponent<NewLevelBanner>();
+        banner.duration = 3;
+        banner.tweenerDuration = 1;
+        mm.NewLevelBanner = banner.gameObject;
+        mm.DynamicContainer = Child(uiCamera, "DynamicContainer");
         // The start controls pages (the edit mode's too), found by MenuBuilder by name: their references, the left menu's
         // sprites and the name plate.
         foreach (var name in new[] { "StartMenuControls", "EditModeStartMenuControls" })

@@ -127,8 +127,10 @@ public class PlanetJobTests : IDisposable
     [Fact]
     public void ObstaclesAreRemovedCancelledAndBoostedWithTheirCostTimeRewardAndExperience()
     {
-        // A player whose town hall is at level 2: its camp reaches the obstacles beside the first one.
+        // A player whose town hall is at level 2 (its camp reaches the obstacles beside the first one), 23 experience short of
+        // level 2's 50.
         job.Kept.planet.sectors[0].buildingLevel = 2;
+        job.Kept.experience = 23;
         job.SecondLogin();
         var planet = Get<IProfiles>().UserPlanet;
         var ui = Get<ISectorUIManager>();
@@ -154,13 +156,16 @@ public class PlanetJobTests : IDisposable
 
         Assert.Equal(3, price);
         Assert.Null(planet.GetSector(25).GetObstacle());
+        Assert.False(Get<IBuilderManager>().IsBusy);
         Assert.Equal(new[] { 0, 0, 2 }, new[] { 3, 25, 4 }.Select(id => (int)job.Kept.planet.sectors[id].obstacle));
         Assert.DoesNotContain(job.Kept.planet.workers, w => w.layer == 0);
-        // 100 + 200 - 100 + 200 gold taken; 5 wood and 10 stone given; sqrt(10) + sqrt(600) experience; 3 gems.
+        // 100 + 200 - 100 + 200 gold taken; 5 wood and 10 stone given; sqrt(10) + sqrt(600) experience, which reach level 2
+        // and show its banner; 3 gems.
         Assert.Equal(new[] { 600, 905, 910 }, new[] { job.Kept.gold, job.Kept.wood, job.Kept.stone });
         Assert.Equal(KeptResources(), ClientResources());
-        Assert.Equal(27, job.Kept.experience);
-        Assert.Equal(job.Kept.experience, Get<UserProfileManager>().GetExperience());
+        Assert.Equal(23 + 27, job.Kept.experience);
+        Assert.Equal(new[] { 2, 0 }, new[] { Get<UserProfileManager>().GetLevel(), Get<UserProfileManager>().GetExperience() });
+        Assert.Equal("2", UnityEngine.Object.FindObjectOfType<NewLevelBanner>().levelLabel.text);
         Assert.Equal(497, job.Kept.gem);
         Assert.Equal(job.Kept.gem, Get<IProfiles>().UserProfile.Gems);
     }
