@@ -129,7 +129,15 @@ public static class Host
         chat.GlobalScroll = Scroll(chat.Tabs, ChatPageContext.PageType.global);
         Wire(chat);
         chat.gameObject.SetActive(false);
-        // The reconnect prompt and the labels it looks up.
+        // The attack menu window (AttackMenuContext's ships board): the board with its stars chest on a child and the prefab
+        // of its ship slots, and the duel button under WindowBg/btnPvp, where the tutorial's arrow finds it. It wakes when
+        // MenuBuilder loads the windows after the planet.
+        var attackMenu = Child(shared.GuiWindows.gameObject, "AttackMenu");
+        var board = Page<ShipsBoardViewBinding>(attackMenu.transform, "ShipsBoard");
+        board.itemPrefub = Prefab("ShipsItem", typeof(ShipsItemViewBinding));
+        Page<ShipStarsItemViewBinding>(board.transform, "StarsShip");
+        Page<AttackRandomPlanetButtonInformer>(Child(Child(attackMenu, "WindowBg"), "btnPvp").transform, "btn").IsPvp = true;
+        attackMenu.SetActive(false);
         var reconnect = Page<ReconnectPrompt>(shared.GuiWindows, "ReconnectPrompt").gameObject;
         foreach (var g in new[] { Child(reconnect, "Title"), Child(reconnect, "Desc"), Child(Child(reconnect, "ButtonConfirm"), "Label") }) g.AddComponent<UILabel>();
         Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();

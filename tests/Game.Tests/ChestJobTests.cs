@@ -9,6 +9,7 @@ using ru.albevex.orbix.network;
 using ru.albevex.orbix.world.actions;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
+using ru.albevex.orbix.world.model;
 using Xunit;
 
 // Chests, ships and the daily shop of the started host, run as JobTests runs them: the client's state and the stand-in's.
@@ -70,6 +71,33 @@ public class ChestJobTests : IDisposable
         Assert.Equal(KeptCards, ClientCards());
         Assert.Null(Kept.chests[0]);
         Assert.True(Get<IShipsManager>().GetShips()[0].isEmpty);
+    }
+
+    [Fact]
+    public void TheStarsChestIsRefusedUnderTenStarsAndTakenAtTen()
+    {
+        var board = RootModel.instance.rootContext.ShipsBoard;
+        var chest = MainMenuController.Instance.GetGeneratePages(GenerateMenuPage.AttackMenu).GetComponentInChildren<ShipStarsItemViewBinding>(true);
+        foreach (int stars in new[] { 9, 10 })
+        {
+            // A login with the stars kept (the home button), then the attack menu's board and a tap on its stars chest.
+            job.Kept.stars = stars;
+            JobTests.Reply<EnterAccount>(Get<IGameManager>().Reconnect);
+            StartTests.Until(() => board.starCount == stars);
+            MainMenuController.Instance.ChangeState(MainMenuState.AttackMenu, true, true);
+            if (stars == 9)
+            {
+                chest.OnClick();
+                Assert.Equal(Localization.Get("NotificationGet10Stars"), MainMenuController.Instance.MessageLabelPsition.GetComponentsInChildren<UILabel>().Last().text);
+                Assert.Equal(9, job.Kept.stars);
+            }
+        }
+        var reply = JobTests.Reply<CollectChestResponse>(chest.OnClick);
+
+        Assert.Equal(0, reply.status);
+        Assert.Equal(new[] { 0, 0 }, new[] { job.Kept.stars, Get<IProfiles>().CurrentProfile.Stars });
+        Assert.NotEqual(0, KeptCards.Sum());
+        Assert.Equal(KeptCards, ClientCards());
     }
 
     [Fact]
