@@ -117,7 +117,24 @@ public static class Host
             foreach (var g in new[] { start.LeftMenuShips, start.LeftMenuCups, start.LeftMenuAttack, start.LeftMenuChat, start.LeftMenuCards, start.PlayerNameBg }) g.AddComponent<UISprite>();
             start.PlayerNameBg.AddComponent<UIStretch>();
             Child(start.PlayerNameBg, "Label").AddComponent<UILabel>();
+            // Its buttons' own components: each left menu item and button opens its window (back to the planet for the
+            // planet item), the attack button the battle cards, the planet button reloads the own planet.
+            foreach (var (button, state) in new[] { (start.LeftMenuShips, MainMenuState.WindowChestShop), (start.LeftMenuCups, MainMenuState.TopsWindow),
+                (start.LeftMenuAttack, MainMenuState.AttackMenu), (start.LeftMenuCards, MainMenuState.WindowBattleCards), (start.LeftMenuBuild, MainMenuState.Shop),
+                (start.LeftMenuPlanet, MainMenuState.Start), (start.ShopBtn, MainMenuState.Shop), (start.SettingsBtn, MainMenuState.SettingsWindow),
+                (start.ClansBtn, MainMenuState.Clan), (start.MessagesBtn, MainMenuState.LogAndInbox), (start.FriendsBtn, MainMenuState.Friends),
+                (start.ReloginBtn, MainMenuState.ReloginWindow), (start.EditModeShopBtn, MainMenuState.EditModeShop), (start.EditModeConsoleBtn, MainMenuState.EditModeConsole),
+                (start.EditModeUnitsBtn, MainMenuState.EditModeUnits), (start.EditModeReplayBtn, MainMenuState.EditModeReplay), (start.EditModeCardsBtns, MainMenuState.EditModeCards) })
+            {
+                var informer = button.AddComponent<MainMenuBtnInformer>();
+                informer.NewState = state;
+                informer.IsNext = state != MainMenuState.Start;
+            }
+            start.AttackBtn.AddComponent<AttackButtonInformer>();
+            start.PlanetBtn.AddComponent<PlanetButtonInformer>();
         }
+        // The visit's controls: the attack on the visited player.
+        Page<AttacVisitBtnInfo>(Child(shared.GuiMainMenu.gameObject, "VisitMenuControls").transform, "AttackBtn");
         // The attack page's countdown label, which it hands to MainMenuController; the info popup's label.
         Page<RegisterAttackUI>(shared.GuiMainMenu, "Attack");
         Child(shared.GuiMainMenu.gameObject, "PopUpInfo").AddComponent<UILabel>();
@@ -141,7 +158,16 @@ public static class Host
         var reconnect = Page<ReconnectPrompt>(shared.GuiWindows, "ReconnectPrompt").gameObject;
         foreach (var g in new[] { Child(reconnect, "Title"), Child(reconnect, "Desc"), Child(Child(reconnect, "ButtonConfirm"), "Label") }) g.AddComponent<UILabel>();
         Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();
-        Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
+        // The dialog window, with the back button on its background.
+        var dialog = Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject;
+        Page<BackDialogBtn>(dialog.transform, "bg");
+        dialog.SetActive(false);
+        // The debug window's buttons: the last PvP battle's replay (the battle whose id it shows) and the saved profile's
+        // reset; the search for an opponent's cancel button.
+        var debug = Child(shared.GuiWindows.gameObject, "Debug");
+        Page<PlayLastReplayBtn>(debug.transform, "PlayLastReplayBtn");
+        Page<ClearPlayerPrefsButton>(debug.transform, "ClearPlayerPrefsButton");
+        Page<CancelSearchEnemy>(Child(shared.GuiWindows.gameObject, "SearchOpponent").transform, "CancelBtn");
         // The duel's page and its emotes: an animator with a clip (its length is the emote's time) on each animated one, a
         // label on each text one.
         var smiles = Page<SmilesController>(shared.GuiMainMenu, "AttackPVP");

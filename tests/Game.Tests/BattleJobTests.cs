@@ -90,12 +90,17 @@ public class BattleJobTests : IDisposable
     }
 
     [Fact]
-    public void ADuelEndsWithTheResultOfItsBattle()
+    public void ADuelFromTheAttackMenusButtonEndsWithTheResultOfItsBattle()
     {
+        // A player past the tutorial (he has renamed himself), at his next login; the attack menu's duel button.
+        job.Player.renameAct--;
+        job.SecondLogin();
         PvpEndBattle end = null;
         Get<IPvpConnection>().Subscribe<PvpEndBattle>(cmd => end = (PvpEndBattle)cmd);
-        RootModel.instance.rootContext.WindowPvpBet.LoadPvpPlanet(BattleType.DUEL);
+        MainMenuController.Instance.ChangeState(MainMenuState.AttackMenu, true, true);
+        UnityEngine.Object.FindObjectOfType<AttackRandomPlanetButtonInformer>().OnClick();
         StartTests.Until(() => Get<IAttackManager>().IsInAttack);
+        Assert.True(Get<IAttackManager>().IsPVP);
         // The duel's leave button, confirmed: the battle ends and its final status goes to the PvP server.
         RootModel.instance.rootContext.AttackPVP.EndBattle();
         RootModel.instance.rootContext.DialogWindow.OnConfirmButtonClick();
@@ -132,9 +137,10 @@ public class BattleJobTests : IDisposable
         // The last replay's button asks the PvP server for the battle it kept: its tacts deploy the bot's units again.
         PvpBattleTacts replay = null;
         Get<IPvpConnection>().Subscribe<PvpBattleTacts>(cmd => replay = (PvpBattleTacts)cmd);
-        var button = new GameObject("PlayLastReplayBtn").AddComponent<PlayLastReplayBtn>();
+        // The debug window's button, which shows the battle's id.
+        MainMenuController.Instance.ShowDebug();
         EngineLoop.Step(1f / 30f);
-        button.OnClick();
+        UnityEngine.Object.FindObjectOfType<PlayLastReplayBtn>().OnClick();
         StartTests.Until(() => replay != null && Get<IAttackManager>().IsInAttack);
         Assert.True(pvp.IsPlayReplay);
         Assert.Equal(battleId, replay.battleId);

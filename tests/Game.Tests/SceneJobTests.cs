@@ -1,11 +1,13 @@
 using System;
 using System.Linq;
 using generated.com.albevex.orbix.messages.client;
+using generated.com.albevex.orbix.messages.pvp;
 using generated.com.albevex.orbix.messages.server;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.sectors;
+using ru.albevex.orbix.attack;
 using src.Interfaces;
 using UnityEngine;
 using Xunit;
@@ -49,7 +51,7 @@ public class SceneJobTests : IDisposable
     }
 
     [Fact]
-    public void ThePlayerPopupsVisitLoadsHisPlanet()
+    public void ThePlayerPopupsVisitLoadsHisPlanetAndTheVisitsAttackButtonAttacksIt()
     {
         var button = new PopUpBtnContext { Type = PopUpBtnContext.PopUpBtnType.PlayerVisit, id = other.userProfileStructure.profileId };
         JobTests.Reply<GetUserProfileSuccessed>(button.OnClick);
@@ -58,6 +60,9 @@ public class SceneJobTests : IDisposable
         Assert.IsType<VisitPlanet>(Get<IProfiles>().CurrentPlanet);
         Assert.Equal(other.userProfileStructure.name, Get<IProfiles>().CurrentProfile.Name);
         Assert.Equal(MainMenuState.Visit, Menu.CurrentState);
+        var battle = JobTests.Reply<RequestBattlePVPResponse>(UnityEngine.Object.FindObjectOfType<AttacVisitBtnInfo>().OnClick);
+        Assert.Equal(other.userProfileStructure.profileId, battle.enemyProfile.profileId);
+        Assert.True(Get<IAttackManager>().IsInAttack);
     }
 
     [Fact]
