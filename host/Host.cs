@@ -45,10 +45,16 @@ public static class Host
         int frames = args.Length > 0 && int.TryParse(args[args.Length - 1], out var n) ? n : -1;
         Console.CancelKeyPress += (s, e) => { e.Cancel = true; Application.Quit(); };
         Start(url);
+        // Each frame steps the time that really passed since the last one (its work and the sleep), at about 30 frames a
+        // second, so that the game's clock keeps the wall clock's pace.
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        double last = 0;
         for (int i = 0; (frames < 0 || i < frames) && !EngineLoop.QuitRequested; i++)
         {
-            EngineLoop.Step(1f / 30f);
             Thread.Sleep(33);
+            double now = clock.Elapsed.TotalSeconds;
+            EngineLoop.Step((float)(now - last));
+            last = now;
         }
         EngineLoop.Quit();
     }

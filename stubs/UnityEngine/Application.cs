@@ -11,8 +11,11 @@ namespace UnityEngine
     public static class Time
     {
         static float _deltaTime, _fixedDelta = 0.02f, smooth;
+        // Kept in double, as the engine keeps them, so that long runs do not lose time to float sums.
+        static double _time, _fixedTime;
         internal static bool inFixed;
-        public static float time { get; private set; }
+        // Inside FixedUpdate, the fixed step's time, as in Unity.
+        public static float time => (float)(inFixed ? _fixedTime : _time);
         public static float deltaTime => inFixed ? _fixedDelta : _deltaTime;
         public static float unscaledDeltaTime { get; private set; }
         public static float smoothDeltaTime => smooth;
@@ -23,10 +26,11 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = dt;
-            _deltaTime = dt * timeScale; time += _deltaTime;
+            _deltaTime = dt * timeScale; _time += _deltaTime;
             smooth = frameCount == 1 ? _deltaTime : smooth + (_deltaTime - smooth) * 0.2f;
         }
-        internal static void Reset() { time = _deltaTime = unscaledDeltaTime = smooth = 0; frameCount = 0; timeScale = 1; _fixedDelta = 0.02f; }
+        internal static void BeginFixed() { _fixedTime += _fixedDelta; inFixed = true; }
+        internal static void Reset() { _time = _fixedTime = _deltaTime = unscaledDeltaTime = smooth = 0; frameCount = 0; timeScale = 1; _fixedDelta = 0.02f; }
     }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }

@@ -150,7 +150,7 @@ namespace UnityEngine
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
-                Time.inFixed = true;
+                Time.BeginFixed();
                 Broadcast("FixedUpdate", true);
                 Time.inFixed = false;
             }
