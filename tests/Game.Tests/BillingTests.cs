@@ -1,43 +1,41 @@
 using ru.albevex.orbix.billing;
 using ru.albevex.orbix.depend;
-using ru.albevex.orbix.settings;
 using ru.albevex.orbix.world.managers;
 using Xunit;
 
+// Purchases and sign-in on the started host: a payment ends unpaid, Google Play stays signed out.
 [Collection("Game statics")]
 public class BillingTests : System.IDisposable
 {
-    public BillingTests()
-    {
-        // As in the scene, RootModel is awake before the context root is built.
-        if (RootModel.instance == null)
-            new UnityEngine.GameObject("RootModel").AddComponent<RootModel>();
-    }
+    readonly JobTests job = new JobTests();
 
     public void Dispose()
     {
-        MonoInjection.Container = null;
+        job.Dispose();
     }
 
     [Fact]
     public void BuyingARenameEndsUnpaidAndGrantsNoRename()
     {
-        Settings.IS_EDIT_MODE = false;
-        var container = new Main().container;
-        Assert.IsType<AndroidBilling>(container.Build<IPlatformDependent>().Billing);
-        var manager = container.Build<IGameManager>();
+        // A player with no free rename left, at his next login.
+        job.Player.renameAct = 0;
+        job.SecondLogin();
+        Assert.IsType<AndroidBilling>(JobTests.Get<IPlatformDependent>().Billing);
+        var manager = JobTests.Get<IGameManager>();
         bool renamed = false;
 
         manager.Rename("Newname", () => renamed = true);
+        UnityEngine.EngineLoop.Run(30);
 
         Assert.False(renamed);
         Assert.Equal(0, manager.RenameAct);
+        Assert.NotEqual("Newname", job.Kept.name);
     }
 
     [Fact]
     public void GooglePlaySignInFromSettingsReportsNotConnected()
     {
-        var settings = new SettingsWindowContext();
+        var settings = RootModel.instance.rootContext.SettingsWindow;
 
         settings.LoginGooglePlay();
 

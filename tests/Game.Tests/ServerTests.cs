@@ -15,8 +15,6 @@ using ClanEnterAccount = generated.com.albevex.clanserver.messages.response.Ente
 [Collection("Game statics")]
 public class ServerTests : IDisposable
 {
-    public class Host : MonoBehaviour { }
-
     // A new process with its own data folder, as StartTests sets it up.
     readonly StartTests process = new StartTests();
     readonly GameServer server = GameServer.Start(StartTests.FreePort());
@@ -29,22 +27,13 @@ public class ServerTests : IDisposable
         process.Dispose();
     }
 
-    // The client's container alone, as Main builds it, pointed at the stand-in.
-    void Bare()
-    {
-        Settings.SERVER_URL_MAIN = "http://127.0.0.1:" + server.Port + "/orbix_android-1.0/";
-        // As in the scene, RootModel is awake before the context root is built.
-        new GameObject("RootModel").AddComponent<RootModel>();
-        container = new Main().container;
-        host = new GameObject("host").AddComponent<Host>();
-    }
-
     // The host started against the stand-in as the player starts the app, run until the planet is loaded; returns the login.
     EnterAccount Started()
     {
         var enter = StartTests.StartHost("http://127.0.0.1:" + server.Port);
         container = MonoInjection.Container;
-        host = new GameObject("host").AddComponent<Host>();
+        // The scene's ApplicationManager runs the connections' coroutines, as the game hands it to them.
+        host = UnityEngine.Object.FindObjectOfType<ru.albevex.orbix.ApplicationManager>();
         return enter;
     }
 
@@ -60,21 +49,12 @@ public class ServerTests : IDisposable
         return reply;
     }
 
-    EnterAccount LoginAndSave(MainConnection connection)
-    {
-        var enter = (EnterAccount)Login(connection);
-        var platform = (AndroidPlatform)container.Build<IPlatformDependent>();
-        platform.SetLogin(enter.userProfileStructure.profileId.ToString());
-        platform.SetAuthKey(enter.authKey);
-        return enter;
-    }
-
     [Fact]
     public void FirstLoginCreatesAPlayerAndTheSavedKeyGivesItBack()
     {
-        Bare();
+        // The game's login, which saves the new player's id and key.
+        var first = Started();
         var connection = (MainConnection)container.Build<IConnection>();
-        var first = LoginAndSave(connection);
 
         var second = Login(connection) as EnterAccount;
 
@@ -89,9 +69,8 @@ public class ServerTests : IDisposable
     [Fact]
     public void AWrongAuthKeyIsRefused()
     {
-        Bare();
+        Started();
         var connection = (MainConnection)container.Build<IConnection>();
-        LoginAndSave(connection);
         ((AndroidPlatform)container.Build<IPlatformDependent>()).SetAuthKey("wrong");
 
         Assert.IsType<LoginError>(Login(connection));
