@@ -115,6 +115,17 @@ public class JobTests : IDisposable
         Assert.Equal(0, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
         Assert.Equal(new[] { 0, 0 }, new[] { Kept.gold, Kept.wood });
         Assert.Contains(Kept.planet.workers, w => w.layer == 0 && w.sectorId == 0 && w.finishTime > 0);
+
+        // At the next login the hall stands behind the upgrade's fence, until the upgrade is finished for gems.
+        SecondLogin();
+        var fence = UnityEngine.Object.FindObjectOfType<ru.albevex.orbix.world.effects.UpgradeFenceEffect>();
+        Assert.True(fence.IsPlaying);
+        var ui = Get<ISectorUIManager>();
+        Get<IProfiles>().UserPlanet.SetSelectedSector(Get<IProfiles>().UserPlanet.GetSector(0));
+        int price = ui.GetGemBuildTimePrice();
+        Reply<BoostUpgradeResponse>(() => ui.BoostProcess(price));
+        Assert.False(fence.IsPlaying);
+        Assert.Equal(new[] { 2, 2 }, new int[] { ui.GetBuilding().GetLevel(), Kept.planet.sectors[0].buildingLevel });
     }
 
     [Fact]

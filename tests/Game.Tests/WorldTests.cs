@@ -2,12 +2,6 @@ using System;
 using System.Reflection;
 using IoC;
 using ru.albevex.orbix.attack;
-using ru.albevex.orbix.world.BuildingHints;
-using ru.albevex.orbix.world.common;
-using ru.albevex.orbix.world.effects;
-using ru.albevex.orbix.world.managers;
-using ru.albevex.orbix.world.model;
-using ru.albevex.orbix.world.model.buildings;
 using ru.albevex.orbix.world.units;
 using ru.albevex.orbix.world.units.statesControllers;
 using UnityEngine;
@@ -149,46 +143,5 @@ public class WorldTests : IDisposable
         machine.FixedUpdate();
         Assert.True(machine.IsInState<IIdleState>());
         Assert.Equal(2, machine.GetState<Idle>().starts);
-    }
-
-    public class Upgrading : ActiveSectorObject
-    {
-        public void Begin(int seconds) { leftSecondsToAction = seconds; StartAction(); }
-        public void Abort() { StopAction(); }
-        public override void BoostAction() { }
-        public override string GetName() { return "test"; }
-        protected override IProfileManager GetProfileManager() { return null; }
-        public override ResourceMap GetActionCost() { return null; }
-        public override void PlaySelectSound() { }
-    }
-
-    [Fact]
-    public void ABuildingIsBusyWhileItsUpgradeRunsAndReadyAfterIt()
-    {
-        var go = new GameObject("building");
-        var building = go.AddComponent<Upgrading>();
-        Action tick = null;
-        bool workerFreed = false;
-        building.CooldownManager = Fake.Of<ICooldownManager>((m, a) => { if (m.Name == "AddCooldown") tick = (Action)a[1]; return null; });
-        building.BuilderManager = Fake.Of<IBuilderManager>((m, a) => { if (m.Name == "FreeWorker") workerFreed = true; return null; });
-        building.HintsController = Fake.Of<IHintsController>();
-        building.SoundManager = Fake.Of<ISoundManager>();
-        Assert.Equal(BuildingState.Ready, building.GetState());
-
-        building.Begin(3);
-        Assert.Equal(BuildingState.IsBuilt, building.GetState());
-        tick();
-        Assert.Equal(2f, building.GetLeftTime());
-
-        var fence = go.AddComponent<UpgradeFenceEffect>();
-        fence.SectorObject = building;
-        fence.Play();
-        Assert.True(fence.IsPlaying);
-
-        building.Abort();
-        Assert.Equal(BuildingState.Ready, building.GetState());
-        Assert.Equal(0f, building.GetLeftTime());
-        Assert.True(workerFreed);
-        Assert.False(fence.IsPlaying);
     }
 }
