@@ -66,6 +66,51 @@ public class SceneJobTests : IDisposable
     }
 
     [Fact]
+    public void ACancelConfirmationGoesBackFromItsBackgroundAndRunsItsActionFromItsConfirmButton()
+    {
+        var dialog = RootModel.instance.rootContext.DialogWindow;
+        bool confirmed = false;
+        // From the main menu.
+        Menu.ChangeState(MainMenuState.Start, true, false);
+        Menu.ShowCancelConfirmation("Leave the clan?", "You lose your troops.", () => confirmed = true);
+        Assert.Equal("Leave the clan?", dialog.Title);
+        // A tap on the dialog's background goes back.
+        Menu.DialogWindow.GetComponentInChildren<BackDialogBtn>().OnClick();
+        Assert.Equal(MainMenuState.Start, Menu.CurrentState);
+        Assert.False(confirmed);
+
+        // Opened again, under the debug window; back to it, and confirmed.
+        Menu.ShowCancelConfirmation("Leave the clan?", "You lose your troops.", () => confirmed = true);
+        Menu.ShowDebug();
+        Assert.False(Menu.DialogWindow.activeSelf);
+        Assert.True(Menu.IsStateInStackCall(MainMenuState.DialogWindow));
+        Menu.Back();
+        Assert.True(Menu.DialogWindow.activeSelf);
+        dialog.OnConfirmButtonClick();
+
+        Assert.True(confirmed);
+        Assert.Equal(MainMenuState.Start, Menu.CurrentState);
+        Assert.False(Menu.DialogWindow.activeSelf);
+        // The last entry is never popped.
+        Menu.Back();
+        Assert.Equal(MainMenuState.Start, Menu.CurrentState);
+    }
+
+    [Fact]
+    public void TheAttackNotificationOpensASecondAfterItIsAskedFor()
+    {
+        var page = Menu.GetGeneratePages(GenerateMenuPage.AttackNotification);
+        Assert.False(page.activeSelf);
+        Menu.LoadAttackNotification();
+        EngineLoop.Run(5, 0.1f);
+        Assert.False(page.activeSelf);
+        EngineLoop.Run(6, 0.1f);
+
+        Assert.True(page.activeSelf);
+        Assert.Equal(MainMenuState.AttackNotification, Menu.CurrentState);
+    }
+
+    [Fact]
     public void ALoggedExceptionReachesTheServerAsACrashLog()
     {
         Debug.LogException(new InvalidOperationException("boom"));

@@ -108,9 +108,13 @@ public class SocialJobTests : IDisposable
     public void GlobalChatMessagesKeepTheirOrderAcrossASecondLogin()
     {
         PostToGlobal("one", "two");
-        // An empty text is not sent.
+        // An empty text is not sent, nor a text on the clan page of a player with no clan.
         Root.Chat.Message = " ";
         Root.Chat.SendMsg();
+        Root.Chat.SelectPage(ChatPageContext.PageType.clan);
+        Root.Chat.Message = "hi clan";
+        Root.Chat.SendMsg();
+        Assert.Equal(0, Root.Chat.ClanChatPage.Messages.Count);
         job.SecondLogin();
         PostToGlobal("three");
 
