@@ -45,10 +45,16 @@ public static class Host
         int frames = args.Length > 0 && int.TryParse(args[args.Length - 1], out var n) ? n : -1;
         Console.CancelKeyPress += (s, e) => { e.Cancel = true; Application.Quit(); };
         Start(url);
+        // Each frame steps the time that really passed since the last one (its work and the sleep), at about 30 frames a
+        // second, so that the game's clock keeps the wall clock's pace.
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        double last = 0;
         for (int i = 0; (frames < 0 || i < frames) && !EngineLoop.QuitRequested; i++)
         {
-            EngineLoop.Step(1f / 30f);
             Thread.Sleep(33);
+            double now = clock.Elapsed.TotalSeconds;
+            EngineLoop.Step((float)(now - last));
+            last = now;
         }
         EngineLoop.Quit();
     }
@@ -66,6 +72,9 @@ public static class Host
         // The project's asset folders that the edit mode's mission and units editors save into.
         Directory.CreateDirectory(Application.dataPath + "/resources/levels");
         Directory.CreateDirectory(Application.dataPath + "/resources/EditModData");
+        // The units editor's files beside the levels, as the game ships them (no units), where missing.
+        foreach (var name in new[] { "Units.txt", "ClanUnits.txt" })
+            if (!File.Exists(Application.dataPath + "/resources/EditModData/" + name)) File.Copy(Path.Combine(Resources.Root, "EditModData", name), Application.dataPath + "/resources/EditModData/" + name);
         SceneManager.SceneBuilder = BuildScene;
         BuildScene(0);
     }
@@ -100,6 +109,12 @@ public static class Host
         mm.MessagesCamera = Child(uiCamera, "MessagesCamera");
         mm.MessageLabelPsition = Child(uiCamera, "Messages").transform;
         mm.MessageLabelPrototype = Prefab("MessageLabel", typeof(UILabel), typeof(src.Interfaces.KillGameObject), typeof(TweenScale), typeof(TweenAlpha)).GetComponent<UILabel>();
+        // The level-up banner (its fade, touch area and level label; shown 3 s, then fading for 1 s) and where it is copied to.
+        var banner = Prefab("NewLevelBanner", typeof(NewLevelBanner)).GetComponent<NewLevelBanner>();
+        banner.duration = 3;
+        banner.tweenerDuration = 1;
+        mm.NewLevelBanner = banner.gameObject;
+        mm.DynamicContainer = Child(uiCamera, "DynamicContainer");
         // The start controls pages (the edit mode's too), found by MenuBuilder by name: their references, the left menu's
         // sprites and the name plate.
         foreach (var name in new[] { "StartMenuControls", "EditModeStartMenuControls" })
@@ -108,7 +123,24 @@ public static class Host
             foreach (var g in new[] { start.LeftMenuShips, start.LeftMenuCups, start.LeftMenuAttack, start.LeftMenuChat, start.LeftMenuCards, start.PlayerNameBg }) g.AddComponent<UISprite>();
             start.PlayerNameBg.AddComponent<UIStretch>();
             Child(start.PlayerNameBg, "Label").AddComponent<UILabel>();
+            // Its buttons' own components: each left menu item and button opens its window (back to the planet for the
+            // planet item), the attack button the battle cards, the planet button reloads the own planet.
+            foreach (var (button, state) in new[] { (start.LeftMenuShips, MainMenuState.WindowChestShop), (start.LeftMenuCups, MainMenuState.TopsWindow),
+                (start.LeftMenuAttack, MainMenuState.AttackMenu), (start.LeftMenuCards, MainMenuState.WindowBattleCards), (start.LeftMenuBuild, MainMenuState.Shop),
+                (start.LeftMenuPlanet, MainMenuState.Start), (start.ShopBtn, MainMenuState.Shop), (start.SettingsBtn, MainMenuState.SettingsWindow),
+                (start.ClansBtn, MainMenuState.Clan), (start.MessagesBtn, MainMenuState.LogAndInbox), (start.FriendsBtn, MainMenuState.Friends),
+                (start.ReloginBtn, MainMenuState.ReloginWindow), (start.EditModeShopBtn, MainMenuState.EditModeShop), (start.EditModeConsoleBtn, MainMenuState.EditModeConsole),
+                (start.EditModeUnitsBtn, MainMenuState.EditModeUnits), (start.EditModeReplayBtn, MainMenuState.EditModeReplay), (start.EditModeCardsBtns, MainMenuState.EditModeCards) })
+            {
+                var informer = button.AddComponent<MainMenuBtnInformer>();
+                informer.NewState = state;
+                informer.IsNext = state != MainMenuState.Start;
+            }
+            start.AttackBtn.AddComponent<AttackButtonInformer>();
+            start.PlanetBtn.AddComponent<PlanetButtonInformer>();
         }
+        // The visit's controls: the attack on the visited player.
+        Page<AttacVisitBtnInfo>(Child(shared.GuiMainMenu.gameObject, "VisitMenuControls").transform, "AttackBtn");
         // The attack page's countdown label, which it hands to MainMenuController; the info popup's label.
         Page<RegisterAttackUI>(shared.GuiMainMenu, "Attack");
         Child(shared.GuiMainMenu.gameObject, "PopUpInfo").AddComponent<UILabel>();
@@ -120,11 +152,28 @@ public static class Host
         chat.GlobalScroll = Scroll(chat.Tabs, ChatPageContext.PageType.global);
         Wire(chat);
         chat.gameObject.SetActive(false);
-        // The reconnect prompt and the labels it looks up.
+        // The attack menu window (AttackMenuContext's ships board): the board with its stars chest on a child and the prefab
+        // of its ship slots, and the duel button under WindowBg/btnPvp, where the tutorial's arrow finds it. It wakes when
+        // MenuBuilder loads the windows after the planet.
+        var attackMenu = Child(shared.GuiWindows.gameObject, "AttackMenu");
+        var board = Page<ShipsBoardViewBinding>(attackMenu.transform, "ShipsBoard");
+        board.itemPrefub = Prefab("ShipsItem", typeof(ShipsItemViewBinding));
+        Page<ShipStarsItemViewBinding>(board.transform, "StarsShip");
+        Page<AttackRandomPlanetButtonInformer>(Child(Child(attackMenu, "WindowBg"), "btnPvp").transform, "btn").IsPvp = true;
+        attackMenu.SetActive(false);
         var reconnect = Page<ReconnectPrompt>(shared.GuiWindows, "ReconnectPrompt").gameObject;
         foreach (var g in new[] { Child(reconnect, "Title"), Child(reconnect, "Desc"), Child(Child(reconnect, "ButtonConfirm"), "Label") }) g.AddComponent<UILabel>();
         Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();
-        Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
+        // The dialog window, with the back button on its background.
+        var dialog = Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject;
+        Page<BackDialogBtn>(dialog.transform, "bg");
+        dialog.SetActive(false);
+        // The debug window's buttons: the last PvP battle's replay (the battle whose id it shows) and the saved profile's
+        // reset; the search for an opponent's cancel button.
+        var debug = Child(shared.GuiWindows.gameObject, "Debug");
+        Page<PlayLastReplayBtn>(debug.transform, "PlayLastReplayBtn");
+        Page<ClearPlayerPrefsButton>(debug.transform, "ClearPlayerPrefsButton");
+        Page<CancelSearchEnemy>(Child(shared.GuiWindows.gameObject, "SearchOpponent").transform, "CancelBtn");
         // The duel's page and its emotes: an animator with a clip (its length is the emote's time) on each animated one, a
         // label on each text one.
         var smiles = Page<SmilesController>(shared.GuiMainMenu, "AttackPVP");
