@@ -5,6 +5,7 @@ using generated.com.albevex.orbix.messages.mission;
 using generated.com.albevex.orbix.messages.server;
 using generated.com.albevex.orbix.messages.pvp;
 using ru.albevex.orbix.attack;
+using ru.albevex.orbix.gui;
 using ru.albevex.orbix.test;
 using ru.albevex.orbix.world.BuildingHints;
 using ru.albevex.orbix.world.common;
@@ -12,6 +13,7 @@ using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;
 using src.PlanetTooltips;
+using UnityEngine;
 using Xunit;
 
 // Missions, a visit's help and a replay on the started host, against the servers' stand-in.
@@ -40,12 +42,15 @@ public class MissionJobTests : IDisposable
 
     static T Get<T>() => JobTests.Get<T>();
 
-    // The missions window's list, once loaded.
+    // The main menu's missions button opens the missions page; its list, once loaded.
     static MissionWinContext OpenMissions()
     {
         var win = RootModel.instance.rootContext.MissionWin;
-        JobTests.Reply<GetMissionsResponse>(win.InitMissons);
+        // Past the frames the pages built after the planet stay awake for.
+        EngineLoop.Run(3);
+        JobTests.Reply<GetMissionsResponse>(() => MainMenuController.Instance.ChangeState(MainMenuState.MissionsWin, true, true));
         StartTests.Until(() => !win.IsLoading);
+        Assert.True(SharedObjects.Instance.GuiWindows.Find("MissionsWin").gameObject.activeSelf);
         return win;
     }
 

@@ -78,6 +78,7 @@ namespace ru.albevex.orbix.gui
             {
                 LoadComix();
                 LoadWindows();
+                LoadMissionMap();
                 // Chat and the edit mode shop are mutually exclusive; the regular shop loads in
                 // both modes.
                 if(!Settings.IS_EDIT_MODE)
