@@ -77,10 +77,6 @@ public static class Host
 
         var data = Root("DataProvider").AddComponent<DataProvider>();
 
-        var mainCamera = Root("Main Camera");
-        mainCamera.AddComponent<Camera>();
-        mainCamera.tag = "MainCamera";
-
         var ui = Root("UI Root");
         var uiCamera = Child(ui, "Camera");
         uiCamera.AddComponent<Camera>();
@@ -100,6 +96,9 @@ public static class Host
         mm.MessagesCamera = Child(uiCamera, "MessagesCamera");
         mm.MessageLabelPsition = Child(uiCamera, "Messages").transform;
         mm.MessageLabelPrototype = Prefab("MessageLabel", typeof(UILabel), typeof(src.Interfaces.KillGameObject), typeof(TweenScale), typeof(TweenAlpha)).GetComponent<UILabel>();
+        // The level-up banner and the container it is copied under.
+        mm.DynamicContainer = Child(uiCamera, "DynamicContainer");
+        mm.NewLevelBanner = Prefab("NewLevelBanner", typeof(NewLevelBanner));
         // The start controls pages (the edit mode's too), found by MenuBuilder by name: their references, the left menu's
         // sprites and the name plate.
         foreach (var name in new[] { "StartMenuControls", "EditModeStartMenuControls" })
@@ -123,8 +122,14 @@ public static class Host
         // The reconnect prompt and the labels it looks up.
         var reconnect = Page<ReconnectPrompt>(shared.GuiWindows, "ReconnectPrompt").gameObject;
         foreach (var g in new[] { Child(reconnect, "Title"), Child(reconnect, "Desc"), Child(Child(reconnect, "ButtonConfirm"), "Label") }) g.AddComponent<UILabel>();
-        Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();
+        var comix = Page<ComixInformer>(shared.GuiWindows, "Comix");
+        comix.tweenArrow.AddComponent<TweenPosition>();
+        // The comic's backgrounds, whose tap moves the tutorial on.
+        comix.GoodCharacterBigBg.AddComponent<ComixBgOnClick>();
+        comix.BadCharacterBigBg.AddComponent<ComixBgOnClick>();
         Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject.SetActive(false);
+        // The attack menu's duel button, which the tutorial finds by its path.
+        Child(Child(Child(Child(shared.GuiWindows.gameObject, "AttackMenu"), "WindowBg"), "btnPvp"), "btn").AddComponent<AttackRandomPlanetButtonInformer>().IsPvp = true;
         // The duel's page and its emotes: an animator with a clip (its length is the emote's time) on each animated one, a
         // label on each text one.
         var smiles = Page<SmilesController>(shared.GuiMainMenu, "AttackPVP");
@@ -133,6 +138,10 @@ public static class Host
             g.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { new AnimationClip { length = 1f } } };
         smiles.smilePlayerTxt.AddComponent<UILabel>();
         smiles.smileEnemyTxt.AddComponent<UILabel>();
+        // The card row's start, which the tutorial's swipe hint is placed by and which tells it to the attack's context when
+        // it wakes: the page wakes when a duel shows it, once that context is there.
+        Child(Child(Child(smiles.gameObject, "Cards"), "Grid"), "CardFromPos").AddComponent<SetAttackCardItemPos>();
+        smiles.gameObject.SetActive(false);
 
         var loader = Root("Loader");
         loader.AddComponent<Camera>();
@@ -148,6 +157,12 @@ public static class Host
         app.loader = loaderService;
         app.soundManager = Child(app.gameObject, "SoundManager");
         app.gameObjectPool = Child(app.gameObject, "GameObjectPool").AddComponent<GameObjectPool>();
+        // The world's camera under its rig (the camera's parent, to which GameCamera is added), with its planet rotater:
+        // it wakes after ApplicationManager, whose Start loads the common data the rotater's Start reads.
+        var mainCamera = Child(Root("CameraRig"), "Main Camera");
+        mainCamera.AddComponent<Camera>();
+        mainCamera.tag = "MainCamera";
+        mainCamera.AddComponent<InertiaExponentialRotater>();
         // Sends the first error or exception of the log to the server as a crash log.
         Root("DebugService").AddComponent<DebugService>();
         // Last to wake, as in the scene: the container's services reach RootModel.instance while Main is built.
@@ -278,7 +293,7 @@ public static class Host
     // The components a building's view prefab carries for its building class.
     static Type[] View(Type building) => building == typeof(TownhallBuilding) ? new[] { typeof(TownhallInformer), typeof(AnimationEventInformer), typeof(Animator) }
         : building == BuildingType.ArmyCamp.BuildingClass ? new[] { typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampFire), typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampCounter), typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampUnits) }
-        : typeof(DefenseBuilding).IsAssignableFrom(building) ? new[] { typeof(AnimationEventInformer), typeof(Animator) } : new Type[0];
+        : typeof(DefenseBuilding).IsAssignableFrom(building) ? new[] { typeof(AnimationEventInformer), typeof(Animator), typeof(UnitControllerrInformer) } : new Type[0];
 
     static UniquePrefab[] Unique(string kind, IEnumerable<int> ids, params Type[] components) =>
         ids.Select(id => new UniquePrefab { uniqueId = id, prefab = Prefab(kind + id, components) }).ToArray();

@@ -455,7 +455,7 @@ partial class StubMain
             authKey = Guid.NewGuid().ToString("N"),
             profile = new UserProfileStructure
             {
-                profileId = id, name = "Player" + id, gem = 500, gold = 1000, fish = 1000, bread = 1000, meat = 1000, wood = 1000, stone = 1000, iron = 1000,
+                profileId = id, name = "Player" + id, gem = 500, gold = 2000, fish = 1000, bread = 1000, meat = 1000, wood = 1000, stone = 1000, iron = 1000,
                 planet = new Planet { sectors = sectors, islandsLayer1 = new Sector[sectors.Length], islandsLevel = (byte)data.GetIsland(0).Level, undergroundBuildings = new Sector[0], battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } } },
                 clanMember = new ClanMemberWraperStructure(), socialLinks = new SocialLink[0]
             }

@@ -72,21 +72,21 @@ public class BattleJobTests : IDisposable
         // The units fight in the frame loop until all is destroyed or the attack's time is up.
         for (int i = 0; i < 8 && reply == null; i++) StartTests.Until(() => reply != null);
 
-        // The storage fell, the hall stood when the time was up: no star, a defeat's cups go to the defender; the storage's
-        // loot share (a fifth of its 1000 gold) goes to the attacker, whose hall and gold storage hold room for it.
+        // Every building fell: three stars, a win's cups go from the defender to the attacker; the storage's loot share (a
+        // fifth of its 1000 gold) goes to the attacker, whose hall and gold storage hold room for it.
         var stats = Get<IBattleStats>();
         Assert.Equal(0, storage.GetCurrentHP());
-        Assert.Equal(0, stats.Stars);
+        Assert.Equal(3, stats.Stars);
         Assert.Equal(stats.Stars, job.Kept.stars);
-        Assert.Equal(-5, stats.CupsEarned);
-        Assert.Equal(new[] { 95, 55 }, new[] { job.Kept.cups, other.cups });
+        Assert.Equal(10, stats.CupsEarned);
+        Assert.Equal(new[] { 110, 40 }, new[] { job.Kept.cups, other.cups });
         Assert.Equal(200, Get<IAttackManager>().GetBattleStatus(true).battleStatusStructure.lootedResources[0].resources[0]);
-        Assert.Equal(new[] { 1100, 1800 }, new[] { job.Kept.gold, other.gold });
+        Assert.Equal(new[] { 2100, 1800 }, new[] { job.Kept.gold, other.gold });
 
         // A second login shows the cups and the gold.
         job.SecondLogin();
-        Assert.Equal(95, Get<IProfiles>().UserProfile.Cups);
-        Assert.Equal(1100, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
+        Assert.Equal(110, Get<IProfiles>().UserProfile.Cups);
+        Assert.Equal(2100, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
     }
 
     [Fact]

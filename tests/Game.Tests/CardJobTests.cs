@@ -37,8 +37,8 @@ public class CardJobTests : IDisposable
         root.WindowBattleCards.DeckItems.GetItem(0).OnClickInfo();
         JobTests.Reply<UpgradeUnitResponse>(root.WindowInfoCard.OnClickUpgrade);
 
-        Assert.Equal(new[] { 2, 0, 0 }, new[] { deck.GetUnitData(1).Level, deck.GetUnitCardCount(1), Get<UserProfileManager>().GetStored().ToServerArray()[0] });
-        Assert.Equal(new[] { 2, 0, 0 }, new[] { job.Kept.planet.unitsLevels[1], job.Kept.planet.unitsCardCounts[1], job.Kept.gold });
+        Assert.Equal(new[] { 2, 0, 1000 }, new[] { deck.GetUnitData(1).Level, deck.GetUnitCardCount(1), Get<UserProfileManager>().GetStored().ToServerArray()[0] });
+        Assert.Equal(new[] { 2, 0, 1000 }, new[] { job.Kept.planet.unitsLevels[1], job.Kept.planet.unitsCardCounts[1], job.Kept.gold });
 
         root.WindowBattleCards.DeckItems.GetItem(1).OnClickInfo();
         Assert.Equal(4, root.WindowInfoCard.Status);

@@ -112,8 +112,8 @@ public class JobTests : IDisposable
         Assert.Equal(BuildingState.IsBuilt, hall.GetState());
         Assert.Equal(1, hall.GetLevel());
         Assert.Same(planet.GetSector(0), Get<IBuilderManager>().Sector);
-        Assert.Equal(0, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
-        Assert.Equal(new[] { 0, 0 }, new[] { Kept.gold, Kept.wood });
+        Assert.Equal(1000, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
+        Assert.Equal(new[] { 1000, 0 }, new[] { Kept.gold, Kept.wood });
         Assert.Contains(Kept.planet.workers, w => w.layer == 0 && w.sectorId == 0 && w.finishTime > 0);
     }
 

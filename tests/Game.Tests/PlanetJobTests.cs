@@ -43,7 +43,7 @@ public class PlanetJobTests : IDisposable
     }
 
     // A tap on a popup button (NGUI sends it OnClick).
-    static void Tap(PopupButtonBase button) => typeof(PopupButtonBase).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, null);
+    internal static void Tap(PopupButtonBase button) => typeof(PopupButtonBase).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, null);
 
     [Fact]
     public void AnUpgradeBoostedAndAnotherCancelledFromThePopupLeaveTheSameGemsAndResourcesOnBothSides()
@@ -157,7 +157,7 @@ public class PlanetJobTests : IDisposable
         Assert.Equal(new[] { 0, 0, 2 }, new[] { 3, 25, 4 }.Select(id => (int)job.Kept.planet.sectors[id].obstacle));
         Assert.DoesNotContain(job.Kept.planet.workers, w => w.layer == 0);
         // 100 + 200 - 100 + 200 gold taken; 5 wood and 10 stone given; sqrt(10) + sqrt(600) experience; 3 gems.
-        Assert.Equal(new[] { 600, 905, 910 }, new[] { job.Kept.gold, job.Kept.wood, job.Kept.stone });
+        Assert.Equal(new[] { 1600, 905, 910 }, new[] { job.Kept.gold, job.Kept.wood, job.Kept.stone });
         Assert.Equal(KeptResources(), ClientResources());
         Assert.Equal(27, job.Kept.experience);
         Assert.Equal(job.Kept.experience, Get<UserProfileManager>().GetExperience());
@@ -174,12 +174,12 @@ public class PlanetJobTests : IDisposable
         // The shop's island card puts the prototype on the first free place; the popup's confirm buys it (500 gold).
         Get<ISectorUIManager>().TryBuildItem(new ShopItemContext { IsIslandCard = true });
         JobTests.Reply<BuyIslandResponse>(planet.TryBuyIsland);
-        Assert.Equal(500, job.Kept.gold);
+        Assert.Equal(1500, job.Kept.gold);
         var island = job.Kept.planet.islandsLayer1.Single(s => s != null);
-        // Its card's upgrade with the 20 cards and 2000 gold that level 2 takes, given on both sides.
+        // Its card's upgrade with the 20 cards and 2000 gold that level 2 takes, the rest given on both sides.
         deck.AddIslandCard(20);
         job.Kept.planet.islandsCardCount = 20;
-        Change(ResourceType.Gold, 1500);
+        Change(ResourceType.Gold, 500);
         JobTests.Reply<UpgradeIslandsResponse>(() => Assert.True(deck.TryUpgradeIsland(deck.GetIslandData())));
 
         Assert.Equal(new[] { 2, 2 }, new int[] { Get<UserProfileManager>().GetIslandLevel(), job.Kept.planet.islandsLevel });
@@ -200,7 +200,7 @@ public class PlanetJobTests : IDisposable
         var reply = JobTests.Reply<ActivateCoreResponse>(core.TryStartCoreActivation);
 
         Assert.Equal(0, reply.status);
-        Assert.Equal(0, job.Kept.gold);
+        Assert.Equal(1000, job.Kept.gold);
         Assert.Equal(KeptResources(), ClientResources());
         Assert.InRange(job.Kept.planet.lastActivateCoreTime, core.LastActiveTime - 2, core.LastActiveTime + 2);
         job.SecondLogin();

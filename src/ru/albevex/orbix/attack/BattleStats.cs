@@ -334,11 +334,11 @@ namespace ru.albevex.orbix.attack {
             get { return lootMap; }
         }
 
-        public Dictionary<int, int> ExpendedUnits { get; private set; }
+        public Dictionary<int, int> ExpendedUnits { get; private set; } = new Dictionary<int, int>();
 
-        public List<UnitDrop> DroppedUnits { get; private set; }
+        public List<UnitDrop> DroppedUnits { get; private set; } = new List<UnitDrop>();
 
-        public List<generated.com.albevex.orbix.messages.structures.SpellUse> SpellUsed { get; private set; }
+        public List<generated.com.albevex.orbix.messages.structures.SpellUse> SpellUsed { get; private set; } = new List<generated.com.albevex.orbix.messages.structures.SpellUse>();
 
         public void WriteKillBuilding(IBuilding building) {
             killBuildingsHP += building.GetHP();

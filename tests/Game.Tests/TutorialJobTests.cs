@@ -1,0 +1,106 @@
+using System;
+using System.Linq;
+using generated.com.albevex.orbix.messages.server;
+using ru.albevex.orbix.attack;
+using ru.albevex.orbix.input.manager;
+using ru.albevex.orbix.input.manager.adapters;
+using ru.albevex.orbix.tutorial;
+using ru.albevex.orbix.world.common;
+using ru.albevex.orbix.world.managers;
+using ru.albevex.orbix.world.model;
+using ru.albevex.orbix.world.model.buildings;
+using src.PopupSrc;
+using UnityEngine;
+using Xunit;
+
+// A new player's tutorial on the started host, step by step through the steps' own handlers, against the servers' stand-in.
+[Collection("Game statics")]
+public class TutorialJobTests : IDisposable
+{
+    readonly JobTests job = new JobTests();
+
+    public void Dispose()
+    {
+        job.Dispose();
+    }
+
+    static T Get<T>() => JobTests.Get<T>();
+
+    static MainMenuController Menu => MainMenuController.Instance;
+
+    static RootContext Root => RootModel.instance.rootContext;
+
+    static TutorialStepsEnum Step => Get<ITutorialController>().GetCurrentState().GetStepType();
+
+
+    // A tap on the comic's background (the one shown), then on a popup button (NGUI sends OnClick).
+    static void Comic()
+    {
+        EngineLoop.Run(1);
+        (Menu.Comix.GoodCharacterBigBg.activeSelf ? Menu.Comix.GoodCharacterBigBg : Menu.Comix.BadCharacterBigBg).GetComponent<ComixBgOnClick>().OnClick();
+    }
+
+    static void Tap<T>() where T : PopupButtonBase
+    {
+        Menu.popupManager.Show();
+        PlanetJobTests.Tap(Menu.popupManager.GetComponentInChildren<T>(true));
+    }
+
+    // The popup's finish now and its dialog's button.
+    static void FinishNow()
+    {
+        Tap<PopupButtonFinishNow>();
+        JobTests.Reply<BoostUpgradeResponse>(Root.DialogWindow.OnSingleButtonClick);
+    }
+
+    // The left menu's shop button, the card the tutorial's arrow shows, the popup's confirm and finish now.
+    static void BuildFromShop(BuildingType type)
+    {
+        Menu.ChangeState(MainMenuState.Shop, true, true);
+        var card = Root.Shop.CurrenrPage.Items.Items.Single(i => i.IsShowArrow);
+        card.OnClickBtn();
+        JobTests.Reply<CreateBuildingResponse>(Tap<PopupButtonConfirmNewBuilding>);
+        FinishNow();
+        Assert.Equal(1, Get<IProfiles>().UserPlanet.GetBuilding(type).GetLevel());
+    }
+
+    [Fact]
+    public void ANewPlayersTutorialRunsToItsFinish()
+    {
+        // The start's last step: the tutorial's first menu change, two frames after the windows are built.
+        EngineLoop.Run(3);
+        Assert.Equal(TutorialStepsEnum.Comix2, Step);
+        Comic();
+        Comic();
+        Comic();
+        BuildFromShop(BuildingType.ArcherTower);
+        Assert.Equal(TutorialStepsEnum.Comix7, Step);
+        // The scripted fight: a unit dropped at the tower, which shoots it down.
+        Comic();
+        Assert.Equal(TutorialStepsEnum.Attack, Step);
+        for (int i = 0; i < 3 && Step == TutorialStepsEnum.Attack; i++) StartTests.Until(() => Step != TutorialStepsEnum.Attack);
+        Assert.Equal(TutorialStepsEnum.Comix8, Step);
+        Assert.Empty(Get<ITargetManager>().GetAllEnemyUnits());
+        Comic();
+        Comic();
+        // The town hall's popup upgrade button, its window's upgrade button, then finish now.
+        var planet = Get<IProfiles>().UserPlanet;
+        planet.SetSelectedSector(planet.GetSector(0));
+        Tap<PopupButtonUpgrade>();
+        JobTests.Reply<UpgradeBuildingResponse>(Root.BuildingInfoWindow.OnClickUpgrade);
+        FinishNow();
+        Assert.Equal(TutorialStepsEnum.UpdateTownHall, Step);
+        Comic();
+        BuildFromShop(BuildingType.WoodFarm);
+        BuildFromShop(BuildingType.WoodStorage);
+        Comic();
+        Comic();
+        // The left menu's attack button and the attack menu's duel button.
+        Menu.ChangeState(MainMenuState.AttackMenu, true, true);
+        EngineLoop.Run(1);
+        Menu.GetGeneratePages(GenerateMenuPage.AttackMenu).transform.Find("WindowBg/btnPvp/btn").GetComponent<AttackRandomPlanetButtonInformer>().OnClick();
+        if (Menu.CurrentState == MainMenuState.DialogWindow) Root.DialogWindow.OnCancelButtonClick();
+        StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Attack);
+        Assert.Equal(TutorialStepsEnum.FirstAttack, Step);
+    }
+}
