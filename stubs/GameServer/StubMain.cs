@@ -463,6 +463,9 @@ partial class StubMain
         NewCards(p.profile.planet);
         // The levels as the client reads them: one per type id, as the card counts, at level 1 where the data starts.
         var pl = p.profile.planet;
+        // A first card of each unit and spell the first town hall level opens, which the attack menu puts in the deck.
+        foreach (var u in data.GetAllUnits().Where(u => u.MinTHLevel <= 1)) pl.unitsCardCounts[u.TypeID] = 1;
+        foreach (var s in data.GetAllSpells().Where(s => s.MinTHLevel <= 1)) pl.spellsCardCounts[s.TypeID] = 1;
         pl.unitsLevels = pl.unitsCardCounts.Select(x => (byte)1).ToArray();
         pl.spellsLevels = pl.spellsCardCounts.Select(x => (byte)1).ToArray();
         pl.weaponsLevels = pl.weaponsCardCounts.Select(x => (byte)1).ToArray();

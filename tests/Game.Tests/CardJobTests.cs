@@ -32,15 +32,16 @@ public class CardJobTests : IDisposable
         deck.SetSpellCard(1, 19);
         job.Kept.planet.unitsCardCounts[1] = 20;
         job.Kept.planet.spellsCardCounts[1] = 19;
-        // The battle cards window puts both in the deck; a deck card's info button opens its card, whose upgrade button upgrades.
+        // The battle cards window puts both in the deck, after units 0 and 2 of a new player's first cards; a deck card's info
+        // button opens its card, whose upgrade button upgrades.
         root.WindowBattleCards.Init();
-        root.WindowBattleCards.DeckItems.GetItem(0).OnClickInfo();
+        root.WindowBattleCards.DeckItems.GetItem(1).OnClickInfo();
         JobTests.Reply<UpgradeUnitResponse>(root.WindowInfoCard.OnClickUpgrade);
 
         Assert.Equal(new[] { 2, 0, 1000 }, new[] { deck.GetUnitData(1).Level, deck.GetUnitCardCount(1), Get<UserProfileManager>().GetStored().ToServerArray()[0] });
         Assert.Equal(new[] { 2, 0, 1000 }, new[] { job.Kept.planet.unitsLevels[1], job.Kept.planet.unitsCardCounts[1], job.Kept.gold });
 
-        root.WindowBattleCards.DeckItems.GetItem(1).OnClickInfo();
+        root.WindowBattleCards.DeckItems.GetItem(3).OnClickInfo();
         Assert.Equal(4, root.WindowInfoCard.Status);
         root.WindowInfoCard.OnClickUpgrade();
         UnityEngine.EngineLoop.Run(60);

@@ -66,7 +66,8 @@ public class ChestJobTests : IDisposable
 
         Assert.Equal(0, opened.status);
         Assert.Equal(6, opened.chest.unitCards.Sum() + opened.chest.spellCards.Sum() + opened.chest.weaponCards.Sum());
-        Assert.Equal(6, KeptCards.Sum());
+        // The chest's six beside a new player's four first cards.
+        Assert.Equal(4 + 6, KeptCards.Sum());
         Assert.Equal(KeptCards, ClientCards());
         Assert.Null(Kept.chests[0]);
         Assert.True(Get<IShipsManager>().GetShips()[0].isEmpty);

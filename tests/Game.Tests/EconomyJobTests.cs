@@ -26,16 +26,13 @@ public class EconomyJobTests : IDisposable
     public void FillingTheBattleDeckSendsItsCardsToTheServer()
     {
         var deck = Get<IBattleDeckManager>();
-        // A new player has no cards; with one card of units 1 and 2 and of spell 1 the battle cards window's fill puts the
-        // units in the first slots and the spell after them.
-        deck.SetUnitCard(1, 1);
-        deck.SetUnitCard(2, 1);
-        deck.SetSpellCard(1, 1);
+        // A new player's first cards, one of units 0, 1 and 2 and of spell 1: the battle cards window's fill puts the units in
+        // the first slots and the spell after them.
         JobTests.Reply<ModifyBattleDeckResponse>(deck.SetDeckItems);
 
-        Assert.Equal(new[] { false, false, false, true }, deck.GetItems().Take(4).Select(i => i.IsEmpty));
-        Assert.Equal(new[] { "0/1", "0/2", "1/1" }, deck.GetItems().Take(3).Select(i => i.Type + "/" + i.TypeId));
-        Assert.Equal(new[] { "0/1", "0/2", "1/1" }, job.Kept.planet.battleDecks.Single().items.Select(i => i.deckType + "/" + i.typeId));
+        Assert.Equal(new[] { false, false, false, false, true }, deck.GetItems().Take(5).Select(i => i.IsEmpty));
+        Assert.Equal(new[] { "0/0", "0/1", "0/2", "1/1" }, deck.GetItems().Take(4).Select(i => i.Type + "/" + i.TypeId));
+        Assert.Equal(new[] { "0/0", "0/1", "0/2", "1/1" }, job.Kept.planet.battleDecks.Single().items.Select(i => i.deckType + "/" + i.typeId));
     }
 
     [Fact]

@@ -9,6 +9,7 @@ using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
 using ru.albevex.orbix.world.model;
 using ru.albevex.orbix.world.model.buildings;
+using ru.albevex.orbix.world.utils;
 using src.PopupSrc;
 using UnityEngine;
 using Xunit;
@@ -53,8 +54,8 @@ public class TutorialJobTests : IDisposable
         JobTests.Reply<BoostUpgradeResponse>(Root.DialogWindow.OnSingleButtonClick);
     }
 
-    // The left menu's shop button, the card the tutorial's arrow shows, the popup's confirm and finish now.
-    static void BuildFromShop(BuildingType type)
+    // The left menu's shop button, the card the tutorial's arrow shows, the popup's confirm and finish now: built on both sides.
+    void BuildFromShop(BuildingType type)
     {
         Menu.ChangeState(MainMenuState.Shop, true, true);
         var card = Root.Shop.CurrenrPage.Items.Items.Single(i => i.IsShowArrow);
@@ -62,10 +63,11 @@ public class TutorialJobTests : IDisposable
         JobTests.Reply<CreateBuildingResponse>(Tap<PopupButtonConfirmNewBuilding>);
         FinishNow();
         Assert.Equal(1, Get<IProfiles>().UserPlanet.GetBuilding(type).GetLevel());
+        Assert.Contains(job.Kept.planet.sectors, s => PlanetHelper.GetUniqueBuildingId(s.buildingId, s.categoryId) == type.BuildingTypeId && s.buildingLevel == 1);
     }
 
     [Fact]
-    public void ANewPlayersTutorialRunsToItsFinish()
+    public void ANewPlayersTutorialRunsFromItsComicsThroughItsFightAndBuildsToItsFirstDuel()
     {
         // The start's last step: the tutorial's first menu change, two frames after the windows are built.
         EngineLoop.Run(3);
@@ -93,6 +95,10 @@ public class TutorialJobTests : IDisposable
         Comic();
         BuildFromShop(BuildingType.WoodFarm);
         BuildFromShop(BuildingType.WoodStorage);
+        // What the builds spent, on both sides: the tower's, the hall's, the sawmill's and the storage's prices.
+        Assert.Equal(2, job.Kept.planet.sectors[0].buildingLevel);
+        Assert.Equal(new[] { 50, 0 }, new[] { job.Kept.gold, job.Kept.wood });
+        Assert.Equal(new[] { job.Kept.gold, job.Kept.wood }, new[] { Get<UserProfileManager>().GetStored().ToServerArray()[0], Get<UserProfileManager>().GetStored().ToServerArray()[4] });
         Comic();
         Comic();
         // The left menu's attack button and the attack menu's duel button.
@@ -102,5 +108,15 @@ public class TutorialJobTests : IDisposable
         if (Menu.CurrentState == MainMenuState.DialogWindow) Root.DialogWindow.OnCancelButtonClick();
         StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Attack);
         Assert.Equal(TutorialStepsEnum.FirstAttack, Step);
+        // The duel stops on its tenth frame with the tutorial's card picked; a tap by the own town hall plays it and the duel goes on.
+        var frames = Get<ISpawnUnitManager>();
+        StartTests.Until(() => frames.FixedUpdateCount == 10);
+        EngineLoop.Run(30);
+        Assert.Equal(10, frames.FixedUpdateCount);
+        Assert.Equal(1, Root.AttackPVP.AvailableCard.SelectedIndex);
+        var tap = Camera.main.WorldToScreenPoint(Get<IProfiles>().CurrentPlanet.GetSector(0).GetBuilding().GetGameObject().transform.position);
+        Get<IInputManager>().GetAdapter<SelectionAdapter>().ProcessEvent(new InputEvent(InputCommand.Click, tap));
+        StartTests.Until(() => Get<ITargetManager>().GetAllPlayerUnits().Count > 0);
+        Assert.NotEmpty(Get<ITargetManager>().GetAllPlayerUnits());
     }
 }
