@@ -86,10 +86,6 @@ public static class Host
 
         var data = Root("DataProvider").AddComponent<DataProvider>();
 
-        var mainCamera = Root("Main Camera");
-        mainCamera.AddComponent<Camera>();
-        mainCamera.tag = "MainCamera";
-
         var ui = Root("UI Root");
         var uiCamera = Child(ui, "Camera");
         uiCamera.AddComponent<Camera>();
@@ -163,7 +159,11 @@ public static class Host
         attackMenu.SetActive(false);
         var reconnect = Page<ReconnectPrompt>(shared.GuiWindows, "ReconnectPrompt").gameObject;
         foreach (var g in new[] { Child(reconnect, "Title"), Child(reconnect, "Desc"), Child(Child(reconnect, "ButtonConfirm"), "Label") }) g.AddComponent<UILabel>();
-        Page<ComixInformer>(shared.GuiWindows, "Comix").tweenArrow.AddComponent<TweenPosition>();
+        var comix = Page<ComixInformer>(shared.GuiWindows, "Comix");
+        comix.tweenArrow.AddComponent<TweenPosition>();
+        // The comic's backgrounds, whose tap moves the tutorial on.
+        comix.GoodCharacterBigBg.AddComponent<ComixBgOnClick>();
+        comix.BadCharacterBigBg.AddComponent<ComixBgOnClick>();
         // The dialog window, with the back button on its background.
         var dialog = Page<DialogView>(shared.GuiWindows, "DialogWindow").gameObject;
         Page<BackDialogBtn>(dialog.transform, "bg");
@@ -182,6 +182,10 @@ public static class Host
             g.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { new AnimationClip { length = 1f } } };
         smiles.smilePlayerTxt.AddComponent<UILabel>();
         smiles.smileEnemyTxt.AddComponent<UILabel>();
+        // The card row's start, which the tutorial's swipe hint is placed by and which tells it to the attack's context when
+        // it wakes: the page wakes when a duel shows it, once that context is there.
+        Child(Child(Child(smiles.gameObject, "Cards"), "Grid"), "CardFromPos").AddComponent<SetAttackCardItemPos>();
+        smiles.gameObject.SetActive(false);
 
         var loader = Root("Loader");
         loader.AddComponent<Camera>();
@@ -197,6 +201,12 @@ public static class Host
         app.loader = loaderService;
         app.soundManager = Child(app.gameObject, "SoundManager");
         app.gameObjectPool = Child(app.gameObject, "GameObjectPool").AddComponent<GameObjectPool>();
+        // The world's camera under its rig (the camera's parent, to which GameCamera is added), with its planet rotater:
+        // it wakes after ApplicationManager, whose Start loads the common data the rotater's Start reads.
+        var mainCamera = Child(Root("CameraRig"), "Main Camera");
+        mainCamera.AddComponent<Camera>();
+        mainCamera.tag = "MainCamera";
+        mainCamera.AddComponent<InertiaExponentialRotater>();
         // Sends the first error or exception of the log to the server as a crash log.
         Root("DebugService").AddComponent<DebugService>();
         // Last to wake, as in the scene: the container's services reach RootModel.instance while Main is built.
@@ -327,7 +337,7 @@ public static class Host
     // The components a building's view prefab carries for its building class.
     static Type[] View(Type building) => building == typeof(TownhallBuilding) ? new[] { typeof(TownhallInformer), typeof(AnimationEventInformer), typeof(Animator) }
         : building == BuildingType.ArmyCamp.BuildingClass ? new[] { typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampFire), typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampCounter), typeof(ru.albevex.orbix.world.effects.NonBaseFX.ArmyCampUnits) }
-        : typeof(DefenseBuilding).IsAssignableFrom(building) ? new[] { typeof(AnimationEventInformer), typeof(Animator) } : new Type[0];
+        : typeof(DefenseBuilding).IsAssignableFrom(building) ? new[] { typeof(AnimationEventInformer), typeof(Animator), typeof(UnitControllerrInformer) } : new Type[0];
 
     static UniquePrefab[] Unique(string kind, IEnumerable<int> ids, params Type[] components) =>
         ids.Select(id => new UniquePrefab { uniqueId = id, prefab = Prefab(kind + id, components) }).ToArray();

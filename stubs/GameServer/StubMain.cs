@@ -469,7 +469,7 @@ partial class StubMain
             authKey = Guid.NewGuid().ToString("N"),
             profile = new UserProfileStructure
             {
-                profileId = id, name = "Player" + id, gem = 500, gold = 1000, fish = 1000, bread = 1000, meat = 1000, wood = 1000, stone = 1000, iron = 1000,
+                profileId = id, name = "Player" + id, gem = 500, gold = 2000, fish = 1000, bread = 1000, meat = 1000, wood = 1000, stone = 1000, iron = 1000,
                 planet = new Planet { sectors = sectors, islandsLayer1 = new Sector[sectors.Length], islandsLevel = (byte)data.GetIsland(0).Level, undergroundBuildings = new Sector[0], battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } } },
                 clanMember = new ClanMemberWraperStructure(), socialLinks = new SocialLink[0]
             }
@@ -477,6 +477,9 @@ partial class StubMain
         NewCards(p.profile.planet);
         // The levels as the client reads them: one per type id, as the card counts, at level 1 where the data starts.
         var pl = p.profile.planet;
+        // A first card of each unit and spell the first town hall level opens, which the attack menu puts in the deck.
+        foreach (var u in data.GetAllUnits().Where(u => u.MinTHLevel <= 1)) pl.unitsCardCounts[u.TypeID] = 1;
+        foreach (var s in data.GetAllSpells().Where(s => s.MinTHLevel <= 1)) pl.spellsCardCounts[s.TypeID] = 1;
         pl.unitsLevels = pl.unitsCardCounts.Select(x => (byte)1).ToArray();
         pl.spellsLevels = pl.spellsCardCounts.Select(x => (byte)1).ToArray();
         pl.weaponsLevels = pl.weaponsCardCounts.Select(x => (byte)1).ToArray();

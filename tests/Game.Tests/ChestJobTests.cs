@@ -67,7 +67,8 @@ public class ChestJobTests : IDisposable
 
         Assert.Equal(0, opened.status);
         Assert.Equal(6, opened.chest.unitCards.Sum() + opened.chest.spellCards.Sum() + opened.chest.weaponCards.Sum());
-        Assert.Equal(6, KeptCards.Sum());
+        // The chest's six beside a new player's four first cards.
+        Assert.Equal(4 + 6, KeptCards.Sum());
         Assert.Equal(KeptCards, ClientCards());
         Assert.Null(Kept.chests[0]);
         Assert.True(Get<IShipsManager>().GetShips()[0].isEmpty);
@@ -78,6 +79,8 @@ public class ChestJobTests : IDisposable
     {
         var board = RootModel.instance.rootContext.ShipsBoard;
         var chest = MainMenuController.Instance.GetGeneratePages(GenerateMenuPage.AttackMenu).GetComponentInChildren<ShipStarsItemViewBinding>(true);
+        // The missions page asks for its list when it loads; a login sent before the answer would lose it with the session.
+        StartTests.Until(() => !RootModel.instance.rootContext.MissionWin.IsLoading);
         foreach (int stars in new[] { 9, 10 })
         {
             // A login with the stars kept (the home button), then the attack menu's board and a tap on its stars chest.

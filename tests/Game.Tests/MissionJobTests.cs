@@ -8,6 +8,7 @@ using ru.albevex.orbix.attack;
 using ru.albevex.orbix.input.manager;
 using ru.albevex.orbix.input.manager.adapters;
 using ru.albevex.orbix.network;
+using ru.albevex.orbix.gui;
 using ru.albevex.orbix.test;
 using ru.albevex.orbix.world.BuildingHints;
 using ru.albevex.orbix.world.common;
@@ -44,12 +45,15 @@ public class MissionJobTests : IDisposable
 
     static T Get<T>() => JobTests.Get<T>();
 
-    // The missions window's list, once loaded.
+    // The main menu's missions button opens the missions page; its list, once loaded.
     static MissionWinContext OpenMissions()
     {
         var win = RootModel.instance.rootContext.MissionWin;
-        JobTests.Reply<GetMissionsResponse>(win.InitMissons);
+        // Past the frames the pages built after the planet stay awake for.
+        EngineLoop.Run(3);
+        JobTests.Reply<GetMissionsResponse>(() => MainMenuController.Instance.ChangeState(MainMenuState.MissionsWin, true, true));
         StartTests.Until(() => !win.IsLoading);
+        Assert.True(SharedObjects.Instance.GuiWindows.Find("MissionsWin").gameObject.activeSelf);
         return win;
     }
 
@@ -68,10 +72,7 @@ public class MissionJobTests : IDisposable
         // The stand-in's three missions, none passed yet, the first selected.
         Assert.Equal(3, win.Missions.Count);
         Assert.True(win.Missions.GetItem(0).IsFirstNotPassed);
-        // A card of each unit type in the deck; the selected mission's attack button.
-        var deck = Get<IBattleDeckManager>();
-        for (int i = 0; i < 3; i++) deck.SetUnitCard(i, 1);
-        JobTests.Reply<ModifyBattleDeckResponse>(deck.SetDeckItems);
+        // A new player's deck holds a card of each unit type; the selected mission's attack button.
         JobTests.Reply<StartMissionResponse>(win.Missions.GetItem(0).Attack);
         StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Attack);
         Assert.IsType<MissionPlanet>(Get<IProfiles>().CurrentPlanet);
