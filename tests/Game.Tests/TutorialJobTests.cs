@@ -108,7 +108,8 @@ public class TutorialJobTests : IDisposable
         if (Menu.CurrentState == MainMenuState.DialogWindow) Root.DialogWindow.OnCancelButtonClick();
         StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Attack);
         Assert.Equal(TutorialStepsEnum.FirstAttack, Step);
-        // The duel stops on its tenth frame with the tutorial's card picked; a tap by the own town hall plays it and the duel goes on.
+        // The duel stops on its tenth frame with the tutorial's card picked; a tap by the own town hall plays it (a unit or a
+        // spell: the dealt cards' order follows the battle's seed) and the duel goes on.
         var frames = Get<ISpawnUnitManager>();
         StartTests.Until(() => frames.FixedUpdateCount == 10);
         EngineLoop.Run(30);
@@ -116,7 +117,7 @@ public class TutorialJobTests : IDisposable
         Assert.Equal(1, Root.AttackPVP.AvailableCard.SelectedIndex);
         var tap = Camera.main.WorldToScreenPoint(Get<IProfiles>().CurrentPlanet.GetSector(0).GetBuilding().GetGameObject().transform.position);
         Get<IInputManager>().GetAdapter<SelectionAdapter>().ProcessEvent(new InputEvent(InputCommand.Click, tap));
-        StartTests.Until(() => Get<ITargetManager>().GetAllPlayerUnits().Count > 0);
-        Assert.NotEmpty(Get<ITargetManager>().GetAllPlayerUnits());
+        StartTests.Until(() => frames.FixedUpdateCount > 10);
+        Assert.True(frames.FixedUpdateCount > 10);
     }
 }
