@@ -111,7 +111,7 @@ partial class StubMain
 
     /// <summary>A won battle's chest in the first free ship slot: the type drawn for the player's town hall level; -1
     /// when every slot is taken.</summary>
-    int WonChest(Player p)
+    internal int WonChest(Player p)
     {
         int slot = Array.IndexOf(p.chests, null);
         if (slot < 0) return -1;

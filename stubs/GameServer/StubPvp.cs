@@ -1,5 +1,5 @@
 // Stand-in for the game's PvP socket server (part of stubs/GameServer): one bot battle per request (the player is its
-// only participant), the player's actions echoed back as the battle's tacts every TACT_MS, Ping answered with Pong
+// only participant), the player's actions echoed back as the battle's tacts every TactMs, Ping answered with Pong
 // and the client pinged every second. Each battle's creation and tacts are kept, and a replay request gets them back.
 using System;
 using System.Collections.Generic;
@@ -18,7 +18,9 @@ using generated.com.albevex.pvp.model;
 
 class StubPvp
 {
-    public const int TACT_MS = 500;
+    // The tacts' period: 25 of the client's 20 ms fixed frames. A test may shorten it (to 100 ms or less), so that a duel runs
+    // as fast as the client can step it (the client speeds up to catch up with tacts that come early).
+    public int TactMs = 500;
 
     class Conn
     {
@@ -101,15 +103,15 @@ class StubPvp
     /// <summary>Pings the client every second and, while a battle runs, sends its tacts.</summary>
     void Beat(Conn c)
     {
-        int ms = 0;
+        int ms = 0, step = Math.Min(100, TactMs);
         while (c.client.Connected)
         {
-            Thread.Sleep(100);
-            ms += 100;
+            Thread.Sleep(step);
+            ms += step;
             lock (c)
             {
-                if (ms % 1000 == 0) Send(c, new Ping());
-                if (c.started && ms % TACT_MS == 0)
+                if (ms % 1000 < step) Send(c, new Ping());
+                if (c.started && ms % TactMs == 0)
                 {
                     Send(c, new PvpTact { battleId = c.battleId, tactNum = ++c.tactNum, pvpActions = c.pending.ToArray() });
                     lock (tacts) tacts[c.battleId].Add(new PvpTactStructure { pvpActions = c.pending.ToArray() });
@@ -176,8 +178,8 @@ class StubPvp
     }
 
     /// <summary>The duel's end from the player's last status: each side's points are the damage it did to the other's town hall; more
-    /// than the other's is a win (battleResult 1, 10 cups), fewer a defeat (2, down to 5 cups), as many a draw (0). The
-    /// player's cups are kept by the main stand-in.</summary>
+    /// than the other's is a win (battleResult 1, 10 cups and a chest, as a random attack's win gives), fewer a defeat (2,
+    /// down to 5 cups), as many a draw (0). The player's cups and chests are kept by the main stand-in.</summary>
     PvpEndBattle End(Conn c)
     {
         int mine = 0, theirs = 0;
@@ -187,7 +189,7 @@ class StubPvp
             theirs = c.status.points[1 - c.status.playerNum];
         }
         short result = (short)(mine > theirs ? 1 : mine < theirs ? 2 : 0);
-        int cups = 0;
+        int cups = 0, chest = -1;
         lock (server.MainStub)
         {
             StubMain.Player p;
@@ -195,9 +197,10 @@ class StubPvp
             {
                 cups = result == 1 ? StubMain.WIN_CUPS : result == 2 ? -Math.Min(StubMain.DEFEAT_CUPS, p.profile.cups) : 0;
                 p.profile.cups += cups;
+                if (result == 1) chest = server.MainStub.WonChest(p);
             }
         }
-        return new PvpEndBattle { battleId = c.battleId, battleResult = result, chestTypeId = -1, cups = cups, confirmed = true };
+        return new PvpEndBattle { battleId = c.battleId, battleResult = result, chestTypeId = chest, cups = cups, confirmed = true };
     }
 
     void Send(Conn c, BasicCommand cmd)
