@@ -184,7 +184,17 @@ public static class Host
         smiles.smileEnemyTxt.AddComponent<UILabel>();
         // The card row's start, which the tutorial's swipe hint is placed by and which tells it to the attack's context when
         // it wakes: the page wakes when a duel shows it, once that context is there.
-        Child(Child(Child(smiles.gameObject, "Cards"), "Grid"), "CardFromPos").AddComponent<SetAttackCardItemPos>();
+        var cards = Child(Child(smiles.gameObject, "Cards"), "Grid");
+        Child(cards, "CardFromPos").AddComponent<SetAttackCardItemPos>();
+        // The rows of the dealt attack and defence cards: a view of each card, whose swap animation (its clip's two events:
+        // the swap, then the end) tells the card when it may be played again.
+        var card = Prefab("AttackCard", typeof(BufferNguiItemDataContext), typeof(SwapAnimeController)).GetComponent<SwapAnimeController>();
+        card.animation.clip = new AnimationClip { length = 0.5f, events = new[] { new AnimationEvent { time = 0.25f }, new AnimationEvent { time = 0.5f } } };
+        foreach (var (row, path) in new[] { (cards, "AttackPVP.AvailableCard"), (Child(Child(smiles.gameObject, "DefenceCards"), "Grid"), "AttackPVP.AvailableDefence") })
+        {
+            row.AddComponent<NguiListItemTemplate>().Template = card.gameObject;
+            row.AddComponent<NguiItemsSourceBinding>().Path = path;
+        }
         smiles.gameObject.SetActive(false);
 
         var loader = Root("Loader");
@@ -194,7 +204,8 @@ public static class Host
         loaderService.informers = new LoaderInformer[0];
 
         var rootModel = Root("RootModel").AddComponent<RootModel>();
-        rootModel.view = rootModel.gameObject.AddComponent<NguiRootContext>();
+        // The root data context over the pages, whose bindings find it up their hierarchy.
+        rootModel.view = ui.AddComponent<NguiRootContext>();
 
         var world = Root("World");
         var app = Child(world, "ApplicationManager").AddComponent<ApplicationManager>();
