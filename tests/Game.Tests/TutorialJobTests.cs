@@ -1,9 +1,12 @@
 using System;
 using System.Linq;
 using generated.com.albevex.orbix.messages.server;
+using generated.com.albevex.pvp.messages.battle.server;
 using ru.albevex.orbix.attack;
 using ru.albevex.orbix.input.manager;
 using ru.albevex.orbix.input.manager.adapters;
+using ru.albevex.orbix.network.Soket;
+using ru.albevex.orbix.settings;
 using ru.albevex.orbix.tutorial;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
@@ -18,7 +21,8 @@ using Xunit;
 [Collection("Game statics")]
 public class TutorialJobTests : IDisposable
 {
-    readonly JobTests job = new JobTests();
+    // The duel's tacts come as fast as the client steps them.
+    readonly JobTests job = new JobTests(s => s.Pvp.TactMs = 20);
 
     public void Dispose()
     {
@@ -54,6 +58,13 @@ public class TutorialJobTests : IDisposable
         JobTests.Reply<BoostUpgradeResponse>(Root.DialogWindow.OnSingleButtonClick);
     }
 
+    static void Tap(Vector3 at)
+    {
+        Get<IInputManager>().GetAdapter<SelectionAdapter>().ProcessEvent(new InputEvent(InputCommand.Click, at));
+    }
+
+    static Vector3 Screen(Transform t) => Camera.main.WorldToScreenPoint(t.position);
+
     // The left menu's shop button, the card the tutorial's arrow shows, the popup's confirm and finish now: built on both sides.
     void BuildFromShop(BuildingType type)
     {
@@ -67,7 +78,7 @@ public class TutorialJobTests : IDisposable
     }
 
     [Fact]
-    public void ANewPlayersTutorialRunsFromItsComicsThroughItsFightAndBuildsToItsFirstDuel()
+    public void ANewPlayersTutorialRunsFromItsComicsThroughItsFightBuildsAndFirstDuelToItsFinish()
     {
         // The start's last step: the tutorial's first menu change, two frames after the windows are built.
         EngineLoop.Run(3);
@@ -115,9 +126,46 @@ public class TutorialJobTests : IDisposable
         EngineLoop.Run(30);
         Assert.Equal(10, frames.FixedUpdateCount);
         Assert.Equal(1, Root.AttackPVP.AvailableCard.SelectedIndex);
-        var tap = Camera.main.WorldToScreenPoint(Get<IProfiles>().CurrentPlanet.GetSector(0).GetBuilding().GetGameObject().transform.position);
-        Get<IInputManager>().GetAdapter<SelectionAdapter>().ProcessEvent(new InputEvent(InputCommand.Click, tap));
+        var duel = Get<IProfiles>().CurrentPlanet;
+        Tap(Screen(duel.GetSector(0).GetBuilding().GetGameObject().transform));
         StartTests.Until(() => frames.FixedUpdateCount > 10);
         Assert.True(frames.FixedUpdateCount > 10);
+        // The duel, as a new player wins it: whenever the mana is there, a swordsman's card (a scout's or a warrior's: the
+        // archers' arrows are slow to reach) dropped on the own ground nearest the enemy's town hall, until the hall falls.
+        var pvp = Root.AttackPVP;
+        var terrain = Get<IAttackTerrainManager>();
+        PvpEndBattle end = null;
+        Get<IPvpConnection>().Subscribe<PvpEndBattle>(cmd => end = (PvpEndBattle)cmd);
+        Func<int> sword = () => Enumerable.Range(0, pvp.AvailableCard.Count).Select(pvp.AvailableCard.GetItem).ToList()
+            .FindIndex(c => c.isUnit && c.unitData.TypeID != 2 && c.ManaCost <= pvp.ManaCount && !c.ShowSwapCardAnim);
+        for (int i = 0; i < 60 && end == null; i++)
+        {
+            StartTests.Until(() => end != null || sword() >= 0);
+            if (end != null) break;
+            pvp.AvailableCard.SelectItem(sword());
+            Tap(Screen(duel.GetSector(Enumerable.Range(0, 14).Last(terrain.IsPlayerTerrain)).transform));
+        }
+        Assert.Null(duel.GetSector(14).GetBuilding());
+        Assert.Equal(new[] { 1, 10 }, new[] { end.battleResult, end.cups });
+        // The win's chest in the first ship, kept by the stand-in with the cups.
+        Assert.Equal(end.chestTypeId, job.Player.chests[0].chestTypeId);
+        Assert.Equal(10, job.Kept.cups);
+        // The victory screen's button goes home: the tutorial, with a chest won, asks for the player's name.
+        JobTests.Reply<EnterAccount>(Root.Attack.EndBattle);
+        EngineLoop.Run(3);
+        Assert.IsType<TutorialStepChangeNameComix>(Get<ITutorialController>().GetCurrentState());
+        Comic();
+        Assert.Equal(TutorialStepsEnum.ChangeName, Step);
+        Assert.Equal(MainMenuState.NameInputBox, Menu.CurrentState);
+        Root.NameInputBox.Name = "Zed";
+        JobTests.Reply<SetNameResponse>(Root.NameInputBox.OnSaveClick);
+        Assert.Equal(TutorialStepsEnum.Finish, Step);
+        Assert.Equal(new object[] { "Zed", Settings.COUNT_START_RENAME - 1 }, new object[] { job.Kept.name, job.Player.renameAct });
+
+        // A start after the finish shows no tutorial; the chest waits in its ship.
+        job.SecondLogin();
+        EngineLoop.Run(3);
+        Assert.False(Get<ITutorialController>().IsActive);
+        Assert.Equal(end.chestTypeId, Get<IShipsManager>().GetShips()[0].typeId);
     }
 }
