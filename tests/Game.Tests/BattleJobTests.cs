@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using generated.com.albevex.orbix.messages.client;
 using generated.com.albevex.orbix.messages.pvp;
 using generated.com.albevex.orbix.messages.server;
@@ -120,7 +121,8 @@ public class BattleJobTests : IDisposable
         // A duel, left a little after the frame of the first tact that carries the bot's deploy.
         var frames = Get<ISpawnUnitManager>();
         PvpTact deploy = null;
-        Get<IPvpConnection>().Subscribe<PvpTact>(cmd => { if (deploy == null && ((PvpTact)cmd).pvpActions.Length > 0) deploy = (PvpTact)cmd; });
+        // (A tact's action 3 is a unit's spawn: the bot's step may also send an emote, or play a spell with no target and nothing.)
+        Get<IPvpConnection>().Subscribe<PvpTact>(cmd => { if (deploy == null && ((PvpTact)cmd).pvpActions.Any(a => BitConverter.ToInt32(a.actions, 0) == 3)) deploy = (PvpTact)cmd; });
         RootModel.instance.rootContext.WindowPvpBet.LoadPvpPlanet(BattleType.DUEL);
         // The battle's frames keep pace with the stand-in's tacts; the bot deploys within 12 seconds.
         for (int i = 0; i < 12 && deploy == null; i++) StartTests.Until(() => deploy != null);
