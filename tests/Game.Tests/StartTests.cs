@@ -44,13 +44,19 @@ public class StartTests : IDisposable
         typeof(MainMenuController).GetProperty("Instance").SetValue(null, null);
     }
 
+    // A free port whose next one (the stand-in's PvP port) is free too.
     internal static int FreePort()
     {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        return port;
+        while (true)
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            var next = new TcpListener(IPAddress.Loopback, port + 1);
+            try { next.Start(); next.Stop(); return port; }
+            catch (SocketException) { }
+            finally { l.Stop(); }
+        }
     }
 
     internal static void Until(Func<bool> done)
