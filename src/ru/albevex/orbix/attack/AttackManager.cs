@@ -216,6 +216,7 @@ namespace ru.albevex.orbix.attack
 
         void ClearCooldowns()
         {
+            this.CooldownManager.RemoveCooldown(this.checkEndBattle);
             if (this.attackCooldownItem != null)
             {
                 this.CooldownManager.RemoveCooldown(this.attackCooldownItem);
