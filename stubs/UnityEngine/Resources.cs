@@ -65,9 +65,11 @@ namespace UnityEngine
     }
 
     // Makes the request at once on the thread pool; isDone turns true when it ends. Reading a result waits for the end.
+    // Requests to one server go over one connection, one after another in the order they were made, so that a server sees a
+    // purchase before the clan creation that the game sends on another connection right after it.
     public class WWW : IDisposable
     {
-        static readonly HttpClient client = new HttpClient();
+        static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { MaxConnectionsPerServer = 1 });
         readonly Task task;
         byte[] body = new byte[0];
         string err;
