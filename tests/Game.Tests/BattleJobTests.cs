@@ -6,8 +6,6 @@ using generated.com.albevex.orbix.messages.server;
 using generated.com.albevex.orbix.messages.structures;
 using generated.com.albevex.pvp.messages.battle.server;
 using ru.albevex.orbix.attack;
-using ru.albevex.orbix.input.manager;
-using ru.albevex.orbix.input.manager.adapters;
 using ru.albevex.orbix.network;
 using ru.albevex.orbix.network.Soket;
 using ru.albevex.orbix.world.actions;
@@ -64,12 +62,7 @@ public class BattleJobTests : IDisposable
         Get<IConnection>().AddListener(typeof(AttackResultPVPResponse), cmd => reply = (AttackResultPVPResponse)cmd);
         var attack = RootModel.instance.rootContext.Attack;
         var storage = Get<IProfiles>().CurrentPlanet.GetSector(1).GetBuilding();
-        var tap = Camera.main.WorldToScreenPoint(storage.GetGameObject().transform.position);
-        for (int i = 0; i < 2; i++)
-        {
-            attack.AvailableUnits.SelectItem(i);
-            Get<IInputManager>().GetAdapter<SelectionAdapter>().ProcessEvent(new InputEvent(InputCommand.Click, tap));
-        }
+        JobTests.DropUnits(storage.GetGameObject().transform, 2);
         Assert.Equal(new[] { 2, 2 }, new[] { attack.AvailableUnits.GetItem(0).Count, attack.AvailableUnits.GetItem(1).Count });
         // The units fight in the frame loop until all is destroyed or the attack's time is up.
         for (int i = 0; i < 8 && reply == null; i++) StartTests.Until(() => reply != null);

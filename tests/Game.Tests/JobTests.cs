@@ -5,6 +5,8 @@ using Albevex.Serialization;
 using generated.com.albevex.orbix.model;
 using generated.com.albevex.orbix.messages.server;
 using ru.albevex.orbix.external.models;
+using ru.albevex.orbix.input.manager;
+using ru.albevex.orbix.input.manager.adapters;
 using ru.albevex.orbix.network;
 using ru.albevex.orbix.world.common;
 using ru.albevex.orbix.world.managers;
@@ -73,6 +75,22 @@ public class JobTests : IDisposable
         StartTests.Until(() => reply != null);
         Assert.NotNull(reply);
         return reply;
+    }
+
+    // A tap on the screen over a world object, as the touch reaches the input handler.
+    internal static void Tap(UnityEngine.Transform over)
+    {
+        Get<IInputManager>().GetAdapter<SelectionAdapter>().ProcessEvent(new InputEvent(InputCommand.Click, UnityEngine.Camera.main.WorldToScreenPoint(over.position)));
+    }
+
+    // A tap over the object with each of the attack page's first unit cards selected.
+    internal static void DropUnits(UnityEngine.Transform over, int cards)
+    {
+        for (int i = 0; i < cards; i++)
+        {
+            RootModel.instance.rootContext.Attack.AvailableUnits.SelectItem(i);
+            Tap(over);
+        }
     }
 
     void Logged(string message, string trace, UnityEngine.LogType type)

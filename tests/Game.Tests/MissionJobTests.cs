@@ -5,8 +5,6 @@ using generated.com.albevex.orbix.messages.mission;
 using generated.com.albevex.orbix.messages.server;
 using generated.com.albevex.orbix.messages.pvp;
 using ru.albevex.orbix.attack;
-using ru.albevex.orbix.input.manager;
-using ru.albevex.orbix.input.manager.adapters;
 using ru.albevex.orbix.network;
 using ru.albevex.orbix.gui;
 using ru.albevex.orbix.test;
@@ -80,12 +78,7 @@ public class MissionJobTests : IDisposable
         // handler; the units fight in the frame loop until all is destroyed or the attack's time is up.
         AttackResultMissionResponse result = null;
         Get<IConnection>().AddListener(typeof(AttackResultMissionResponse), cmd => result = (AttackResultMissionResponse)cmd);
-        var tap = Camera.main.WorldToScreenPoint(Get<IProfiles>().CurrentPlanet.GetSector(0).GetBuilding().GetGameObject().transform.position);
-        for (int i = 0; i < 3; i++)
-        {
-            RootModel.instance.rootContext.Attack.AvailableUnits.SelectItem(i);
-            Get<IInputManager>().GetAdapter<SelectionAdapter>().ProcessEvent(new InputEvent(InputCommand.Click, tap));
-        }
+        JobTests.DropUnits(Get<IProfiles>().CurrentPlanet.GetSector(0).GetBuilding().GetGameObject().transform, 3);
         for (int i = 0; i < 8 && result == null; i++) StartTests.Until(() => result != null);
 
         // The hall fell, the mine stood when the time was up: a star and its experience on both sides.

@@ -3,8 +3,6 @@ using System.Linq;
 using generated.com.albevex.orbix.messages.server;
 using generated.com.albevex.pvp.messages.battle.server;
 using ru.albevex.orbix.attack;
-using ru.albevex.orbix.input.manager;
-using ru.albevex.orbix.input.manager.adapters;
 using ru.albevex.orbix.network.Soket;
 using ru.albevex.orbix.settings;
 using ru.albevex.orbix.tutorial;
@@ -57,13 +55,6 @@ public class TutorialJobTests : IDisposable
         Tap<PopupButtonFinishNow>();
         JobTests.Reply<BoostUpgradeResponse>(Root.DialogWindow.OnSingleButtonClick);
     }
-
-    static void Tap(Vector3 at)
-    {
-        Get<IInputManager>().GetAdapter<SelectionAdapter>().ProcessEvent(new InputEvent(InputCommand.Click, at));
-    }
-
-    static Vector3 Screen(Transform t) => Camera.main.WorldToScreenPoint(t.position);
 
     // The left menu's shop button, the card the tutorial's arrow shows, the popup's confirm and finish now: built on both sides.
     void BuildFromShop(BuildingType type)
@@ -127,7 +118,7 @@ public class TutorialJobTests : IDisposable
         Assert.Equal(10, frames.FixedUpdateCount);
         Assert.Equal(1, Root.AttackPVP.AvailableCard.SelectedIndex);
         var duel = Get<IProfiles>().CurrentPlanet;
-        Tap(Screen(duel.GetSector(0).GetBuilding().GetGameObject().transform));
+        JobTests.Tap(duel.GetSector(0).GetBuilding().GetGameObject().transform);
         StartTests.Until(() => frames.FixedUpdateCount > 10);
         Assert.True(frames.FixedUpdateCount > 10);
         // The duel, as a new player wins it: whenever the mana is there, a swordsman's card (a scout's or a warrior's: the
@@ -143,7 +134,7 @@ public class TutorialJobTests : IDisposable
             StartTests.Until(() => end != null || sword() >= 0);
             if (end != null) break;
             pvp.AvailableCard.SelectItem(sword());
-            Tap(Screen(duel.GetSector(Enumerable.Range(0, 14).Last(terrain.IsPlayerTerrain)).transform));
+            JobTests.Tap(duel.GetSector(Enumerable.Range(0, 14).Last(terrain.IsPlayerTerrain)).transform);
         }
         Assert.Null(duel.GetSector(14).GetBuilding());
         Assert.Equal(new[] { 1, 10 }, new[] { end.battleResult, end.cups });
