@@ -58,10 +58,11 @@ public class ChestJobTests : IDisposable
         Assert.Equal((int)ShipsBoard.shipStatus.notFly, ship.Status);
 
         // The ship starts its flight (the info window's button, which in the tutorial also boosts it at once); its time is
-        // then over on both sides, and a tap on the ship opens it.
+        // then over on both sides (each side's clock), and a tap on the ship opens it.
         JobTests.Reply<OpenChestResponse>(() => Get<IShipsManager>().StartFlight(0));
         Assert.True(Kept.chests[0].openFinishTime > GameServer.Now());
-        Get<IShipsManager>().GetShips()[0].serverFinishTime = Kept.chests[0].openFinishTime = GameServer.Now() - 1;
+        Get<IShipsManager>().GetShips()[0].serverFinishTime = Get<IGameManager>().GetCurrentTime() - 1;
+        Kept.chests[0].openFinishTime = GameServer.Now() - 1;
         root.ShipsBoard.Init();
         var opened = JobTests.Reply<CollectChestResponse>(ship.OnClick);
 
