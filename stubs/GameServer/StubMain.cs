@@ -532,9 +532,8 @@ partial class StubMain
         replays[result.battleId].attackResultPVPStructure = result;
         var defender = battle.Item2.profile;
         int cups = result.starsCount > 0 ? battle.Item3 : -Math.Min(battle.Item4, p.profile.cups);
-        p.profile.cups += cups;
-        defender.cups = Math.Max(0, defender.cups - cups);
-        defender.leagueRank = League(defender.cups);
+        AddCups(p.profile, cups);
+        AddCups(defender, -cups);
         p.profile.stars += result.starsCount;
         var loot = Loot(battle.Item2, result.buildingDamages ?? new BuildingDamage[0]);
         Pay(battle.Item2, loot);
@@ -636,6 +635,13 @@ partial class StubMain
         pl.buildingWeapons = new[] { pl.sectors, pl.islandsLayer1 }.SelectMany((layer, i) => (layer ?? new Sector[0]).Where(s => s != null && s.buildingId != -1 && s.categoryId == 2)
             .Select(s => (pl.buildingWeapons ?? new BuildingWeapon[0]).FirstOrDefault(w => w.layer == i && w.sectorId == s.id)
                 ?? new BuildingWeapon { layer = (byte)i, sectorId = s.id, weaponId = (byte)data.GetBuildingData<DefenseBuildingData>(PlanetHelper.GetUniqueBuildingId(s.buildingId, 2), 1).GetDefaultWeapon() })).ToArray();
+    }
+
+    /// <summary>Adds cups to a player's profile (none below zero); his league follows them.</summary>
+    internal void AddCups(UserProfileStructure u, int cups)
+    {
+        u.cups = Math.Max(0, u.cups + cups);
+        u.leagueRank = League(u.cups);
     }
 
     /// <summary>The rank of the league of the cups, as the client's LeaguesData bounds them: the highest whose least cups they reach.</summary>

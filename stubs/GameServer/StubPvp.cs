@@ -196,7 +196,7 @@ class StubPvp
             if (server.MainStub.players.TryGetValue(c.profileId, out p))
             {
                 cups = result == 1 ? StubMain.WIN_CUPS : result == 2 ? -Math.Min(StubMain.DEFEAT_CUPS, p.profile.cups) : 0;
-                p.profile.cups += cups;
+                server.MainStub.AddCups(p.profile, cups);
                 if (result == 1) chest = server.MainStub.WonChest(p);
             }
         }
