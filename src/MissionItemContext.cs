@@ -312,6 +312,7 @@ public class MissionItemContext : Context
         // TryCall allows OnPlayMission to be unset.
         this.GetRootContext().MissionWin.OnPlayMission.TryCall();
         AttackManager.IsMissions = true;
+        AttackManager.IsPVP = false;
         this.GetRootContext().Attack.Init();
         GameManager.RequestStartMission(Id);
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using generated.com.albevex.orbix.messages.client;
+using generated.com.albevex.orbix.messages.mission;
 using generated.com.albevex.orbix.messages.pvp;
 using generated.com.albevex.orbix.messages.server;
 using generated.com.albevex.orbix.messages.structures;
@@ -85,27 +86,63 @@ public class BattleJobTests : IDisposable
     }
 
     [Fact]
-    public void ADuelFromTheAttackMenusButtonEndsWithTheResultOfItsBattle()
+    public void ADuelFromTheAttackMenusButtonEndsWithTheResultOfItsBattleAndTheAttacksAfterItAreNoDuels()
     {
         // A player past the tutorial (he has renamed himself), at his next login; the attack menu's duel button.
         job.Player.renameAct--;
         job.SecondLogin();
+        var root = RootModel.instance.rootContext;
         PvpEndBattle end = null;
         Get<IPvpConnection>().Subscribe<PvpEndBattle>(cmd => end = (PvpEndBattle)cmd);
-        MainMenuController.Instance.ChangeState(MainMenuState.AttackMenu, true, true);
-        UnityEngine.Object.FindObjectOfType<AttackRandomPlanetButtonInformer>().OnClick();
-        StartTests.Until(() => Get<IAttackManager>().IsInAttack);
-        Assert.True(Get<IAttackManager>().IsPVP);
-        // The duel's leave button, confirmed: the battle ends and its final status goes to the PvP server.
-        RootModel.instance.rootContext.AttackPVP.EndBattle();
-        RootModel.instance.rootContext.DialogWindow.OnConfirmButtonClick();
-        StartTests.Until(() => end != null);
+        Action duel = () =>
+        {
+            end = null;
+            MainMenuController.Instance.ChangeState(MainMenuState.AttackMenu, true, true);
+            UnityEngine.Object.FindObjectOfType<AttackRandomPlanetButtonInformer>().OnClick();
+            StartTests.Until(() => Get<IAttackManager>().IsInAttack);
+            Assert.True(Get<IAttackManager>().IsPVP);
+            // The duel's leave button, confirmed: the battle ends and its final status goes to the PvP server.
+            root.AttackPVP.EndBattle();
+            root.DialogWindow.OnConfirmButtonClick();
+            StartTests.Until(() => end != null);
+        };
+        duel();
 
         // No town hall was hit on either side: a draw.
         Assert.Equal(new[] { 0, 0 }, Get<IAttackManager>().GetBattleStatus(true).battleStatusStructure.points);
         Assert.Equal(new[] { 0, 0 }, new[] { end.battleResult, end.cups });
-        Assert.Equal(0, RootModel.instance.rootContext.AttackPVP.CupsResult);
+        Assert.Equal(0, root.AttackPVP.CupsResult);
         Assert.Equal(0, job.Kept.cups);
+
+        // Home (the result screen's button), then a second player's visit from his popup and the visit page's attack
+        // button: an attack with its starting mana, not a duel.
+        var other = ((EnterAccount)server.MainStub.Handle(new Login(), null)[0]).userProfileStructure;
+        job.Kept.cups = 20;
+        JobTests.Reply<EnterAccount>(root.Attack.EndBattle);
+        JobTests.Reply<GetUserProfileSuccessed>(new PopUpBtnContext { Type = PopUpBtnContext.PopUpBtnType.PlayerVisit, id = other.profileId }.OnClick);
+        StartTests.Until(() => Get<IGameManager>().GetCurrentState() == GameState.Visit);
+        JobTests.Reply<RequestBattlePVPResponse>(UnityEngine.Object.FindObjectOfType<AttacVisitBtnInfo>().OnClick);
+        Assert.False(Get<IAttackManager>().IsPVP);
+        Assert.Equal(10, root.AttackPVP.ManaCount);
+        // Left with no star: its result goes to the stand-in, which gives the defeat's cups to the defender.
+        JobTests.Reply<AttackResultPVPResponse>(() => { root.Attack.EndBattle(); root.DialogWindow.OnConfirmButtonClick(); });
+        Assert.Equal(new[] { 15, 5 }, new[] { job.Kept.cups, other.cups });
+
+        // Home, another duel, home, then the missions page's first mission: an attack too, whose result the stand-in
+        // takes when it is left.
+        JobTests.Reply<EnterAccount>(root.Attack.EndBattle);
+        duel();
+        JobTests.Reply<EnterAccount>(root.Attack.EndBattle);
+        JobTests.Reply<GetMissionsResponse>(() => MainMenuController.Instance.ChangeState(MainMenuState.MissionsWin, true, true));
+        StartTests.Until(() => !root.MissionWin.IsLoading);
+        JobTests.Reply<StartMissionResponse>(root.MissionWin.Missions.GetItem(0).Attack);
+        Assert.False(Get<IAttackManager>().IsPVP);
+        Assert.Equal(10, root.AttackPVP.ManaCount);
+        var mission = JobTests.Reply<AttackResultMissionResponse>(() => { root.Attack.EndBattle(); root.DialogWindow.OnConfirmButtonClick(); });
+        Assert.Equal(0, mission.status);
+        // A second login shows the cups the visit's attack cost.
+        job.SecondLogin();
+        Assert.Equal(15, Get<IProfiles>().UserProfile.Cups);
     }
 
     [Fact]

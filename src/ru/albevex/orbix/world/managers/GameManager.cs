@@ -206,6 +206,7 @@ namespace ru.albevex.orbix.world.managers
         public void RequestBattlePVPById(string stringId)
         {
             AttackManager.IsMissions = false;
+            AttackManager.IsPVP = false;
             AttackManager.IsPVPById = true;
             loader.StartLoading(delegate
             {
