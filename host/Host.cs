@@ -111,6 +111,9 @@ public static class Host
         banner.tweenerDuration = 1;
         mm.NewLevelBanner = banner.gameObject;
         mm.DynamicContainer = Child(uiCamera, "DynamicContainer");
+        // The send-troops popup a chat row's button opens, with its close button.
+        mm.BindPopUpSendTroopsPref = Prefab("PopUpSendTroops", typeof(src.Interfaces.BindPopUpInWindow));
+        if (!mm.BindPopUpSendTroopsPref.GetComponentInChildren<OnClickHidePopupInWind>(true)) Child(mm.BindPopUpSendTroopsPref, "CloseBtn").AddComponent<OnClickHidePopupInWind>();
         // The start controls pages (the edit mode's too), found by MenuBuilder by name: their references, the left menu's
         // sprites and the name plate.
         foreach (var name in new[] { "StartMenuControls", "EditModeStartMenuControls" })
@@ -161,6 +164,8 @@ public static class Host
         foreach (var g in new[] { Child(reconnect, "Title"), Child(reconnect, "Desc"), Child(Child(reconnect, "ButtonConfirm"), "Label") }) g.AddComponent<UILabel>();
         var comix = Page<ComixInformer>(shared.GuiWindows, "Comix");
         comix.tweenArrow.AddComponent<TweenPosition>();
+        // Its speakers, their full-screen backgrounds and the finger start hidden: each step shows its own.
+        foreach (var g in new[] { comix.GoodCharacter, comix.BadCharacter, comix.GoodCharacterBigBg, comix.BadCharacterBigBg, comix.finger }) g.SetActive(false);
         // The comic's backgrounds, whose tap moves the tutorial on.
         comix.GoodCharacterBigBg.AddComponent<ComixBgOnClick>();
         comix.BadCharacterBigBg.AddComponent<ComixBgOnClick>();
@@ -312,6 +317,8 @@ public static class Host
         scroll.grid = Child(scroll.gameObject, "Grid").AddComponent<UIGrid>();
         scroll.itemSize = Vector2.one;
         scroll.prefub = Prefab("ChatMessage", typeof(ChatMessageInformer));
+        // The row's send-troops button, whose widget the popup is placed against.
+        if (!scroll.prefub.GetComponentInChildren<OnClickSendTroops>(true)) Child(scroll.prefub, "SendTroopsBtn").AddComponent<UIWidget>().gameObject.AddComponent<OnClickSendTroops>();
         Wire(scroll);
         return scroll;
     }

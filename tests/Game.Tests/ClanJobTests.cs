@@ -91,24 +91,37 @@ public class ClanJobTests : IDisposable
     public void DonatingAUnitToAClanmatesRequestPutsItInHisCastle()
     {
         string session = NewClan(a, "Alphas", 2);
-        // a has a clan castle and asks for troops; the host's player has an army camp and is in a's clan at his next login.
+        // a has a clan castle and asks for troops; the host's player, past the tutorial (he has renamed himself), has an army
+        // camp and is in a's clan at his next login.
         var castle = Kept(a).profile.planet.sectors[1];
         castle.categoryId = 3; castle.buildingId = 2; castle.buildingLevel = 1;
         server.Clan.Handle(new DonateTroopsChatRequest { text = "need" }, session);
         var camp = job.Kept.planet.sectors[1];
         camp.categoryId = 3; camp.buildingId = 1; camp.buildingLevel = 1;
         server.Clan.Handle(new LoginJoinRequest { profileId = job.Kept.profileId, name = job.Kept.name, sessionKey = job.Player.session, clanId = server.Clan.List()[0].id }, null);
+        job.Player.renameAct--;
         job.SecondLogin();
         StartTests.Until(() => Root.Chat.ClanChatPage.Messages.Count > 0);
         var request = Root.Chat.ClanChatPage.Messages.GetItem(0);
-        // A warrior trained in the camp; the request's donate popup (BindPopUpInWindow.BindUnits) and a tap on the warrior.
+        // A warrior trained in the camp; the send-troops button of the request's row in the clan chat opens its popup
+        // (BindPopUpInWindow.BindUnits): a row of each unit kind sold, and the request's room.
         var army = (IArmyCampBuilding)Get<IProfiles>().UserPlanet.GetBuilding(BuildingType.ArmyCamp);
         army.AddUnit(1);
-        var popup = Get<INdataContextFactory>().Build(() => new PopUpSendTroopsContext { parentMessage = request, publisherId = request.PublisherId, donatedTroops = request.DonatedTroops });
-        popup.Init();
-        var warrior = Enumerable.Range(0, popup.Units.Count).Select(popup.Units.GetItem).Single(u => u.unitType == 1);
-        var reply = JobTests.Reply<DonateTroopResponse>(warrior.SendUnit);
+        Root.Chat.SelectPage(ChatPageContext.PageType.clan);
+        MainMenuController.Instance.ChatSwitcher.OnClick();
+        var row = MainMenuController.Instance.ChatSwitcher.ClanScroll.GetComponentsInChildren<ChatMessageInformer>().Single(r => r.Message == request);
+        row.GetComponentInChildren<OnClickSendTroops>().OnClick();
+        var popup = (PopUpSendTroopsContext)MainMenuController.Instance.GoPopUpSendTroops.GetComponent<BufferNguiItemDataContext>().PublicContext;
+        var units = Enumerable.Range(0, popup.Units.Count).Select(popup.Units.GetItem).ToList();
+        Assert.Equal(Get<IGameDataManager>().GetAllUnits().Where(u => u.IsSold).Select(u => u.TypeID), units.Select(u => u.unitType));
+        Assert.Equal(request.TroopsCapacity - request.TroopsReceived, PopUpUnitContext.unitsReceivedAllow);
+        // A tap on a row with no unit sends nothing; a tap on the warrior sends him.
+        int sent = 0;
+        Get<IConnection>().AddListener(typeof(DonateTroopResponse), cmd => sent++);
+        units.First(u => u.LeftCount == 0).SendUnit();
+        var reply = JobTests.Reply<DonateTroopResponse>(units.Single(u => u.unitType == 1).SendUnit);
 
+        Assert.Equal(1, sent);
         Assert.Equal(0, reply.serviceResult);
         Assert.Equal(new[] { 10, 1 }, new[] { request.TroopsCapacity, request.TroopsReceived });
         Assert.Empty(army.Units);
@@ -118,6 +131,10 @@ public class ClanJobTests : IDisposable
         // The request the clan keeps counts the unit: a's next clan login shows it.
         var kept = ((ClanEnterAccount)server.Clan.Handle(new LoginRequest { profileId = a.userProfileStructure.profileId, sessionKey = Kept(a).session }, null)[0]).chat.Last();
         Assert.Contains("\"received\":1", kept.parameters);
+        // The popup's close button.
+        MainMenuController.Instance.GoPopUpSendTroops.GetComponentInChildren<OnClickHidePopupInWind>().OnClick();
+        StartTests.Until(() => !MainMenuController.Instance.GoPopUpSendTroops);
+        Assert.False(MainMenuController.Instance.GoPopUpSendTroops);
     }
 
     [Fact]

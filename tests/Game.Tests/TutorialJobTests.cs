@@ -157,6 +157,7 @@ public class TutorialJobTests : IDisposable
         job.SecondLogin();
         EngineLoop.Run(3);
         Assert.False(Get<ITutorialController>().IsActive);
+        Assert.DoesNotContain(new[] { Menu.Comix.GoodCharacter, Menu.Comix.BadCharacter, Menu.Comix.GoodCharacterBigBg, Menu.Comix.BadCharacterBigBg }, g => g.activeInHierarchy);
         Assert.Equal(end.chestTypeId, Get<IShipsManager>().GetShips()[0].typeId);
     }
 }
