@@ -133,9 +133,7 @@ public class BattleJobTests : IDisposable
         JobTests.Reply<EnterAccount>(root.Attack.EndBattle);
         duel();
         JobTests.Reply<EnterAccount>(root.Attack.EndBattle);
-        JobTests.Reply<GetMissionsResponse>(() => MainMenuController.Instance.ChangeState(MainMenuState.MissionsWin, true, true));
-        StartTests.Until(() => !root.MissionWin.IsLoading);
-        JobTests.Reply<StartMissionResponse>(root.MissionWin.Missions.GetItem(0).Attack);
+        JobTests.Reply<StartMissionResponse>(MissionJobTests.OpenMissions().Missions.GetItem(0).Attack);
         Assert.False(Get<IAttackManager>().IsPVP);
         Assert.Equal(10, root.AttackPVP.ManaCount);
         var mission = JobTests.Reply<AttackResultMissionResponse>(() => { root.Attack.EndBattle(); root.DialogWindow.OnConfirmButtonClick(); });

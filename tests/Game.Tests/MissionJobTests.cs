@@ -44,7 +44,7 @@ public class MissionJobTests : IDisposable
     static T Get<T>() => JobTests.Get<T>();
 
     // The main menu's missions button opens the missions page; its list, once loaded.
-    static MissionWinContext OpenMissions()
+    internal static MissionWinContext OpenMissions()
     {
         var win = RootModel.instance.rootContext.MissionWin;
         // Past the frames the pages built after the planet stay awake for.
