@@ -159,7 +159,7 @@ namespace Albevex.Ported.Netty
         /// This version never grows the buffer. It throws when the request exceeds capacity() -
         /// writerIndex.
         /// </summary>
-        public void ensureWritableBytes(int _writableBytes) {
+        public virtual void ensureWritableBytes(int _writableBytes) {
         if (_writableBytes > writableBytes()) {
             throw new IndexOutOfRangeException(
                  "Writable bytes exceeded: Got " + _writableBytes +

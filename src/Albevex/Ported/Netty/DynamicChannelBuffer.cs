@@ -27,10 +27,10 @@ namespace Albevex.Ported.Netty
         }
 
         /// <summary>
-        /// Hides rather than overrides the base ensureWritableBytes. A call through an
-        /// AbstractChannelBuffer reference gets the base check, which throws instead of growing.
+        /// Overrides the base ensureWritableBytes, so a call through an AbstractChannelBuffer
+        /// or interface reference grows the buffer as well.
         /// </summary>
-        public void ensureWritableBytes(int minWritableBytes) {
+        public override void ensureWritableBytes(int minWritableBytes) {
             if (minWritableBytes <= writableBytes()) {
                 return;
             }
