@@ -26,9 +26,9 @@ public class AlchemistSlotActivator : MonoBehaviour
     {
         foreach (var view in viewEnable)
         {
-            // Flipping from activeInHierarchy rather than activeSelf means an object hidden by an
-            // inactive parent is switched on here.
-            view.SetActive(!view.activeInHierarchy);
+            // Flipping from activeSelf rather than activeInHierarchy means an object hidden by an
+            // inactive parent is toggled from its own state here.
+            view.SetActive(!view.activeSelf);
         }
         foreach (var view in components)
         {
