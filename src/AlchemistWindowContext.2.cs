@@ -56,7 +56,11 @@ public partial class AlchemistWindowContext : Context
 	{
 		// Assumes the list is not empty; if the first slot is an empty placeholder, nothing
 		// matches and no card is selected.
-		SelectCard(CardItems.GetItem(0).spellData.TypeID);
+		var first = CardItems.GetItem(0).spellData;
+		if (first != null)
+		{
+			SelectCard(first.TypeID);
+		}
 	}
 
 	/// <summary>
