@@ -18,10 +18,10 @@ public class SpriteResize : NguiSpriteBinding
             if (_UiSpriteReceiver.height > height || _UiSpriteReceiver.width > width)
             {
                 float scale;
-                // The side that overflows by more pixels sets the scale. For example, 200x100 into
+                // The side that overflows by the larger ratio sets the scale. For example, 200x100 into
                 // 100x100 overflows width by 100 and height by 0, so scale = 0.5 and the result is
                 // 100x50.
-                if (_UiSpriteReceiver.height - height >= _UiSpriteReceiver.width - width)
+                if ((long)_UiSpriteReceiver.height * width >= (long)_UiSpriteReceiver.width * height)
                 {
                     scale = (float)height / (float)_UiSpriteReceiver.height;
                 }
