@@ -48,9 +48,9 @@ public class ArmyCampVariants : MonoBehaviour
 
         public override string ToString()
         {
-            // Ids are concatenated with no separator, so id lists such as 1,12 and 11,2 give the
-            // same key "112".
-            return collection.OrderBy(x => x.id). Aggregate(string.Empty, (current, i) => current + i.id.ToString());
+            // Each id is followed by a comma, so distinct sorted id lists such as 1,12 and 11,2
+            // give distinct keys.
+            return collection.OrderBy(x => x.id). Aggregate(string.Empty, (current, i) => current + i.id.ToString() + ",");
         }
 
         public ItemCollection Clone()
