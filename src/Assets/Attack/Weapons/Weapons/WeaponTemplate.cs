@@ -129,7 +129,7 @@ namespace Assets.Attack.Weapons.Weapons
                 var data = s.Split(':');
 
                 var targetEnum = (TargetTypeEnum)Enum.Parse(typeof(TargetTypeEnum), data[0]);
-                var damageScale = float.Parse(data[1]);
+                var damageScale = float.Parse(data[1], System.Globalization.CultureInfo.InvariantCulture);
 
                 weaponDamageMultiplier.Add(targetEnum, damageScale);
             }
