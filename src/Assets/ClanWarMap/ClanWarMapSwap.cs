@@ -141,9 +141,9 @@ namespace Assets.ClanWarMap
 			// the map when zoomed out.
 			targetOffset += delta * -camera.orthographicSize * UIRoot.GetPixelSizeAdjustment(gameObject);
 
-			// Each step adds 0.35 × delta for the default momentumAmount 35, blended 67 % in to
-			// smooth out frame spikes.
-			mMomentum = Vector3.Lerp(mMomentum, mMomentum + delta * (0.01f * momentumAmount), 0.67f);
+			// Each step adds 0.35 × the target's move for the default momentumAmount 35, blended
+			// 67 % in to smooth out frame spikes.
+			mMomentum = Vector3.Lerp(mMomentum, mMomentum + delta * (-camera.orthographicSize * UIRoot.GetPixelSizeAdjustment(gameObject) * 0.01f * momentumAmount), 0.67f);
 
 			oldSwipePos = swipeDelta;
 		}
