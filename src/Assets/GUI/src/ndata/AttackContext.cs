@@ -302,16 +302,18 @@ public class AttackContext : Context, IInitialize
 	#endregion
 			
 	/// <summary>
-	/// Disconnects first. During an attack the player must confirm in a dialog; otherwise the
-	/// battle ends at once.
+	/// During an attack the player must confirm in a dialog before disconnecting; otherwise it
+	/// disconnects and the battle ends at once.
 	/// </summary>
 	public void EndBattle()
 	{
-		PvpConnectionController.Disconnect();
 		if (AttackManager.IsInAttack)
 			mmController.ShowEndAttackDialog(OnEndBattle);
 		else
+		{
+			PvpConnectionController.Disconnect();
 			OnEndBattle();
+		}
 	}
 
 	/// <summary>
