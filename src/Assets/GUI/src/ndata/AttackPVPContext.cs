@@ -610,7 +610,7 @@ namespace Assets.GUI.src.ndata
                 for (var i = 0; i < AvailableDefence.Count; i++)
                 {
                     var item = AvailableDefence.GetItem(i);
-                    if (item.isBuilding && item.buildingData.GetUniqueId() == buildingId && item.buildingData.Level == buildingLvl
+                    if (item.isBuilding && item.buildingData != null && item.buildingData.GetUniqueId() == buildingId && item.buildingData.Level == buildingLvl
                      && item.weaponData.TypeID == buildingWeaponId && item.weaponData.Level == buildingWeaponLvl)
                     {
                         UseCard(i, true);
