@@ -82,13 +82,13 @@ namespace Assets.GUI.src.ndata
             UITweener.Begin<TweenAlpha>(floater, tweenPosition.duration);
             UITweener.Begin<TweenAlpha>(floater, tweenPosition.duration);
 
-            // Only one floater reference is kept, so when two flights overlap, the end of the
-            // first destroys the second floater and leaves the first one in the scene.
+            // Only one floater reference is kept; each flight's end points it back at its own
+            // floater before destroying it.
             manaGainedEffectGameObject = floater;
 
             // The end runs on a cooldown that matches the tween duration, not on the tween's
             // finished callback.
-            CooldownManager.AddCooldown(tweenPosition.duration, null, () => { EndChestGainedEffect(); OnEnd.TryCall(); });
+            CooldownManager.AddCooldown(tweenPosition.duration, null, () => { manaGainedEffectGameObject = floater; EndChestGainedEffect(); OnEnd.TryCall(); });
         }
 
         void EndChestGainedEffect()
