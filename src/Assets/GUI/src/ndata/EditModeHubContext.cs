@@ -212,9 +212,11 @@ namespace Assets.GUI.src.ndata
                         {
                             CurrentUnit.Id = i;
                             CurrentUnit.Count = lUnits[i];
-                            // This indexes the profile's level array by hub position, so it needs
-                            // that array to be at least as long as the hub's list.
-                            CurrentUnit.Level = Profiles.CurrentProfile.UnitLevels[i];
+                            // This indexes the profile's level array by hub position. Positions
+                            // past its end use level 1, the same default AddingUnit gives them.
+                            CurrentUnit.Level = i < Profiles.CurrentProfile.UnitLevels.Length
+                                ? Profiles.CurrentProfile.UnitLevels[i]
+                                : 1;
                             AddUnit();
                         }
                     }
