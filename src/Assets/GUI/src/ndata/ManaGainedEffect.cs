@@ -89,13 +89,13 @@ namespace Assets.GUI.src.ndata
 
             UITweener.Begin<TweenAlpha>(floater, tweenPosition.duration);
 
-            // Keeps only the latest floater, so overlapping effects leave earlier floaters alive
-            // and the first end destroys the newest one.
+            // Tracks the current floater; each effect's end points it back at its own floater
+            // before destroying it.
             manaGainedEffectGameObject = floater;
 
             // The reward is granted after the visual flight, timed by duration rather than by
             // tween completion.
-            CooldownManager.AddCooldown(tweenPosition.duration, null, () => { EndManaGainedEffect(); OnEnd.TryCall(); });
+            CooldownManager.AddCooldown(tweenPosition.duration, null, () => { manaGainedEffectGameObject = floater; EndManaGainedEffect(); OnEnd.TryCall(); });
         }
 
         void EndManaGainedEffect()
