@@ -85,7 +85,7 @@ namespace Assets.Loader
 				info.transform.localScale = new Vector3(factor, factor, 1);
 			}
 			// Places the panels at the end of the stop pose, off screen.
-			FastMove(true);
+			FastMove(false);
 		}
 
 		public void StartLoading(System.Action callback = null)
