@@ -7,6 +7,7 @@ using UnityEngine;
 public class AttackModeCountdown : NguiNumericBinding
 {
     UILabel label;
+    Coroutine countdown;
 
     public UILabel cachedLabel
     {
@@ -26,9 +27,13 @@ public class AttackModeCountdown : NguiNumericBinding
         // The value is rounded to whole seconds. A value of zero or less leaves the label
         // unchanged.
         int secCount = Mathf.RoundToInt((float)val);
-        // Each new value starts another coroutine without stopping the earlier ones, so several
-        // countdowns can write to the label at once.
-        StartCoroutine(StartCountdown(secCount));
+        // Each new value stops the earlier countdown before starting another, so only one
+        // countdown writes to the label at a time.
+        if (countdown != null)
+        {
+            StopCoroutine(countdown);
+        }
+        countdown = StartCoroutine(StartCountdown(secCount));
     }
 
     IEnumerator StartCountdown(int secCount)

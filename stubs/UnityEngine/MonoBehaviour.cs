@@ -79,6 +79,7 @@ namespace UnityEngine
             return c;
         }
         public void StopCoroutine(IEnumerator routine) { foreach (var c in EngineLoop.coroutines) if (c.owner == (object)this && c.root == routine) c.done = true; }
+        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines() { foreach (var c in EngineLoop.coroutines) if (c.owner == (object)this) c.done = true; }
     }
 
