@@ -89,6 +89,14 @@ public class AttackUnitCounterController : MonoBehaviour, IInitialize
         this.Inject();
     }
 
+    void OnDestroy()
+    {
+        if (SpawnUnitManager == null)
+            return;
+        SpawnUnitManager.OnSpawnSpell -= OnSpawnSpell;
+        SpawnUnitManager.OnSpawnUnit -= OnSpawnUnit;
+    }
+
     void FixedUpdate()
     {
         // Bails out until injection in Start has filled in the dependencies.
@@ -132,13 +140,12 @@ public class AttackUnitCounterController : MonoBehaviour, IInitialize
         }
 
         // The midpoint of the walked sectors. For example, with 5 sectors c = 3, so the left count
-        // covers array[3], the first four sectors.
+        // covers array[2], the first three sectors.
         var c = Mathf.CeilToInt(cnt / 2f);
         lUnit = counterSectorIndex <= c;
-        // Needs at least c + 1 entries in array. An empty walk or a single sector would index past
-        // the end.
-        leftUnitCount = array[c];
-        rightUnitCount = totalUnitCount - array[c];
+        // An empty walk leaves c at 0, and then the left count is zero.
+        leftUnitCount = c > 0 ? array[c - 1] : 0;
+        rightUnitCount = totalUnitCount - leftUnitCount;
 
         LCounterLbl.text = leftUnitCount.ToString();
         RCounterLbl.text = rightUnitCount.ToString();

@@ -45,6 +45,13 @@ namespace Assets.GUI.src.ndata
             AttackManager.OnChesDestroyedWithPos += OnChestGainedByBuildingDestruction;
         }
 
+        void OnDestroy()
+        {
+            if (AttackManager == null)
+                return;
+            AttackManager.OnChesDestroyedWithPos -= OnChestGainedByBuildingDestruction;
+        }
+
         void OnChestGainedByBuildingDestruction(Vector3 position)
         {
             this.GetRootContext().Attack.ShowChestIcon = true;

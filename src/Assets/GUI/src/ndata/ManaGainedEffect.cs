@@ -48,6 +48,14 @@ namespace Assets.GUI.src.ndata
             TargetManager.OnDeathUnitInRangeMedic += OnDeathUnit;
         }
 
+        void OnDestroy()
+        {
+            if (AttackManager == null)
+                return;
+            AttackManager.OnBuildingDestroyedWithPos -= OnManaGainedByBuildingDestruction;
+            TargetManager.OnDeathUnitInRangeMedic -= OnDeathUnit;
+        }
+
         void OnDeathUnit(Vector3 position)
         {
             StartManaGainedEffect(position, AttackManager.GetManaForDeathUnit);
