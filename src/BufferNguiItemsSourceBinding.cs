@@ -116,7 +116,6 @@ public class BufferNguiItemsSourceBinding : NguiItemsSourceBinding
 
     protected override void Bind()
     {
-        isFirstBind = false;
         BaseBind();
         NguiDataContext dataContext = GetContext(Path);
         if (dataContext == null)
@@ -132,6 +131,7 @@ public class BufferNguiItemsSourceBinding : NguiItemsSourceBinding
         _collection.OnItemRemove += OnItemRemove;
         _collection.OnItemsClear += OnItemsClear;
         _collection.OnSelectionChange += OnCollectionSelectionChange;
+        isFirstBind = false;
         for (int i = 0; i < _collection.ItemsCount; i++)
         {
             OnItemInsert(i, _collection.GetBaseItem(i));
@@ -146,7 +146,13 @@ public class BufferNguiItemsSourceBinding : NguiItemsSourceBinding
         {
             return;
         }
-        _collection = dataContext.FindCollection(Path, this);
+        var collection = dataContext.FindCollection(Path, this);
+        if (collection != _collection)
+        {
+            Unbind();
+            Bind();
+            return;
+        }
         if (_collection == null)
         {
             return;
@@ -168,7 +174,7 @@ public class BufferNguiItemsSourceBinding : NguiItemsSourceBinding
             }
         }
         // Hides rows beyond the new item count.
-        for (int j = _collection.ItemsCount; j < BufferCount; j++)
+        for (int j = BufferCount - 1; j >= _collection.ItemsCount; j--)
         {
             OnItemRemove(j);
         }
@@ -211,6 +217,14 @@ public class BufferNguiItemsSourceBinding : NguiItemsSourceBinding
         {
             buffer[id].SetActive(false,-1);
             Rename();
+        }
+        foreach (ItemState state in buffer.Values)
+        {
+            if (state.Position > position)
+            {
+                state.Position--;
+                state.gameObject.GetComponent<NguiItemDataContext>().SetIndex(state.Position);
+            }
         }
         _dirty = true;
     }
