@@ -38,7 +38,7 @@ public class BuilderWorkState : MonoBehaviour, IUnitBaseState {
 
     public void StartAction()
     {
-        isWorking = true;
+        isWorking = false;
         animatorHelper.SetAnimatorBool("work", true);
         // The first work period is random, so builders in the same sector do not turn at the same
         // moment.
