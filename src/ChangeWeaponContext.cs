@@ -183,7 +183,7 @@ public class ChangeWeaponContext : Context
         {
             Icon = "Pop_up_info_icon_explosion",
             Description = string.Format(Localization.Localize("DamagePerSecondWI"), upgradeText) + SelectedCard.weaponData.AttackDamage.ToString(),
-            MainValue = NormValue(SelectedCard.weaponData.AttackDamage, SelectedCard.weaponData.AttackDamage),
+            MainValue = NormValue(SelectedCard.lastLvlWeaponData.AttackDamage, SelectedCard.weaponData.AttackDamage),
             IsGreen = true
         });
 
