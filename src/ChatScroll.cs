@@ -69,8 +69,7 @@ public class ChatScroll:InfiniteScroll {
     }
     
     /// <summary>
-    /// These handlers are attached here and never removed, so a destroyed scroll stays subscribed
-    /// to the static events.
+    /// These handlers are attached here and removed in OnDestroy.
     /// </summary>
     public override void Start() {
         this.GetRootContext().Chat.CurrentPageEzVariableContext.OnChange += OnChangePageTypeProperty;
@@ -80,6 +79,16 @@ public class ChatScroll:InfiniteScroll {
         // Builds the first view through the clear path, so the window starts at the newest
         // message.
         this.OnClearItemsMsg(PageType);
+        return;
+    }
+    
+    private void OnDestroy() {
+        ChatContext.OnClearItemsMsg -= OnClearItemsMsg;
+        ChatContext.OnItemInsertMsg -= OnItemInsertMsg;
+        ChatScroll.OnUpdate -= Init;
+        if (this.GetRootContext() != null && this.GetRootContext().Chat != null) {
+            this.GetRootContext().Chat.CurrentPageEzVariableContext.OnChange -= OnChangePageTypeProperty;
+        }
         return;
     }
     
