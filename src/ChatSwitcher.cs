@@ -42,12 +42,21 @@ public class ChatSwitcher : MonoBehaviour
         MonoInjection.Inject(this);
         UiCamera = NguiUtils.GetComponentInParents<Camera>(this.gameObject);
         openPos = 0f;
-        // Temporary ends until ScreenSizeChanged recomputes them from the actual position.
-        closePos = bg.width * (rightAligin ? 1 : -1);
+        // The closed end is the starting position; the open end is temporary until ScreenSizeChanged recomputes it.
+        closePos = Chat.transform.localPosition.x;
         Hide();
         UICamera.onScreenResize += ScreenSizeChanged;
         ScreenSizeChanged();
         this.GetRootContext().Chat.OnChangePage += OnChangePage;
+    }
+
+    void OnDestroy()
+    {
+        UICamera.onScreenResize -= ScreenSizeChanged;
+        if (this.GetRootContext() != null)
+        {
+            this.GetRootContext().Chat.OnChangePage -= OnChangePage;
+        }
     }
 
     /// <summary>
@@ -149,11 +158,16 @@ public class ChatSwitcher : MonoBehaviour
     }
 
     /// <summary>
-    /// Closes the panel without animation and rebuilds both ends from the current position, so this
-    /// must run while the panel sits at its closed spot, as in Start after Hide.
+    /// Snaps the panel to its closed spot without animation and rebuilds both ends from there.
     /// </summary>
     void ScreenSizeChanged()
     {
+        if (tp != null)
+        {
+            tp.enabled = false;
+        }
+        Chat.transform.localPosition = new Vector3(closePos, Chat.transform.localPosition.y, Chat.transform.localPosition.z);
+        dragdelta = 0;
         DeactivateChat();
         closePos = Chat.transform.localPosition.x;
         openPos = closePos + (rightAligin ? 1 : -1) * bg.width;
