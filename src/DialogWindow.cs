@@ -34,8 +34,7 @@ public class DialogWindow : MonoBehaviour {
 	public GameObject closeBtn;
 
 	/// <summary>
-	/// Injection happens in Start, so UserProfileManager is null if ShowDialog is called before
-	/// then.
+	/// Injection happens in Start, or in ShowDialog if that is called before then.
 	/// </summary>
 	void Start() {
 		MonoInjection.Inject(this);
@@ -118,6 +117,8 @@ public class DialogWindow : MonoBehaviour {
 		DescLbl.text = desc;
 		// A price is written even in Title mode, where its label is hidden.
 		PriceGemLbl.text = price.ToString();
+		if (UserProfileManager == null)
+			MonoInjection.Inject(this);
 		if(btnType == BtnType.PriceGem)
 			PriceGemLbl.color = AlbevexHelper.GetColorPriceGem(price, UserProfileManager.GetGems());
 		else
