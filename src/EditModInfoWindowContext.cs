@@ -502,7 +502,7 @@ public class EditModInfoWindowContext : Context, IoC.IInitialize
 		missionPlanetStructure.planet.weaponsCardCounts = weaponCardCounts;
 		missionPlanetStructure.planet.unitsCardCounts = unitCardCounts;
 		missionPlanetStructure.planet.spellsCardCounts = spellCardCounts;
-		// Chests are written only to level files, not to the in-memory cache.
+		// Chests are written to level files and to the in-memory cache.
 		missionPlanetStructure.planet.setChests(ConvertServerType.GetChests(Profiles.CurrentPlanet));
 		missionPlanetStructure.bossId = GetSelectedBossId();
 		string contents = JsonMapper.ToJson(missionPlanetStructure);
@@ -524,6 +524,7 @@ public class EditModInfoWindowContext : Context, IoC.IInitialize
 		missionPlanetStructure.planet.weaponsCardCounts = weaponCardCounts;
 		missionPlanetStructure.planet.unitsCardCounts = unitCardCounts;
 		missionPlanetStructure.planet.spellsCardCounts = spellCardCounts;
+		missionPlanetStructure.planet.setChests(ConvertServerType.GetChests(Profiles.CurrentPlanet));
 		missionPlanetStructure.bossId = GetSelectedBossId();
 		cacheCurrentPlanet = JsonMapper.ToJson(missionPlanetStructure);
 	}
