@@ -26,12 +26,13 @@ public class ExperienceCircleSlider : MonoBehaviour
 	void OnEnable()
 	{
 	    this.GetRootContext().Player.ExperienceSliderProperty.OnChange += this.ExperienceSliderPropertyOnOnChange;
-	    if (!isInitialized)
-	    {
-	        // The first enable reads the current value at once; later enables rely on change
-	        // events.
-	        ExperienceSliderPropertyOnOnChange();
-	    }
+	    // Changes made while disabled were not heard, so every enable reads the current value.
+	    ExperienceSliderPropertyOnOnChange();
+	}
+
+	void OnDisable()
+	{
+	    this.GetRootContext().Player.ExperienceSliderProperty.OnChange -= this.ExperienceSliderPropertyOnOnChange;
 	}
 
     private void ExperienceSliderPropertyOnOnChange()
