@@ -21,6 +21,11 @@ public class ExperienceSliderTweener : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        this.GetRootContext().Player.ExperienceSliderProperty.OnChange -= new EZData.NotifyPropertyChanged(this.ExperienceSliderPropertyOnOnChange);
+    }
+
     /// <summary>
     /// Animates the slider toward the player's ExperienceSlider; when the value did not grow, the
     /// tween restarts from 0, so a drop or equal value reads as a new level filling up.
