@@ -63,7 +63,7 @@ public class HealSpell : SpellBase
             return;
         }
         var units = TargetManager.GetUnits(transform.position, this.range, true, isEnemy);
-        var targets = units ?? units.ToList();
+        var targets = (units ?? Enumerable.Empty<ITargetBase>()).ToList();
         foreach (var target in targets)
         {
             if (!spellData.Ignore(target.GetTagMask()))
@@ -78,7 +78,7 @@ public class HealSpell : SpellBase
     void FixedUpdate()
     {
         var units = TargetManager.GetUnits(transform.position, this.range, true, isEnemy);
-        var targets = units ?? units.ToList();
+        var targets = (units ?? Enumerable.Empty<ITargetBase>()).ToList();
 
 
         // Units still inside are taken off oldTargets, so that only the units that have left
