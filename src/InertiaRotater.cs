@@ -67,6 +67,12 @@ public class InertiaRotater : SimpleRotater
            isDecelerating = false;
            instantaneousSpeed = 0f;
         }
+
+        if (times.Count == 1)
+        {
+            // First sample of a new drag: the baseline time is the previous frame, not the idle past.
+            times.First.Value = Time.time - Time.deltaTime;
+        }
      
         base.RotateObject(touch);
         angles.AddLast(TotalAngle);
