@@ -1687,6 +1687,12 @@ public class MainMenuController : BaseMenuController<MainMenuState>, IInitialize
         this.rootContext.DialogWindow.CostIcon = "MI_crystal";
         this.rootContext.DialogWindow.CostText = price.ToString(CultureInfo.InvariantCulture);
         this.rootContext.DialogWindow.CostColor = AlbevexHelper.GetColorPriceGem(price, UserProfileManager.GetGems());
+        this.rootContext.DialogWindow.OnSingleButtonAction = delegate
+        {
+            this.SectorUIManager.BoostProcess(price);
+            Back();
+            popupManager.Show();
+        };
         this.rootContext.DialogWindow.CameraDepth = WINDOW_CAMERA_NORMAL_DEPTH;
 
         if (this.CurrentState != MainMenuState.DialogWindow)
