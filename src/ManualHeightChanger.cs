@@ -93,7 +93,7 @@ public class ManualHeightChanger : MonoBehaviour
 		float ratio = (float)Screen.width / Screen.height;
 		// Height from diagonal and aspect: h = d / sqrt(r^2 + 1).
 		physicalHeight = diagonalInches / Mathf.Sqrt(ratio * ratio + 1);
-		return !Mathf.Approximately(0f, diagonalInches);
+		return !Mathf.Approximately(0f, Screen.dpi) && !Mathf.Approximately(0f, diagonalInches);
 	}
 
 	private void Start()
