@@ -295,9 +295,10 @@ public class MissionItemContext : Context
             missionId = this.Id
         }, cmd =>
         {
-            // The cast yields null for any other reply type, and reading chest from it would then
-            // throw.
+            // The cast yields null for any other reply type, and such a reply is then ignored.
             var response = cmd as OpenMissionChestResponse;
+            if (response == null)
+                return;
             this.GetRootContext().OpenShepContext.Init(response.chest);
         });
     }
