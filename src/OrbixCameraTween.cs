@@ -73,6 +73,9 @@ public class OrbixCameraTween : UITweener
 
         // Linear on the eased factor, e.g. fromZoom 0.4 and toZoom 0.8 at factor 0.5 give 0.6.
         ValueZoom = Mathf.Lerp(fromZoom, toZoom, factor);
+
+        if (isChangeCenter)
+            ValuePlanetCenter = Vector3.Lerp(fromPlanetCenter, toPlanetCenter, factor);
     }
 
     static public OrbixCameraTween BeginChangeZoom(GameObject go, float duration, ITweenCameraController controller)
