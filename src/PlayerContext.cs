@@ -103,21 +103,19 @@ public class PlayerContext : Context
     private readonly Property<int> _privateExperienceProperty = new Property<int>();
     public Property<int> ExperienceProperty { get { return _privateExperienceProperty; } }
     /// <summary>
-    /// Sets the slider to Experience / ExperienceToNextLevel, not the share of the current level
-    /// that is filled. When ExperienceToNextLevel is still 0, the float division gives Infinity or
-    /// NaN rather than throwing.
+    /// Sets the slider to the share of the current level that is filled. While the span between
+    /// the current and next level thresholds is not positive, the slider is set to 0.
     /// </summary>
-    public int Experience { get { return ExperienceProperty.GetValue(); } set { ExperienceProperty.SetValue(value); ExperienceSlider = (float)value / ExperienceToNextLevel; } }
+    public int Experience { get { return ExperienceProperty.GetValue(); } set { ExperienceProperty.SetValue(value); float span = (float)ExperienceToNextLevel - ExperienceToCurrentLevel; ExperienceSlider = span > 0 ? ((float)value - ExperienceToCurrentLevel) / span : 0f; } }
     
     private readonly Property<int> _privateExperienceToCurrentLevelProperty = new Property<int>();
     public Property<int> ExperienceToCurrentLevelProperty { get { return _privateExperienceToCurrentLevelProperty; } }
     /// <summary>
     /// This setter measures progress inside the current level: 150 experience with levels at 100
-    /// and 200 gives (150-100)/(200-100) = 0.5. The Experience setter uses a different formula, so
-    /// whichever of the two runs last decides the slider value. Equal level bounds give a zero
-    /// divisor here.
+    /// and 200 gives (150-100)/(200-100) = 0.5. The Experience setter uses the same measure.
+    /// Equal level bounds set the slider to 0.
     /// </summary>
-    public int ExperienceToCurrentLevel { get { return ExperienceToCurrentLevelProperty.GetValue(); } set { ExperienceToCurrentLevelProperty.SetValue(value); ExperienceSlider = ((float)Experience - ExperienceToCurrentLevel) / ((float)ExperienceToNextLevel - ExperienceToCurrentLevel); } }
+    public int ExperienceToCurrentLevel { get { return ExperienceToCurrentLevelProperty.GetValue(); } set { ExperienceToCurrentLevelProperty.SetValue(value); float span = (float)ExperienceToNextLevel - value; ExperienceSlider = span > 0 ? ((float)Experience - value) / span : 0f; } }
     
     private readonly Property<int> _privateExperienceToNextLevelProperty = new Property<int>();
     public Property<int> ExperienceToNextLevelProperty { get { return _privateExperienceToNextLevelProperty; } }
