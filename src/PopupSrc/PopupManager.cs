@@ -194,7 +194,7 @@ namespace src.PopupSrc
                         // the not-built branches.
                         Debug.LogError(Equals(building, null));
                         Debug.LogError(building);
-                        Debug.LogError(building.GetState());
+                        Debug.LogError(e);
                     }
                    
                     // IsBuilt means construction or upgrade is still in progress, so only cancel
