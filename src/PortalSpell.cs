@@ -20,6 +20,7 @@ using ru.albevex.orbix.world;
         public ISpawnUnitManager SpawnUnitManager{ protected get; set; }
 
         protected ICooldownItem waitCooldownItem;
+        protected ICooldownItem particlesCooldownItem;
 
         public List<ParticleSystem> particles;
 
@@ -30,6 +31,7 @@ using ru.albevex.orbix.world;
         void OnDestroy()
         {
 			CooldownManager.RemoveCooldown(waitCooldownItem);
+			CooldownManager.RemoveCooldown(particlesCooldownItem);
         }
 
         void Start()
@@ -41,12 +43,11 @@ using ru.albevex.orbix.world;
 
             this.transform.position = pos;
 
-			// The handle below overwrites this one, so OnDestroy cancels only the particle
-			// cooldown.
+			// OnDestroy cancels this cooldown and the particle cooldown below.
 			waitCooldownItem = CooldownManager.AddCooldown(spellData.Float2, null, OnEnd);
 			// Emission stops at 80% of the lifetime, so particles fade out before the object is
 			// destroyed.
-			waitCooldownItem = CooldownManager.AddCooldown(spellData.Float2 * 0.8f, null, OnEndParticles);
+			particlesCooldownItem = CooldownManager.AddCooldown(spellData.Float2 * 0.8f, null, OnEndParticles);
 
             SpawnUnitManager.RegisterPortal(transform, isEnemy);
         }
