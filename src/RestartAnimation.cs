@@ -7,7 +7,7 @@ public class RestartAnimation : MonoBehaviour {
     /// on the next enable.
     /// </summary>
     void OnEnable () {
-        anim.Play(0);
+        anim.Play(0, -1, 0f);
         enabled = false;
     }
 }

@@ -56,6 +56,7 @@ namespace UnityEngine
         public void Play(string stateName) { }
         public void Play(int stateNameHash) { }
         public void Play(string stateName, int layer, float normalizedTime) { }
+        public void Play(int stateNameHash, int layer, float normalizedTime) { }
         public void SetTrigger(string name) => parameters[name] = true;
         public void ResetTrigger(string name) => parameters.Remove(name);
         public void SetBool(string name, bool value) => parameters[name] = value;
