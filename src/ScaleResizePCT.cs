@@ -116,15 +116,15 @@ public class ScaleResizePCT : MonoBehaviour
 
 	/// <summary>
 	/// Updates while isUpdate is set, otherwise for CountUpdate + 1 frames; with
-	/// isDestroyAfterUpdates the component removes itself on its first Update.
+	/// isDestroyAfterUpdates the component removes itself after CountUpdate + 1 updates.
 	/// </summary>
 	private void Update()
 	{
-		if (!this.isUpdate && this._countUpdate > this.CountUpdate)
+		if (!this.isUpdate && !this.isDestroyAfterUpdates && this._countUpdate > this.CountUpdate)
 		{
 			return;
 		}
-		if (this.isDestroyAfterUpdates)
+		if (this.isDestroyAfterUpdates && this._countUpdate > this.CountUpdate)
 		{
 			UnityEngine.Object.Destroy(this);
 		}
