@@ -29,9 +29,13 @@ public class DebugScroll:InfiniteScroll {
     
     public override void Start() {
         base.Start();
-        // Each Start adds another handler, and it is never removed.
+        // The handler is removed again in OnDestroy.
         DebugWindowContext.RefreshWindow += Init;
         return;
+    }
+    
+    private void OnDestroy() {
+        DebugWindowContext.RefreshWindow -= Init;
     }
     
     public override void Bind(int dataId, GameObject go) {

@@ -28,12 +28,17 @@ public class JoinsClanScroll : InfiniteScroll
     }
 
     /// <summary>
-    /// Rebuilds whenever the join list updates; Start subscribes, and no unsubscribe is shown.
+    /// Rebuilds whenever the join list updates; Start subscribes, and OnDestroy unsubscribes.
     /// </summary>
     public override void Start()
     {
         base.Start();
         ClanModel.onUpdateJoinClans += Init;
+    }
+
+    void OnDestroy()
+    {
+        ClanModel.onUpdateJoinClans -= Init;
     }
 
     public override void Bind(int dataId, GameObject go)

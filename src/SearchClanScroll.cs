@@ -36,6 +36,12 @@ public class SearchClanScroll : InfiniteScroll
         ClanModel.onStartSearchClans += OnStartSearchClans;
     }
 
+    void OnDestroy()
+    {
+        ClanModel.onChangeSearchClans -= Init;
+        ClanModel.onStartSearchClans -= OnStartSearchClans;
+    }
+
     private void OnStartSearchClans()
     {
         Init();

@@ -84,6 +84,11 @@ public class ViewClanScroll : InfiniteScroll
         ClanModel.onUpdateClanSummary += Init;
     }
 
+    void OnDestroy()
+    {
+        ClanModel.onUpdateClanSummary -= Init;
+    }
+
     public void ReBindCard(int dataId)
     {
         // Only rows between StartDataId and EndDataId have a pooled object; the index into itemsGo
