@@ -450,10 +450,9 @@ public class SectorUIManager : ISectorUIManager, IInitialize
                 return;
             }
         }
-        // The radius depends on the sector passed in, which is cast without a null check even
-        // though null is handled further down.
-        var radius = sector is IslandSector ? Settings.ISLAND_BUILDING_RADIUS : Settings.SECTOR_RADIUS;
-        ((PlanetSector)sector).SetRadius(radius);
+        // The radius follows the selected sector, which is the one that receives the prototype.
+        var radius = selectedSector is IslandSector ? Settings.ISLAND_BUILDING_RADIUS : Settings.SECTOR_RADIUS;
+        ((PlanetSector)selectedSector).SetRadius(radius);
         selectedSector.CreateBuildingPrototype(building.GetUniqueId(), building.Level);
         if (sector != null)
         {
