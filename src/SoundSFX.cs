@@ -29,7 +29,10 @@ public class SoundSFX : BaseSFX
     {
         if (Source.enabled)
         {
-            Source.Pause();
+            if (Source.isPlaying)
+                Source.Pause();
+            else
+                Source.UnPause();
         }
     }
 

@@ -106,8 +106,10 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
+        bool paused;
+        public void Play() { isPlaying = true; paused = false; }
+        public void Stop() => isPlaying = paused = false;
+        public void Pause() { paused |= isPlaying; isPlaying = false; }
+        public void UnPause() { isPlaying |= paused; paused = false; }
     }
 }
