@@ -418,7 +418,7 @@ public class SpawnUnitManager : ISpawnUnitManager, IInitialize
         countIdleUseUnits--;
 
         UnitData unitData = unitUseStructure.newUnitData;
-        int level = unitUseStructure.newUnitData.Level;
+        int level = unitData != null ? unitData.Level : 0;
         Vector3 newUnitPos = unitUseStructure.newUnitPos;
         bool isClan = unitUseStructure.newUnitIsClan;
         bool isEnemy = unitUseStructure.isEnemy;
@@ -760,6 +760,7 @@ public class SpawnUnitManager : ISpawnUnitManager, IInitialize
         else if (useFrame <= FixedUpdateCount)
         {
             Debug.LogError("out of sync useFrame " + useFrame + " currentFrame = " + FixedUpdateCount);
+            additionalFrames = 1;
         }
 
         // Any delay other than the default one frame shows a countdown at the drop point lasting
