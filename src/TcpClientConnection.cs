@@ -392,10 +392,10 @@ public class TcpClientConnection<PingRequestType, PingResponseType>
                         }
 
                         // On a bad header the reader goes back and skips a single byte, to find
-                        // the start of a frame again. The loop still goes on to the body step,
-                        // with the id and length taken from a header of -1.
+                        // the start of a frame again. The loop then tries the header once more.
                         readable.resetReaderIndex();
                         readable.readByte();
+                        continue;
                     }
 
                     state.commandId = BinaryCommandHeaderUtils.getCommandIdFrom(longHeader);
