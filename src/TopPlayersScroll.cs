@@ -28,9 +28,10 @@ public class TopPlayersScroll : InfiniteScroll, IInitialize
 
     void OnEnable()
     {
-        // Unlike the other top lists, OnEnable here does not call Init; the list is built from
+        // Like the other top lists, OnEnable calls Init; the list is also built from
         // Start or from OnTopPlayersChanged.
         MonoInjection.Inject(this);
+        Init();
     }
 
     public void OnInject()
