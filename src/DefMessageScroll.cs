@@ -42,9 +42,15 @@ public class DefMessageScroll:InfiniteScroll {
     
     public override void Start() {
         base.Start();
-        // Rebuilds whenever the defence log collection changes. The handler is never removed.
+        // Rebuilds whenever the defence log collection changes. OnDestroy removes the handler.
         this.GetRootContext().DefLogWindow.OnChangeColl += Init;
         return;
+    }
+    
+    private void OnDestroy() {
+        if (this.GetRootContext() != null) {
+            this.GetRootContext().DefLogWindow.OnChangeColl -= Init;
+        }
     }
     
     public override void Bind(int dataId, GameObject go) {

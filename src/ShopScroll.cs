@@ -40,6 +40,14 @@ public class ShopScroll : InfiniteScroll
         GetShopContext().CurrenrPageEzVariableContext.OnChange += Init;
     }
 
+    void OnDestroy()
+    {
+        if (this.GetRootContext() != null)
+        {
+            GetShopContext().CurrenrPageEzVariableContext.OnChange -= Init;
+        }
+    }
+
     public override void Bind(int dataId, GameObject go)
     {
         // ShopBind gets the typed item and the data buffer gets the base item, both under the same

@@ -5,11 +5,14 @@ using ru.albevex.orbix.unils.extensions;
 public class TotalTimeInformer : MonoBehaviour {
 
     /// <summary>
-    /// Subscribes without unsubscribing, so this handler stays attached to the context beyond this
-    /// object's lifetime.
+    /// Subscribes to the context; the handler is detached again when this object is destroyed.
     /// </summary>
     private void Start() {
         this.GetRootContext().ShopUnits.OnTotalTimeChanged += OnTotalTimeChanged;
+    }
+
+    private void OnDestroy() {
+        this.GetRootContext().ShopUnits.OnTotalTimeChanged -= OnTotalTimeChanged;
     }
 
     private void OnTotalTimeChanged(int totalTime) {
