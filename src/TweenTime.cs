@@ -18,9 +18,9 @@ public class TweenTime : TweenLabel
     public string format = "{0}";
 
     /// <summary>
-    /// Static: paused time accumulates across all instances and is never reset here.
+    /// Paused time accumulated by this instance since its last Begin.
     /// </summary>
-    static float pinalty;
+    float pinalty;
 
     protected override void Start()
     {
@@ -45,6 +45,7 @@ public class TweenTime : TweenLabel
     public static TweenTime Begin(GameObject go, int from, int to, float duration, string format = "{0}", EventDelegate.Callback onFinished = null, bool isLocolize = true)
     {
         TweenTime comp = UITweener.Begin<TweenTime>(go, duration);
+        comp.pinalty = 0f;
         comp.from = from;
         comp.to = to;
         comp.format = format;
