@@ -44,7 +44,7 @@ public class UIRectStretch : MonoBehaviour
             scaleB = scaleA;
         }
 
-        transform.localScale = new Vector3(scaleB, scaleA);
+        transform.localScale = new Vector3(scaleB, scaleA, transform.localScale.z);
     }
 
     void Update()
