@@ -18,6 +18,10 @@ public class UnitBigIconBattleDecInformer : MonoBehaviour {
         }
     }
 
+    private void OnDestroy() {
+        this.GetRootContext().WindowInfoCard.IconProperty.OnChange -= IsUnitInfoPropertyOnOnChange;
+    }
+
     private void IsUnitInfoPropertyOnOnChange() {
         var context = this.GetRootContext().WindowInfoCard;
         var path = "Textures/Info/" + context.Icon + "_info";
