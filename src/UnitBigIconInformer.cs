@@ -11,6 +11,10 @@ public class UnitBigIconInformer : MonoBehaviour {
         this.GetRootContext().ShopUnits.IsUnitInfoProperty.OnChange += IsUnitInfoPropertyOnOnChange;
     }
 
+    private void OnDestroy() {
+        this.GetRootContext().ShopUnits.IsUnitInfoProperty.OnChange -= IsUnitInfoPropertyOnOnChange;
+    }
+
     /// <summary>
     /// Runs on every IsUnitInfo change, including closing the panel, so CurrentUnit must be
     /// non-null whenever the flag changes.
