@@ -117,7 +117,7 @@ public class ViewClanScroll : InfiniteScroll
         
         PlayerContext context = null;
         // A ClanId of -1 means no clan, so a clanless player never reads from MyClan here.
-        if (this.GetRootContext().Player.ClanId != -1 && this.GetRootContext().ClanWindow.SelectedClan.ClanId == this.GetRootContext().Player.ClanId)
+        if (this.GetRootContext().Player.ClanId != -1 && this.GetRootContext().MyClan != null && this.GetRootContext().ClanWindow.SelectedClan.ClanId == this.GetRootContext().Player.ClanId)
             context = this.GetRootContext().MyClan.Players.GetItem(dataId);
         else
             context = this.GetRootContext().ClanWindow.SelectedClan.Players.GetItem(dataId);
