@@ -55,11 +55,13 @@ public class WebImageManager: IWebImageManager
 		
 		yield return www;
 
-		if (string.IsNullOrEmpty(www.error) && www.texture != null)
+		Texture2D texture = string.IsNullOrEmpty(www.error) ? www.texture : null;
+
+		if (texture != null)
 		{
-			cache[url] = www.texture;
+			cache[url] = texture;
 			
-			callback.TryCall(www.texture);
+			callback.TryCall(texture);
 		}
 		else
 		{
