@@ -369,8 +369,7 @@ public class WindowBattleCardsContext : Context, IoC.IInitialize
 
     /// <summary>
     /// Rebuilds the bench of units and spells not yet in the deck, ordered by SortId, reusing
-    /// contexts by index. Extra old contexts are not removed when the bench shrinks, so they keep
-    /// showing their last card.
+    /// contexts by index. Extra old contexts are removed when the bench shrinks.
     /// </summary>
     void UpdateCardItems()
     {
@@ -419,14 +418,19 @@ public class WindowBattleCardsContext : Context, IoC.IInitialize
             i++;
         }
 
+        while (UnitItems.Count > i)
+        {
+            UnitItems.Remove(UnitItems.Count - 1);
+        }
+
         // The weapon list is refreshed after the units, so every refresh of the bench also
         // refreshes weapons.
         UpdateWeaponCardItems();
     }
 
     /// <summary>
-    /// Same reuse-by-index scheme for the island and defence weapon cards. These are shown dark,
-    /// like the deck slots.
+    /// Same reuse-by-index scheme, extra old contexts removed, for the island and defence weapon
+    /// cards. These are shown dark, like the deck slots.
     /// </summary>
     void UpdateWeaponCardItems()
     {
@@ -471,6 +475,11 @@ public class WindowBattleCardsContext : Context, IoC.IInitialize
             }
 
             i++;
+        }
+
+        while (WeaponItems.Count > i)
+        {
+            WeaponItems.Remove(WeaponItems.Count - 1);
         }
     }
 
