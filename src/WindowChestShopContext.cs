@@ -542,16 +542,17 @@ public class WindowChestShopContext : Context
     public void InitTreasures()
     {
         List<TreasureData> treasureDatas = GameDataManager.GetTreasures();
+        int shown = 0;
         for (int i = 0; i < treasureDatas.Count; i++)
         {
-            // Treasures with zero gems are skipped, but the index still follows treasureDatas.
-            // Reuse and append therefore go by data position, not by the count of shown items.
+            // Treasures with zero gems are skipped. Reuse and append go by the count of shown
+            // items, not by data position.
             if (treasureDatas[i].GemsQuantity != 0)
             {
                 TreasureItemContext itemContext;
-                if (TreasureItems.Count > i)
+                if (TreasureItems.Count > shown)
                 {
-                    itemContext = TreasureItems.GetItem(i);
+                    itemContext = TreasureItems.GetItem(shown);
                 }
                 else
                 {
@@ -560,6 +561,7 @@ public class WindowChestShopContext : Context
                     TreasureItems.Add(itemContext);
                 }
                 itemContext.Init(treasureDatas[i]);
+                shown++;
             }
         }
 
