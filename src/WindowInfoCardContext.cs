@@ -720,12 +720,12 @@ public class WindowInfoCardContext : Context
     }
 
     /// <summary>
-    /// Any block status or max level shows the reason instead of upgrading. WindowType selects
-    /// which card is sent to the manager.
+    /// Any block status, or max level on a unit card, shows the reason instead of upgrading.
+    /// WindowType selects which card is sent to the manager.
     /// </summary>
     public void OnClickUpgrade()
     {
-        if (Status > 0 || IsMaxLvl)
+        if (Status > 0 || (WindowType == 0 && IsMaxLvl))
         {
             ShowOnClickErrorMsg();
             return;
