@@ -504,9 +504,8 @@ public class WindowInfoContext : Context
         {
             IsEmptySector = true;
 
-            // The terrain lists are filled only once per context. The shape list is cleared by
-            // ClearAllCollections just above, so it is rebuilt each time. The type list is never
-            // cleared, though, and is appended again on each fill.
+            // The terrain lists are rebuilt on every open: ClearAllCollections just above empties
+            // the shape list, and the type list is cleared here before it is refilled.
             if (TerrainShapeCol.Count == 0)
             {
                 string[] shapeNames = Enum.GetNames(typeof(TerrainShape));
@@ -518,6 +517,7 @@ public class WindowInfoContext : Context
                     });
                 }
 
+                TerrainTypeCol.Clear();
                 string[] typeNames = Enum.GetNames(typeof(TerrainType));
                 foreach (var type in typeNames)
                 {
@@ -744,9 +744,8 @@ public class WindowInfoContext : Context
         var building = SectorUiManager.GetBuilding();
 
         // The upgrade is locked when the next level needs a higher town hall level than the
-        // profile has. This reads the building even for a blank sector, where GetBuilding returned
-        // null in Init.
-        IsLockState = isUpgrade && building.GetNextTHLevelRequired() > UserProfileManager.Townhall.GetLevel();
+        // profile has. A blank sector has no building, so it is never locked here.
+        IsLockState = isUpgrade && building != null && building.GetNextTHLevelRequired() > UserProfileManager.Townhall.GetLevel();
 
         if (isBlankSector)
         {
@@ -849,7 +848,7 @@ public class WindowInfoContext : Context
 
         // The price list is filled only for an upgrade with a next level. At the highest level,
         // UpgradePriceCol stays empty and UpdateIsShow hides the price block.
-        if (isUpgrade && building.IsNextLevelExist())
+        if (isUpgrade && building != null && building.IsNextLevelExist())
         {
             ResourceMap nextLevelResourceMap = building.GetNextLevelBuildCost();
             foreach (var key in nextLevelResourceMap.Keys)
