@@ -270,6 +270,7 @@ public class WindowInfoSpellContext : EZData.Context
         KeyValuePair<ru.albevex.orbix.world.common.ResourceType, int> first = researchCost.First();
 
         UnityEngine.Debug.Log("IsValidForUpdate");
+        UpgradePriceCol.Clear();
         // The entry is red when the stored amount of that resource is below the price, otherwise
         // white.
         UpgradePriceCol.Add(new PriceContext()
@@ -288,8 +289,8 @@ public class WindowInfoSpellContext : EZData.Context
     /// </summary>
     void AddUpdateBtn()
     {
-        // InitPrice runs both before and after the sprite choice, so every call here adds two
-        // entries to UpgradePriceCol.
+        // InitPrice runs both before and after the sprite choice; it clears UpgradePriceCol
+        // first, so the collection ends with one entry.
         InitPrice();
         if (Status > 0 || IsMaxLvl)
             UpBtnSprite = "Button_Buy_BW";
