@@ -45,9 +45,8 @@ public class WindowInfoSpriteBuilder : MonoBehaviour
 		if (GamePrefabManager == null)
 			MonoInjection.Inject(this);
 
-		// The core check reads SectorUIManager before the null check below, so that manager must
-		// already exist.
-		if (mmController.SectorUIManager.GetSelectedObj() is Core)
+		// The core check reads SectorUIManager only when that manager already exists.
+		if (mmController.SectorUIManager != null && mmController.SectorUIManager.GetSelectedObj() is Core)
 		{
 			var pref = mmController.GamePrefabManager.GetOtherDecor(7);
 			if (!createdIcons.ContainsKey(pref))
