@@ -98,7 +98,7 @@ namespace src.Windows.BattleDeckSettings
 			var d = SectorUIManager.GetSelectedSector().GetBuilding() as IDefenseBuilding;
 			// Status is checked first, so a locked weapon reports unavailable even when it is
 			// already mounted.
-			if (Status == DESC_STATUS_HERO || Status == DESC_STATUS_ARMORY)
+			if (Status == DESC_STATUS_HERO || Status == DESC_STATUS_ARMORY || Status == DESC_STATUS_WRONG_BUILDING)
 				return USE_CHANGE_WEAPON_UNVAILABLE;
 			if (d.GetWeaponId() == weaponData.TypeID)
 				return USE_CHANGE_WEAPON_WEAPON_USED;
