@@ -403,10 +403,15 @@ namespace src.Windows.ShopUnits {
                 TroopsCount += data.BarracksSpace;
             }
 
+            foreach (var unitTypeId in currentArmyCamp.TrainingQueue.orderedKeyList) {
+                TrainingTroopsCount += GetUnitData(unitTypeId).BarracksSpace * currentArmyCamp.TrainingQueue[unitTypeId];
+            }
+
             for (int i = 0; i < Units.Count; i++) {
                 ShopUnitContext u = Units.GetItem(i);
-                // TrainingTroopsCount is reset to 0 above, so a unit is available when its
-                // BarracksSpace alone fits the camp capacity.
+                // A unit is available when its BarracksSpace fits the camp capacity together with
+                // the queued troops. Troops already in the camp are not counted: the queue may wait
+                // while the camp is full (IsStopped).
                 u.IsAvailable = TrainingTroopsCount + u.Data.BarracksSpace <= currentArmyCamp.GetTroopsCapacity();
             }
 
