@@ -120,8 +120,8 @@ public class LoginCreateRequest : BasicCommand
     }
     public override string ToString()
     {
-        // Text for logs; it includes the session key.
-        return "{\"COMMAND\": \"LoginCreateRequest\", \"protocolVersion\": " + protocolVersion + ", \"socialId\": " + socialId + ", \"profileId\": " + profileId + ", \"socialProfileId\": " + BinarySerializeUtils.toString(socialProfileId) + ", \"name\": " + BinarySerializeUtils.toString(name) + ", \"sessionKey\": " + BinarySerializeUtils.toString(sessionKey) + ", \"clanName\": " + BinarySerializeUtils.toString(clanName) + ", \"clanEmblem\": " + BinarySerializeUtils.arrayToString(clanEmblem) + ", \"clanDescription\": " + BinarySerializeUtils.toString(clanDescription) + ", \"joinRating\": " + joinRating + ", \"type\": " + BinarySerializeUtils.toString(type) + "}";
+        // Text for logs; the session key is masked.
+        return "{\"COMMAND\": \"LoginCreateRequest\", \"protocolVersion\": " + protocolVersion + ", \"socialId\": " + socialId + ", \"profileId\": " + profileId + ", \"socialProfileId\": " + BinarySerializeUtils.toString(socialProfileId) + ", \"name\": " + BinarySerializeUtils.toString(name) + ", \"sessionKey\": " + (sessionKey == null ? "null" : "\"***\"") + ", \"clanName\": " + BinarySerializeUtils.toString(clanName) + ", \"clanEmblem\": " + BinarySerializeUtils.arrayToString(clanEmblem) + ", \"clanDescription\": " + BinarySerializeUtils.toString(clanDescription) + ", \"joinRating\": " + joinRating + ", \"type\": " + BinarySerializeUtils.toString(type) + "}";
     }
     }
 }

@@ -99,8 +99,8 @@ public class LoginJoinRequest : BasicCommand
     }
     public override string ToString()
     {
-        // Log text, not wire data; the session key appears in it.
-        return "{\"COMMAND\": \"LoginJoinRequest\", \"protocolVersion\": " + protocolVersion + ", \"socialId\": " + socialId + ", \"profileId\": " + profileId + ", \"socialProfileId\": " + BinarySerializeUtils.toString(socialProfileId) + ", \"name\": " + BinarySerializeUtils.toString(name) + ", \"sessionKey\": " + BinarySerializeUtils.toString(sessionKey) + ", \"clanId\": " + clanId + ", \"hostSocialId\": " + hostSocialId + ", \"hostProfileId\": " + hostProfileId + "}";
+        // Log text, not wire data; the session key is masked.
+        return "{\"COMMAND\": \"LoginJoinRequest\", \"protocolVersion\": " + protocolVersion + ", \"socialId\": " + socialId + ", \"profileId\": " + profileId + ", \"socialProfileId\": " + BinarySerializeUtils.toString(socialProfileId) + ", \"name\": " + BinarySerializeUtils.toString(name) + ", \"sessionKey\": " + (sessionKey == null ? "null" : "\"***\"") + ", \"clanId\": " + clanId + ", \"hostSocialId\": " + hostSocialId + ", \"hostProfileId\": " + hostProfileId + "}";
     }
     }
 }

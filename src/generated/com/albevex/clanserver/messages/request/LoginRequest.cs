@@ -70,7 +70,7 @@ public class LoginRequest : BasicCommand
     public override string ToString()
     {
         // Log-only text; string fields are formatted through BinarySerializeUtils.toString.
-        return "{\"COMMAND\": \"LoginRequest\", \"protocolVersion\": " + protocolVersion + ", \"socialId\": " + socialId + ", \"profileId\": " + profileId + ", \"socialProfileId\": " + BinarySerializeUtils.toString(socialProfileId) + ", \"name\": " + BinarySerializeUtils.toString(name) + ", \"sessionKey\": " + BinarySerializeUtils.toString(sessionKey) + "}";
+        return "{\"COMMAND\": \"LoginRequest\", \"protocolVersion\": " + protocolVersion + ", \"socialId\": " + socialId + ", \"profileId\": " + profileId + ", \"socialProfileId\": " + BinarySerializeUtils.toString(socialProfileId) + ", \"name\": " + BinarySerializeUtils.toString(name) + ", \"sessionKey\": " + (sessionKey == null ? "null" : "\"***\"") + "}";
     }
     }
 }

@@ -78,7 +78,7 @@ namespace generated.com.albevex.clanserver.messages.response {
 		}
 		
 		override public String ToString() {
-			return "{\"COMMAND\": \"" + "EnterAccount" + "\", \"serviceResult\": " + BinarySerializeUtils.toString(serviceResult) + ", \"sessionKey\": " + BinarySerializeUtils.toString(sessionKey) + ", \"clan\": "+ BinarySerializeUtils.toString(clan) + ", \"chat\": "+ BinarySerializeUtils.arrayToString(chat) + ", \"newsBoard\": "+ BinarySerializeUtils.arrayToString(newsBoard) + ", \"troopsRequestTime\": "+ troopsRequestTime + "}";
+			return "{\"COMMAND\": \"" + "EnterAccount" + "\", \"serviceResult\": " + BinarySerializeUtils.toString(serviceResult) + ", \"sessionKey\": " + (sessionKey == null ? "null" : "\"***\"") + ", \"clan\": "+ BinarySerializeUtils.toString(clan) + ", \"chat\": "+ BinarySerializeUtils.arrayToString(chat) + ", \"newsBoard\": "+ BinarySerializeUtils.arrayToString(newsBoard) + ", \"troopsRequestTime\": "+ troopsRequestTime + "}";
 		}
 	}
 }

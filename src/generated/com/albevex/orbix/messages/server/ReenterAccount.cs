@@ -24,8 +24,8 @@ namespace generated.com.albevex.orbix.messages.server
 		public generated.com.albevex.orbix.messages.structures.ChatMessageItem[] inbox;
 		public generated.com.albevex.orbix.messages.structures.ChestHeader[] chests;
 		/// <summary>
-		/// ToString prints sessionKey and authKey in full, so any log line built from this object
-		/// contains both keys.
+		/// ToString masks sessionKey and authKey, so no log line built from this object contains
+		/// either key.
 		/// </summary>
 		public string sessionKey;
 		/// <summary>
@@ -182,13 +182,13 @@ namespace generated.com.albevex.orbix.messages.server
 				"\"chat\": " + BinarySerializeUtils.arrayToString(chat) + ", " +
 				"\"inbox\": " + BinarySerializeUtils.arrayToString(inbox) + ", " +
 				"\"chests\": " + BinarySerializeUtils.arrayToString(chests) + ", " +
-				"\"sessionKey\": " + BinarySerializeUtils.toString(sessionKey) + ", " +
+				"\"sessionKey\": " + (sessionKey == null ? "null" : "\"***\"") + ", " +
 				"\"endSeasonTime\": " + endSeasonTime + ", " +
 				"\"renameAct\": " + renameAct + ", " +
 				"\"battleState\": " + BinarySerializeUtils.toString((object)battleState) + ", " +
 				"\"battleId\": " + battleId + ", " +
 				"\"dailyItems\": " + BinarySerializeUtils.toString(dailyItems) + ", " +
-				"\"authKey\": " + BinarySerializeUtils.toString(authKey) + "}";
+				"\"authKey\": " + (authKey == null ? "null" : "\"***\"") + "}";
 		}
 	}
 

@@ -80,7 +80,7 @@ namespace generated.com.albevex.orbix.messages.server
 		public override string ToString()
 		{
 			// JSON-like log text. totalFriendsCount is appended directly, not through toString.
-			return "{\"COMMAND\": \"SocialConnectResponse\", " + "\"status\": " + BinarySerializeUtils.toString(status) + ", " + "\"errors\": " + BinarySerializeUtils.toString(errors) + ", " + "\"friendProfileStructures\": " + BinarySerializeUtils.arrayToString(friendProfileStructures) + ", " + "\"totalFriendsCount\": " + (totalFriendsCount) + ", " + "\"sessionKey\": " + BinarySerializeUtils.toString(sessionKey) + "}";
+			return "{\"COMMAND\": \"SocialConnectResponse\", " + "\"status\": " + BinarySerializeUtils.toString(status) + ", " + "\"errors\": " + BinarySerializeUtils.toString(errors) + ", " + "\"friendProfileStructures\": " + BinarySerializeUtils.arrayToString(friendProfileStructures) + ", " + "\"totalFriendsCount\": " + (totalFriendsCount) + ", " + "\"sessionKey\": " + (sessionKey == null ? "null" : "\"***\"") + "}";
 		}
 	}
 }

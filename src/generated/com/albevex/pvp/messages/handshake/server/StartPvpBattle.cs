@@ -59,11 +59,11 @@ namespace generated.com.albevex.pvp.messages.handshake.server
 
 		#region Override methods
 		/// <summary>
-		/// Text for logs only; the session key appears in full.
+		/// Text for logs only; the session key is masked.
 		/// </summary>
 		public override string ToString() {
 			String result = ((("{\"COMMAND\": \"StartPvpBattle\", \"battleId\": " + this.battleId) 
-						+ (", \"sessionKey\": " + (Albevex.Serialization.BinarySerializeUtils.toString(this.sessionKey) + (", \"playerNum\": " + (this.playerNum + "}"))))));
+						+ (", \"sessionKey\": " + ((this.sessionKey == null ? "null" : "\"***\"") + (", \"playerNum\": " + (this.playerNum + "}"))))));
 			return result;
 		}
 		#endregion
