@@ -69,9 +69,9 @@ namespace ru.albevex.orbix
 			if (rootModel != null && rootContext != null && rootContext.DebugWindow != null && Debug.isDebugBuild)
 			{
 				rootContext.DebugWindow.AddLog(ConvertLogType(type), string.Format("[{0}] {1}\r\n{2}", type, logString, stackTrace));
-				// An exception always opens the debug window. An error opens it only when the menu
+				// An exception or an error opens the debug window only when the menu
 				// controller exists, which also guards the dereference below.
-				if(type == LogType.Exception || (type == LogType.Error && mmController != null))
+				if((type == LogType.Exception || type == LogType.Error) && mmController != null)
 				{
 					if (mmController.CurrentState != MainMenuState.DebugWindow)
 						mmController.ShowDebug();
