@@ -101,6 +101,11 @@ public class BattleJobTests : IDisposable
             UnityEngine.Object.FindObjectOfType<AttackRandomPlanetButtonInformer>().OnClick();
             StartTests.Until(() => Get<IAttackManager>().IsInAttack);
             Assert.True(Get<IAttackManager>().IsPVP);
+            // The town hall's generator gives a mana a second, in a duel after other battles as in the first.
+            float start = Time.time;
+            int mana = root.AttackPVP.ManaCount;
+            StartTests.Until(() => Time.time >= start + 3);
+            Assert.InRange(root.AttackPVP.ManaCount - mana, 1, 3);
             // The duel's leave button, confirmed: the battle ends and its final status goes to the PvP server.
             root.AttackPVP.EndBattle();
             root.DialogWindow.OnConfirmButtonClick();

@@ -82,7 +82,9 @@ namespace ru.albevex.orbix.attack
             generators.Clear();
             // Resetting to -1 forces the next UpdateView to refresh card colors.
             LastManaCount = -1;
-            CooldownManager.AddCooldown(AttackManager.GetAttackCountdownSec(), Update, null, 0f, Time.fixedDeltaTime);
+            // The previous battle's generation timer is removed, so only one runs at a time.
+            CooldownManager.RemoveCooldown(cooldown);
+            cooldown = CooldownManager.AddCooldown(AttackManager.GetAttackCountdownSec(), Update, null, 0f, Time.fixedDeltaTime);
         }
 
         public void AddGenerator(int index, float perSecond)
