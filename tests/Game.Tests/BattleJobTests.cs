@@ -57,6 +57,8 @@ public class BattleJobTests : IDisposable
         JobTests.Reply<RequestBattlePVPResponse>(() => Assert.True(Get<IActionManager>().RunAction<TryLoadPlanetRandom>()));
         Assert.Equal(gold - 100, job.Kept.gold);
         Assert.True(Get<IAttackManager>().IsInAttack);
+        // The home planet's town hall is no target on the enemy's planet.
+        Assert.Null(Get<ITargetManager>().GetTownhallBuilding(false));
 
         // A tap over the storage for each unit card, as the touch reaches the battle's input handler.
         AttackResultPVPResponse reply = null;

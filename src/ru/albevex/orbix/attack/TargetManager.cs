@@ -110,6 +110,9 @@ namespace ru.albevex.orbix.attack
             enemyIsland.Clear();
             
             attackersDictionary.Clear();
+
+            playerTH = null;
+            enemyTH = null;
         }
 
         public List<ITargetBase> GetAllPlayerBuildings()
