@@ -190,9 +190,9 @@ namespace ru.albevex.orbix.depend
         {
             // Back, Home and Menu step back through menus or show the exit dialog, but only on the
             // user's own planet and outside the tutorial.
-            if (UnityEngine.Input.GetKey(KeyCode.Home) ||
-                UnityEngine.Input.GetKey(KeyCode.Escape) ||
-                UnityEngine.Input.GetKey(KeyCode.Menu))
+            if (UnityEngine.Input.GetKeyDown(KeyCode.Home) ||
+                UnityEngine.Input.GetKeyDown(KeyCode.Escape) ||
+                UnityEngine.Input.GetKeyDown(KeyCode.Menu))
             {
                 if (!TutorialController.IsActive && Profiles.CurrentPlanet is world.model.UserPlanet)
                 {
