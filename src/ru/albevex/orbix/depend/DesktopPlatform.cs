@@ -134,9 +134,9 @@ namespace ru.albevex.orbix.depend
 
 		public void Update()
 		{
-			// GetKey is true on every frame the key is held, so Back or the home dialog can fire
-			// repeatedly during one press.
-			if (Input.GetKey(KeyCode.Home) || Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Menu))
+			// GetKeyDown is true only on the frame the key goes down, so Back or the home dialog
+			// fires once per press.
+			if (Input.GetKeyDown(KeyCode.Home) || Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Menu))
 			{
 				// Navigation is only allowed outside the tutorial and only while the player's own
 				// planet is loaded.
