@@ -73,6 +73,10 @@ namespace ru.albevex.orbix.external.models
                 for (int i = 0; i < tags1.Length; i++)
                 {
                     string s = tags1[i].Trim();
+                    if (string.IsNullOrEmpty(s))
+                    {
+                        continue;
+                    }
                     // Case-sensitive parse that throws on an unknown tag name.
                     TagType tagTypeIndex = (TagType) Enum.Parse(typeof (TagType), s);
                     tagMask[(int) tagTypeIndex] = true;

@@ -159,7 +159,8 @@ namespace ru.albevex.orbix.external.models
         /// </summary>
         private bool[] tagMask;
         /// <summary>
-        /// Enum.Parse throws on an unknown or blank tag name, for example after a trailing comma.
+        /// Blank entries, as in an empty Tags or after a trailing comma, are skipped; Enum.Parse
+        /// throws on an unknown tag name.
         /// </summary>
         public bool OwnTag(TagType tag)
         {
@@ -168,6 +169,9 @@ namespace ru.albevex.orbix.external.models
                 string[] tags = this.Tags.Split(',');
                 for (int i = 0; i < tags.Length; i++) {
                     string s = tags[i].Trim();
+                    if (string.IsNullOrEmpty(s)) {
+                        continue;
+                    }
                     TagType tagTypeIndex = (TagType)System.Enum.Parse(typeof(TagType), s);
                     tagMask[(int)tagTypeIndex] = true;
                 }
@@ -188,6 +192,10 @@ namespace ru.albevex.orbix.external.models
                 for (int i = 0; i < tags.Length; i++)
                 {
                     string s = tags[i].Trim();
+                    if (string.IsNullOrEmpty(s))
+                    {
+                        continue;
+                    }
                     TagType tagTypeIndex = (TagType)System.Enum.Parse(typeof(TagType), s);
                     tagMask[(int)tagTypeIndex] = true;
                 }
