@@ -89,7 +89,13 @@ namespace ru.albevex.orbix.external.models
                 NameKey = this.NameKey,
 				RareCard = this.RareCard,
 				MinTHLevel = this.MinTHLevel,
-                BulletType = this.BulletType
+                BulletType = this.BulletType,
+                BulletDamage = this.BulletDamage,
+                float4 = this.float4,
+                ForBuilding = this.ForBuilding,
+                ParallelMachineId = this.ParallelMachineId,
+                Exp = this.Exp,
+                ManaCost = this.ManaCost
             };
             
             return newWeapon;
