@@ -8,6 +8,7 @@ namespace ru.albevex.orbix.input.manager.controllers
 	public class InputControllerMouse : InputControllerBase {
 
 		private bool isPress;
+		private bool longClickFired;
 
 		public InputControllerMouse(IInputManager manager) : base(manager)
 		{
@@ -73,6 +74,7 @@ namespace ru.albevex.orbix.input.manager.controllers
 				{
 					pressBegan	= true;
 					pressMoved	= false;
+					longClickFired = false;
 				    longClickElapsed = manager.GetLongClickTime();
 					lastClickPosition = Input.mousePosition;
 					return new InputEvent( InputCommand.ClickBegin, lastClickPosition);
@@ -85,7 +87,7 @@ namespace ru.albevex.orbix.input.manager.controllers
 				pressBegan = false;
 				
 				InputCommand command = InputCommand.ClickEnded;
-				if ( !pressMoved )
+				if ( !pressMoved && !longClickFired )
 				{
 					command |= InputCommand.Click;
 				}
@@ -93,17 +95,18 @@ namespace ru.albevex.orbix.input.manager.controllers
 				return new InputEvent(command, new Vector2( Input.mousePosition.x, Input.mousePosition.y ) );
 			}
 
-			// The long click fires only after the timer runs down and only if the press never
-			// moved. After that it fires every frame until release.
+			// The long click fires once, only after the timer runs down and only if the press never
+			// moved; no Click follows it on release.
 			if( longClickElapsed > 0f ) {
 				longClickElapsed -= Time.deltaTime;
 				return new InputEvent();
 			}
 
-			if( pressMoved ) {
+			if( pressMoved || longClickFired ) {
 				return new InputEvent();
 			}
 
+			longClickFired = true;
 			return new InputEvent( InputCommand.LongClick, new Vector2( Input.mousePosition.x, Input.mousePosition.y ) );
 		}
 

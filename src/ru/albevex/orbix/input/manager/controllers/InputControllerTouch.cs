@@ -15,7 +15,7 @@ namespace ru.albevex.orbix.input.manager.controllers
 			pressBegan = false;
 			InputCommand command = InputCommand.ClickEnded;
 			
-			if ( !pressMoved && !zoomEnded )
+			if ( !pressMoved && !zoomEnded && !longClickFired )
 			{
 				command |= InputCommand.Click;
 			}
@@ -184,6 +184,7 @@ namespace ru.albevex.orbix.input.manager.controllers
 				
 				pressBegan	= true;
 				pressMoved	= false;
+				longClickFired = false;
 				longClickElapsed = manager.GetLongClickTime();
 
 				lastClickPosition = touch.position;
@@ -200,15 +201,17 @@ namespace ru.albevex.orbix.input.manager.controllers
 				return new InputEvent();
 			}
 
-			if( pressMoved ) {
+			if( pressMoved || longClickFired ) {
 				return new InputEvent();
 			}
 
-			// This has no position, so Delta is zero.
-			return new InputEvent( InputCommand.LongClick );
+			longClickFired = true;
+			// Carries the press position, as the mouse controller does, since no Click follows it.
+			return new InputEvent( InputCommand.LongClick, lastClickPosition );
 		}
 
 	    private bool zoomStarted;
 	    private bool zoomEnded;
+	    private bool longClickFired;
 	}
 }
