@@ -173,7 +173,7 @@ namespace ru.albevex.orbix.network
                                     }
 									if (callbacksMap.ContainsKey(response.GetType()))
 									{
-										foreach (Action<BasicCommand> respCallback in callbacksMap[response.GetType()])
+										foreach (Action<BasicCommand> respCallback in callbacksMap[response.GetType()].ToArray())
 										{
 											respCallback(response);
 										}
@@ -202,6 +202,10 @@ namespace ru.albevex.orbix.network
 						{
 							Debug.LogError("type = " + cmd.GetType().Name + " Deserialization Exception: " + e.Message);
 							HandleError(e);
+						}
+						catch (Exception e)
+						{
+							Debug.LogException(e);
 						}
 					}
  
