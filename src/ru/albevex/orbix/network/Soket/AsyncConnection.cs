@@ -451,7 +451,7 @@ namespace ru.albevex.orbix.network.Soket
                 }
 
                 var handlers = subscribers[commandType];
-                handlers.ForEach(x => x(command));
+                handlers.ToList().ForEach(x => x(command));
             }
         }
 
