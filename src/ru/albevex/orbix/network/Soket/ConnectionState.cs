@@ -76,11 +76,10 @@ namespace ru.albevex.orbix.network.Soket
                 .Append("readerIndex=").Append(channelBuffer.readerIndex())
                 .Append(", writerIndex=").Append(channelBuffer.writerIndex());
             
-            // Rewinding the reader index moves the read position, so calling ToString while
-            // parsing would replay bytes already consumed.
+            // getBytes copies from index 0 without moving the reader index or using its mark,
+            // so ToString leaves the parsing state unchanged.
             byte[] channelData = new byte[channelBuffer.writerIndex()];
-            channelBuffer.resetReaderIndex();
-            channelBuffer.readBytes(channelData);
+            channelBuffer.getBytes(0, channelData);
             
             sb.Append(", channelData=").Append(BinarySerializeUtils.arrayToHexString(channelData));
             
