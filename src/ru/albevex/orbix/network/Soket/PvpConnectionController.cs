@@ -222,7 +222,7 @@ namespace ru.albevex.orbix.network.Soket
                 PvpConnection.Send(new PvpCreateBattleRequest
                 {
                     profileId = Profiles.UserProfile.ProfileId,
-                    uid = Uid,
+                    uid = uid,
                     battleType = (short)BattleType.PVE,
                     platformId = (byte)PlatformDependent.GetPlatformId(),
                     participants = new int[] { Profiles.UserProfile.ProfileId }
