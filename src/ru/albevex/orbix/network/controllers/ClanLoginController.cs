@@ -74,11 +74,14 @@ namespace ru.albevex.orbix.network.controllers
             EnterAccount enter = cmd as EnterAccount;
 
             if (enter == null)
+            {
+                callback.TryCall(cmd);
                 return;
+            }
 
             connection.SetSessionKey(enter.sessionKey);
-            // Only an EnterAccount reply stores the session key and reaches the caller; other
-            // replies are dropped.
+            // Only an EnterAccount reply stores the session key; every reply reaches the
+            // caller.
             callback.TryCall(cmd);
         }
 
