@@ -105,7 +105,7 @@ namespace ru.albevex.orbix.network.transport.Common
             }
 
             // A nonzero status wins over error; serviceResult is read only when the error field is
-            // absent or status is already nonzero.
+            // absent and status is zero.
             var errorStatus = 0;
             if (statusField != null)
             {
@@ -114,7 +114,7 @@ namespace ru.albevex.orbix.network.transport.Common
             if (errorField != null && errorStatus == 0)
             {
                 errorStatus = Convert.ToInt32(errorField.GetValue(command));
-            } else if (serviceResultField != null)
+            } else if (serviceResultField != null && errorStatus == 0)
             {
                 errorStatus = Convert.ToInt32(serviceResultField.GetValue(command));
             }
