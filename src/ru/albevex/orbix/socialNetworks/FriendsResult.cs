@@ -17,8 +17,8 @@ namespace ru.albevex.orbix.socialNetworks {
 
         /// <summary>
         /// Builds the id array sent to the server in SocialConnectRequest. Friend ids come first,
-        /// in list order, then a fixed list of extra ids is always appended, so the array is never
-        /// empty even with no friends. Throws if friends is null.
+        /// in list order; a fixed list of extra ids is appended only in editor builds.
+        /// Throws if friends is null.
         /// </summary>
         public string[] GetIds() {
             var res = new List<string>();
@@ -26,8 +26,9 @@ namespace ru.albevex.orbix.socialNetworks {
                 res.Add(key.userId);
             }
 
-	        // These ids are added on every call whatever the friend list holds, so the server
-	        // always receives them as friends.
+#if UNITY_EDITOR
+	        // In editor builds these ids are added whatever the friend list holds, so the server
+	        // receives them as friends there.
 	        res.AddRange(new List<string> {
 		        "fb__ashwdww123",
 		        "fb__userone888@mail.example",
@@ -112,6 +113,7 @@ namespace ru.albevex.orbix.socialNetworks {
 		        "fb__dwdwdddss",
 		        "fb__Tester"
 	        });
+#endif
             return res.ToArray();
         }
 
