@@ -109,18 +109,19 @@ namespace ru.albevex.orbix.socialNetworks {
                 #region FriendsLoadFirstPage
 
                 sNetwork.ConnectRequest((cmd) => {
-                    // The friend list is stored only if GetFriends calls back synchronously;
-                    // otherwise friends may still be null when GetTopFriendsPage reads picture
-                    // addresses.
-                    sNetwork.GetFriends((val) => { friends = val; });
+                    // The first page is built only after GetFriends has returned the friend list,
+                    // so GetTopFriendsPage can read picture addresses.
+                    sNetwork.GetFriends((val) => {
+                        friends = val;
 
-                    var response = cmd as SocialConnectResponse;
-                    if (response != null) {
-                        countPage = Mathf.CeilToInt(response.totalFriendsCount / countItemsPage);
+                        var response = cmd as SocialConnectResponse;
+                        if (response != null) {
+                            countPage = Mathf.CeilToInt(response.totalFriendsCount / countItemsPage);
 
-                        this.friendsStructure = response.friendProfileStructures;
-                        GetTopFriendsPage(newPage);
-                    }
+                            this.friendsStructure = response.friendProfileStructures;
+                            GetTopFriendsPage(newPage);
+                        }
+                    });
                 });
 
                 #endregion
