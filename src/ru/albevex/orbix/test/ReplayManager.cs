@@ -131,7 +131,7 @@ namespace ru.albevex.orbix.test
             MainMenuController.Instance.StopAllCoroutines();
 
             // сбросить состояние атакменеджера
-            AttackManager.AttackRandom.Init(1);
+            AttackManager.AttackRandom.Init(structure.Seed);
             // The frame counter and the random generator are reset before the battle starts, so
             // the recorded seed and frame numbers line up with this run. Without this, events
             // would fire on other frames or not fire at all.
@@ -360,6 +360,7 @@ namespace ru.albevex.orbix.test
             {
                 string log = string.Format("save LeftUnits = {0} current LeftUnits = {1}", CurrentPlayReplay.LeftUnits, TargetManager.LeftUnits());
                 log += string.Format("\n save KillBuildingsHP = {0} current KillBuildingsHP = {1}", CurrentPlayReplay.DamageBuildingsHP, BattleStats.GetDamageBuilding());
+                Debug.LogWarning("Replay" + CurrentPlayReplay.TestId + " Fail\n" + log);
 
             }
             else
