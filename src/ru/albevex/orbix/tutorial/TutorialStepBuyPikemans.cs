@@ -36,12 +36,12 @@ namespace ru.albevex.orbix.tutorial
             return TutorialStepsEnum.BuyPikemans;
         }
         /// <summary>
-        /// When the selection is cleared, the arrow moves to the army camp, not the barracks used
-        /// in ChangeMenu. Nothing is shown if the planet has no army camp.
+        /// When the selection is cleared, the arrow falls back to the barracks used in ChangeMenu.
+        /// Nothing is shown if the planet has no barracks.
         /// </summary>
         public override void OnTerrainUnselected()
         {
-            ru.albevex.orbix.world.model.buildings.IBuilding building = Profiles.UserPlanet.GetBuilding(BuildingType.ArmyCamp);
+            ru.albevex.orbix.world.model.buildings.IBuilding building = Profiles.UserPlanet.GetBuilding(BuildingType.Barracks);
             if (building != null)
             {
                 mmController.Comix.ShowTweenArrow(building.GetGameObject(), false, false, false);

@@ -30,11 +30,11 @@ namespace ru.albevex.orbix.tutorial
             return TutorialStepsEnum.BuySpell;
         }
         /// <summary>
-        /// When the selection is cleared, the arrow falls back to the army camp if one exists.
+        /// When the selection is cleared, the arrow falls back to the barracks if one exists.
         /// </summary>
         public override void OnTerrainUnselected()
         {
-            ru.albevex.orbix.world.model.buildings.IBuilding building = Profiles.UserPlanet.GetBuilding(BuildingType.ArmyCamp);
+            ru.albevex.orbix.world.model.buildings.IBuilding building = Profiles.UserPlanet.GetBuilding(BuildingType.Barracks);
             if (building != null)
             {
                 mmController.Comix.ShowTweenArrow(building.GetGameObject(), false, false, false);
