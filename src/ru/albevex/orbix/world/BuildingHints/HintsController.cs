@@ -314,7 +314,7 @@ namespace ru.albevex.orbix.world.BuildingHints
                 // Finds the existing informer under the host instead of making a new prefab
                 // instance, so the hint restarts in place.
                 T barInformer = gameObject.GetComponentInChildren(progressBarsTypes[tItem]) as T;
-                UITweener tween = barInformer.gameObject.GetComponent<UITweener>();
+                UITweener tween = barInformer != null ? barInformer.gameObject.GetComponent<UITweener>() : null;
                 // A running fade leaves alpha below 1; it is restored before the tweener is
                 // removed so the hint is visible again.
                 if (tween != null)
@@ -322,7 +322,8 @@ namespace ru.albevex.orbix.world.BuildingHints
                     UIWidget widget = tween.GetComponentInChildren<UIWidget>();
                     widget.alpha = 1;
                 }
-                Object.Destroy(barInformer.gameObject.GetComponent<UITweener>());
+                if (tween != null)
+                    Object.Destroy(tween);
                 if (barInformer != null)
                 {
                     Container.Inject<T>(barInformer);
