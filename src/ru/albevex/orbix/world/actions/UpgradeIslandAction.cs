@@ -32,10 +32,10 @@ public class UpgradeIslandAction : BaseAction
 
         ResourceMap upgradeIsland = ResourceMap.StringToResourceMap(newIsland.ResearchCost);
 
-        // Both checks are evaluated before the test, so CheckResources runs even when the card
-        // check fails.
+        // Both checks are evaluated before the test; CheckResources runs only when the card
+        // check passes.
         var hasCard = CheckBuyManager.CheckIslandCard(newIsland.ResearchCardCount);
-        bool checkResources = CheckResources(upgradeIsland);
+        bool checkResources = hasCard && CheckResources(upgradeIsland);
         if (hasCard && checkResources)
         {
             BattleDeckManager.UpgradeIsland();
