@@ -33,7 +33,7 @@ public class UpgradeSpellAction : BaseAction
         ResourceMap upgradeSpell = ResourceMap.StringToResourceMap(newSpell.ResearchCost);
 
         var hasCard = CheckBuyManager.CheckSpellCard(newSpell.TypeID, newSpell.ResearchCardCount);
-        bool checkResources = CheckResources(upgradeSpell);
+        bool checkResources = hasCard && CheckResources(upgradeSpell);
         if (hasCard && checkResources) 
         {
             BattleDeckManager.UpgradeSpell(currentSpell.TypeID);

@@ -33,7 +33,7 @@ public class UpgradeUnitAction : BaseAction
         ResourceMap upgradeUnit = ResourceMap.StringToResourceMap(newUnit.ResearchCost);
 
         var hasCard = CheckBuyManager.CheckUnitCard(newUnit.TypeID, newUnit.ResearchCardCount);
-        bool checkResources = CheckResources(upgradeUnit);
+        bool checkResources = hasCard && CheckResources(upgradeUnit);
         if (hasCard && checkResources)
         {
             BattleDeckManager.UpgradeUnit(currentUnit.TypeID);

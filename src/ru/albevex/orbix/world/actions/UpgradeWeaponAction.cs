@@ -33,7 +33,7 @@ public class UpgradeWeaponAction : BaseAction
         ResourceMap upgradeWeapon = ResourceMap.StringToResourceMap(newWeapon.ResearchCost);
 
         var hasCard = CheckBuyManager.CheckWeaponCard(newWeapon.TypeID, newWeapon.ResearchCardCount);
-        bool checkResources = CheckResources(upgradeWeapon);
+        bool checkResources = hasCard && CheckResources(upgradeWeapon);
         if (hasCard && checkResources)
         {
             BattleDeckManager.UpgradeWeapon(currentWeapon.TypeID);
