@@ -50,10 +50,10 @@ namespace ru.albevex.orbix.world.attack
             }
             targetOnIslandOnly = false;
             res = GetRez(targets, currentSector);
-            // Only the sector-layer pass is retried without priorities; the island pass is not.
+            // Both passes are retried without priorities, island pass first.
             if(havePriorities && res == null) {
                 havePriorities = false;
-                res = GetRez(targets, currentSector);
+                res = GtChooseTargetAttempt(targets, currentSector);
             }
             return res;
         }
