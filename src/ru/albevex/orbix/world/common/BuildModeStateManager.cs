@@ -43,7 +43,7 @@ namespace ru.albevex.orbix.world.common
         /// Only Swap and SectorDragging have preconditions; every other target state is always
         /// allowed.
         /// </summary>
-        public bool CheckTransition(BuildModeState newState)
+        public override bool CheckTransition(BuildModeState newState)
         {
             switch (newState)
             {
