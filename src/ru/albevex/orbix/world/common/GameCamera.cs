@@ -19,7 +19,14 @@ namespace ru.albevex.orbix.world.common
         {
             // Lazily adds the component to the parent of the main camera; this throws if there is
             // no main camera or it has no parent.
-            get { return instance ?? (instance = Camera.main.transform.parent.gameObject.AddComponent<GameCamera>()); }
+            get
+            {
+                if (instance == null)
+                {
+                    instance = Camera.main.transform.parent.gameObject.AddComponent<GameCamera>();
+                }
+                return instance;
+            }
         }
 
         public Vector3 Offset { get; private set; }
@@ -90,10 +97,9 @@ namespace ru.albevex.orbix.world.common
 
         public bool IsEnabled
         {
-            // Reads the Camera on this object itself, while the Camera property searches children,
-            // so the two can refer to different cameras.
-            get { return GetComponent<Camera>().enabled; }
-            set { GetComponent<Camera>().enabled = value; }
+            // Uses the Camera property, which searches this object and its children.
+            get { return Camera.enabled; }
+            set { Camera.enabled = value; }
         }
 
         void LateUpdate()
