@@ -877,10 +877,9 @@ namespace ru.albevex.orbix.world.common
 
 				try
 				{
-					// The filter keeps only the smallest key in the whole map, and only if that
-					// key is >= buildingsCount. Otherwise First throws and is logged, and the
-					// empty list then yields -1.
-					THLevelForBuildingCounts = buildingCountsForConcreteType.Where(x => x.Key >= buildingsCount && !buildingCountsForConcreteType.Any(y => y.Key < x.Key)).First().Value.ToList();
+					// The filter keeps the smallest key that is >= buildingsCount. If none exists,
+					// First throws and is logged, and the empty list then yields -1.
+					THLevelForBuildingCounts = buildingCountsForConcreteType.Where(x => x.Key >= buildingsCount && !buildingCountsForConcreteType.Any(y => y.Key >= buildingsCount && y.Key < x.Key)).First().Value.ToList();
 				}
 				catch (System.Exception)
 				{
