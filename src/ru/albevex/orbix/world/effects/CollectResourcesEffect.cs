@@ -78,6 +78,8 @@ namespace ru.albevex.orbix.world.effects
         public void ShowMessage(string text, bool isPlayFonEffect = false)
         {
             IsPlaying = true;
+            countLbl.text = text;
+            countLbl.gameObject.SetActive(true);
             commonEffect1.SetActive(isPlayFonEffect);
             commonEffect2.SetActive(isPlayFonEffect);
             if (lastCooldown != null)
