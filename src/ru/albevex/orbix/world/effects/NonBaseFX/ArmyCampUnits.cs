@@ -104,6 +104,12 @@ namespace ru.albevex.orbix.world.effects.NonBaseFX
         private readonly Dictionary<GameObject, GameObject> unitsInPlaceholders = 
             new Dictionary<GameObject, GameObject>();
 
+        /// <summary>
+        /// The figure instance last built into each slot.
+        /// </summary>
+        private readonly Dictionary<GameObject, GameObject> unitFigures =
+            new Dictionary<GameObject, GameObject>();
+
         public void Init()
         {
             this.isInited = true;
@@ -209,8 +215,8 @@ namespace ru.albevex.orbix.world.effects.NonBaseFX
                 if (!flags[unitPlaceholder] && !IsBlockedBySprite(size, i))
                 {
                     // The same prefab is already built in this slot, so the slot is only
-                    // re-enabled. Earlier child figures are not removed when a different prefab
-                    // takes the slot.
+                    // re-enabled. The earlier figure is removed when a different prefab takes
+                    // the slot.
                     if (unitsInPlaceholders.ContainsKey(unitPlaceholder) &&
                         unitsInPlaceholders[unitPlaceholder] == unitsPrefabs[id])
                     {
@@ -222,7 +228,14 @@ namespace ru.albevex.orbix.world.effects.NonBaseFX
                     flags[unitPlaceholder] = true;
                     unitPlaceholder.SetActive(true);
 
+                    GameObject oldFigure;
+                    if (unitFigures.TryGetValue(unitPlaceholder, out oldFigure) && oldFigure != null)
+                    {
+                        Destroy(oldFigure);
+                    }
+
                     GameObject unitGO = unitsPrefabs[id].InstantiateInParent(unitPlaceholder.transform, false);
+                    unitFigures[unitPlaceholder] = unitGO;
                     unitGO.transform.localScale = unitsPrefabs[id].transform.localScale;
 
                     // The unit id is passed with level 1 to pick the controller type, which is
