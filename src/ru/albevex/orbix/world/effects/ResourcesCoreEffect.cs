@@ -31,7 +31,7 @@ namespace ru.albevex.orbix.world.effects
         public UILabel countLbl;
 
         /// <summary>
-        /// A default entry whose go is null until set elsewhere, so Play needs go to be assigned.
+        /// A default entry whose go is null until set elsewhere; Play skips its particle system while go is null.
         /// </summary>
         private ResourcesCoreEffecttPropertys effectType = new ResourcesCoreEffecttPropertys();
 
@@ -103,7 +103,7 @@ namespace ru.albevex.orbix.world.effects
 			}
             IsPlaying = true;
 
-            effectType.go.GetComponent<ParticleSystem>().Play();
+            if (effectType.go != null) effectType.go.GetComponent<ParticleSystem>().Play();
 
             // Any earlier stop timer is cancelled, so only the newest Play decides when the effect
             // stops.
