@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using generated.com.albevex.clanserver.messages;
 using generated.com.albevex.clanserver.messages.response;
 using generated.com.albevex.orbix.messages.client;
@@ -469,10 +470,11 @@ namespace ru.albevex.orbix.world.managers
 
             RenameAct = enterAccount.renameAct;
             generated.com.albevex.orbix.messages.structures.LoginAwardStructure[] awards = enterAccount.loginAwards;
-            // awards is dereferenced with no null check. Only the first award is read, and its
+            // The notification is skipped when awards or the first award's inner list is missing or
+            // empty. Only the first award is read, and its
             // attach JSON must carry a "place" key that parses as a short, otherwise Parse or the
             // dictionary lookup throws.
-            if (awards.Length > 0)
+            if (awards != null && awards.Length > 0 && awards[0].awards != null && awards[0].awards.Any())
             {
                 Dictionary<string, object> attach =
                     Json.Deserialize(AlbevexHelper.CorrectJson(awards[0].attach)) as Dictionary<string, object>;
