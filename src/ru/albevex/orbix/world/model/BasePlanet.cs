@@ -604,7 +604,7 @@ namespace ru.albevex.orbix.world.model
         }
 
         /// <summary>
-        /// With 16 sectors, an index of -1 gives 16 + (-1 % 15) = 15. Non-negative indexes wrap
+        /// With 16 sectors, an index of -1 gives (16 + (-1 % 16)) % 16 = 15. Non-negative indexes wrap
         /// with plain modulo, so 16 gives 0. sectorsCount must be set before any call, or the
         /// modulo divides by zero.
         /// </summary>
@@ -616,7 +616,7 @@ namespace ru.albevex.orbix.world.model
             }
             else
             {
-                return (sectorsCount + (index % (sectorsCount - 1)));
+                return (sectorsCount + (index % sectorsCount)) % sectorsCount;
             }
         }
 
@@ -839,7 +839,7 @@ namespace ru.albevex.orbix.world.model
             IBuilding building = sector.ForceBuildBuilding();
             AddBuilding(BuildingType.buildings[building.GetId()], building);
 
-			IDefenseBuilding b = (IDefenseBuilding)building;
+			IDefenseBuilding b = building as IDefenseBuilding;
         }
 
         public bool IsInPrototype()
