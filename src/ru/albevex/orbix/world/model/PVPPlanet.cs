@@ -91,8 +91,8 @@ namespace ru.albevex.orbix.world.model
 
                 this.sectors[index] = pSector;
 
-                // Index 14 is always the enemy side, whichever player number this client has.
-                bool isEnemy = index == 14;
+                // The enemy side is the sector owned by the other player: 14 for player 0, 0 for player 1.
+                bool isEnemy = index == (PvpConnectionController.PlayerNum == 1 ? 0 : 14);
 
                 // Server decoration and obstacle data are cleared so both sides get an identical
                 // bare layout.
