@@ -40,8 +40,17 @@ namespace ru.albevex.orbix.world.model.buildings
 		protected override void Start()
 		{
 			base.Start();
-			// Subscribes to terrain selection, and this class has no matching unsubscribe.
+			// Subscribes to terrain selection; the matching unsubscribe is in OnDestroy.
 			SectorUiManager.OnTerrainSelected += OnTerrainSelected;
+		}
+
+		protected override void OnDestroy()
+		{
+			base.OnDestroy();
+			if (SectorUiManager != null)
+			{
+				SectorUiManager.OnTerrainSelected -= OnTerrainSelected;
+			}
 		}
 
 		private void OnTerrainSelected()
