@@ -80,6 +80,10 @@ public class BattleJobTests : IDisposable
         Assert.Equal(new[] { 110, 40 }, new[] { job.Kept.cups, other.cups });
         Assert.Equal(200, Get<IAttackManager>().GetBattleStatus(true).battleStatusStructure.lootedResources[0].resources[0]);
         Assert.Equal(new[] { 2100, 1800 }, new[] { job.Kept.gold, other.gold });
+        // A late hit on the fallen storage, as a shot in flight lands, counts no second kill.
+        int killed = stats.GetKillBuildingsHP();
+        storage.SetDamage(1);
+        Assert.Equal(killed, stats.GetKillBuildingsHP());
 
         // A second login shows the cups and the gold.
         job.SecondLogin();

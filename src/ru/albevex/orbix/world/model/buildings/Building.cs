@@ -597,10 +597,14 @@ namespace ru.albevex.orbix.world.model.buildings
                 currentHP = maxHP;
             }
 
-            // The death path runs every time HP is 0 on a hit; IsDying is set last, so listeners
-            // still see it as false.
+            // The death path runs once, on the first hit that brings HP to 0; IsDying is set last,
+            // so listeners still see it as false.
             if (currentHP == 0)
             {
+                if (IsDying)
+                {
+                    return;
+                }
                 this.ParentSector.Planet.KillBuilding(this);
                 OnDie.TryCall();
                 TargetManager.InformAllTargetsAboutStateChanged(this);
