@@ -343,6 +343,11 @@ namespace ru.albevex.orbix.world.model.buildings
         {
             base.OnDestroy();
             GameManager.OnAfterPlanetLoaded -= OnAfterPlanetLoaded;
+            if(currentTroopsRequestCooldown != null)
+            {
+                CooldownManager.RemoveCooldown(currentTroopsRequestCooldown);
+                currentTroopsRequestCooldown = null;
+            }
             range.Dispose();
         }
         #endregion
