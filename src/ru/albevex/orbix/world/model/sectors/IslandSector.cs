@@ -236,11 +236,16 @@ namespace ru.albevex.orbix.world.model.sectors
                 currentHP = maxHP;
             }
             
-            // Only a result below zero kills the island. Exactly 0 HP leaves it alive and
-            // refreshes the tooltip.
-            if (currentHP < 0)
+            // A result of zero or below kills the island. Otherwise the tooltip is
+            // refreshed.
+            if (currentHP <= 0)
             {
                 currentHP = 0;
+                // The death path runs once, on the first hit that brings HP to 0.
+                if (IsDying)
+                {
+                    return;
+                }
                 // IsDying is set before the targets are informed, so they already see
                 // IsUnvailableForAttack as true when they react. KillIsland runs last.
                 IsDying = true;
