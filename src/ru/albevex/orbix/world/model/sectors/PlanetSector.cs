@@ -727,7 +727,10 @@ namespace ru.albevex.orbix.world.model.sectors
                     newSector.CreateShape((byte)newSector.GetBuilding().GetTerrainShape());
                 }
                 Destroy(plateBuilding);
-                newSector.CreatePlate(newSector.GetAngle(), newSector.GetRadius());
+                if (newSector.GetBuilding().HasPlate())
+                {
+                    newSector.CreatePlate(newSector.GetAngle(), newSector.GetRadius());
+                }
                 Destroy(destroyedBuilding);
                 building = null;
 
