@@ -51,7 +51,7 @@ namespace ru.albevex.orbix.world.rotation
             {
                 // Rotates only by the change since the last applied angle, e.g. 30 then 35 gives a
                 // step of 5 in size.
-                float step = Mathf.DeltaAngle(deltaAngle, lastDeltaAngle);
+                float step = Mathf.DeltaAngle(lastDeltaAngle, deltaAngle);
                 lastDeltaAngle = deltaAngle;
                 transform.RotateAround(this.center, Vector3.forward, step);
             }
