@@ -500,6 +500,7 @@ namespace ru.albevex.orbix.world.selection {
 
     private IEnumerator TweenPosition(ISelectedObj sector, Transform t, Vector3 deltaPos, float duration, bool isLift) {
       float time = 0.0f;
+      IPlanetSector endedSector = draggedSector;
       while (time < duration) {
         yield return new WaitForEndOfFrame();
         float deltaTime = Time.deltaTime;
@@ -515,7 +516,7 @@ namespace ru.albevex.orbix.world.selection {
       }
       yield return new WaitForEndOfFrame();
       if (!isLift) {
-        SectorUIManager.OnSwapSectorEndedAfter.TryCall(draggedSector);
+        SectorUIManager.OnSwapSectorEndedAfter.TryCall(endedSector);
       }
     }
     #endregion
