@@ -145,7 +145,7 @@ namespace ru.albevex.orbix.world.stars
         if(weightedT <= 0)
         {
           float segmentAmount = Mathf.Abs(weightedT - previousWeightedT);
-          float weightedI = i - segmentAmount * Mathf.Abs(i - t);
+          float weightedI = segmentAmount > 0 ? i + previousWeightedT / segmentAmount / IntegrationSegments : i;
           return Mathf.Lerp(from, to, weightedI);
         }
       }
