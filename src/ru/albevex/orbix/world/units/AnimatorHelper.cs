@@ -106,7 +106,7 @@ namespace ru.albevex.orbix.world.units
             {
                 animator.Play(animName, 0, 0);
             }
-            var animTime = GetTime(animName.ToLower());
+            var animTime = animator != null ? GetTime(animName.ToLower()) : 0f;
             var cd = CooldownManager.AddCooldown(animTime, null, OnEnd);
             // Only the latest callback per name is stored; an earlier one stays scheduled and can
             // no longer be unsubscribed.
