@@ -92,7 +92,14 @@ namespace ru.albevex.orbix.world.units
             currentAnimation = animName;
             animation.Play(animName.ToLower());
             var animTime = GetTime(animName.ToLower());
-            var cd = CooldownManager.AddCooldown(animTime, null, OnEnd);
+            var cd = CooldownManager.AddCooldown(animTime, null, delegate
+            {
+                if (currentAnimation == animName)
+                {
+                    currentAnimation = null;
+                }
+                OnEnd.TryCall();
+            });
             playAnimationCooldowns[animName] = cd;
 
         }
