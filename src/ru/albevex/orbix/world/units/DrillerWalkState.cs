@@ -49,9 +49,9 @@ namespace ru.albevex.orbix.world.units
 			currentHeight = Vector2.Distance(controller.GetPosition(), GetPlanetCenter());
             fixedUpdateCountMax = fixedUpdateCount = Mathf.RoundToInt(Mathf.Abs(Mathf.DeltaAngle(startAngle, UserPlanet.GetAngleByCoords(endPosition))) / movementSpeed);
       
-            // This compares speedY, not TargetHeight, with the current height; more than 10 apart
+            // This compares TargetHeight with the current height; more than 10 apart
             // means the height-change path is taken.
-            isChangeHeight = Mathf.Abs(speedY - currentHeight) > HeightEpsiolon;
+            isChangeHeight = Mathf.Abs(TargetHeight - currentHeight) > HeightEpsiolon;
 
 			startY = controller.View.GetHeight();
 
@@ -85,7 +85,7 @@ namespace ru.albevex.orbix.world.units
 				fixedUpdateCount--;
 			}
 
-			if (!isChangeHeight)
+			if (!isChangeHeight && fixedUpdateCountMax > 0)
 			{
 				// The sine is 0 at both ends and 100 in the middle, so the hop starts and lands at
 				// startY.
