@@ -167,6 +167,7 @@ namespace ru.albevex.orbix.world.units
                     IUnitController unit = SpawnUnitManager.SpawnUnitOnGround(0, controller.GetPosition(), controller.GetTargetBase().IsEnemy, currentGrabbedUnitLvl);
                     TargetManager.AddUnit(unit);
                 }
+                isGrabbedUnit = false;
             }
         }
         public void SetGrabbedUnit(IUnitController unit)
