@@ -171,8 +171,8 @@ namespace ru.albevex.orbix.world.units {
 
                 Quaternion rot = Quaternion.Euler(x, y, myanglez);
 
-                // Compared against the world rotation; aim counts as on target within 30 degrees.
-                float ang = Quaternion.Angle(rot, rotationTransform.rotation);
+                // Compared against the local rotation; aim counts as on target within 30 degrees.
+                float ang = Quaternion.Angle(rot, rotationTransform.localRotation);
                 return ang <= 30;
             }
             // Without a rotation transform the target never counts as aimed at.
