@@ -51,6 +51,7 @@ namespace ru.albevex.orbix.world.units.statesControllers
             if (this.currentState == null)
             {
                 this.StartWalkOrIdle();
+                return;
             }
 
             if (this.currentState is GroundPatrolWalkState)
@@ -154,9 +155,9 @@ namespace ru.albevex.orbix.world.units.statesControllers
         }
 
         /// <summary>
-        /// Returns true only when both boss and target stand on islands in neighbouring sectors.
+        /// Returns true only when both boss and target stand on islands one sector apart.
         /// NormalizeIndex wraps around the planet, so index 0 and the last index count as
-        /// neighbours. Example: boss at 5 and target at 6 give 5+1 = 6 = 6-1.
+        /// neighbours. Example: boss at 5 and target at 7 give 5+1 = 6 = 7-1.
         /// </summary>
         private bool StartJampBetweenTheIslands(ITargetBase target)
         {
