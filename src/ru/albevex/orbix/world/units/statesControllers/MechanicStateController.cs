@@ -98,7 +98,7 @@ namespace ru.albevex.orbix.world.units.statesControllers
 
             // Scans run on every 5th fixed update to limit the cost of the search.
             fixedUpdateCounter++;
-            if (fixedUpdateCounter % 5 == 0)
+            if (fixedUpdateCounter % 5 == 0 && !(this.currentState is DieState) && !(this.currentState is FallingState) && !(this.currentState is FreezeState))
             {
                 this.ScanTargets();
             }
