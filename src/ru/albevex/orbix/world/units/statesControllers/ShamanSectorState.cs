@@ -42,6 +42,7 @@ namespace ru.albevex.orbix.world.units.statesControllers
 
         protected override void Stop()
         {
+            animatorHelper.SetAnimatorBool(ShamanSectorAnimationKey, false, 1f);
             base.Stop();
             TestLogger.AddLog("ShamanSectorState ", "Stop");
         }
