@@ -30,8 +30,8 @@ namespace ru.albevex.orbix.world.utils
                 isIntersect = false;
                 return new Vector2[0];
             }
-            // Here the second circle lies wholly inside the first, so the two never meet.
-            if (d + r2 < r1)
+            // Here one circle lies wholly inside the other, so the two never meet.
+            if (d + r2 < r1 || d + r1 < r2)
             {
                 isIntersect = false;
                 return new Vector2[0];
