@@ -187,6 +187,7 @@ namespace UnityEngine
         }
         Vector3 TransformDirection(Vector3 d) => rotation * d;
 
+        public bool IsChildOf(Transform p) { for (var t = this; t is not null; t = t.parentT) if (ReferenceEquals(t, p)) return true; return false; }
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)

@@ -38,9 +38,10 @@ namespace ru.albevex.orbix.world.utils
         private void AdapterOnOnClick(Vector2 pos)
         {
             Vector2 worldPos = Camera.main.ScreenToWorldPoint(pos);
-            // Any sheep collider under the tap triggers a run, not only this sheep's collider.
+            // Only this sheep's own collider, on it or on its rigid body, under the tap triggers a run.
             var collider = Physics2D.OverlapPoint(worldPos, LayerMask.GetMask("Sheep"));
-            if (collider!=null)
+            if (collider!=null && (collider.transform.IsChildOf(transform)
+                || (rigidbodyGO != null && collider.transform.IsChildOf(rigidbodyGO.transform))))
             {
                 StartRun();
             }
