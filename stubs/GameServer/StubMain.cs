@@ -273,7 +273,7 @@ partial class StubMain
         R<ActivateCore>((p, m) =>
         {
             // Priced and timed by the town hall's level; no underground source is placed (255 on every underground sector).
-            var core = data.GetСoreActivationCostData(TownHallLevel(p));
+            var core = data.GetCoreActivationCostData(TownHallLevel(p));
             var r = new ActivateCoreResponse { errors = "", newSourcePositions = Enumerable.Repeat(byte.MaxValue, Settings.NUM_SECTORS).ToArray() };
             if (GameServer.Now() - p.profile.planet.lastActivateCoreTime < core.CoreActivationTimeSec) r.status = ERR_BUSY;
             else if (!Pay(p, ResourceMap.StringToResourceMap(core.CoreActivationCost).ToServerArray())) r.status = ERR_RESOURCES;

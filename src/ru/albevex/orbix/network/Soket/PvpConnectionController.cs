@@ -408,14 +408,14 @@ namespace ru.albevex.orbix.network.Soket
             var ArmoryId = PlanetHelper.GetBuildingIdByUniqueId(BuildingType.Armory.BuildingTypeId);
              defDemagePlayerCoef = 1f;
             defDemageEnemyCoef = 1f;
-            var сoefficient = 0;
+            var coefficient = 0;
             foreach (var item in PlayerPlanet.sectors)
             {
                 if (ArmoryId == item.buildingId)
                 {
                     var researcherData = GameDataManager.GetBuildingData<ResearcherBuildingData>(BuildingType.Armory.BuildingTypeId, item.buildingLevel);
-                    сoefficient = researcherData.Сoefficient;
-                    defDemagePlayerCoef = 1f + 0.01f * сoefficient;
+                    coefficient = researcherData.Сoefficient;
+                    defDemagePlayerCoef = 1f + 0.01f * coefficient;
                     break;
                 }
             }
@@ -425,8 +425,8 @@ namespace ru.albevex.orbix.network.Soket
                 if (ArmoryId == item.buildingId)
                 {
                     var researcherData = GameDataManager.GetBuildingData<ResearcherBuildingData>(BuildingType.Armory.BuildingTypeId, item.buildingLevel);
-                    сoefficient = researcherData.Сoefficient;
-                    defDemageEnemyCoef = 1f + 0.01f * сoefficient;
+                    coefficient = researcherData.Сoefficient;
+                    defDemageEnemyCoef = 1f + 0.01f * coefficient;
                     break;
                 }
             }

@@ -24,7 +24,7 @@ namespace ru.albevex.orbix.world.common
 
 		private Dictionary<int, Dictionary<int, BuildingLimitData>> buildingsLimits;
 
-		private Dictionary<int, Dictionary<int, HashSet<int>>> buildingsСountToTHLevel;
+		private Dictionary<int, Dictionary<int, HashSet<int>>> buildingsCountToTHLevel;
 
 		private Dictionary<int, ResourceMap> islandsCost;
 
@@ -126,7 +126,7 @@ namespace ru.albevex.orbix.world.common
 			InitUnits();
 			InitSpellDictionary();
 			InitUnitUpgrades();
-			InitСoreActivationCostData();
+			InitCoreActivationCostData();
 			InitSpells();
 			InitTeleportCostData();
 			InitExpCountForLevel();
@@ -202,7 +202,7 @@ namespace ru.albevex.orbix.world.common
 		private void InitBuildingsLimitsData()
 		{
 			buildingsLimits = new Dictionary<int, Dictionary<int, BuildingLimitData>>();
-			buildingsСountToTHLevel = new Dictionary<int, Dictionary<int, HashSet<int>>>();
+			buildingsCountToTHLevel = new Dictionary<int, Dictionary<int, HashSet<int>>>();
 			unlockedBuildings = new Dictionary<int, List<KeyValuePair<BuildingData, int>>>();
 			// Builds two views of each building's limits: count by townhall level, and townhall
 			// levels grouped by count. Two rows with the same building key and TownhallLevel throw
@@ -215,13 +215,13 @@ namespace ru.albevex.orbix.world.common
 				if (!buildingsLimits.ContainsKey(key))
 				{
 					buildingsLimits.Add(key, new Dictionary<int, BuildingLimitData>());
-					buildingsСountToTHLevel.Add(key, new Dictionary<int, HashSet<int>>());
+					buildingsCountToTHLevel.Add(key, new Dictionary<int, HashSet<int>>());
 				}
 
 				Dictionary<int, BuildingLimitData> list = buildingsLimits[key];
 				list.Add(curr.TownhallLevel, curr);
 
-				Dictionary<int, HashSet<int>> d = buildingsСountToTHLevel[key];
+				Dictionary<int, HashSet<int>> d = buildingsCountToTHLevel[key];
 				// Reverse index: Max count -> townhall levels granting exactly that count. For
 				// example, Max 2 at TH 3 and TH 4 gives {2: {3, 4}}.
 				if (!d.ContainsKey(curr.Max))
@@ -300,7 +300,7 @@ namespace ru.albevex.orbix.world.common
 			}
 		}
 
-		private void InitСoreActivationCostData()
+		private void InitCoreActivationCostData()
 		{
 			coreActivationCostData = new Dictionary<int, CoreActivationCostData>();
 			foreach (CoreActivationCostData curr in dataProvider.CoreActivationCostData)
@@ -309,7 +309,7 @@ namespace ru.albevex.orbix.world.common
 			}
 		}
 
-		public CoreActivationCostData GetСoreActivationCostData(int THLevel)
+		public CoreActivationCostData GetCoreActivationCostData(int THLevel)
 		{
 			return coreActivationCostData[THLevel];
 		}
@@ -859,7 +859,7 @@ namespace ru.albevex.orbix.world.common
 
 		public int GetTHLevelForBuilding(int buildingType, int buildingsCount, int currentTH)
 		{			
-			var buildingCountsForConcreteType = buildingsСountToTHLevel[buildingType];
+			var buildingCountsForConcreteType = buildingsCountToTHLevel[buildingType];
 
 			List<int> THLevelForBuildingCounts = new List<int>();
 			// Finds the lowest townhall level whose limit is exactly buildingsCount. With {1: {1,

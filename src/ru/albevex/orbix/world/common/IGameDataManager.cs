@@ -83,10 +83,7 @@ namespace ru.albevex.orbix.world.common
 		int GetMaxLevelIsland ();
 		ResourceMap GetUnitCost(int unit, int level);
 		List<UpgradesData> GetUnitsUpgrades (int[] unitLevels);
-		/// <summary>
-		/// The С in this name is Cyrillic; callers must use the same character.
-		/// </summary>
-		CoreActivationCostData GetСoreActivationCostData(int THLevel);
+		CoreActivationCostData GetCoreActivationCostData(int THLevel);
 		SpellData GetLastLevelSpellData (SpellData data);
 		SpellData GetNextLevelSpellData (SpellData data);
 		SpellData GetSpellLastLevel (int id);

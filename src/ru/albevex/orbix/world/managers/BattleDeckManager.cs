@@ -356,7 +356,7 @@ namespace ru.albevex.orbix.world.managers
         /// &lt;= 7), so 5 and 1 come back; 2 units and 6 spells give 2 and 5; 10 and 10 keep the
         /// defaults of 4 and 2. The weapon count is not used and only two values are returned.
         /// </summary>
-        protected int[] GetDefUnitSpellsCount(int unitCount, int spellCount, int weaponСount)
+        protected int[] GetDefUnitSpellsCount(int unitCount, int spellCount, int weaponCount)
         {
             var countUnits = COUNT_DECK_UNIT_ITEMS;
             var countSpells = 2;

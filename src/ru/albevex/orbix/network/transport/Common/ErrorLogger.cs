@@ -28,8 +28,8 @@ namespace ru.albevex.orbix.network.transport.Common
         /// Keyed by command type plus status, so one command type can have a different handler per
         /// status code.
         /// </summary>
-        private readonly Dictionary<ErrorInfo, Action> errorsСallbacks = new Dictionary<ErrorInfo, Action>();
-        private readonly Dictionary<int /* status */, Action> errorsResponseСallbacks = new Dictionary<int, Action>();
+        private readonly Dictionary<ErrorInfo, Action> errorsCallbacks = new Dictionary<ErrorInfo, Action>();
+        private readonly Dictionary<int /* status */, Action> errorsResponseCallbacks = new Dictionary<int, Action>();
 
         struct ErrorInfo
         {
@@ -47,9 +47,9 @@ namespace ru.albevex.orbix.network.transport.Common
         /// Linear scan that needs both the type and the status to match; returns null when none
         /// does.
         /// </summary>
-        private Action GetСallback(Type commandType, int status)
+        private Action GetCallback(Type commandType, int status)
         {
-            foreach (var item in errorsСallbacks)
+            foreach (var item in errorsCallbacks)
             {
                 if (item.Key.command == commandType)
                 {
@@ -70,7 +70,7 @@ namespace ru.albevex.orbix.network.transport.Common
         public void SubscribeToError(Type commandType, int status, Action callback)
         {
             var info = new ErrorInfo(commandType, status);
-            errorsСallbacks[info] = callback;
+            errorsCallbacks[info] = callback;
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace ru.albevex.orbix.network.transport.Common
         /// </summary>
         public void SubscribeToErrorResponse(int status, Action callback)
         {
-            errorsResponseСallbacks[status] = callback;
+            errorsResponseCallbacks[status] = callback;
         }
 
         public void SetLogger(Logger logger)
@@ -131,14 +131,14 @@ namespace ru.albevex.orbix.network.transport.Common
             // nonzero code.
             if(command is LoginError)
             {
-                var loginDublicateCallback = GetСallback(command.GetType(), errorStatus);
+                var loginDublicateCallback = GetCallback(command.GetType(), errorStatus);
                 loginDublicateCallback.TryCall();
             } else if (errorStatus != 0)
             {
-                var errorСallback = GetСallback(command.GetType(), errorStatus);
-                if (errorСallback != null)
+                var errorCallback = GetCallback(command.GetType(), errorStatus);
+                if (errorCallback != null)
                 {
-                    errorСallback.TryCall();
+                    errorCallback.TryCall();
                 }
                 else
                 {
@@ -161,9 +161,9 @@ namespace ru.albevex.orbix.network.transport.Common
                 return;
             }
 
-            if (errorsResponseСallbacks.ContainsKey(id))
+            if (errorsResponseCallbacks.ContainsKey(id))
             {
-                errorsResponseСallbacks[id].TryCall();
+                errorsResponseCallbacks[id].TryCall();
             }
         }
         #endregion

@@ -79,7 +79,7 @@ namespace ru.albevex.orbix.world.model.sectors
 		public ru.albevex.orbix.world.common.ResourceMap GetCoreActivationCost()
 		{
 			int thLevel = GetThLevel();
-			ru.albevex.orbix.external.models.CoreActivationCostData data = GameDataManager.GetСoreActivationCostData(thLevel);
+			ru.albevex.orbix.external.models.CoreActivationCostData data = GameDataManager.GetCoreActivationCostData(thLevel);
 			return ResourceMap.StringToResourceMap(data.CoreActivationCost);
 		}
 		
@@ -97,7 +97,7 @@ namespace ru.albevex.orbix.world.model.sectors
 
 		public float GetCoreActivationTime(int thLevel)
 		{
-			ru.albevex.orbix.external.models.CoreActivationCostData data = GameDataManager.GetСoreActivationCostData(thLevel);
+			ru.albevex.orbix.external.models.CoreActivationCostData data = GameDataManager.GetCoreActivationCostData(thLevel);
 			return data.CoreActivationTimeSec;
 		}
 		
