@@ -193,7 +193,7 @@ namespace ru.albevex.orbix.world.units
                     }
 
                     // TestPoint is written only for debugging and does not affect movement.
-                    bkz.TestPoint = attackGraphicPos.HasValue ? (Vector3)attackGraphicPos.Value : Vector3.zero;
+                    unitController.TestPoint = attackGraphicPos.HasValue ? (Vector3)attackGraphicPos.Value : Vector3.zero;
 
                     float rotAngle = Mathf.Abs(Mathf.DeltaAngle(
                         Profiles.CurrentPlanet.GetAngleByCoords(attackGraphicPos.Value),

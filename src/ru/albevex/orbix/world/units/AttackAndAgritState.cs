@@ -8,7 +8,7 @@ namespace ru.albevex.orbix.world.units
         protected override void Shoot()
         {
             base.Shoot();
-            bkz.AgritTargetsInSplashRadius(target);            
+            unitController.AgritTargetsInSplashRadius(target);            
         }
        
     }

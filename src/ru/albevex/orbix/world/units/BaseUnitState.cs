@@ -29,7 +29,7 @@ namespace ru.albevex.orbix.world.units
         protected IUserPlanet UserPlanet { get { return Profiles.CurrentPlanet; } }
 
         protected IBattleController controller;
-        protected IUnitController bkz;
+        protected IUnitController unitController;
         protected IAnimatorHelper animatorHelper;
         
         #region State region
@@ -61,9 +61,9 @@ namespace ru.albevex.orbix.world.units
         public virtual void Initialize(IBattleController battleController)
         {
             controller = battleController;
-            // This is null for controllers that are not units, such as buildings. Code using bkz
-            // assumes a unit.
-            bkz = controller as IUnitController;
+            // This is null for controllers that are not units, such as buildings. Code using
+            // unitController assumes a unit.
+            unitController = controller as IUnitController;
             animatorHelper = controller.GetAnimatorHelper();
         }
 

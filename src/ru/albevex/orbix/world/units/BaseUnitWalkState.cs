@@ -136,7 +136,7 @@ namespace ru.albevex.orbix.world.units
             animatorHelper.SetAnimatorBool(WalkingAnimationKey, true);
 
             // The unit faces the target before moving. Movement direction depends on this.
-            bkz.ChooseDirection(target.VulnerabilityCenter);
+            unitController.ChooseDirection(target.VulnerabilityCenter);
         }
 
         private void UpdateCurrentSector()
@@ -162,7 +162,7 @@ namespace ru.albevex.orbix.world.units
         {
             if (target != null && !target.IsUnvailableForAttack)
             {
-                bkz.ChooseDirection(target.VulnerabilityCenter);
+                unitController.ChooseDirection(target.VulnerabilityCenter);
             }
             animatorHelper.SetAnimatorBool(WalkingAnimationKey, false);
         }

@@ -22,13 +22,13 @@ namespace ru.albevex.orbix.world.units
 			{
 				if (targetSector.GetLeftSector() != null && targetSector.GetRightSector() == null)
 				{
-					if (bkz.GetDirection() == 1)
-						bkz.ChangeDirection();
+					if (unitController.GetDirection() == 1)
+						unitController.ChangeDirection();
 				}
 				else if (targetSector.GetLeftSector() == null && targetSector.GetRightSector() != null)
 				{
-					if (bkz.GetDirection() == -1)
-						bkz.ChangeDirection();
+					if (unitController.GetDirection() == -1)
+						unitController.ChangeDirection();
 				}
 				else if (targetSector.GetLeftSector() != null && targetSector.GetRightSector() != null)
 				{
@@ -36,19 +36,19 @@ namespace ru.albevex.orbix.world.units
 					// has no building; if neither or both do, it reverses.
 					if (targetSector.GetLeftSector().HasBuilding() && !targetSector.GetRightSector().HasBuilding())
 					{
-						if (bkz.GetDirection() == -1)
-							bkz.ChangeDirection();
+						if (unitController.GetDirection() == -1)
+							unitController.ChangeDirection();
 					}
 					else if (!targetSector.GetLeftSector().HasBuilding() && targetSector.GetRightSector().HasBuilding())
 					{
-						if (bkz.GetDirection() == 1)
-							bkz.ChangeDirection();
+						if (unitController.GetDirection() == 1)
+							unitController.ChangeDirection();
 					}
 					else
-						bkz.ChangeDirection();
+						unitController.ChangeDirection();
 				}
 				else
-					bkz.ChangeDirection();
+					unitController.ChangeDirection();
 			}
 			else
 			{
@@ -56,16 +56,16 @@ namespace ru.albevex.orbix.world.units
 				// check decides.
 				if (targetSector.GetLeftSector().HasBuilding() && !targetSector.GetRightSector().HasBuilding())
 				{
-					if (bkz.GetDirection() == -1)
-						bkz.ChangeDirection();
+					if (unitController.GetDirection() == -1)
+						unitController.ChangeDirection();
 				}
 				else if (!targetSector.GetLeftSector().HasBuilding() && targetSector.GetRightSector().HasBuilding())
 				{
-					if (bkz.GetDirection() == 1)
-						bkz.ChangeDirection();
+					if (unitController.GetDirection() == 1)
+						unitController.ChangeDirection();
 				}
 				else
-					bkz.ChangeDirection();
+					unitController.ChangeDirection();
 			}
 
 		}
@@ -80,7 +80,7 @@ namespace ru.albevex.orbix.world.units
 			float deltaAngle = Mathf.DeltaAngle(unitAngle, targetAngle);
 			// Walks opposite to the sign of the angle to the target, i.e. away from it.
 			int walkDirection = (int) (-Mathf.Sign((deltaAngle)));
-			bool forward = walkDirection != bkz.GetDirection();
+			bool forward = walkDirection != unitController.GetDirection();
 			// The stopping point is where the unit's orbit circle crosses the blind-spot circle
 			// around the target.
 			Vector2 intersection = BattleHelper.GetPointOfCirclesIntesection(controller.GetPosition(), 0, 0,
@@ -122,7 +122,7 @@ namespace ru.albevex.orbix.world.units
 		    if (controller.GetBlindSpot() >= Vector2.Distance(controller.GetPosition(), targetPosition))
 		    {
 
-                bkz.ChooseDirection(targetPosition);
+                unitController.ChooseDirection(targetPosition);
                 DefineDirection();
 
 		        DefineWalkDistance();
@@ -151,7 +151,7 @@ namespace ru.albevex.orbix.world.units
 		    {
 		        if (!target.IsUnvailableForAttack)
 		        {
-		            bkz.ChooseDirection(target.VulnerabilityCenter);
+		            unitController.ChooseDirection(target.VulnerabilityCenter);
 		        }
 		    }
 

@@ -47,7 +47,7 @@ namespace ru.albevex.orbix.world.units
 		public override void Start()
 		{
 			HintsController.DestroyInformer(controller.View.baseGameObject);
-			bkz.IsDying = true;
+			unitController.IsDying = true;
 
 			var isSector = UserPlanet.IsAbsentIslandUnderTheUnit(controller.GetPosition());
 			// The end point lies on the island ring if there is an island under the unit,
@@ -65,7 +65,7 @@ namespace ru.albevex.orbix.world.units
 			var dist = Vector3.Distance(endS, controller.GetPosition())*AttackManager.AttackRandom.Range(0.1f, 0.3f);
 			endS += controller.GetDirection() * (Vector2)Vector3.Cross(endS.normalized, new Vector3(0, 0, 1)) * dist;
 
-			float fallingSpeed = bkz.GetFalingDeathSpeed();
+			float fallingSpeed = unitController.GetFalingDeathSpeed();
 
 			// A zero step count would make the step division below infinite, so a very short fall
 			// gives a bad step.
@@ -123,7 +123,7 @@ namespace ru.albevex.orbix.world.units
 				weaponTargets.SetCurrentUnit(controller);
 				Container.Inject(weaponTargets);
 
-				WeaponData weaponData = GameDataManager.GetWeapon((int)bkz.WeaponData.float1, 1);
+				WeaponData weaponData = GameDataManager.GetWeapon((int)unitController.WeaponData.float1, 1);
 				var weapon = new WeaponTemplate(GamePrefabManager.GetBullet(weaponData.InternalName), weaponData, weaponTargets, controller);
 				weapon.Damage = weaponData.AttackDamage;
 				weapon.AttackRange = weaponData.SplashRadius;

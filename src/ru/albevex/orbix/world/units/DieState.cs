@@ -58,11 +58,11 @@ namespace ru.albevex.orbix.world.units
 			}
 			else
 			{
-				if (bkz.IsFalingDeath())
+				if (unitController.IsFalingDeath())
 				{
 					HintsController.DestroyInformer(controller.View.baseGameObject);
 
-					bkz.IsDying = true;
+					unitController.IsDying = true;
 
 					bool isSector = UserPlanet.IsAbsentIslandUnderTheUnit(controller.GetPosition());
 					Vector2 endS = UserPlanet.GetPointByAngle(UserPlanet.GetAngleByCoords(controller.GetPosition()), !isSector);
@@ -74,10 +74,10 @@ namespace ru.albevex.orbix.world.units
 
                     // The end point is lifted back towards the unit by the configured extra
                     // height.
-                    var shift = (controller.GetPosition() - (Vector3) endS).normalized * bkz.GetFalingDeathHeightAdd();
+                    var shift = (controller.GetPosition() - (Vector3) endS).normalized * unitController.GetFalingDeathHeightAdd();
                     endS += (Vector2)shift;
 
-					float fallingSpeed = bkz.GetFalingDeathSpeed();
+					float fallingSpeed = unitController.GetFalingDeathSpeed();
 
 					fixedUpdateCount = Mathf.RoundToInt(Vector2.Distance(endS, controller.GetPosition()) / fallingSpeed);
 					step = new Vector3((endS.x - controller.GetPosition().x) / fixedUpdateCount, (endS.y - controller.GetPosition().y) / fixedUpdateCount);
@@ -86,11 +86,11 @@ namespace ru.albevex.orbix.world.units
 					// shorter falls keep the rotation tween.
 					if (Vector2.Distance(endS, controller.GetPosition()) > (Settings.UNIT_SPAWN_HEIGHT - Settings.SECTOR_RADIUS) / 2)
 					{
-                        falingDeathAnimClips = bkz.GetFalingDeathAnimClips();
+                        falingDeathAnimClips = unitController.GetFalingDeathAnimClips();
                         if (falingDeathAnimClips != null)
                         {
                             isTweening = false;
-                            var comp = ((Component)bkz.View).GetComponentInChildren<UITweener>();
+                            var comp = ((Component)unitController.View).GetComponentInChildren<UITweener>();
                             if( comp != null)
                                 comp.enabled = false;
                         }
@@ -98,12 +98,12 @@ namespace ru.albevex.orbix.world.units
 					
                     if (isTweening)
                     {                        
-						if (bkz.IsRotateInFalingDeath())
+						if (unitController.IsRotateInFalingDeath())
 						{
 							startRotation = controller.View.baseGameObject.transform.localRotation.eulerAngles;
 							tween = TweenRotation.Begin(controller.View.baseGameObject, 1f, Quaternion.identity);
 
-							tween.to = new Vector3(startRotation.x, startRotation.y, startRotation.z - Mathf.Sign(AttackManager.AttackRandom.Range(-1, 1)) * bkz.GetAngleInRotateFalingDeath());
+							tween.to = new Vector3(startRotation.x, startRotation.y, startRotation.z - Mathf.Sign(AttackManager.AttackRandom.Range(-1, 1)) * unitController.GetAngleInRotateFalingDeath());
 							tween.from = new Vector3(startRotation.x, startRotation.y, startRotation.z);
 
 							tween.style = UITweener.Style.Once;
@@ -126,7 +126,7 @@ namespace ru.albevex.orbix.world.units
 
 		public override void Update()
 		{
-			if (bkz.IsFalingDeath())
+			if (unitController.IsFalingDeath())
 			{
 				if (fixedUpdateCount > 0)
 				{
@@ -137,7 +137,7 @@ namespace ru.albevex.orbix.world.units
 				{
                     if (isTweening)
                     {                        
-						if (bkz.IsRotateInFalingDeath())
+						if (unitController.IsRotateInFalingDeath())
 						{
 							if (tween != null)
 							{
@@ -188,7 +188,7 @@ namespace ru.albevex.orbix.world.units
 
 		private void StartDaiAnimation()
 		{
-			bkz.IsDying = true;
+			unitController.IsDying = true;
 
 			// The unit is removed from targeting at the start of the death animation, not at its
 			// end.
@@ -200,7 +200,7 @@ namespace ru.albevex.orbix.world.units
 
         private void PlayLastAnimClip()
         {
-            bkz.IsDying = true;
+            unitController.IsDying = true;
 
             TargetManager.DestroyUnit(controller.GetTargetBase(), !controller.GetTargetBase().IsEnemy);
 

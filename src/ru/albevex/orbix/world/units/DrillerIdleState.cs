@@ -77,7 +77,7 @@ namespace ru.albevex.orbix.world.units
 				weaponTargets.SetCurrentUnit(controller);
 				Container.Inject(weaponTargets);
 
-				var weaponData = GameDataManager.GetWeapon((int)bkz.WeaponData.float1,1);
+				var weaponData = GameDataManager.GetWeapon((int)unitController.WeaponData.float1,1);
 				var defaultBullet = new Assets.Attack.Weapons.Weapons.WeaponTemplate(drillerInformer.dieBullet, weaponData,weaponTargets,controller);
                 defaultBullet.Damage = weaponData.AttackDamage;
                 defaultBullet.AttackRange = weaponData.SplashRadius;

@@ -82,7 +82,7 @@ namespace ru.albevex.orbix.world.units
 		public override void Start()
 		{
             // The target and facing are chosen before the landing path is computed.
-            bkz.FindTargetAndTurn();
+            unitController.FindTargetAndTurn();
 			
 			InitLanding();
 			StartParachuting();

@@ -33,7 +33,7 @@ namespace ru.albevex.orbix.world.units
 			if (target.GetSector().GetSectorLayerType() == controller.GetTargetBase().GetSector().GetSectorLayerType())
 			{
 			}
-			bkz.TestPoint = point;
+			unitController.TestPoint = point;
 
 
 		}

@@ -165,7 +165,7 @@ namespace ru.albevex.orbix.world.units
 			if (IsInland)
 			{
 				IPlanetSector pointParentPlanetSector = GetIslandBorderForTheShortestPath(controller.GetTargetBase().GetSector().Index, target.GetSector().Index);
-				bkz.ChooseDirection(pointParentPlanetSector.transform.position);
+				unitController.ChooseDirection(pointParentPlanetSector.transform.position);
 
 				float angelBetween = Mathf.Abs(Mathf.DeltaAngle(UserPlanet.GetAngleByCoords(controller.GetPosition()), UserPlanet.GetAngleByCoords(pointParentPlanetSector.transform.position)));
 				fixedUpdateCount = Mathf.FloorToInt(Mathf.Abs(angelBetween / movementSpeed));

@@ -41,7 +41,7 @@ namespace ru.albevex.orbix.world.units
 
             point = targetSector.transform.position;
 
-            bkz.ChooseDirection(point);
+            unitController.ChooseDirection(point);
             float angelBetween = Mathf.Abs(Mathf.DeltaAngle(UserPlanet.GetAngleByCoords(point), UserPlanet.GetAngleByCoords(controller.GetPosition())));
 
 			fixedUpdateCount = Mathf.FloorToInt(Mathf.Abs(angelBetween / movementSpeed));

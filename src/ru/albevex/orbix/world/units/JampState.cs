@@ -57,7 +57,7 @@ namespace ru.albevex.orbix.world.units
 
             // Height halves when leaving a sector and doubles when leaving an island, so a round
             // trip restores the start height.
-            startUnitHeight = bkz.Height;
+            startUnitHeight = unitController.Height;
             if (layerType == SectorLayerType.Sector)
             {
                 endUnitHeight = startUnitHeight * 0.5f;
@@ -75,7 +75,7 @@ namespace ru.albevex.orbix.world.units
             fixedUpdateCountForHeight = (int)Mathf.Abs((targetHeight - startHeight) / stepY);
             maxFrame = fixedUpdateCountForHeight;
             countFrame = 0;
-            bkz.TestPoint = targetPoint;
+            unitController.TestPoint = targetPoint;
             // The animation speed is scaled so one play lasts exactly the jump's tick count; a
             // zero tick count divides by zero.
             float animationSpeed = 1f / (fixedUpdateCountForHeight * Time.fixedDeltaTime);
@@ -102,11 +102,11 @@ namespace ru.albevex.orbix.world.units
                 // motion and the scale stay in step.
                 float t = Mathf.InverseLerp(startHeight, targetHeight, Vector2.Distance(controller.GetRootGameObject().transform.position, GetPlanetCenter()));
                 var unitHeight = Mathf.Lerp(startUnitHeight, endUnitHeight, t);
-                bkz.Height = unitHeight;
+                unitController.Height = unitHeight;
                 controller.View.SetHeight(unitHeight);
                 if (fixedUpdateCountForHeight == 0)
                 {
-                    bkz.Height = endUnitHeight;
+                    unitController.Height = endUnitHeight;
                     controller.View.SetHeight(endUnitHeight);
                 }
             }
@@ -120,7 +120,7 @@ namespace ru.albevex.orbix.world.units
         public override void ForceStop()
         {
             animatorHelper.SetAnimatorBool(JampUpAnimationKey, false, 1f);
-            (bkz as IGroundUnitController).IsOnIsland = UserPlanet.IsPositionOnIsland(bkz.GetPosition());
+            (unitController as IGroundUnitController).IsOnIsland = UserPlanet.IsPositionOnIsland(unitController.GetPosition());
         }
     }
 }

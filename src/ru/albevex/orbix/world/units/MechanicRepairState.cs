@@ -17,7 +17,7 @@ namespace ru.albevex.orbix.world.units
 		protected const string anim = "cloud_wrench";
 		public override void Start()
 		{
-			bkz = controller as IUnitController;
+			unitController = controller as IUnitController;
 			animatorHelper.PlayAnimation(anim, () => Stop());
 		}
 

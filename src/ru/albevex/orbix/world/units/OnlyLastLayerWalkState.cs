@@ -55,7 +55,7 @@ namespace ru.albevex.orbix.world.units
                     Stop();
                     return;
                 }
-                bkz.ChooseDirection(target.GetSector().transform.position);
+                unitController.ChooseDirection(target.GetSector().transform.position);
                 float num = Mathf.Abs(Mathf.DeltaAngle(UserPlanet.GetAngleByCoords(controller.GetPosition()), UserPlanet.GetAngleByCoords(target.GetSector().transform.position)));
                 fixedUpdateCount = Mathf.FloorToInt(Mathf.Abs(num / movementSpeed));
             }

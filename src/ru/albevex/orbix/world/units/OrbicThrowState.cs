@@ -60,7 +60,7 @@ namespace ru.albevex.orbix.world.units
 	        base.Initialize(battleController);
             bigBossController = controller as IBigBossController;
             EnemiesTargetsOnlyGround targetController = new EnemiesTargetsOnlyGround();
-            var weaponData = GameDataManager.GetWeapon((int)bkz.WeaponData.float1);
+            var weaponData = GameDataManager.GetWeapon((int)unitController.WeaponData.float1);
             targetController.SetCurrentUnit(controller);
             Container.Inject(targetController);
 
