@@ -199,10 +199,10 @@ public class SectorUIManager : ISectorUIManager, IInitialize
 
     public short GetObstacleId()
     {
-        IObstacle asiObstacle = selectedSector.GetObstacle();
+        IObstacle obstacle = selectedSector.GetObstacle();
         // -1 is returned when the sector has no obstacle; this method, like the getters below,
         // needs a selected sector.
-        return asiObstacle != null ? asiObstacle.GetID() : (short)-1;
+        return obstacle != null ? obstacle.GetID() : (short)-1;
     }
 
     /// <summary>

@@ -274,7 +274,7 @@ namespace ru.albevex.orbix.tutorial
 		/// profile. The recursion relies on the chain ending in a step that always accepts, such as
 		/// the finish step.
 		/// </summary>
-		private void IsStartThisStep(IUserProfile playerProfile, BaseTutorialStep stap)
+		private void StartFirstAcceptingStep(IUserProfile playerProfile, BaseTutorialStep stap)
 		{
 			Container.Inject(stap);
 			if (stap.IsStartThisStep(playerProfile))
@@ -289,7 +289,7 @@ namespace ru.albevex.orbix.tutorial
 			}
 			else
 			{
-				IsStartThisStep(playerProfile, stap.GetNextstep());
+				StartFirstAcceptingStep(playerProfile, stap.GetNextstep());
 			}
 		}
 
@@ -308,7 +308,7 @@ namespace ru.albevex.orbix.tutorial
 			}
 
 
-			IsStartThisStep(playerProfile, step); 
+			StartFirstAcceptingStep(playerProfile, step); 
 
 			// Menu arrows are set two frames later so the menu has finished building before they
 			// are placed.

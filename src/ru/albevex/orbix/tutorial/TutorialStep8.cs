@@ -47,8 +47,8 @@ namespace ru.albevex.orbix.tutorial {
 			mmController.ChackAllStartControls(false);
 			mmController.ChackStartControl(mmController.Comix.gameObject, true);
 			// The town hall is read from the user's own planet rather than the current one.
-			var un = Profiles.UserPlanet.GetBuilding(BuildingType.TownHall);
-			var namik = un.GetSector();
+			var townHall = Profiles.UserPlanet.GetBuilding(BuildingType.TownHall);
+			var townHallSector = townHall.GetSector();
 
 			// The builder is recreated and positioned before the environment is built on the
 			// planet's game object.

@@ -55,8 +55,7 @@ namespace ru.albevex.orbix.world.attack
             bool includeBuildings = true)
         {
             this.controller = controller;
-            var yso = currentSector;
-            var target = ChooseTarget(yso);
+            var target = ChooseTarget(currentSector);
             return target;
         }
 
