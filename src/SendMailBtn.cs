@@ -89,8 +89,8 @@ public class SendMailBtn : MonoBehaviour, IInitialize
     void StartCooldown(int elapsedTime = 0)
     {
         ICooldownItem cooldown = cooldownManager.AddCooldown(cooldownS, null, OnCooldownEnd, elapsedTime);
-        // The value stored is the remaining seconds. updateTime compares the loaded value against
-        // GetCurrentTime as an end time.
+        // SaveCooldown adds the current time to the remaining seconds, so updateTime reads back an
+        // end time to compare against GetCurrentTime.
         localCooldownManager.SaveCooldown(CooldownName, cooldownS - elapsedTime);
 
         labelCooldown.text = (cooldownS - elapsedTime).ToString();

@@ -87,9 +87,8 @@ namespace ru.albevex.orbix.depend
                 return null;
             }
             var oldService = socialNetworks[type];
-            // This compares a SocialNetworkType with a System.Type, which are never equal, so a
-            // logged-in current network is always logged out here, even when it is the same one
-            // being selected.
+            // ISocialNetwork.GetType() returns its SocialNetworkType, so a logged-in current network
+            // is logged out only when another network type is selected.
             if (currentSocialNetwork != null && type != currentSocialNetwork.GetType() && currentSocialNetwork.IsLoggedIn())
                 currentSocialNetwork.LogOut();
             currentSocialNetwork = oldService;
