@@ -159,29 +159,17 @@ namespace ru.albevex.orbix.external.models
         /// </summary>
         private bool[] tagMask;
         /// <summary>
-        /// Blank entries, as in an empty Tags or after a trailing comma, are skipped; Enum.Parse
-        /// throws on an unknown tag name.
+        /// Reads the mask that GetTagMask builds from Tags.
         /// </summary>
         public bool OwnTag(TagType tag)
         {
-            if (tagMask == null) {
-                tagMask = new bool[System.Enum.GetValues(typeof(TagType)).Length];
-                string[] tags = this.Tags.Split(',');
-                for (int i = 0; i < tags.Length; i++) {
-                    string s = tags[i].Trim();
-                    if (string.IsNullOrEmpty(s)) {
-                        continue;
-                    }
-                    TagType tagTypeIndex = (TagType)System.Enum.Parse(typeof(TagType), s);
-                    tagMask[(int)tagTypeIndex] = true;
-                }
-            }
-            return tagMask[(int)tag];
+            return GetTagMask()[(int)tag];
         }
 
         /// <summary>
         /// Returns the cached array itself, so changes made by a caller also change what OwnTag
-        /// sees.
+        /// sees. Blank entries, as in an empty Tags or after a trailing comma, are skipped;
+        /// Enum.Parse throws on an unknown tag name.
         /// </summary>
         public bool[] GetTagMask()
         {
