@@ -51,11 +51,11 @@ namespace ru.albevex.orbix.settings
         public static string PROTOCOL_VERSION = "0.0.2.43";
         public static int PROTOCOL_VERSION_CLAN = 10;
 
-        public static string SERVER_URL_MAIN = "http://203.0.113.10/orbix_android-1.0/";
+        public static string SERVER_URL_MAIN = "https://203.0.113.10/orbix_android-1.0/";
         public static string SERVER_URL_CLAN = "https://clan.game-server.example/orbix_android-1.0/clan/";
         public static string SOCKET_SERVER_URL = "203.0.113.10";
         public static int SOCKET_SERVER_PORT = 60902;
-        public static string SERVER_URL_STAT = "http://203.0.113.6/orbix_android_stat/";
+        public static string SERVER_URL_STAT = "https://203.0.113.6/orbix_android_stat/";
         /// <summary>
         /// Seconds between pings.
         /// </summary>
