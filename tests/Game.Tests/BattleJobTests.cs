@@ -85,10 +85,21 @@ public class BattleJobTests : IDisposable
         storage.SetDamage(1);
         Assert.Equal(killed, stats.GetKillBuildingsHP());
 
-        // A second login shows the cups and the gold.
+        // A second login shows the cups and the gold; the player now has no card, so none is in his deck.
+        Array.Clear(job.Kept.planet.unitsCardCounts, 0, job.Kept.planet.unitsCardCounts.Length);
+        Array.Clear(job.Kept.planet.spellsCardCounts, 0, job.Kept.planet.spellsCardCounts.Length);
+        job.Kept.planet.battleDecks = new[] { new BattleDeck { id = 0, items = new DeckItem[0] } };
         job.SecondLogin();
         Assert.Equal(110, Get<IProfiles>().UserProfile.Cups);
         Assert.Equal(2100, Get<UserProfileManager>().GetStored().ToServerArray()[0]);
+
+        // With nothing to deploy, another random attack ends by itself at once, long before its three minutes are up.
+        reply = null;
+        Get<IConnection>().AddListener(typeof(AttackResultPVPResponse), cmd => reply = (AttackResultPVPResponse)cmd);
+        JobTests.Reply<RequestBattlePVPResponse>(() => Assert.True(Get<IActionManager>().RunAction<TryLoadPlanetRandom>()));
+        StartTests.Until(() => reply != null);
+        Assert.NotNull(reply);
+        Assert.Equal(0, Get<IBattleStats>().Stars);
     }
 
     [Fact]

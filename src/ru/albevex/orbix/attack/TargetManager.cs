@@ -365,8 +365,8 @@ namespace ru.albevex.orbix.attack
             // playerBuildings is readonly and never null, so this branch always runs.
             if (playerBuildings != null)
             {
-                // Every building must be a defense building with an idle controller; a town hall
-                // or other building makes this false.
+                // Every defense building must have an idle controller; a town hall or other
+                // building does not hold this up.
                 ispainted = playerBuildings.All(playerBuilding =>
                 {
                     if (playerBuilding is IDefenseBuilding)
@@ -378,7 +378,7 @@ namespace ru.albevex.orbix.attack
                         return false;
                     }
 
-                    return false;
+                    return true;
                 });
             }
             
