@@ -174,17 +174,16 @@ namespace ru.albevex.orbix.attack{
         }
 
         /// <summary>
-        /// Only a PVPPlanet in the Attack state is initialised. Otherwise isInit stays false,
-        /// except that it is set before the state check, so other methods may run on an empty
-        /// Terrain map.
+        /// Only a PVPPlanet in the Attack state is initialised. Otherwise isInit stays false, so
+        /// the other methods never run on an empty Terrain map.
         /// </summary>
         public void InitBattle () {
 			TestLogger.AddLog("InitBattle", "0");
 			if(planet as PVPPlanet == null)
 				return;
 			TestLogger.AddLog("InitBattle", "1");
-            isInit = true;
 			if(GameManager.GetCurrentState() == GameState.Attack){
+				isInit = true;
 				TestLogger.AddLog("InitBattle", "3");
 				for(int i = 0; i <  planet.GetSectorsCount(); i++){
 					// All sectors start as opponent ground. The five-sector blocks around each
