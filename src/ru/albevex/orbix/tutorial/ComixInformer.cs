@@ -204,10 +204,10 @@ namespace ru.albevex.orbix.tutorial
             }
             lastEvilmanComixState = comixState;
             EvilmanAnimator.SetInteger("ComixState", comixState);
-            EvilmanAnimator.SetTrigger("enable");
-            // Clears the trigger straight after setting it, so it cannot stay pending for a later
-            // transition.
+            // Clears a trigger still pending from an earlier call before setting it, so the
+            // animator sees this one.
             EvilmanAnimator.ResetTrigger("enable");
+            EvilmanAnimator.SetTrigger("enable");
         }
 
         /// <summary>
