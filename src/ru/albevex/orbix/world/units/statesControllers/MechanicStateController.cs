@@ -107,7 +107,7 @@ namespace ru.albevex.orbix.world.units.statesControllers
         private void ScanTargets()
         {
             // Looks within radius 0.3 on the unit's own side. The unit itself is skipped, and
-            // among the other mechanical units the one with the lowest HP percentage wins.
+            // among the other damaged mechanical units the one with the lowest HP percentage wins.
             List<ITargetBase> list = this.TargetManager.GetUnits(this.controller.GetPosition(), 0.3f, true, controller.GetTargetBase().IsEnemy);
             ITargetBase target = null;
 
@@ -115,7 +115,7 @@ namespace ru.albevex.orbix.world.units.statesControllers
             {
                 for (int i = 0; i < list.Count; i++)
                 {
-                    if (list[i] != controller.GetTargetBase() && list[i] is IUnitController)
+                    if (list[i] != controller.GetTargetBase() && list[i] is IUnitController && list[i].HPInPercent < 1)
                     {
                         if ((list[i] as IUnitController).GetUnitData().OwnTag(TagType.Mechanical))
                         {
