@@ -48,12 +48,12 @@ public class TweenAncher : UITweener
     /// Start the tweening operation.
     /// </summary>
 
-    static public TweenScale Begin(GameObject go, float duration, Vector3 scale)
+    static public TweenAncher Begin(GameObject go, float duration, Vector2 offset)
     {
-        // Starts from the current scale.
-        TweenScale comp = Begin<TweenScale>(go, duration);
-        comp.from = comp.value;
-        comp.to = scale;
+        // Starts from the offset the last anchor tween ended on.
+        TweenAncher comp = Begin<TweenAncher>(go, duration);
+        comp.from = comp.to;
+        comp.to = offset;
 
         if (duration <= 0f)
         {
