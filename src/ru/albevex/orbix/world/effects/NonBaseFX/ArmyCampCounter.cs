@@ -52,15 +52,15 @@ namespace ru.albevex.orbix.world.effects.NonBaseFX
                 return;
             }
 
-			sector.OnSectorSwapStart += OnSectorSwapStart;
-            sector.OnSectorSwapEnd += OnSectorSwapEnd;
-
             armyCamp = sector.GetBuilding() as IArmyCampBuilding;
 
             if (armyCamp == null)
             {
                 return;
             }
+
+			sector.OnSectorSwapStart += OnSectorSwapStart;
+            sector.OnSectorSwapEnd += OnSectorSwapEnd;
 
 			// A layer of Sector counts as ground; any other layer uses the sky table.
 			Init(sector.GetSectorLayerType() == SectorLayerType.Sector);
