@@ -36,7 +36,7 @@ namespace ru.albevex.orbix.world.effects
         private ResourcesCoreEffecttPropertys effectType = new ResourcesCoreEffecttPropertys();
 
         /// <summary>
-        /// Stays 0 unless set elsewhere, so the cooldown in Play then lasts 0 seconds.
+        /// Stays 0 unless set elsewhere; Play times the effect by effectType's timeLife instead.
         /// </summary>
         private float timeLife;
 
@@ -108,7 +108,7 @@ namespace ru.albevex.orbix.world.effects
             // Any earlier stop timer is cancelled, so only the newest Play decides when the effect
             // stops.
             if (lastCooldown != null) CooldownManager.RemoveCooldown(lastCooldown);
-            lastCooldown = CooldownManager.AddCooldown(timeLife, null, Stop, 0, 1);
+            lastCooldown = CooldownManager.AddCooldown(effectType.timeLife, null, Stop, 0, 1);
         }
 
         /// <summary>
