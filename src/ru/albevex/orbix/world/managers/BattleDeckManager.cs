@@ -1082,16 +1082,16 @@ namespace ru.albevex.orbix.world.managers
         }
 
         /// <summary>
-        /// The thresholds here come from weapon data and the armory level, looked up with the
-        /// island's TypeID.
+        /// The thresholds here come from the first island level's data, compared with the town hall
+        /// and the armory level.
         /// </summary>
         public int GetSortNumber(IslandData data)
         {
-            if (UserProfileManager.Townhall.GetLevel() < GameDataManager.GetWeapon(data.TypeID, 1).MinTHLevel)
+            if (UserProfileManager.Townhall.GetLevel() < GameDataManager.GetIsland(1).MinTHLevel)
             {
                 return 3;
             }
-            if (GetArmoryLevel() < GameDataManager.GetWeapon(data.TypeID, 1).MinTHLevel)
+            if (GetArmoryLevel() < GameDataManager.GetIsland(1).MinTHLevel)
             {
                 return 2;
             }
