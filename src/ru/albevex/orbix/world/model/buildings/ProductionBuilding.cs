@@ -65,6 +65,7 @@ namespace ru.albevex.orbix.world.model.buildings
 
             GetProfileManager().OnResourceVariation -= OnResourceVariation;
             GetProfileManager().OnMaxResourceVariationDelta -= OnMaxResourceVariation;
+            CooldownManager.RemoveCooldown(tooltipCooldown);
 
             // Reuses the swap-start handler to hide this sector's underground connectors as the
             // building is removed.
