@@ -35,11 +35,6 @@ namespace ru.albevex.orbix.world.effects
         /// </summary>
         private ResourcesCoreEffecttPropertys effectType = new ResourcesCoreEffecttPropertys();
 
-        /// <summary>
-        /// Stays 0 unless set elsewhere; Play times the effect by effectType's timeLife instead.
-        /// </summary>
-        private float timeLife;
-
 		/// <summary>
 		/// Never set by ShowMessage, whose parameter of the same name hides this field, so Play
 		/// skips the background particles unless the field is set elsewhere.
